@@ -1,0 +1,339 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections.Generic;
+
+using SimpleJson;
+using Assets.Scripts.NetServices;
+
+public class OtherLoginWayPanel : MonoBehaviour {
+    private Button RetBtn;
+    private Button WXBtn;
+    Transform LoginWayTrans;
+    Transform LoginProgressUI;
+    Transform LoginFailUI;
+    GameSystem GSystem;
+    bool WXIsLogin;
+    bool ServiceIsLoging;
+
+    static OtherLoginWayPanel ms_me = null;
+    public static OtherLoginWayPanel Me
+    {
+        get
+        {
+            return ms_me;
+        }
+    }
+    void Awake()
+    {
+        ms_me = this;
+
+    }
+    void Start () {
+
+        GSystem = PlayerData.Me.GetGSystem();
+
+
+        LoginWayTrans = transform.Find("LoginWay");
+        LoginProgressUI = transform.Find("LoginProgressUI");
+        LoginFailUI = transform.Find("LoginFailUI");
+
+        WXBtn = LoginWayTrans.Find("WX").GetComponent<Button>();
+
+        RetBtn = transform.Find("Ret").GetComponent<Button>();
+
+        WXBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(1203);
+        WXBtn.onClick.AddListener(OnClickWX);
+
+        RetBtn.onClick.AddListener(OnClose);
+
+        transform.Find("Title").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(730);
+
+        LoginProgressUI.gameObject.SetActive(false);
+        LoginFailUI.gameObject.SetActive(false);
+
+        if (LoadPanel.PanelIsActive("LoginListPanel"))
+        {
+            ServiceIsLoging = false;
+            GSystem.LoginCallBack.bindingType = 3;
+            InitLoginProgressUI();
+            WXAPI.Me.WXLogin();
+        }
+
+    }
+    void InitLoginProgressUI()
+    {
+        LoginProgressUI.gameObject.SetActive(true);
+        LoginFailUI.gameObject.SetActive(false);
+
+        Image LoginProgressImage = LoginProgressUI.Find("Progress/Image").GetComponent<Image>();
+        LoginProgressImage.fillAmount = Random.Range(0.01f, 0.05f);
+
+        LoginProgressUI.Find("Desc").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(1209);
+    }
+    public void SetFailMsg(string msg)
+    {
+        FailMsg = msg;
+        InitLoginFailMsg();
+    }
+    public void SetWxIsLogin(bool msg)
+    {
+        WXIsLogin = msg;
+    }
+    void InitLoginFailMsg()
+    {
+        LoginProgressUI.gameObject.SetActive(false);
+        LoginFailUI.gameObject.SetActive(true);
+
+        LoginFailUI.Find("Desc").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(1222);
+
+        string msg = string.Empty;
+        if(FailMsg == "200")
+            msg = DescFormat.GetWorldStockDesc(1268);
+        else
+            msg = DescFormat.GetWorldStockDesc(1059 + int.Parse(FailMsg));
+        
+        if(msg != string.Empty)
+            FailMsg = msg;
+        LoginFailUI.Find("Reason").GetComponent<Text>().text = FailMsg;
+
+        LoginFailUI.Find("True/Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(111);
+        FailMsg = string.Empty;
+    }
+
+    public void OnCloseLoginProgressUI()
+    {
+        LoginFailUI.gameObject.SetActive(false);
+    }
+
+    bool IsHaveFile()
+    {
+        List<string> fileList = PlayerData.Me.GetFileList();
+        for (int i = 0; i < 5; i++)
+            if (fileList.Count > i && fileList[i] != "0")
+            {
+                return true;
+            }
+
+        return false;
+    }
+    void UpdateProgress()
+    {
+        if (LoginProgressUI.gameObject.activeSelf)
+        {
+            Image LoginProgressImage = LoginProgressUI.Find("Progress/Image").GetComponent<Image>();
+            LoginProgressImage.fillAmount += 0.001f;
+            LoginProgressUI.Find("Progress/Num").GetComponent<Text>().text = string.Empty + (int)(LoginProgressImage.fillAmount * 100) + "%";
+        }
+    }
+    void Update()
+    {
+        if(this.WXIsLogin && !ServiceIsLoging)
+        {
+            ServiceIsLoging = true;
+            OnLogin();
+        }
+        UpdateProgress();
+        if (IsSuc == 2)
+        {
+            AnalysisLoginData();
+            
+
+            GameServerService.Instance.CloseClient();
+            if (GSystem.LoginCallBack.LastRecTime == null)
+            {
+                //新玩家
+                if (GSystem.LoginCallBack.needReport == true && GSystem.LoginCallBack.reportType == 1 && IsHaveFile() == true)
+                {
+                    //游客需要上传存档
+                    LoadPanel.AddPanel("AssetSynchronizationPanel");
+                }
+                else
+                {
+                    if (GSystem.userInformation.IsAuth == true || GSystem.LoginCallBack.isNeedAuth == false)
+                    {
+                        LoadPanel.ClosePanel("ServicesEntrancePanel");
+                        LoadPanel.ClosePanel("LoginListPanel");
+                        LoadPanel.AddPanel("StartUIPanel");
+                    }
+                    else
+                    {
+                        LoadPanel.AddPanel("AuthPanel");
+                    }
+                }
+            }
+            else
+            {
+                //老玩家
+                if (GSystem.LoginCallBack.IsNeedDownFile == true && GSystem.LoginCallBack.FileID != null)
+                {
+                    LoadPanel.AddPanel("DataSynchronizationPanel");
+                    LoadPanel.ClosePanel(this.name);
+                }
+                else
+                {
+                    if (GSystem.userInformation.IsAuth == true || GSystem.LoginCallBack.isNeedAuth == false)
+                    {
+                        LoadPanel.ClosePanel("ServicesEntrancePanel");
+                        LoadPanel.ClosePanel("LoginListPanel");
+                        LoadPanel.AddPanel("StartUIPanel");
+                    }
+                    else
+                    {
+                        LoadPanel.AddPanel("AuthPanel");
+                    }
+                }
+
+            }
+
+            LoadPanel.ClosePanel("LoginPanel");
+            LoadPanel.ClosePanel(this.name);         
+        }
+
+        if (IsSuc == 1)
+        {
+            InitLoginFailMsg();
+            GameHintPanel.Me.InitSuspension(DescFormat.GetWorldStockDesc(1222));
+            IsSuc = 0;
+        }
+    }
+
+    private int IsSuc = 0;
+    private string FailMsg = string.Empty;
+    private float ProgressNum = 0;
+
+    private JsonObject loginData = null;
+    void AnalysisLoginData()
+    {
+        if (loginData == null)
+        {
+            return;
+        }
+
+        GSystem.LoginCallBack.access_token = loginData["accessToken"].ToString();
+        GSystem.LoginCallBack.diamonds = int.Parse(loginData["diamonds"].ToString());
+        GSystem.LoginCallBack.needReport = bool.Parse(loginData["needReport"].ToString());
+        GSystem.LoginCallBack.PassWorld = string.Empty;
+        GSystem.LoginCallBack.IsNowGame = false;
+        string LastRecTime = string.Empty;
+        if (loginData["lastRecTime"] == null)
+        {
+            //新玩家
+            GSystem.userInformation.LastRaceTime = string.Empty;
+            LastRecTime = null;
+            GSystem.LoginCallBack.IsNeedDownFile = false;
+
+            //判断换账号
+            if (GSystem.userInformation.OldLoginID != string.Empty && GSystem.LoginCallBack.LoginID != GSystem.userInformation.OldLoginID)
+            {
+                GSystem.LoginCallBack.IsNowGame = true;
+                GSystem.LoginCallBack.needReport = false;
+            }
+        }
+        else
+        {
+            LastRecTime = loginData["lastRecTime"].ToString();
+            if (GSystem.userInformation.LastRaceTime != LastRecTime)
+            {
+                GSystem.LoginCallBack.IsNeedDownFile = true;
+            }
+
+            PlayerData.Me.GetGProperty().Diamond = GSystem.LoginCallBack.diamonds;
+        }
+
+        GSystem.LoginCallBack.email = loginData["email"].ToString();
+        GSystem.LoginCallBack.isNeedAuth = bool.Parse(loginData["isAuth"].ToString());
+        GSystem.LoginCallBack.LastLoginTime = loginData["lastLoginTime"].ToString();
+        GSystem.LoginCallBack.LastRecTime = LastRecTime;
+        GSystem.LoginCallBack.openID = loginData["openID"].ToString();
+        GSystem.LoginCallBack.reportType = int.Parse(loginData["reportType"].ToString());
+        GSystem.LoginCallBack.todayOnlineTime = loginData["todayOnlineTime"].ToString();
+        GSystem.LoginCallBack.userID = loginData["userID"].ToString();
+        if (loginData["funcs_json"] != null)
+        {
+            GSystem.LoginCallBack.ShopList = (Dictionary<string, int>)LitJson.JsonMapper.ToObject<Dictionary<string, int>>(loginData["funcs_json"].ToString());
+        }
+        GSystem.userInformation.OldEmail = loginData["email"].ToString();
+        GSystem.userInformation.LastLoginTime = loginData["lastLoginTime"].ToString();
+        GSystem.userInformation.OldLoginID = GSystem.LoginCallBack.LoginID;
+        GSystem.userInformation.OldPassWorld = GSystem.LoginCallBack.PassWorld;
+
+        GSystem.userInformation.age = int.Parse(loginData["age"].ToString());
+        if (GSystem.userInformation.age > 0)
+        {
+            GSystem.userInformation.IsAuth = true;
+        }
+        else
+        {
+            GSystem.userInformation.IsAuth = false;
+        }
+
+        if (loginData["recordID"].ToString() != "-1")
+            GSystem.LoginCallBack.FileID = loginData["recordID"].ToString();
+        else
+            GSystem.LoginCallBack.FileID = null;
+
+        GSystem.userInformation.name = loginData["realName"].ToString();
+        PlayerData.Me.SaveFile();
+
+        loginData = null;
+    }
+
+    public void OnLogin()
+    {
+        if (Application.internetReachability == NetworkReachability.NotReachable)
+        {
+            GameHintPanel.Me.InitSuspension(DescFormat.GetWorldStockDesc(498));
+        }
+        else
+        {
+            InitLoginProgressUI();
+
+            StartCoroutine(UserService.Instance.UserPwdLogin(GSystem.LoginCallBack.LoginID, null, null, GSystem.LoginCallBack.bindingType,
+                (data) =>
+                {
+                    if (data.ContainsKey("code") && data["code"].ToString() == "200")
+                    {
+                        if (data.ContainsKey("loginData"))
+                        {
+                            Debug.Log("登录成功:");
+                            loginData = (JsonObject)data["loginData"];
+
+                            GSystem.IsLogin = true;
+                            this.IsSuc = 2;
+                        }
+                        else
+                        {
+                            Debug.Log("登录失败");
+                            this.FailMsg = data["code"].ToString();
+                            this.IsSuc = 1;
+                        }
+                    }
+                    else
+                    {
+                        Debug.Log("登录失败");
+                        this.FailMsg = data["code"].ToString();
+                        this.IsSuc = 1;
+                    }
+
+                }
+            ));
+
+        }
+    }
+    void OnClickWX()
+    {
+        ServiceIsLoging = false;
+        GSystem.LoginCallBack.bindingType = 3;
+        InitLoginProgressUI();
+        WXAPI.Me.WXLogin();
+
+
+    }
+
+
+    void OnClose()
+    {
+        LoadPanel.ClosePanel(name);
+        LoadPanel.AddPanel("LoginListPanel");
+    }
+}
