@@ -1,0 +1,12 @@
+namespace CSV
+{
+	/// <summary>
+	/// Map ids that MapJumpModule tells apart; every other map id is a scene.
+	/// </summary>
+	public enum maps
+	{
+		WorldMap = 100,
+		HomeBuildMap = 101,
+		HomeMap = 1000,
+	}
+} // namespace CSV

@@ -1,0 +1,154 @@
+// Stand-in for the Unity engine's Resources: a view file Assets/Resources/<path>.txt becomes an
+// inactive template GameObject tree (format in shared/design.md, "The views"); no file gives null.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public static class Resources
+	{
+		private static readonly Dictionary<string, GameObject> s_Loaded = new Dictionary<string, GameObject>();
+
+		public static Object Load(string path)
+		{
+			return Load(path, typeof(Object));
+		}
+
+		public static T Load<T>(string path) where T : Object
+		{
+			return Load(path, typeof(T)) as T;
+		}
+
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			if (!systemTypeInstance.IsAssignableFrom(typeof(GameObject)))
+			{
+				return null;
+			}
+			GameObject view;
+			if (!s_Loaded.TryGetValue(path, out view) || !view)
+			{
+				string file = Path.Combine(Application.dataPath, "Resources", path + ".txt");
+				view = File.Exists(file) ? Parse(File.ReadAllLines(file), path) : null;
+				s_Loaded[path] = view;
+			}
+			return view;
+		}
+
+		public static AsyncOperation UnloadUnusedAssets()
+		{
+			return new AsyncOperation { m_Done = true };
+		}
+
+		internal static void Reset()
+		{
+			s_Loaded.Clear();
+		}
+
+		private static GameObject Parse(string[] lines, string path)
+		{
+			List<GameObject> stack = new List<GameObject>();
+			GameObject root = null;
+			foreach (string raw in lines)
+			{
+				string line = raw.TrimEnd();
+				if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#"))
+				{
+					continue;
+				}
+				int depth = (line.Length - line.TrimStart(' ').Length) / 2;
+				int colon = line.IndexOf(':');
+				string name = (colon < 0 ? line : line.Substring(0, colon)).Trim();
+				GameObject go = new GameObject(name, true, true);
+				if (depth == 0 && root == null)
+				{
+					root = go;
+					go.m_ActiveSelf = false;
+				}
+				else if (depth < 1 || depth > stack.Count)
+				{
+					throw new FormatException(path + ": bad indentation at \"" + raw + "\"");
+				}
+				else
+				{
+					Transform parent = stack[depth - 1].transform;
+					go.transform.m_Parent = parent;
+					parent.m_Children.Add(go.transform);
+				}
+				stack.RemoveRange(depth, stack.Count - depth);
+				stack.Add(go);
+				if (colon >= 0)
+				{
+					foreach (string part in line.Substring(colon + 1).Split(','))
+					{
+						if (part.Trim().Length > 0)
+						{
+							go.AddComponent(FindType(part.Trim(), path));
+						}
+					}
+				}
+			}
+			return root;
+		}
+
+		private static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
+
+		// A component name: the game's classes (Assembly-CSharp) first, then the stand-in's types.
+		internal static Type FindType(string name, string where)
+		{
+			Type found;
+			if (s_Types.TryGetValue(name, out found))
+			{
+				return found;
+			}
+			List<Assembly> assemblies = new List<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
+			assemblies.Sort((a, b) => Rank(a).CompareTo(Rank(b)));
+			foreach (Assembly a in assemblies)
+			{
+				if (Rank(a) > 1)
+				{
+					break;
+				}
+				Type[] types;
+				try
+				{
+					types = a.GetTypes();
+				}
+				catch (ReflectionTypeLoadException e)
+				{
+					types = Array.FindAll(e.Types, t => t != null);
+				}
+				foreach (Type t in types)
+				{
+					if ((t.Name == name || t.FullName == name) && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
+					{
+						found = t;
+						break;
+					}
+				}
+				if (found != null)
+				{
+					break;
+				}
+			}
+			if (found == null)
+			{
+				throw new TypeLoadException(where + ": no component type named " + name);
+			}
+			s_Types[name] = found;
+			return found;
+		}
+
+		private static int Rank(Assembly a)
+		{
+			if (a == typeof(Object).Assembly)
+			{
+				return 1;
+			}
+			string n = a.GetName().Name;
+			return n.StartsWith("System") || n.StartsWith("Microsoft") || n == "netstandard" || n.StartsWith("xunit") ? 2 : 0;
+		}
+	}
+}

@@ -1,0 +1,64 @@
+// Stand-in for the Unity engine's Social API: no Game Center; the local user is not signed in.
+using System;
+using UnityEngine.SocialPlatforms;
+
+namespace UnityEngine
+{
+	public static class Social
+	{
+		private static readonly ILocalUser s_User = new LocalUser();
+
+		public static ILocalUser localUser
+		{
+			get { return s_User; }
+		}
+
+		private sealed class LocalUser : ILocalUser
+		{
+			public bool authenticated
+			{
+				get { return false; }
+			}
+
+			public string id
+			{
+				get { return "0"; }
+			}
+
+			public string userName
+			{
+				get { return string.Empty; }
+			}
+
+			public void Authenticate(Action<bool> callback)
+			{
+				Debug.Log("Social: no Game Center, sign-in fails");
+				if (callback != null)
+				{
+					callback(false);
+				}
+			}
+		}
+	}
+}
+
+namespace UnityEngine.SocialPlatforms
+{
+	public interface ILocalUser
+	{
+		bool authenticated { get; }
+
+		string id { get; }
+
+		string userName { get; }
+
+		void Authenticate(Action<bool> callback);
+	}
+
+	public interface IScore
+	{
+		int rank { get; }
+
+		long value { get; }
+	}
+}

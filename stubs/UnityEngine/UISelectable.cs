@@ -1,0 +1,92 @@
+// Stand-in for the Unity engine's UI controls (UnityEngine.UI): Button, Toggle, Slider, InputField, ScrollRect.
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+	public class Selectable : UIBehaviour
+	{
+		public bool interactable { get; set; } = true;
+		public virtual bool IsInteractable() { return interactable; }
+	}
+
+	// A pointer click delivered through ExecuteEvents reaches Button.onClick and Toggle.isOn.
+	public class Button : Selectable, IPointerClickHandler
+	{
+		[Serializable]
+		// A pointer click delivered through ExecuteEvents reaches Button.onClick and Toggle.isOn.
+	public class ButtonClickedEvent : UnityEvent { }
+
+		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+
+		public virtual void OnPointerClick(PointerEventData eventData)
+		{
+			if (eventData.button == PointerEventData.InputButton.Left && IsActive() && IsInteractable())
+			{
+				onClick.Invoke();
+			}
+		}
+	}
+
+	public class Toggle : Selectable, IPointerClickHandler
+	{
+		[Serializable]
+		public class ToggleEvent : UnityEvent<bool> { }
+
+		private bool m_IsOn;
+
+		public ToggleEvent onValueChanged = new ToggleEvent();
+
+		public bool isOn
+		{
+			get { return m_IsOn; }
+			set
+			{
+				if (value != m_IsOn)
+				{
+					m_IsOn = value;
+					onValueChanged.Invoke(value);
+				}
+			}
+		}
+
+		public virtual void OnPointerClick(PointerEventData eventData)
+		{
+			if (eventData.button == PointerEventData.InputButton.Left && IsActive() && IsInteractable())
+			{
+				isOn = !isOn;
+			}
+		}
+	}
+
+	public class Slider : Selectable
+	{
+		private float m_Value;
+
+		public float value { get { return m_Value; } set { m_Value = Math.Clamp(value, 0f, 1f); } }
+	}
+
+	public class InputField : Selectable
+	{
+		[Serializable]
+		public class SubmitEvent : UnityEvent<string> { }
+
+		public string text { get; set; } = "";
+
+		// Invoked by the host when typing into the field ends.
+		public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
+	}
+
+	public class ScrollRect : UIBehaviour
+	{
+		private float m_Vertical = 1f;
+		private float m_Horizontal;
+
+		// The child named "Viewport" (as a scroll view is made), else the scroll rect's own area.
+		public RectTransform viewport { get { return (transform.Find("Viewport") as RectTransform) ?? (transform as RectTransform); } }
+
+		public float verticalNormalizedPosition { get { return m_Vertical; } set { m_Vertical = value; } }
+		public float horizontalNormalizedPosition { get { return m_Horizontal; } set { m_Horizontal = value; } }
+	}
+}
