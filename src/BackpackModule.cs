@@ -206,7 +206,7 @@ public class BackpackModule : MonoBehaviour
         }
     }
     //删除道具
-    public static void DeleteProp(int Type,int ID,int Usenum)
+    public static void DeleteProp(int Type,int ID,int Usenum = 1)
     {
        GameProperty GP = PlayerData.Me.GetGProperty();
        Backpack backpackInfo = PlayerData.Me.GetbackpackInfo();

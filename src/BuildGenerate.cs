@@ -8,6 +8,13 @@ using System;
 /// </summary>
 public class BuildGenerate : MonoBehaviour
 {
+    // Shooter kinds of BulletMove.Init: DefendBuildAI passes 2.
+    public enum HeroOrBuild
+    {
+        HeroBuild = 1,
+        Build = 2,
+    }
+
 
     public static FunctionBuild CreateFunctionBuild(int BuildID)
     {

@@ -213,7 +213,7 @@ public class DropModule : MonoBehaviour
 
                     // The share panel opens at most once; the flag is set as soon as it is shown,
                     // and only after guide step 30.
-                    if (PlayerData.Me.GetPlatform() != PlatformType.VIVO && PlayerData.Me.GetPlatform() != PlatformType.OPPO && PlayerData.Me.GetPlatform() != PlatformType.HUAWEI
+                    if (PlayerData.Me.GetPlatform() != PlatformType.VIVO.ToString() && PlayerData.Me.GetPlatform() != PlatformType.OPPO.ToString() && PlayerData.Me.GetPlatform() != PlatformType.HUAWEI.ToString()
                         && (!PlayerData.Me.GetexplorationSchedule().IsGetShareReward && PlayerData.Me.GetexplorationSchedule().GuideID > 30))//获得宠物执行分享
                     {
                         LoadPanel.AddPanel(LoadPanelName.SharePetPanel);

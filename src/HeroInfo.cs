@@ -698,6 +698,12 @@ public class HeroInfo
 /// </summary>
 public class FunctionBuild
 {
+    // Facility kinds (device_def.device_type); 7 is the crystal that shoots.
+    public enum fields
+    {
+        Trap = 7,
+    }
+
     #region 设施建筑 变量
 
     public int ID;           //Scripts(设施建筑表).txt 中的ID索引

@@ -136,8 +136,8 @@ public class LostLandExplorePanel : MonoBehaviour
 		
 		// Centres the map on the player by shifting content opposite to the player position, with
 		// offsets of 225 and 71.5.
-		float x = -(ThisLostLandInfo.lostLandExploreState.NowPositionX - 225.0f);
-		float y = -(ThisLostLandInfo.lostLandExploreState.NowPositionY - 71.5f);
+		float x = (float)-(ThisLostLandInfo.lostLandExploreState.NowPositionX - 225.0f);
+		float y = (float)-(ThisLostLandInfo.lostLandExploreState.NowPositionY - 71.5f);
 
 		// Clamps the content to the map bounds, x in -450..0 and y in 0..370, so the view never
 		// scrolls past an edge.

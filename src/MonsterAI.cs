@@ -80,10 +80,10 @@ public class MonsterAI : MonoBehaviour
         }
         // Seconds between attacks. Game parameter 4 is added to parameter 5 divided by the
         // AttSpeed attribute raised to parameter 6, so a higher attribute shortens the interval.
-        AttSpeed = CSVFile.CSV.game_para.Get(4).para + CSVFile.CSV.game_para.Get(5).para / Mathf.Pow(Monster.GetMonsterAttrib(MInfo, Monster.AttribID.AttSpeed), CSVFile.CSV.game_para.Get(6).para);
+        AttSpeed = CSV.game_para.Get(4).para + CSV.game_para.Get(5).para / Mathf.Pow(Monster.GetMonsterAttrib(MInfo, Monster.AttribID.AttSpeed), CSV.game_para.Get(6).para);
         // Seconds per grid step. It is inversely proportional to the MoveSpeed attribute, so
         // doubling the attribute halves the wait.
-        MoveSpeed = 40 / Monster.GetMonsterAttrib(MInfo, Monster.AttribID.MoveSpeed) * CSVFile.CSV.game_para.Get(8).para;
+        MoveSpeed = 40 / Monster.GetMonsterAttrib(MInfo, Monster.AttribID.MoveSpeed) * CSV.game_para.Get(8).para;
 
 		Invoke("FindTarget", 0.5f);
 
@@ -626,7 +626,7 @@ public class MonsterAI : MonoBehaviour
                 float Distance = GetSceneInfo.GetDistance(new Vector2(MInfo.x, MInfo.y), new Vector2(DefendBuildList[i].x, DefendBuildList[i].y));
                 if (Distance < MonsterDef.home_attack_scope)
                 { 
-                    CSVFile.CSV.building_def DefenseBuildDef = CSVFile.CSV.building_def.Get(DefendBuildList[i].ID);
+                    CSV.building_def DefenseBuildDef = CSV.building_def.Get(DefendBuildList[i].ID);
                     if (DefenseBuildDef != null && Distance < TmpAtt)
                     {
                         TmpAtt = Distance;
@@ -685,7 +685,7 @@ public class MonsterAI : MonoBehaviour
                 float Distance = GetSceneInfo.GetDistance(new Vector2(MInfo.x, MInfo.y), new Vector2(DefendBuildList[i].x, DefendBuildList[i].y));
                 if (Distance < Monster.GetMonsterAttrib(MInfo, Monster.AttribID.AttScope))
                 {
-                    CSVFile.CSV.building_def DefenseBuildDef = CSVFile.CSV.building_def.Get(DefendBuildList[i].ID);
+                    CSV.building_def DefenseBuildDef = CSV.building_def.Get(DefendBuildList[i].ID);
                     if (DefenseBuildDef != null)
                     {
                         if (Distance < TmpAtt)
@@ -760,7 +760,7 @@ public class MonsterAI : MonoBehaviour
                 float Distance = GetSceneInfo.GetDistance(new Vector2(MInfo.x, MInfo.y), new Vector2(DefendBuildList[i].x, DefendBuildList[i].y));
                 if (Distance < Monster.GetMonsterAttrib(MInfo, Monster.AttribID.AttScope))
                 {
-                    CSVFile.CSV.building_def DefenseBuildDef = CSVFile.CSV.building_def.Get(DefendBuildList[i].ID);
+                    CSV.building_def DefenseBuildDef = CSV.building_def.Get(DefendBuildList[i].ID);
                     if (DefenseBuildDef != null)
                     {
                         AttTargetType.Add(DefenseBuildDef.building_type + 7);

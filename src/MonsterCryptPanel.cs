@@ -93,7 +93,7 @@ public class MonsterCryptPanel : MonoBehaviour {
         //求取领取通关奖励时间差
         if (ThisMonsterCryptInfo.LastGetRewardTime == "0" ) {
             if (Application.internetReachability == NetworkReachability. NotReachable) {
-                LoadPanel.AddPanel ("Show");
+                LoadPanel.AddPanel ("ShowHintInfoPanel");
                 ShowHintInfoPanel.Me.Init (DescFormat.GetWorldStockDesc (848), DescFormat.GetWorldStockDesc (844) + "\n" + "<size=25><color=#ab0e0e>" + DescFormat.GetWorldStockDesc (845) + "</color></size>\n" + DescFormat.GetWorldStockDesc (846) + "\n" + DescFormat.GetWorldStockDesc (847), true);
             } else {
                 ThisMonsterCryptInfo.LastGetRewardTime = TimeFormat.GetBeijingTimeTotalSeconds ();
@@ -197,7 +197,7 @@ public class MonsterCryptPanel : MonoBehaviour {
     /// </summary>
     private void OnClickHangUp () {
         if (Application.internetReachability == NetworkReachability. NotReachable) {
-            LoadPanel.AddPanel ("Show");
+            LoadPanel.AddPanel ("ShowHintInfoPanel");
             ShowHintInfoPanel.Me.Init (DescFormat.GetWorldStockDesc (848), DescFormat.GetWorldStockDesc (843), true);
             return;
         }

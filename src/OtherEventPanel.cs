@@ -700,7 +700,7 @@ public class OtherEventPanel : MonoBehaviour
         float value = 0;
         if (TargetUnit == 1)//英雄HP
         {
-            value = hero.Hp * 1.0f / Hero.GetHeroAttrib(1);
+            value = (float)(hero.Hp * 1.0f / Hero.GetHeroAttrib(1));
         }
         else if (TargetUnit == 2)
         {

@@ -286,9 +286,9 @@ public class PlayerInfoPanel : MonoBehaviour
         // Fill ratios are current value over the hero's maximum attribute (ids 1 to 3).
         // Image.fillAmount clamps to 0..1, but the text below shows raw values, so overfilled
         // stats still read as, for example, 120/100.
-        float para_1 = hero.Hp * 1f / Hero.GetHeroAttrib(1);
-        float para_2 = hero.Vigor * 1f / Hero.GetHeroAttrib(2);
-        float para_3 = hero.Food * 1f / Hero.GetHeroAttrib(3);
+        float para_1 = (float)(hero.Hp * 1f / Hero.GetHeroAttrib(1));
+        float para_2 = (float)(hero.Vigor * 1f / Hero.GetHeroAttrib(2));
+        float para_3 = (float)(hero.Food * 1f / Hero.GetHeroAttrib(3));
 
         AttribTrans.Find("Hp/Slider/Image").GetComponent<Image>().fillAmount = para_1;
         AttribTrans.Find("Vigor/Slider/Image").GetComponent<Image>().fillAmount = para_2;

@@ -102,7 +102,7 @@ public class PropInfoPanel : MonoBehaviour
 	/// <param name="type">Type.</param>
 	/// <param name="ID">I.</param>
 	/// <param name="Num">Number.</param>
-	public void Init (int type, int ID, int Num, bool openInBag, PropDealDelegate SellCallBack, PropDealDelegate UseCallBack, bool IsEquipped = false)
+	public void Init (int type, int ID, int Num, bool openInBag = false, PropDealDelegate SellCallBack = null, PropDealDelegate UseCallBack = null, bool IsEquipped = false)
 	{
 		// Each Init entry point resets every mode flag it touches, because one panel instance is
 		// reused and stale flags would change the button labels and what the stats show.

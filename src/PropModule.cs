@@ -3,6 +3,11 @@ using UnityEngine;
 
 public class PropModule : MonoBehaviour
 {
+    public enum PropType
+    {
+        Food = 100,
+    }
+
 
     /// <summary>
     /// 生成道具

@@ -5,6 +5,12 @@ using Assets.Scripts.NetServices;
 
 public class ShopPanel : MonoBehaviour
 {
+    // Pages of Init: 4 is the appearance mall (system_mall_appear_def).
+    public enum EShopPageID
+    {
+        HomeMall = 4,
+    }
+
     int ClickTips = 0;//ID
     int ClickTipsType = 0;//类型
     int ShopType = 0;//商店类型

@@ -8,6 +8,16 @@ using System;
 /// </summary>
 public class Monster : MonoBehaviour
 {
+    // Attribute ids that MonsterAI reads (PetAI reads the same ids as numbers).
+    public static class AttribID
+    {
+        public const int Hp = 1;
+        public const int AttSpeed = 14;
+        public const int MoveSpeed = 29;
+        public const int AttBonus = 34;
+        public const int AttScope = 35;
+    }
+
     /// <summary>
     /// Hp is read through GetMonsterAttrib, so home-invasion, environment and clamp rules already
     /// apply to the starting Hp, and MaxHp equals that adjusted value.

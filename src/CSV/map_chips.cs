@@ -52,6 +52,10 @@ public int y_radio { get { return y_radio_; } }
 public int res_id { get { return res_id_; } }
 ///重复获得是消耗的道具
 public int[] cost_item { get { return cost_item_; } }
+///拼图所在的三张地图：第1行 map_id 的第1～3项，依次对应 map_chips_id1～3
+public static int map_group1 { get { return Get(1).map_id[0]; } }
+public static int map_group2 { get { return Get(1).map_id[1]; } }
+public static int map_group3 { get { return Get(1).map_id[2]; } }
 
 		public static Dictionary<int, map_chips> ms_table = new Dictionary<int, map_chips>();
 

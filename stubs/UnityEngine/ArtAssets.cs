@@ -20,6 +20,10 @@ namespace UnityEngine
 	{
 	}
 
+	public sealed class Font : Object
+	{
+	}
+
 	public class SpriteRenderer : Component
 	{
 		public Sprite sprite { get; set; }

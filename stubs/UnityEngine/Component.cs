@@ -28,9 +28,9 @@ namespace UnityEngine
 			return m_GameObject.GetComponent<T>();
 		}
 
-		internal T[] GetComponentsInChildren<T>()
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
-			return Array.ConvertAll(m_GameObject.GetComponentsInChildren(typeof(T), false), c => (T)(object)c);
+			return Array.ConvertAll(m_GameObject.GetComponentsInChildren(typeof(T), includeInactive), c => (T)(object)c);
 		}
 
 		public T[] GetComponents<T>()

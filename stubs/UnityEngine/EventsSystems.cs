@@ -27,6 +27,20 @@ namespace UnityEngine.EventSystems
 		public virtual bool IsActive() { return isActiveAndEnabled; }
 	}
 
+	// The scene's event system: the one enabled last is current; it keeps the selected object.
+	public class EventSystem : UIBehaviour
+	{
+		public static EventSystem current { get; set; }
+
+		public GameObject currentSelectedGameObject { get; private set; }
+
+		public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
+
+		void OnEnable() { current = this; }
+
+		void OnDisable() { if (current == this) { current = null; } }
+	}
+
 	public static class ExecuteEvents
 	{
 		public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);

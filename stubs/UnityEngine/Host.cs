@@ -70,6 +70,10 @@ namespace UnityEngine
 			Input.Press(KeyCode.Mouse0);
 			PointerEventData data = new PointerEventData();
 			data.position = Input.mousePosition;
+			if (EventSystems.EventSystem.current != null)
+			{
+				EventSystems.EventSystem.current.SetSelectedGameObject(null);
+			}
 			try
 			{
 				ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerDownHandler);

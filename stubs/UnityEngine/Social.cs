@@ -13,6 +13,21 @@ namespace UnityEngine
 			get { return s_User; }
 		}
 
+		public static void ReportScore(long score, string board, Action<bool> callback)
+		{
+			callback(false);
+		}
+
+		public static void LoadScores(string board, Action<IScore[]> callback)
+		{
+			callback(new IScore[0]);
+		}
+
+		public static void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback)
+		{
+			callback(new IUserProfile[0]);
+		}
+
 		private sealed class LocalUser : ILocalUser
 		{
 			public bool authenticated
@@ -55,8 +70,17 @@ namespace UnityEngine.SocialPlatforms
 		void Authenticate(Action<bool> callback);
 	}
 
+	public interface IUserProfile
+	{
+		string id { get; }
+
+		string userName { get; }
+	}
+
 	public interface IScore
 	{
+		string userID { get; }
+
 		int rank { get; }
 
 		long value { get; }

@@ -25,6 +25,18 @@ namespace UnityEngine
 			get { return m_Parent == null ? this : m_Parent.root; }
 		}
 
+		public bool IsChildOf(Transform parent)
+		{
+			for (Transform t = this; t != null; t = t.m_Parent)
+			{
+				if (t == parent)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
 		public int childCount
 		{
 			get { return m_Children.Count; }

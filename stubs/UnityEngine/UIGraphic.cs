@@ -16,6 +16,7 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		public virtual string text { get; set; } = "";
+		public Font font { get; set; }
 	}
 
 	public class Image : MaskableGraphic

@@ -5,10 +5,19 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-	public class Selectable : UIBehaviour
+	// A pointer press on a selectable selects it in the event system, as in Unity.
+	public class Selectable : UIBehaviour, IPointerDownHandler
 	{
 		public bool interactable { get; set; } = true;
 		public virtual bool IsInteractable() { return interactable; }
+
+		public virtual void OnPointerDown(PointerEventData eventData)
+		{
+			if (IsActive() && IsInteractable() && EventSystem.current != null)
+			{
+				EventSystem.current.SetSelectedGameObject(gameObject);
+			}
+		}
 	}
 
 	// A pointer click delivered through ExecuteEvents reaches Button.onClick and Toggle.isOn.

@@ -1,0 +1,6 @@
+public enum ActionState
+{
+	none,
+	thinking,
+	Fight,
+}

@@ -1,0 +1,5 @@
+// riddle_def ids.
+public enum Cryptic
+{
+	NewShip = 2,
+}

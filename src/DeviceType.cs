@@ -1,0 +1,5 @@
+// device_def.device_type.
+public enum DeviceType
+{
+	SleepBuild = 1,
+}

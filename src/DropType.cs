@@ -1,0 +1,5 @@
+// Item type code.
+public enum DropType
+{
+	DropType_Equip = 102,
+}

@@ -1,0 +1,14 @@
+// Item type codes, as PropModule.GetPropName and LoadSprite.GetMaterialSprite read them.
+public enum ENUM_ITEM_TYPE
+{
+	ENUM_ITEM_TYPE_AUXILIARY = 3,
+	ENUM_ITEM_TYPE_FOOD = 100,
+	ENUM_ITEM_TYPE_HOME_DRUG = 101,
+	ENUM_ITEM_TYPE_EQUIP = 102,
+	ENUM_ITEM_TYPE_HOME_PET = 103,
+	ENUM_ITEM_TYPE_Def = 300,
+	ENUM_ITEM_TYPE_Building = 301,
+	ENUM_ITEM_TYPE_Wall = 302,
+	ENUM_ITEM_TYPE_Steel = 303,
+	ENUM_ITEM_TYPE_HERO = 401,
+}

@@ -1,0 +1,5 @@
+// Request ids of ShopModule.GetShopInfo.
+public static class EShopItem
+{
+	public const int ShopPrice = 3;
+}

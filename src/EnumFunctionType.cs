@@ -1,0 +1,6 @@
+// device_def.device_type.
+public enum EnumFunctionType
+{
+	Bed = 1,
+	Crystal = 7,
+}

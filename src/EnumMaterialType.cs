@@ -1,0 +1,6 @@
+// Item type codes.
+public enum EnumMaterialType
+{
+	HomeSkin = 405,
+	HomeDecorate = 406,
+}

@@ -1,0 +1,12 @@
+public enum FightState
+{
+	None,
+	GoToFightPosition,
+	Att,
+	GoToStartPostion,
+	BeInjure,
+	Miss,
+	ChaseAtt,
+	OtherEventHeroAtt,
+	OtherEventMonsterAtt,
+}

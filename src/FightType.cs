@@ -1,0 +1,5 @@
+public enum FightType
+{
+	其他,
+	迷失之地Boss,
+}

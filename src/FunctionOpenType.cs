@@ -1,0 +1,4 @@
+public enum FunctionOpenType
+{
+	OpenByMapEventID = 1,
+}

@@ -1,0 +1,5 @@
+// word_stock ids.
+public enum GuideDescID
+{
+	GetProp = 1056,
+}

@@ -1,0 +1,5 @@
+public static class PanelName
+{
+	public const string ShowHintInfoPanel = "ShowHintInfoPanel";
+	public const string ObsessHintPanel = "ObsessHintPanel";
+}

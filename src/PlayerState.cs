@@ -1,0 +1,7 @@
+public enum PlayerState
+{
+	None,
+	ChapterScenario,
+	ChapterSceneList,
+	SceneInfo,
+}

@@ -1,0 +1,5 @@
+// Attribute id.
+public enum Property
+{
+	killdamage = 34,
+}

@@ -1,0 +1,5 @@
+// Types of StartGameRewardPanel.Init.
+public static class RewardType
+{
+	public const int BuyFromGameCenter = 0;
+}

@@ -1,0 +1,7 @@
+// Season ids.
+public enum SeahonStatus
+{
+	HumiditySpring = 51,
+	SunnySummer = 52,
+	LastSummer = 53,
+}

@@ -1,0 +1,5 @@
+// Types of StrengthenMoudle.GetStrengthenAttrib.
+public enum StrengthenModuleStateType
+{
+	达克进度 = 3,
+}

@@ -1,0 +1,5 @@
+// achievement_role_def ids.
+public enum TaskRewardGetEnum
+{
+	RewardEvaluate = 1,
+}

@@ -1,0 +1,5 @@
+// Weather ids.
+public enum WeahterState
+{
+	RainingWeather = 56,
+}

@@ -1,0 +1,5 @@
+// ProgressInfo.passTime of an idle slot.
+public enum WorkState
+{
+	Space = 0,
+}
