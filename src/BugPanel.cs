@@ -45,7 +45,7 @@ public class BugPanel : MonoBehaviour
     int ProgressSpeed;
 
     /// <summary>
-    /// Runs on a thread-pool thread via BeginInvoke, so it must not touch Unity objects; it zips
+    /// Runs on a thread-pool thread via Task.Run, so it must not touch Unity objects; it zips
     /// the game folder and then uploads with the e-mail as the name.
     /// </summary>
     Func<string, bool> UpFileEvent = (EmaliName) =>
@@ -215,9 +215,10 @@ public class BugPanel : MonoBehaviour
                 PlayerData.Me.SaveFile();
                 InitProgressUI();
                 EMailUI.gameObject.SetActive(false);
-                UpFileEvent.BeginInvoke(EmailPathInputField.text, (ar) =>
+                string EmailName = EmailPathInputField.text;
+                System.Threading.Tasks.Task.Run(() =>
                 {
-                    bool reslut = UpFileEvent.EndInvoke(ar);
+                    bool reslut = UpFileEvent(EmailName);
                     if (reslut)
                     {
                         UpResult = 1;
@@ -226,7 +227,7 @@ public class BugPanel : MonoBehaviour
                     {
                         UpResult = 2;
                     }
-                }, null);
+                });
             }
             else
             {

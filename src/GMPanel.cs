@@ -27,7 +27,7 @@ public class GMPanel : MonoBehaviour {
     private int ProgressSpeed;
     
     /// <summary>
-    /// This runs on a thread-pool thread through BeginInvoke. It zips the save folder and then
+    /// This runs on a thread-pool thread through Task.Run. It zips the save folder and then
     /// uploads it under the player's login id. The result of Zip is not checked, so only the upload
     /// result decides success.
     /// </summary>
@@ -298,11 +298,10 @@ public class GMPanel : MonoBehaviour {
         InitProgressUI();
         if (UpType == 1)
         {
-            UpFileEvent.BeginInvoke(LoginID, new AsyncCallback(ar => {
+            System.Threading.Tasks.Task.Run(() => {
 
-                // EndInvoke must be called here to collect the delegate's result. The callback
-                // itself runs off the main thread, so it touches no UI and only sets UpResult.
-                bool Result = UpFileEvent.EndInvoke(ar);
+                // This runs off the main thread, so it touches no UI and only sets UpResult.
+                bool Result = UpFileEvent(LoginID);
                 if (Result)
                 {
                     UpResult = 1;
@@ -312,13 +311,13 @@ public class GMPanel : MonoBehaviour {
                     UpResult = 2;
                 }
 
-            }), null);
+            });
         }
         else
         {
-            DownFileEvent.BeginInvoke(LoginID, new AsyncCallback(ar => {
+            System.Threading.Tasks.Task.Run(() => {
 
-                bool Result = DownFileEvent.EndInvoke(ar);
+                bool Result = DownFileEvent(LoginID);
                 if (Result)
                 {
                     UpResult = 1;
@@ -327,7 +326,7 @@ public class GMPanel : MonoBehaviour {
                 {
                     UpResult = 2;
                 }
-            }), null);
+            });
         }
         ConfirmUI.gameObject.SetActive(false);
     }

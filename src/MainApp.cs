@@ -139,6 +139,7 @@ public class MainApp : MonoBehaviour
 
         // Runs after the try block, so it still runs if startup failed and Quit was requested.
         SetFont.Me.SetNowFont();
+        AudioPanel.Me.SetGSystem();
 
         LoadPanel.AddPanel("StatementPanel");
     }

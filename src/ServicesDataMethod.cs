@@ -59,7 +59,7 @@ public class ServicesDataMethod : MonoBehaviour
     bool IsZipFinish = false;
     bool IsUpFileing = false;
     /// <summary>
-    /// Runs on a thread-pool thread through BeginInvoke. The string argument is not used; only the
+    /// Runs on a thread-pool thread through Task.Run. The string argument is not used; only the
     /// return value of Zip matters.
     /// </summary>
     Func<string, bool> UpFileEvent = (EmaliName) =>
@@ -122,14 +122,15 @@ public class ServicesDataMethod : MonoBehaviour
         IsZipFinish = false;
         IsUpFileing = false;
         //压缩文件
-        UpFileEvent.BeginInvoke("Survivor2-" + Social.localUser.id, (ar) =>
+        string zipName = "Survivor2-" + Social.localUser.id;
+        System.Threading.Tasks.Task.Run(() =>
         {
-            bool data = UpFileEvent.EndInvoke(ar);
+            bool data = UpFileEvent(zipName);
             if (data)
             {
                 IsZipFinish = true;
             }
-        }, null);
+        });
 
     }
     //上传文件

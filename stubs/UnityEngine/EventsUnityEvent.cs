@@ -14,7 +14,28 @@ namespace UnityEngine.Events
 		[NonSerialized]
 		private List<Delegate> m_Calls = new List<Delegate>();
 
+		// The calls set on the prefab (the view): copied by Instantiate, their target mapped into the copy.
+		private List<Object> m_PersistentTargets = new List<Object>();
+		private List<string> m_PersistentMethods = new List<string>();
+
 		private List<Delegate> Calls { get { return m_Calls ?? (m_Calls = new List<Delegate>()); } }
+
+		internal void AddPersistentListener(MonoBehaviour target, string method)
+		{
+			m_PersistentTargets.Add(target);
+			m_PersistentMethods.Add(method);
+		}
+
+		protected void InvokePersistent()
+		{
+			for (int i = 0; i < m_PersistentTargets.Count; i++)
+			{
+				if (m_PersistentTargets[i] is MonoBehaviour mb && mb)
+				{
+					Scripts.Call(mb, m_PersistentMethods[i], null);
+				}
+			}
+		}
 		protected void Add(Delegate call) { Calls.Add(call); }
 		protected void Remove(Delegate call) { Calls.Remove(call); }
 		protected Delegate[] Current() { return Calls.ToArray(); }
@@ -29,6 +50,7 @@ namespace UnityEngine.Events
 
 		public void Invoke()
 		{
+			InvokePersistent();
 			foreach (Delegate call in Current())
 			{
 				((UnityAction)call)();

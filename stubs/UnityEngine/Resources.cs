@@ -61,7 +61,10 @@ namespace UnityEngine
 				int depth = (line.Length - line.TrimStart(' ').Length) / 2;
 				int colon = line.IndexOf(':');
 				string name = (colon < 0 ? line : line.Substring(0, colon)).Trim();
+				bool inactive = name.EndsWith(" [inactive]");
+				name = inactive ? name.Substring(0, name.Length - 11).TrimEnd() : name;
 				GameObject go = new GameObject(name, true, true);
+				go.m_ActiveSelf = !inactive;
 				if (depth == 0 && root == null)
 				{
 					root = go;
@@ -83,14 +86,38 @@ namespace UnityEngine
 				{
 					foreach (string part in line.Substring(colon + 1).Split(','))
 					{
-						if (part.Trim().Length > 0)
+						// "Button(Method)": the button's onClick calls Method, as a call set on the prefab
+						// does, on the nearest script of the object or its parents that has it.
+						string entry = part.Trim();
+						int paren = entry.IndexOf('(');
+						if (entry.Length > 0)
 						{
-							go.AddComponent(FindType(part.Trim(), path));
+							Component c = go.AddComponent(FindType(paren < 0 ? entry : entry.Substring(0, paren).Trim(), path));
+							string method = paren < 0 ? null : entry.Substring(paren + 1).TrimEnd(')').Trim();
+							if (method != null && c is UI.Button button)
+							{
+								button.onClick.AddPersistentListener(FindTarget(go, method, path), method);
+							}
 						}
 					}
 				}
 			}
 			return root;
+		}
+
+		private static MonoBehaviour FindTarget(GameObject go, string method, string where)
+		{
+			for (Transform t = go.transform; t != null; t = t.m_Parent)
+			{
+				foreach (Component c in t.gameObject.m_Components)
+				{
+					if (c is MonoBehaviour mb && Scripts.Find(mb.GetType(), method, 0) != null)
+					{
+						return mb;
+					}
+				}
+			}
+			throw new FormatException(where + ": no script above " + go.name + " has " + method + "()");
 		}
 
 		private static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();

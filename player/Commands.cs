@@ -1,0 +1,218 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Player
+{
+	/// <summary>
+	/// The player's commands, one a line: screen, click PATH, type PATH TEXT, key NAME, wait SECONDS,
+	/// quit. PATH is under Canvas. After each command the frames of Settle seconds run, and the
+	/// answer is the screen with the script exceptions of that time.
+	/// </summary>
+	public class Commands
+	{
+		public float Settle = 0.5f;
+
+		public bool HasQuit
+		{
+			get { return Host.HasQuit; }
+		}
+
+		public string Run(string line)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#"))
+			{
+				return string.Empty;
+			}
+			int space = line.IndexOf(' ');
+			string verb = space < 0 ? line : line.Substring(0, space);
+			string rest = space < 0 ? string.Empty : line.Substring(space + 1).Trim();
+			string problem = null;
+			switch (verb)
+			{
+				case "screen":
+					break;
+				case "click":
+					GameObject target = Find(rest, out problem);
+					if (target != null)
+					{
+						Host.Click(target);
+					}
+					break;
+				case "type":
+					int split = rest.IndexOf(' ');
+					GameObject field = Find(split < 0 ? rest : rest.Substring(0, split), out problem);
+					InputField input = field != null ? field.GetComponent<InputField>() : null;
+					if (field != null && input == null)
+					{
+						problem = "no input field at " + rest;
+					}
+					else if (input != null)
+					{
+						input.text = split < 0 ? string.Empty : rest.Substring(split + 1);
+						Call(() => input.onEndEdit.Invoke(input.text));
+					}
+					break;
+				case "key":
+					KeyCode key;
+					if (Enum.TryParse(rest, true, out key) && Enum.IsDefined(typeof(KeyCode), key))
+					{
+						Host.PressKey(key);
+					}
+					else
+					{
+						problem = "no key named " + rest;
+					}
+					break;
+				case "wait":
+					float seconds;
+					if (float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) && seconds >= 0)
+					{
+						Host.Run(seconds);
+					}
+					else
+					{
+						problem = "wait takes seconds";
+					}
+					break;
+				case "quit":
+					Host.Pause(true);
+					Host.Quit();
+					return Errors();
+				default:
+					problem = "commands: screen, click PATH, type PATH TEXT, key NAME, wait SECONDS, quit";
+					break;
+			}
+			if (problem == null)
+			{
+				Host.Run(Settle);
+			}
+			return (problem != null ? "? " + problem + "\n" : string.Empty) + Screen() + Errors();
+		}
+
+		// The active object at PATH under Canvas.
+		private static GameObject Find(string path, out string problem)
+		{
+			GameObject go = path.Length > 0 ? GameObject.Find("Canvas/" + path.Trim('/')) : null;
+			problem = go == null ? "nothing active at Canvas/" + path : null;
+			return go;
+		}
+
+		private static void Call(Action action)
+		{
+			try
+			{
+				action();
+			}
+			catch (Exception e)
+			{
+				Host.Errors.Add(e);
+			}
+		}
+
+		/// <summary>Every active object under Canvas that shows something (a text, a control, an image), two spaces a level.</summary>
+		public static string Screen()
+		{
+			StringBuilder sb = new StringBuilder();
+			GameObject canvas = GameObject.Find("Canvas");
+			if (canvas != null)
+			{
+				for (int i = 0; i < canvas.transform.childCount; i++)
+				{
+					Write(canvas.transform.GetChild(i), 0, sb, true);
+				}
+			}
+			return sb.ToString();
+		}
+
+		// A panel always has its line; below it, objects whose subtree shows nothing are left out
+		// (holders of sounds, empty groups).
+		private static bool Write(Transform t, int depth, StringBuilder sb, bool always)
+		{
+			if (!t.gameObject.activeSelf)
+			{
+				return false;
+			}
+			string marks = Marks(t.gameObject);
+			StringBuilder children = new StringBuilder();
+			bool shown = false;
+			for (int i = 0; i < t.childCount; i++)
+			{
+				shown |= Write(t.GetChild(i), depth + 1, children, false);
+			}
+			if (!always && !shown && marks.Length == 0 && t.GetComponent<Image>() == null)
+			{
+				return false;
+			}
+			sb.Append(' ', depth * 2).Append(t.name).Append(marks).Append('\n').Append(children);
+			return true;
+		}
+
+		private static string Marks(GameObject go)
+		{
+			StringBuilder sb = new StringBuilder();
+			Text text = go.GetComponent<Text>();
+			if (text != null)
+			{
+				sb.Append(": ").Append(Quote(text.text));
+			}
+			Button button = go.GetComponent<Button>();
+			if (button != null)
+			{
+				sb.Append(button.interactable ? " [button]" : " [disabled]");
+			}
+			InputField input = go.GetComponent<InputField>();
+			if (input != null)
+			{
+				sb.Append(" [field ").Append(Quote(input.text)).Append(']');
+			}
+			Toggle toggle = go.GetComponent<Toggle>();
+			if (toggle != null)
+			{
+				sb.Append(toggle.isOn ? " [on]" : " [off]");
+			}
+			Slider slider = go.GetComponent<Slider>();
+			if (slider != null)
+			{
+				sb.Append(" [slider ").Append(slider.value.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
+			}
+			return sb.ToString();
+		}
+
+		private static string Quote(string s)
+		{
+			return "\"" + (s ?? string.Empty).Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n") + "\"";
+		}
+
+		/// <summary>The script exceptions since the last call (the same one once, with its count), then cleared.</summary>
+		public static string Errors()
+		{
+			List<string> seen = new List<string>();
+			Dictionary<string, int> counts = new Dictionary<string, int>();
+			foreach (Exception e in Host.Errors)
+			{
+				string at = e.StackTrace == null ? string.Empty : e.StackTrace.Split('\n')[0].Trim();
+				int file = at.IndexOf(" in ");
+				at = file < 0 ? at : at.Substring(0, file);
+				string key = e.GetType().Name + ": " + e.Message + (at.Length > 0 ? " (" + at + ")" : string.Empty);
+				if (!counts.ContainsKey(key))
+				{
+					seen.Add(key);
+					counts[key] = 0;
+				}
+				counts[key]++;
+			}
+			Host.Errors.Clear();
+			StringBuilder sb = new StringBuilder();
+			foreach (string key in seen)
+			{
+				sb.Append("! ").Append(key).Append(counts[key] > 1 ? " x" + counts[key] : string.Empty).Append('\n');
+			}
+			return sb.ToString();
+		}
+	}
+}
