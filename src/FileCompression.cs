@@ -4,8 +4,8 @@ using System.IO.Compression;
 using UnityEngine;
 
 /// <summary>
-/// Zips a save folder and unzips it again. The archive holds the folder under its own name, so
-/// unzipping the save root gives UnZip/&lt;root name&gt;, which MoveFolder then copies back. These
+/// Zips a save folder and unzips it again. The archive holds the folder under the name that
+/// GameFilePath.GetMoveFloderPath looks for in UnZip, which MoveFolder then copies back. These
 /// run off the main thread, so they touch no scene object; each returns false on failure.
 /// </summary>
 public class FileCompression
@@ -19,7 +19,7 @@ public class FileCompression
 		try
 		{
 			string Root = Path.GetFullPath(FolderPath).TrimEnd('/', '\\');
-			string RootName = IsOnlyContent ? string.Empty : Path.GetFileName(Root) + "/";
+			string RootName = IsOnlyContent ? string.Empty : Path.GetFileName(GameFilePath.GetMoveFloderPath()) + "/";
 			string ZipFull = Path.GetFullPath(ZipPath);
 			string ZipFolder = Path.Combine(Root, "Zip") + Path.DirectorySeparatorChar;
 			string UnZipFolder = Path.Combine(Root, "UnZip") + Path.DirectorySeparatorChar;

@@ -8,27 +8,12 @@ namespace Game.Tests
 	// The tables load as on the Android stand-in: WWW reads <cwd>/Assets/StreamingAssets/tab/<name>.dat.
 	public class TablesTests
 	{
-		static string ProjectRoot()
-		{
-			DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
-			while (!File.Exists(Path.Combine(dir.FullName, "src", "Game.csproj")))
-			{
-				dir = dir.Parent;
-			}
-			return dir.FullName;
-		}
-
 		static bool LoadAllFrom(string root)
 		{
-			string cwd = Directory.GetCurrentDirectory();
-			Directory.SetCurrentDirectory(root);
-			try
+			using (new GameScene())
 			{
+				Directory.SetCurrentDirectory(root);
 				return CSVManager.Me.LoadAll("tab");
-			}
-			finally
-			{
-				Directory.SetCurrentDirectory(cwd);
 			}
 		}
 
@@ -42,7 +27,7 @@ namespace Game.Tests
 		[Fact]
 		public void PackedTablesLoad()
 		{
-			Assert.True(LoadAllFrom(ProjectRoot()));
+			Assert.True(LoadAllFrom(GameScene.Root));
 		}
 
 		// The packed tables with one row in day.dat: header (columns, rows, items), id, day_name, day_desc, end marker.
@@ -57,7 +42,7 @@ namespace Game.Tests
 			Directory.CreateDirectory(tab);
 			try
 			{
-				foreach (string file in Directory.GetFiles(Path.Combine(ProjectRoot(), "Assets", "StreamingAssets", "tab"), "*.dat"))
+				foreach (string file in Directory.GetFiles(Path.Combine(GameScene.Root, "Assets", "StreamingAssets", "tab"), "*.dat"))
 				{
 					File.Copy(file, Path.Combine(tab, Path.GetFileName(file)));
 				}

@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Game state is static (PlayerData.Me, the tables, the panels' Me, the working directory): tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The project root as working directory, a fresh save folder and a fresh PlayerData; Boot also
+	/// builds the main scene as the player does. Dispose puts the working directory and save folder back.
+	/// </summary>
+	public sealed class GameScene : IDisposable
+	{
+		public static readonly string Root = FindRoot();
+		readonly string cwd = Directory.GetCurrentDirectory();
+		readonly string saves = Host.PersistentDataPath;
+		public readonly string SaveDir = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
+
+		public GameScene()
+		{
+			Directory.SetCurrentDirectory(Root);
+			Host.PersistentDataPath = SaveDir;
+			typeof(PlayerData).GetField("ms_me", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		}
+
+		public static GameScene Boot(float seconds = 0.5f)
+		{
+			GameScene scene = new GameScene();
+			Player.Scene.Build();
+			Host.Run(seconds);
+			return scene;
+		}
+
+		static string FindRoot()
+		{
+			DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
+			while (!File.Exists(Path.Combine(dir.FullName, "src", "Game.csproj")))
+			{
+				dir = dir.Parent;
+			}
+			return dir.FullName;
+		}
+
+		public void Dispose()
+		{
+			Directory.SetCurrentDirectory(cwd);
+			Host.PersistentDataPath = saves;
+			if (Directory.Exists(SaveDir))
+			{
+				Directory.Delete(SaveDir, true);
+			}
+		}
+	}
+}
