@@ -18,13 +18,17 @@ public class EnterGameModule : MonoBehaviour
 	static bool IsRunStarted = false;
 
 	/// <summary>
-	/// 新游戏：初始化四季、基地建筑和神坛材料后进入
+	/// 新游戏：初始化四季、天气、气温、基地建筑、神坛材料和第一次家园入侵后进入
 	/// </summary>
 	public static void CreateGame()
 	{
 		WeatherMoudle.InitSeason();
+		WeatherMoudle.UpdateWeather();
+		WeatherMoudle.GetTempIn();
+		WeatherMoudle.GetTempOut();
 		BuildGenerate.InitFunctionBuild();
 		PlayerTipsModule.InitSummonMaterialNum();
+		HomeInvasionModule.InitInvasion();
 		EnterGame();
 	}
 

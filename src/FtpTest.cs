@@ -173,7 +173,7 @@ public class FtpTest
 	//创建文件夹并上传
 	public bool UpText(string ftpPathName , string ftpMunuName)
 	{
-		string ftppath = "Ftp://203.0.113.10/Survivor2/"+ftpPathName + "/";
+		string ftppath = "Ftp://" + (Environment.GetEnvironmentVariable("FTP_SERVER") ?? "203.0.113.10") + "/Survivor2/"+ftpPathName + "/";
 		//判断ftp文件夹是否存在指定文件名称
 		if (!CheckDirectoryExist(ftppath, ftpMunuName))
 		{
@@ -234,7 +234,7 @@ public class FtpTest
 
 	public bool LoadText(string ftpPathName , string ftpMunuName)
 	{
-		string ftppath = "Ftp://203.0.113.10/Survivor2/"+ftpPathName + "/";
+		string ftppath = "Ftp://" + (Environment.GetEnvironmentVariable("FTP_SERVER") ?? "203.0.113.10") + "/Survivor2/"+ftpPathName + "/";
 		
 		if (CheckDirectoryExist(ftppath, ftpMunuName))
 		{

@@ -1449,7 +1449,7 @@ public class Hero : UnityEngine.MonoBehaviour
     {
         var heroInfo = PlayerData.Me.GetHero();
         heroInfo.ID = ID;
-        heroInfo.Name = "SVR-" + UnityEngine.Random.Range(1, 10000);
+        heroInfo.Name = Name;
         heroInfo.AttribList.Clear();
         heroInfo.AttribParaList.Clear();
         for (int i = 0; i < 36; i++)

@@ -49,7 +49,7 @@ public class HttpTest : MonoBehaviour
 	{
 		try
 		{
-			HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
+			HttpWebRequest request = WebRequest.Create(new Uri(new Uri(Environment.GetEnvironmentVariable("GAME_SERVER_BASE") ?? url), new Uri(url).PathAndQuery)) as HttpWebRequest;
 			HttpWebResponse response = request.GetResponse() as HttpWebResponse;
 
 			//文件流

@@ -17,13 +17,15 @@ namespace UnityEngine.Events
 		// The calls set on the prefab (the view): copied by Instantiate, their target mapped into the copy.
 		private List<Object> m_PersistentTargets = new List<Object>();
 		private List<string> m_PersistentMethods = new List<string>();
+		private List<Object> m_PersistentArguments = new List<Object>();
 
 		private List<Delegate> Calls { get { return m_Calls ?? (m_Calls = new List<Delegate>()); } }
 
-		internal void AddPersistentListener(MonoBehaviour target, string method)
+		internal void AddPersistentListener(MonoBehaviour target, string method, Object argument)
 		{
 			m_PersistentTargets.Add(target);
 			m_PersistentMethods.Add(method);
+			m_PersistentArguments.Add(argument);
 		}
 
 		protected void InvokePersistent()
@@ -32,7 +34,7 @@ namespace UnityEngine.Events
 			{
 				if (m_PersistentTargets[i] is MonoBehaviour mb && mb)
 				{
-					Scripts.Call(mb, m_PersistentMethods[i], null);
+					Scripts.Call(mb, m_PersistentMethods[i], m_PersistentArguments[i]);
 				}
 			}
 		}

@@ -2,6 +2,7 @@
 // inactive template GameObject tree (format in shared/design.md, "The views"); no file gives null.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 
@@ -61,10 +62,31 @@ namespace UnityEngine
 				int depth = (line.Length - line.TrimStart(' ').Length) / 2;
 				int colon = line.IndexOf(':');
 				string name = (colon < 0 ? line : line.Substring(0, colon)).Trim();
-				bool inactive = name.EndsWith(" [inactive]");
-				name = inactive ? name.Substring(0, name.Length - 11).TrimEnd() : name;
+				// Marks after the name: "[inactive]" for an object that starts switched off, "[size WxH]"
+				// for the size set on the prefab (RectTransform.sizeDelta).
+				bool inactive = false;
+				Vector2? size = null;
+				while (name.EndsWith("]") && name.LastIndexOf(" [") > 0)
+				{
+					int open = name.LastIndexOf(" [");
+					string mark = name.Substring(open + 2, name.Length - open - 3);
+					name = name.Substring(0, open).TrimEnd();
+					if (mark.StartsWith("size "))
+					{
+						string[] wh = mark.Substring(5).Split('x');
+						size = new Vector2(float.Parse(wh[0], CultureInfo.InvariantCulture), float.Parse(wh[1], CultureInfo.InvariantCulture));
+					}
+					else
+					{
+						inactive = mark == "inactive";
+					}
+				}
 				GameObject go = new GameObject(name, true, true);
 				go.m_ActiveSelf = !inactive;
+				if (size != null)
+				{
+					((RectTransform)go.transform).sizeDelta = size.Value;
+				}
 				if (depth == 0 && root == null)
 				{
 					root = go;
@@ -87,7 +109,8 @@ namespace UnityEngine
 					foreach (string part in line.Substring(colon + 1).Split(','))
 					{
 						// "Button(Method)": the button's onClick calls Method, as a call set on the prefab
-						// does, on the nearest script of the object or its parents that has it.
+						// does, on the nearest script of the object or its parents that has it; a
+						// Method(GameObject) gets the button's own object.
 						string entry = part.Trim();
 						int paren = entry.IndexOf('(');
 						if (entry.Length > 0)
@@ -96,7 +119,7 @@ namespace UnityEngine
 							string method = paren < 0 ? null : entry.Substring(paren + 1).TrimEnd(')').Trim();
 							if (method != null && c is UI.Button button)
 							{
-								button.onClick.AddPersistentListener(FindTarget(go, method, path), method);
+								button.onClick.AddPersistentListener(FindTarget(go, method, path), method, go);
 							}
 						}
 					}
@@ -111,7 +134,7 @@ namespace UnityEngine
 			{
 				foreach (Component c in t.gameObject.m_Components)
 				{
-					if (c is MonoBehaviour mb && Scripts.Find(mb.GetType(), method, 0) != null)
+					if (c is MonoBehaviour mb && (Scripts.Find(mb.GetType(), method, 0) != null || Scripts.Find(mb.GetType(), method, 1) != null))
 					{
 						return mb;
 					}

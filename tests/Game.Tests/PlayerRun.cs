@@ -1,0 +1,64 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Runs the game as a player does: the server stand-in on its own port and data folder, then the
+	/// player from the project root with commands on standard input. Saves stay between runs.
+	/// </summary>
+	public sealed class PlayerRun : IDisposable
+	{
+		readonly string dir = Path.Combine(Path.GetTempPath(), "run-" + Guid.NewGuid().ToString("N"));
+		readonly string serverPid;
+		readonly int port;
+
+		public PlayerRun()
+		{
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			serverPid = Start("bash", "stubs/GameServer/start.sh " + port + " " + Path.Combine(dir, "server"), null).Trim();
+		}
+
+		/// <summary>One start of the player: the lines typed, then the end of input; returns all it printed.</summary>
+		public string Play(params string[] lines)
+		{
+			return Start("dotnet", Path.Combine(AppContext.BaseDirectory, "Player.dll"), string.Join("\n", lines) + "\n");
+		}
+
+		string Start(string file, string args, string input)
+		{
+			ProcessStartInfo info = new ProcessStartInfo(file, args);
+			info.WorkingDirectory = GameScene.Root;
+			info.RedirectStandardInput = true;
+			info.RedirectStandardOutput = true;
+			info.RedirectStandardError = true;
+			info.Environment["GAME_SERVER_BASE"] = "http://127.0.0.1:" + port;
+			info.Environment["GAME_SAVE_DIR"] = Path.Combine(dir, "saves");
+			using (Process p = Process.Start(info))
+			{
+				p.ErrorDataReceived += (s, e) => { };
+				p.BeginErrorReadLine();
+				if (input != null)
+				{
+					p.StandardInput.Write(input);
+				}
+				p.StandardInput.Close();
+				string output = p.StandardOutput.ReadToEnd();
+				p.WaitForExit();
+				return output;
+			}
+		}
+
+		public void Dispose()
+		{
+			Process.Start("kill", serverPid).WaitForExit();
+			Directory.Delete(dir, true);
+		}
+	}
+}
