@@ -17,6 +17,11 @@ namespace Player
 				Console.Error.WriteLine("Run from the project's root (Assets/Resources/UIPanel and the packed tables in Assets/StreamingAssets/tab).");
 				return 1;
 			}
+			// FtpTest names a fixed address; unless FTP_SERVER says otherwise, it goes to this machine.
+			if (Environment.GetEnvironmentVariable("FTP_SERVER") == null)
+			{
+				Environment.SetEnvironmentVariable("FTP_SERVER", "127.0.0.1:2121");
+			}
 			Scene.Build();
 			Commands commands = new Commands();
 			Console.WriteLine(commands.Run("screen"));

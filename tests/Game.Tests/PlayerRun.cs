@@ -31,6 +31,12 @@ namespace Game.Tests
 			return Start("dotnet", Path.Combine(AppContext.BaseDirectory, "Player.dll"), string.Join("\n", lines) + "\n");
 		}
 
+		/// <summary>The screens printed: the first at start, then one after each command.</summary>
+		public static string[] Screens(string output)
+		{
+			return output.Split("\n\n");
+		}
+
 		string Start(string file, string args, string input)
 		{
 			ProcessStartInfo info = new ProcessStartInfo(file, args);
