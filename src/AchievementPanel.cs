@@ -90,7 +90,7 @@ public class AchievementPanel : MonoBehaviour
 		Button TipsBtn = item.Find("Tips").GetComponent<Button>();
 		// State 1 is under way, 2 is done with the reward waiting, 3 is claimed.
 		GetBtn.gameObject.SetActive(State == 2);
-		GetBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetDesc("领取#領取");
+		GetBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(2001);
 		item.Find("Finish").gameObject.SetActive(State == 3);
 		TipsBtn.gameObject.SetActive(State == 1);
 		GetBtn.onClick.AddListener(delegate { OnClickGet(TaskID); });

@@ -62,7 +62,7 @@ public class AltarsPanel : MonoBehaviour
 		}
 		else if (hero.MoveState.StartPlaceID == -10)
 		{
-			TrueBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetDesc("召唤#召喚");
+			TrueBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(2002);
 		}
 		else
 		{

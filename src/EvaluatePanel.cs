@@ -11,7 +11,7 @@ public class EvaluatePanel : MonoBehaviour
 		Button TrueBtn = transform.Find("True").GetComponent<Button>();
 		Button FalseBtn = transform.Find("False").GetComponent<Button>();
 		transform.Find("Title").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(689);
-		transform.Find("Desc").GetComponent<Text>().text = DescFormat.GetDesc("喜欢这款游戏吗？去商店给我们评价吧！#喜歡這款遊戲嗎？去商店給我們評價吧！");
+		transform.Find("Desc").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(2003);
 		TrueBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(167);
 		FalseBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(112);
 		TrueBtn.onClick.AddListener(OnClickTrue);

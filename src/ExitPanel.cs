@@ -17,7 +17,7 @@ public class ExitPanel : MonoBehaviour
 
 	void Start()
 	{
-		transform.Find("Desc").GetComponent<Text>().text = DescFormat.GetDesc("是否离开这里，前往世界地图？#是否離開這裡，前往世界地圖？");
+		transform.Find("Desc").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(2004);
 		TrueBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(167);
 		FalseBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(112);
 		TrueBtn.onClick.AddListener(OnClickTrue);

@@ -12,7 +12,7 @@ public class GoToLostLandPanel : MonoBehaviour
 		Button TrueBtn = transform.Find("True").GetComponent<Button>();
 		Button FalseBtn = transform.Find("False").GetComponent<Button>();
 		transform.Find("Title").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(689);
-		transform.Find("Desc").GetComponent<Text>().text = DescFormat.GetDesc("是否前往迷失之地？#是否前往迷失之地？");
+		transform.Find("Desc").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(2005);
 		TrueBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(167);
 		FalseBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(112);
 		TrueBtn.onClick.AddListener(OnClickTrue);

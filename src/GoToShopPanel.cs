@@ -11,7 +11,7 @@ public class GoToShopPanel : MonoBehaviour
 		Button TrueBtn = transform.Find("True").GetComponent<Button>();
 		Button FalseBtn = transform.Find("False").GetComponent<Button>();
 		transform.Find("Title").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(689);
-		transform.Find("Desc").GetComponent<Text>().text = DescFormat.GetDesc("钻石不足，是否前往商店？#鑽石不足，是否前往商店？");
+		transform.Find("Desc").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(2006);
 		TrueBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(167);
 		FalseBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(112);
 		TrueBtn.onClick.AddListener(OnClickTrue);

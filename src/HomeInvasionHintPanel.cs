@@ -41,7 +41,7 @@ public class HomeInvasionHintPanel : MonoBehaviour
 	/// </summary>
 	public void Init()
 	{
-		TitleText.text = DescFormat.GetDesc("家园入侵#家園入侵");
+		TitleText.text = DescFormat.GetWorldStockDesc(2007);
 		string desc;
 		if (homeInvasion.InvasionIsHappen)
 		{
@@ -55,13 +55,13 @@ public class HomeInvasionHintPanel : MonoBehaviour
 					MonsterNum++;
 				}
 			}
-			desc = string.Format(DescFormat.GetDesc("入侵者正在攻击家园，剩余{0}只。\n坚守时间：{1}#入侵者正在攻擊家園，剩餘{0}隻。\n堅守時間：{1}"),
+			desc = string.Format(DescFormat.GetWorldStockDesc(2008),
 				MonsterNum, TimeFormat.GetTimeFormat_2(RestTime > 0 ? RestTime : 0, "时分", string.Empty));
 		}
 		else
 		{
 			long NextTime = long.Parse(homeInvasion.NextHappenTime) - PlayerData.Me.GetWorldInfo().TheWorldTimeLong;
-			desc = string.Format(DescFormat.GetDesc("入侵者将在{0}后到达家园。#入侵者將在{0}後到達家園。"),
+			desc = string.Format(DescFormat.GetWorldStockDesc(2009),
 				TimeFormat.GetTimeFormat_2(NextTime > 0 ? NextTime : 0, "时分", string.Empty));
 		}
 		DescText.text = desc;
@@ -74,16 +74,16 @@ public class HomeInvasionHintPanel : MonoBehaviour
 	/// </summary>
 	public void InitFail()
 	{
-		TitleText.text = DescFormat.GetDesc("家园失守#家園失守");
-		DescText.text = DescFormat.GetDesc("入侵者抢走了：#入侵者搶走了：") + "\n" + HomeInvasionModule.PropLoss(0f);
+		TitleText.text = DescFormat.GetWorldStockDesc(2010);
+		DescText.text = DescFormat.GetWorldStockDesc(2011) + "\n" + HomeInvasionModule.PropLoss(0f);
 		TrueBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(111);
 		LookBtn.gameObject.SetActive(false);
 	}
 
 	public void InitWin()
 	{
-		TitleText.text = DescFormat.GetDesc("守卫成功#守衛成功");
-		DescText.text = DescFormat.GetDesc("入侵者已被全部击退。#入侵者已被全部擊退。");
+		TitleText.text = DescFormat.GetWorldStockDesc(2012);
+		DescText.text = DescFormat.GetWorldStockDesc(2013);
 		TrueBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(111);
 		LookBtn.gameObject.SetActive(false);
 	}

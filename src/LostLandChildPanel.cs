@@ -104,7 +104,7 @@ public class LostLandChildPanel : MonoBehaviour
 		CSV.lostland_skill_def def = CSV.lostland_skill_def.Get(SkillID);
 		if (!IsUnLock(def))
 		{
-			GameHintPanel.Me.InitSuspension(DescFormat.GetDesc("击败迷失之地的首领后解锁#擊敗迷失之地的首領後解鎖"));
+			GameHintPanel.Me.InitSuspension(DescFormat.GetWorldStockDesc(2014));
 			return;
 		}
 		LoadPanel.AddPanel("LostLandSkillPanel");

@@ -11,7 +11,7 @@ public class MemoryWarningPanel : MonoBehaviour
 	{
 		Button TrueBtn = transform.Find("True").GetComponent<Button>();
 		transform.Find("Title").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(689);
-		transform.Find("Desc").GetComponent<Text>().text = DescFormat.GetDesc("设备内存不足，请关闭其他应用后继续游戏。#設備內存不足，請關閉其他應用後繼續遊戲。");
+		transform.Find("Desc").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(2015);
 		TrueBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(111);
 		TrueBtn.onClick.AddListener(OnClose);
 	}

@@ -10,7 +10,7 @@ public class ObsessHintPanel : MonoBehaviour
 	{
 		Button TrueBtn = transform.Find("True").GetComponent<Button>();
 		transform.Find("Title").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(689);
-		transform.Find("Desc").GetComponent<Text>().text = DescFormat.GetDesc("根据防沉迷规定，您当前无法继续游戏，请合理安排游戏时间。#根據防沉迷規定，您當前無法繼續遊戲，請合理安排遊戲時間。");
+		transform.Find("Desc").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(2016);
 		TrueBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(111);
 		TrueBtn.onClick.AddListener(OnClickTrue);
 	}

@@ -24,13 +24,13 @@ public class OpenDoorPanel : MonoBehaviour
 	{
 		if (ThisExplorationSchedule.IsOpenLockDoor)
 		{
-			transform.Find("Desc").GetComponent<Text>().text = DescFormat.GetDesc("大门已经打开。#大門已經打開。");
+			transform.Find("Desc").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(2017);
 			TrueBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(111);
 		}
 		else
 		{
-			transform.Find("Desc").GetComponent<Text>().text = DescFormat.GetDesc("推开大门，进入神秘要塞。#推開大門，進入神秘要塞。");
-			TrueBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetDesc("打开#打開");
+			transform.Find("Desc").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(2018);
+			TrueBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(2019);
 		}
 	}
 

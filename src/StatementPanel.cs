@@ -13,10 +13,8 @@ public class StatementPanel : MonoBehaviour
 
 	void Start()
 	{
-		transform.Find("Title").GetComponent<Text>().text = DescFormat.GetDesc("健康游戏忠告#健康遊戲忠告");
-		transform.Find("Desc").GetComponent<Text>().text = DescFormat.GetDesc(
-			"抵制不良游戏，拒绝盗版游戏。\n注意自我保护，谨防受骗上当。\n适度游戏益脑，沉迷游戏伤身。\n合理安排时间，享受健康生活。#" +
-			"抵制不良遊戲，拒絕盜版遊戲。\n注意自我保護，謹防受騙上當。\n適度遊戲益腦，沉迷遊戲傷身。\n合理安排時間，享受健康生活。");
+		transform.Find("Title").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(2020);
+		transform.Find("Desc").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(2021);
 		ST = Time.time;
 	}
 

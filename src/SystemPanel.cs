@@ -38,8 +38,8 @@ public class SystemPanel : MonoBehaviour
 	void InitText()
 	{
 		transform.Find("Title").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(529);
-		MusicBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetDesc("音乐#音樂");
-		SoundBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetDesc("音效#音效");
+		MusicBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(2022);
+		SoundBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(2023);
 		LanguageBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetDesc("简体中文#繁體中文");
 		MusicBtn.transform.Find("Image").gameObject.SetActive(GSystem.IsOpenMusic);
 		SoundBtn.transform.Find("Image").gameObject.SetActive(GSystem.IsOpenSound);

@@ -28,8 +28,8 @@ public class iCloudUploadPanel : MonoBehaviour
 	void Start()
 	{
 		transform.Find("Title").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(519);
-		UploadBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetDesc("上传存档#上傳存檔");
-		DownBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetDesc("下载存档#下載存檔");
+		UploadBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(2024);
+		DownBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(2025);
 		HintText.text = string.Empty;
 		UploadBtn.onClick.AddListener(OnClickUpload);
 		DownBtn.onClick.AddListener(OnClickDown);
@@ -54,13 +54,13 @@ public class iCloudUploadPanel : MonoBehaviour
 	{
 		UploadBtn.interactable = state;
 		DownBtn.interactable = state;
-		HintText.text = state ? string.Empty : DescFormat.GetDesc("请稍候…#請稍候…");
+		HintText.text = state ? string.Empty : DescFormat.GetWorldStockDesc(2026);
 	}
 
 	public void GetUploadCallBack(bool IsSuc)
 	{
 		SetBtnState(true);
-		HintText.text = IsSuc ? DescFormat.GetDesc("上传成功#上傳成功") : DescFormat.GetDesc("上传失败#上傳失敗");
+		HintText.text = IsSuc ? DescFormat.GetWorldStockDesc(2027) : DescFormat.GetWorldStockDesc(2028);
 	}
 
 	public void DownFileCallBack(bool IsSuc)
@@ -69,11 +69,11 @@ public class iCloudUploadPanel : MonoBehaviour
 		if (IsSuc)
 		{
 			PlayerData.Me.ReLoadFile();
-			HintText.text = DescFormat.GetDesc("下载成功#下載成功");
+			HintText.text = DescFormat.GetWorldStockDesc(2029);
 		}
 		else
 		{
-			HintText.text = DescFormat.GetDesc("下载失败#下載失敗");
+			HintText.text = DescFormat.GetWorldStockDesc(2030);
 		}
 	}
 
