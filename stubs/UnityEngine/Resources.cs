@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's Resources: a view file Assets/Resources/<path>.txt becomes an
 // inactive template GameObject tree (format in shared/design.md, "The views"); no file gives null.
+// Art, sounds and fonts have no files: a blank placeholder stands for each (Placeholder).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -26,16 +27,51 @@ namespace UnityEngine
 		{
 			if (!systemTypeInstance.IsAssignableFrom(typeof(GameObject)))
 			{
-				return null;
+				return path.StartsWith("Music/") || path.StartsWith("Font/") ? Placeholder(path, systemTypeInstance) : null;
 			}
 			GameObject view;
 			if (!s_Loaded.TryGetValue(path, out view) || !view)
 			{
 				string file = Path.Combine(Application.dataPath, "Resources", path + ".txt");
 				view = File.Exists(file) ? Parse(File.ReadAllLines(file), path) : null;
+				if (view == null && (path.StartsWith("ImagePref/") || path.StartsWith("Animation/")))
+				{
+					view = (GameObject)Placeholder(path, typeof(GameObject));
+				}
 				s_Loaded[path] = view;
 			}
 			return view;
+		}
+
+		private static readonly Dictionary<string, Object> s_Placeholders = new Dictionary<string, Object>();
+
+		// The blank stand-in for a missing art prefab, sound or font, named after the last part of its
+		// path: an art prefab is an inactive template carrying a SpriteRenderer with a blank sprite of
+		// that name, as the real prefab's sprite is named after its picture.
+		private static Object Placeholder(string path, Type type)
+		{
+			Object blank;
+			if (!s_Placeholders.TryGetValue(path + "|" + type.Name, out blank))
+			{
+				string name = path.Substring(path.LastIndexOf('/') + 1);
+				if (type == typeof(GameObject))
+				{
+					GameObject go = new GameObject(name, false, true);
+					go.m_ActiveSelf = false;
+					go.AddComponent<SpriteRenderer>().sprite = new Sprite { name = name };
+					blank = go;
+				}
+				else
+				{
+					blank = type == typeof(Font) ? new Font() : type == typeof(AudioClip) ? new AudioClip() : null;
+					if (blank != null)
+					{
+						blank.name = name;
+					}
+				}
+				s_Placeholders[path + "|" + type.Name] = blank;
+			}
+			return blank;
 		}
 
 		public static AsyncOperation UnloadUnusedAssets()
@@ -46,6 +82,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			s_Loaded.Clear();
+			s_Placeholders.Clear();
 		}
 
 		private static GameObject Parse(string[] lines, string path)
@@ -110,7 +147,8 @@ namespace UnityEngine
 					{
 						// "Button(Method)": the button's onClick calls Method, as a call set on the prefab
 						// does, on the nearest script of the object or its parents that has it; a
-						// Method(GameObject) gets the button's own object.
+						// Method(GameObject) gets the button's own object. "Image(ImagePref/...)": the
+						// picture set on the prefab, the sprite of that art prefab.
 						string entry = part.Trim();
 						int paren = entry.IndexOf('(');
 						if (entry.Length > 0)
@@ -120,6 +158,10 @@ namespace UnityEngine
 							if (method != null && c is UI.Button button)
 							{
 								button.onClick.AddPersistentListener(FindTarget(go, method, path), method, go);
+							}
+							else if (method != null && c is UI.Image image)
+							{
+								image.sprite = Load<GameObject>(method).GetComponent<SpriteRenderer>().sprite;
 							}
 						}
 					}
