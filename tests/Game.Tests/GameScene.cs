@@ -35,6 +35,19 @@ namespace Game.Tests
 			return scene;
 		}
 
+		/// <summary>
+		/// A booted scene with a new game on the home screen: hero 1 made and the game created as the
+		/// end of the opening story makes them (StoryPanel: Hero.CreateHero, EnterGameModule.CreateGame).
+		/// </summary>
+		public static GameScene NewGame()
+		{
+			GameScene scene = Boot();
+			Hero.CreateHero(1, "Survivor");
+			EnterGameModule.CreateGame();
+			Host.Run(1f);
+			return scene;
+		}
+
 		static string FindRoot()
 		{
 			DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
