@@ -8,8 +8,8 @@ using UnityEngine.UI;
 namespace Player
 {
 	/// <summary>
-	/// The player's commands, one a line: screen, click PATH, type PATH TEXT, key NAME, wait SECONDS,
-	/// quit. PATH is under Canvas. After each command the frames of Settle seconds run, and the
+	/// The player's commands, one a line: screen, click PATH, type PATH TEXT (an input field's text or
+	/// a slider's value), key NAME, wait SECONDS, quit. PATH is under Canvas. After each command the frames of Settle seconds run, and the
 	/// answer is the screen with the script exceptions of that time.
 	/// </summary>
 	public class Commands
@@ -47,9 +47,15 @@ namespace Player
 					int split = rest.IndexOf(' ');
 					GameObject field = Find(split < 0 ? rest : rest.Substring(0, split), out problem);
 					InputField input = field != null ? field.GetComponent<InputField>() : null;
-					if (field != null && input == null)
+					// A slider takes the value typed, as a drag of its handle leaves it.
+					Slider slider = field != null ? field.GetComponent<Slider>() : null;
+					if (slider != null && split >= 0 && float.TryParse(rest.Substring(split + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out float value))
 					{
-						problem = "no input field at " + rest;
+						slider.value = value;
+					}
+					else if (field != null && input == null)
+					{
+						problem = "no input field or slider (with a number) at " + rest;
 					}
 					else if (input != null)
 					{

@@ -302,7 +302,14 @@ public class MainApp : MonoBehaviour
         LogOutType = type;
     }
 
+    /// <summary>
+    /// The back key of an Android device asks to quit the game.
+    /// </summary>
     private void Update()
     {
+        if (Input.GetKeyUp(KeyCode.Escape))
+        {
+            LoadPanel.AddPanel("QuitPanel");
+        }
     }
 }
