@@ -22,7 +22,7 @@ Store store = Store.Load(app.Configuration["data"] ?? "data");
 JsonSerializerOptions json = new JsonSerializerOptions { IncludeFields = true };
 
 // The channel sign-in tokens that the channel SDKs would confirm: the channel stand-in's one local account.
-Dictionary<string, (string openId, string token)> channels = new Dictionary<string, (string, string)> { ["XM"] = ("mi_local_1", "mi-local-token-1") };
+Dictionary<string, (string openId, string token)> channels = new Dictionary<string, (string, string)> { ["XM"] = ("mi_local_1", "mi-local-token-1"), ["WX"] = ("mi_local_1", "mi-local-token-1") };
 const int BossType = 101, DailyTries = 3, ListLength = 50, ScorePerCurrency = 100;
 int[] tierCurrency = { 1000, 800, 600, 400, 200 };
 // The world bosses (Boss_of_World ids) that take turns, one a week.
@@ -110,6 +110,15 @@ Dictionary<string, Func<JsonNode, object>> user = new Dictionary<string, Func<Js
 				return new { code = 401, msg = "wrong user name, e-mail or password" };
 			}
 		}
+		else if (type == 3)
+		{
+			// A WeChat account, named by its WeChat openid; the WeChat token must be the one the WeChat SDK gave (40014: WeChat's invalid token).
+			if (!channels.TryGetValue("WX", out var wx) || S(j, "openIDWX") != wx.openId || S(j, "accessTokenWX") != wx.token)
+			{
+				return new { code = 40014, msg = "WeChat token refused" };
+			}
+			a = store.accounts.FirstOrDefault(x => x.bindingType == 3 && x.uname == wx.openId) ?? store.Create(wx.openId, null, 3);
+		}
 		else
 		{
 			return new { code = 40014, msg = "this sign-in is not served here" };
@@ -139,10 +148,11 @@ Dictionary<string, Func<JsonNode, object>> user = new Dictionary<string, Func<Js
 	},
 	["/account/ykFindBack/FindPwd"] = j =>
 	{
-		// The new password goes out by mail: the mail is written to the data folder's outbox.
+		// The new password goes out by mail: the mail is written to the data folder's outbox. A
+		// channel account bound to the e-mail gets its first password this way.
 		string email = S(j["bindingMsg"], "email") ?? "";
 		Account a = store.accounts.FirstOrDefault(x => x.email != "" && x.email == email);
-		if (a == null || a.password == null)
+		if (a == null)
 		{
 			return new { code = 10101, desc = "no account with this e-mail" };
 		}
