@@ -22,7 +22,19 @@ namespace Game.Tests
 			probe.Start();
 			port = ((IPEndPoint)probe.LocalEndpoint).Port;
 			probe.Stop();
-			serverPid = Start("bash", "stubs/GameServer/start.sh " + port + " " + Path.Combine(dir, "server"), null).Trim();
+			serverPid = Start("bash", "stubs/GameServer/start.sh " + port + " " + ServerData, null).Trim();
+		}
+
+		/// <summary>The server stand-in's base address, for a test that plays in-process.</summary>
+		public string Server
+		{
+			get { return "http://127.0.0.1:" + port; }
+		}
+
+		/// <summary>The server stand-in's data folder (its accounts and mail outbox).</summary>
+		public string ServerData
+		{
+			get { return Path.Combine(dir, "server"); }
 		}
 
 		/// <summary>One start of the player: the lines typed, then the end of input; returns all it printed.</summary>
