@@ -6,7 +6,7 @@ namespace CSV
 	public enum maps
 	{
 		WorldMap = 100,
-		HomeBuildMap = 101,
-		HomeMap = 1000,
+		HomeBuildMap = 1000,
+		HomeMap = 101,
 	}
 } // namespace CSV
