@@ -41,7 +41,25 @@ namespace Game.Tests
 		/// </summary>
 		public static GameScene NewGame()
 		{
+			return NewGame(false);
+		}
+
+		/// <summary>
+		/// The same, in a game whose opening guide is over (a save past guide step 54): the guide no
+		/// longer takes the home screen's clicks.
+		/// </summary>
+		public static GameScene NewGamePastGuide()
+		{
+			return NewGame(true);
+		}
+
+		static GameScene NewGame(bool pastGuide)
+		{
 			GameScene scene = Boot();
+			if (pastGuide)
+			{
+				PlayerData.Me.GetexplorationSchedule().GuideID = 55;
+			}
 			Hero.CreateHero(1, "Survivor");
 			EnterGameModule.CreateGame();
 			Host.Run(1f);

@@ -17,11 +17,7 @@ namespace Game.Tests
 		// buildings take clicks.
 		static GameScene NewHome(Player.Commands c)
 		{
-			GameScene scene = GameScene.Boot();
-			PlayerData.Me.GetexplorationSchedule().GuideID = 55;
-			Hero.CreateHero(1, "Survivor");
-			EnterGameModule.CreateGame();
-			Host.Run(1f);
+			GameScene scene = GameScene.NewGamePastGuide();
 			Assert.Contains("HomeFunctionPanel\n", c.Run("screen"));
 			return scene;
 		}

@@ -22,12 +22,7 @@ namespace Game.Tests
 		/// </summary>
 		static GameScene PastStartGuide()
 		{
-			GameScene scene = GameScene.Boot();
-			Hero.CreateHero(1, "Survivor");
-			PlayerData.Me.GetexplorationSchedule().GuideID = 55;
-			EnterGameModule.CreateGame();
-			Host.Run(1f);
-			return scene;
+			return GameScene.NewGamePastGuide();
 		}
 
 		// The panel's line and the lines under it.
@@ -180,13 +175,13 @@ namespace Game.Tests
 			using (PastStartGuide())
 			{
 				Player.Commands c = new Player.Commands();
-				Assert.Contains("Desc: \"Leave here for the world map?\"", Shown(c.Run("click HomePanel/FunctionBtn/Export"), "ExitPanel"));
+				Assert.Contains("Desc: \"Leave here for the world map?\"", Shown(c.Run("click HomeFunctionPanel/FunctionBtn/Export"), "ExitPanel"));
 				string screen = c.Run("click ExitPanel/False");
 				Assert.DoesNotContain("\nExitPanel\n", screen);
-				Assert.Contains("\nHomePanel\n", "\n" + screen);
-				Assert.Equal((int)CSV.maps.HomeMap, PlayerData.Me.GetHero().MoveState.MapID);
+				Assert.Contains("\nHomeFunctionPanel\n", "\n" + screen);
+				Assert.Equal((int)CSV.maps.HomeBuildMap, PlayerData.Me.GetHero().MoveState.MapID);
 
-				c.Run("click HomePanel/FunctionBtn/Export");
+				c.Run("click HomeFunctionPanel/FunctionBtn/Export");
 				Assert.DoesNotContain("ExitPanel\n", c.Run("click ExitPanel/True"));
 				Assert.Equal((int)CSV.maps.WorldMap, PlayerData.Me.GetHero().MoveState.MapID);
 			}
