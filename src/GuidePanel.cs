@@ -261,9 +261,9 @@ public class GuidePanel : MonoBehaviour
                 break;
             case 5:
                 //营地
-                if(HomeFunctionPanel.Me != null)
+                if(HomePanel.Me != null)
                 {
-                    pos = HomeFunctionPanel.Me.GetGuidePosition(GuideID);
+                    pos = HomePanel.Me.GetGuidePosition(GuideID);
                 }else
                 {
                     pos = new Vector3(-10000f, -1000f);
