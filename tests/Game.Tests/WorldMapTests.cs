@@ -33,6 +33,51 @@ namespace Game.Tests
 			return rest.Substring(0, System.Math.Min(end, rest.Length));
 		}
 
+		// A first game from the start screen, its opening story, and the guide's first steps: the
+		// bars, the home's exit to the world map, the first chapter's first scene, and the walk there.
+		static readonly string[] GuidedToTheCamp =
+		{
+			"wait 3", "click AndroidLoginPanel/PrivacyUI/True", "wait 2",
+			"type AuthPanel/NameInputField Zhang San", "type AuthPanel/IdNoInputField 110101199001011237", "click AuthPanel/Button",
+			"click StartUIPanel/AgreementUI/True", "click StartUIPanel/StartUI/Start", "click ReadSavePanel/Into", "click SelectPeoplePanel/True",
+			"wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 12", "click StoryPanel/Next",
+			"wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 600",
+			"click HomeGuideHintPanel/True", "wait 1", "click MainPanel/UpLeft/Guide_2", "wait 1", "click MainPanel/UpRight/Guide_3", "wait 1",
+			"click MainPanel/RightDown/Guide_4", "wait 1", "click HomePanel/FunctionBtn/Export", "wait 1", "click ExitPanel/True", "wait 1",
+			"click WorldMapPanel/Fog/1", "wait 1", "click ChapterSceneListPanel/SceneList/Viewport/Content/1001/Button", "wait 1",
+			"click SceneInfoPanel/Button", "wait 5", "quit",
+		};
+
+		static string Line(string screen, string start)
+		{
+			return screen.Split('\n').First(l => l.TrimStart().StartsWith(start)).Trim();
+		}
+
+		[Fact]
+		public void TheGuideLeadsANewGameOutToTheWorldMapAndTheWalkGoesOnAfterAQuit()
+		{
+			using (PlayerRun run = new PlayerRun())
+			{
+				string[] first = PlayerRun.Screens(run.Play(GuidedToTheCamp));
+				int exit = System.Array.IndexOf(GuidedToTheCamp, "click ExitPanel/True") + 1;
+				Assert.Contains("\nWorldMapPanel\n", "\n" + first[exit]);
+				Assert.Contains("Name: \"Wrecked camp\"", Panel(first[exit + 2], "ChapterSceneListPanel"));
+				Assert.Contains("\nScreenPanel\n", first[first.Length - 2]);
+				string time = Line(first[first.Length - 2], "Time:");
+				Assert.Equal("Time: \"00:10\" [button]", time);
+
+				// Continued: still on the way, with the time it had; the rest of the walk (not the
+				// whole 12.5 seconds) brings the hero to the camp, and entering it leaves the map.
+				string[] again = PlayerRun.Screens(run.Play("wait 3", "click StartUIPanel/StartUI/Start", "click ReadSavePanel/SaveFile/1",
+					"click ReadSavePanel/Into", "wait 6", "click SceneInfoPanel/Button"));
+				Assert.Contains("\nScreenPanel\n", again[4]);
+				Assert.Equal(time, Line(again[4], "Time:"));
+				Assert.DoesNotContain("SceneInfoPanel", again[4]);
+				Assert.Contains("Button [button]\n    Text: \"Enter\"", Panel(again[5], "SceneInfoPanel"));
+				Assert.DoesNotContain("WorldMapPanel", again[6]);
+			}
+		}
+
 		static Vector3 Marker()
 		{
 			return WorldMapPanel.Me.transform.Find("Player").localPosition;
