@@ -126,21 +126,27 @@ namespace Game.Tests
 
 				// Bought in the shop: what its purchase grants (PurchaseDropModule).
 				PurchaseDropModule.DropHomeDecorate(1);
-				PurchaseDropModule.DropHomeSkin(2);
+				PurchaseDropModule.DropHomeSkin(26002);
 				c.Run(Items + "1");
 				string applied = c.Run("click HomeAdornmentPanel/Content/Right/Use");
 				Assert.Contains("Decoration applied.", applied);
 				Assert.Contains("Text: \"Take off\"", applied);
+				// The preview steps through the bed's levels up to the decoration's disp_lvl (3).
+				c.Run("click HomeAdornmentPanel/Content/Right/Right");
+				Assert.Contains("Name: \"Bed Lv3\"", c.Run("click HomeAdornmentPanel/Content/Right/Right"));
+				Assert.Contains("Name: \"Bed Lv3\"", c.Run("click HomeAdornmentPanel/Content/Right/Right"));
+				Assert.Contains("Name: \"Bed Lv2\"", c.Run("click HomeAdornmentPanel/Content/Right/Left"));
 				c.Run(Items + "2");
 				Assert.Contains("You do not own this decoration.", c.Run("click HomeAdornmentPanel/Content/Right/Use"));
 				c.Run("click HomeAdornmentPanel/Content/Tips/1");
-				c.Run(Items + "2");
+				c.Run(Items + "26002");
 				Assert.Contains("Home skin applied.", c.Run("click HomeAdornmentPanel/Content/Right/Use"));
 				c.Run("click HomeAdornmentPanel/Content/Ret");
 
 				SaveAndContinue();
 				SkinInfo skins = PlayerData.Me.GetTHisSkinInfo();
-				Assert.Equal((1, 0, 2), (skins.BedSkin, skins.CrystalSkin, skins.HomeSkinID));
+				Assert.Equal((1, 0, 26002), (skins.BedSkin, skins.CrystalSkin, skins.HomeSkinID));
+				Assert.Equal("26002", GameObject.Find("Canvas/HomeFunctionPanel/Image").GetComponent<Image>().sprite.name);
 				Assert.Equal("1000_1", GameObject.Find("Canvas/HomeFunctionPanel/Image/BuildList/0_1000/Image").GetComponent<Image>().sprite.name);
 				c.Run("click MainPanel/HomeAdornment");
 				Assert.Contains("Hint: \"In use\"", c.Run("click HomeAdornmentPanel/Content/Tips/2"));
