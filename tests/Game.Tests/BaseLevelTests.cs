@@ -149,7 +149,7 @@ namespace Game.Tests
 				Assert.Equal("26002", GameObject.Find("Canvas/HomeFunctionPanel/Image").GetComponent<Image>().sprite.name);
 				Assert.Equal("1000_1", GameObject.Find("Canvas/HomeFunctionPanel/Image/BuildList/0_1000/Image").GetComponent<Image>().sprite.name);
 				c.Run("click MainPanel/HomeAdornment");
-				Assert.Contains("Hint: \"In use\"", c.Run("click HomeAdornmentPanel/Content/Tips/2"));
+				Assert.Contains("Hint: \"Worn\"", c.Run("click HomeAdornmentPanel/Content/Tips/2"));
 				Assert.Empty(Host.Errors);
 			}
 		}
