@@ -455,6 +455,7 @@ public class PlayerData
         UserInformation userInformation = this.GSystem.userInformation;
         bool BeStart = this.GSystem.IsStartFromGameCenter;
         string LoginID = this.GSystem.LoginID;
+        bool IsLogin = this.GSystem.IsLogin;
 
         LoadFile();
         // Me is the same shared instance, so this reads back the GSystem that LoadFile just
@@ -464,6 +465,7 @@ public class PlayerData
         this.GSystem.userInformation = userInformation;
         this.GSystem.IsStartFromGameCenter = BeStart;
         this.GSystem.LoginID = LoginID;
+        this.GSystem.IsLogin = IsLogin;
     }
 
     /// <summary>
