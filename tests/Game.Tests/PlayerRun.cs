@@ -37,6 +37,12 @@ namespace Game.Tests
 			get { return Path.Combine(dir, "server"); }
 		}
 
+		/// <summary>The player's save folder (GAME_SAVE_DIR), for a test that plays on it in-process.</summary>
+		public string Saves
+		{
+			get { return Path.Combine(dir, "saves"); }
+		}
+
 		/// <summary>One start of the player: the lines typed, then the end of input; returns all it printed.</summary>
 		public string Play(params string[] lines)
 		{
@@ -57,7 +63,7 @@ namespace Game.Tests
 			info.RedirectStandardOutput = true;
 			info.RedirectStandardError = true;
 			info.Environment["GAME_SERVER_BASE"] = "http://127.0.0.1:" + port;
-			info.Environment["GAME_SAVE_DIR"] = Path.Combine(dir, "saves");
+			info.Environment["GAME_SAVE_DIR"] = Saves;
 			using (Process p = Process.Start(info))
 			{
 				p.ErrorDataReceived += (s, e) => { };

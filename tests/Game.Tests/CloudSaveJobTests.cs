@@ -1,0 +1,251 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Saves leaving the device and coming back: the cloud save at sign-in (AssetSynchronizationPanel,
+	/// DataSynchronizationPanel) against the server stand-in, and the GM and bug panels' FTP transfer
+	/// to the FTP server that .ci/run starts (FTP_SERVER, serving the folder FTP_ROOT). The first game
+	/// is played by the player; the devices that sign in after it run in-process on its save folder.
+	/// </summary>
+	public class CloudSaveJobTests
+	{
+		static readonly string[] SignIn =
+		{
+			"wait 3", "click AndroidLoginPanel/PrivacyUI/True", "wait 2",
+			"type AuthPanel/NameInputField Zhang San", "type AuthPanel/IdNoInputField 110101199001011237", "click AuthPanel/Button",
+			"click StartUIPanel/AgreementUI/True",
+		};
+
+		static string Ftp(params string[] path)
+		{
+			string root = Environment.GetEnvironmentVariable("FTP_ROOT") ?? throw new InvalidOperationException("FTP_ROOT: .ci/run starts the FTP server");
+			return Path.Combine(new[] { root, "Survivor2" }.Concat(path).ToArray());
+		}
+
+		static string Line(string screen, string start)
+		{
+			return screen.Split('\n').First(l => l.TrimStart().StartsWith(start)).Trim();
+		}
+
+		static string Clock(string screen)
+		{
+			return Line(screen, "Day:") + " " + Line(screen, "Time:");
+		}
+
+		// A first game as the README plays it, its clock run for ten minutes, then quit: its day and time.
+		static string PlayAGame(PlayerRun run)
+		{
+			string[] screens = PlayerRun.Screens(run.Play(SignIn.Concat(new[]
+			{
+				"click StartUIPanel/StartUI/Start", "click ReadSavePanel/Into", "click SelectPeoplePanel/True",
+				"wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 12", "click StoryPanel/Next",
+				"wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 3",
+				"click MainPanel/Guide_1", "wait 2", "click MainPanel/UpLeft/Hp", "wait 1", "click MainAttribInfoPanel/Ret",
+				"wait 600", "quit",
+			}).ToArray()));
+			string played = Clock(screens[screens.Length - 2]);
+			Assert.NotEqual("Day: \"Day 0\" Time: \"00:00\" [button]", played);
+			return played;
+		}
+
+		// Another start of the game, in-process, on a copy of a save folder (or a new device's empty one).
+		static GameScene Device(string saves, PlayerRun server)
+		{
+			Environment.SetEnvironmentVariable("GAME_SERVER_BASE", server.Server);
+			GameScene scene = new GameScene();
+			foreach (string file in saves == null ? new string[0] : Directory.GetFiles(saves, "*", SearchOption.AllDirectories))
+			{
+				string to = Path.Combine(scene.SaveDir, Path.GetRelativePath(saves, file));
+				Directory.CreateDirectory(Path.GetDirectoryName(to));
+				File.Copy(file, to);
+			}
+			Player.Scene.Build();
+			Host.Run(0.5f);
+			return scene;
+		}
+
+		static string Run(Player.Commands c, params string[] lines)
+		{
+			string screen = string.Empty;
+			foreach (string line in lines)
+			{
+				screen = c.Run(line);
+				Assert.False(screen.StartsWith("? ") || screen.Contains("\n! "), line + "\n" + screen);
+			}
+			return screen;
+		}
+
+		// Zips and FTP transfers run on a worker thread in real time: frames run until the screen shows their end.
+		static string Until(Player.Commands c, Func<string, bool> done)
+		{
+			Stopwatch wait = Stopwatch.StartNew();
+			string screen = Run(c, "wait 0.2");
+			while (!done(screen) && wait.ElapsedMilliseconds < 30000)
+			{
+				screen = Run(c, "wait 0.2");
+			}
+			return screen;
+		}
+
+		// The zip that StartUIPanel sends up at a sign-in with no cloud save has reached the server.
+		static void UntilUploaded(Player.Commands c, PlayerRun server)
+		{
+			string records = Path.Combine(server.ServerData, "saves");
+			Until(c, s => Directory.Exists(records) && Directory.GetFiles(records, "*.rec", SearchOption.AllDirectories).Length > 0);
+		}
+
+		static string Continue(Player.Commands c)
+		{
+			string slots = Run(c, "click StartUIPanel/StartUI/Start", "click ReadSavePanel/SaveFile/1");
+			Assert.StartsWith("Text: \"Survivor-0,", Line(slots.Substring(slots.IndexOf("\nReadSavePanel\n")), "Text: \""));
+			string screen = Run(c, "click ReadSavePanel/Into", "wait 1");
+			Assert.Contains("\nMainPanel\n", screen);
+			return Clock(screen);
+		}
+
+		[Fact]
+		public void AGameUploadedAtSignInComesDownOnAFreshDeviceAndPlaysOnFromTheSameDay()
+		{
+			using (PlayerRun first = new PlayerRun())
+			using (PlayerRun server = new PlayerRun())
+			{
+				string played = PlayAGame(first);
+				try
+				{
+					// This server holds no save of the account yet: the game on the device goes up at sign-in.
+					using (Device(first.Saves, server))
+					{
+						Player.Commands c = new Player.Commands();
+						Assert.Contains("Desc: \"Sync complete\"", Run(c, "wait 3"));
+						Run(c, "click AssetSynchronizationPanel/FinishUI/True", SignIn[3], SignIn[4], SignIn[5]);
+						UntilUploaded(c, server);
+					}
+					using (Device(null, server))
+					{
+						Player.Commands c = new Player.Commands();
+						string hint = Run(c, SignIn[0], SignIn[1], SignIn[2]);
+						Assert.Contains("Desc: \"This account has a newer save on the server. Download it to this device?\"", hint);
+						string start = Run(c, "click DataSynchronizationPanel/HintUI/True");
+						Assert.Contains("\nStartUIPanel\n", start);
+						// The iCloud copy is offered on iOS only.
+						Assert.DoesNotContain("iCloud", start);
+						Assert.Equal(played, Continue(c));
+					}
+				}
+				finally
+				{
+					Environment.SetEnvironmentVariable("GAME_SERVER_BASE", null);
+				}
+			}
+		}
+
+		[Fact]
+		public void AGmUploadLandsOnTheFtpServerAndAGmDownloadBecomesASlotThatContinues()
+		{
+			string up = Ftp("GM_Up", AndroidJavaObject.LocalUid);
+			string down = Ftp("GM_Down", AndroidJavaObject.LocalUid);
+			using (PlayerRun run = new PlayerRun())
+			{
+				string played = PlayAGame(run);
+				try
+				{
+					using (Device(run.Saves, run))
+					{
+						Player.Commands c = new Player.Commands();
+						Run(c, "wait 3", "click StartUIPanel/StartUI/FunctionBtn/GM", "click GMPanel/1/True");
+						Assert.Contains("Upload the saves on this device?", Run(c, "click GMPanel/2/Up"));
+						Run(c, "click GMPanel/ConfirmUI/True");
+						Assert.Contains("Desc: \"Upload complete\"", Until(c, s => s.Contains("ResultUI")));
+						Assert.True(File.Exists(Path.Combine(up, "PlayerFile.zip")));
+
+						// The slot is deleted; the GM puts the save back in GM_Down and the download returns it.
+						Run(c, "click GMPanel/ResultUI/Button", "click GMPanel/2/Ret", "click StartUIPanel/StartUI/Start", "click ReadSavePanel/SaveFile/1",
+							"click ReadSavePanel/Delete", "click SecondaryConfirmationPanel/True", "click ReadSavePanel/Ret");
+						Directory.CreateDirectory(down);
+						File.Copy(Path.Combine(up, "PlayerFile.zip"), Path.Combine(down, "PlayerFile.zip"));
+						Run(c, "click StartUIPanel/StartUI/FunctionBtn/GM", "click GMPanel/1/True", "click GMPanel/2/Down", "click GMPanel/ConfirmUI/True");
+						Assert.Contains("Desc: \"Download complete\"", Until(c, s => s.Contains("ResultUI")));
+						Run(c, "click GMPanel/ResultUI/Button", "click GMPanel/2/Ret");
+						Assert.Equal(played, Continue(c));
+					}
+				}
+				finally
+				{
+					Environment.SetEnvironmentVariable("GAME_SERVER_BASE", null);
+					Directory.Delete(up, true);
+					Directory.Delete(down, true);
+				}
+			}
+		}
+
+		[Fact]
+		public void ABugReportTakesAnEmailAndLandsOnTheFtpServerWithTheSave()
+		{
+			using (PlayerRun server = new PlayerRun())
+			{
+				try
+				{
+					using (Device(null, server))
+					{
+						Player.Commands c = new Player.Commands();
+						Run(c, SignIn);
+						UntilUploaded(c, server);
+						Run(c, "click StartUIPanel/StartUI/FunctionBtn/Bug", "click BugPanel/Button", "type BugPanel/EMailUI/Path/InputField zhang.example.com",
+							"type BugPanel/EMailUI/Desc/InputField The bed is gone");
+						Assert.Contains("Please enter a valid e-mail address.", Run(c, "click BugPanel/EMailUI/True"));
+						Run(c, "type BugPanel/EMailUI/Path/InputField zhang@example.com", "click BugPanel/EMailUI/True");
+						Assert.Contains("Desc: \"Upload complete\"", Until(c, s => s.Contains("ResultUI")));
+						Assert.Equal("The bed is gone", PlayerData.Me.GetGSystem().BugDesc);
+						using (ZipArchive zip = ZipFile.OpenRead(Ftp("Bug", "zhang@example.com", "PlayerFile.zip")))
+						{
+							Assert.Contains(zip.Entries, e => e.FullName.EndsWith("/FileSave.txt"));
+						}
+					}
+				}
+				finally
+				{
+					Environment.SetEnvironmentVariable("GAME_SERVER_BASE", null);
+					Directory.Delete(Ftp("Bug", "zhang@example.com"), true);
+				}
+			}
+		}
+
+		[Fact]
+		public void WithTheFtpServerDownTheTransfersAnswerThatTheyFailed()
+		{
+			string ftp = Environment.GetEnvironmentVariable("FTP_SERVER");
+			using (PlayerRun server = new PlayerRun())
+			{
+				try
+				{
+					using (Device(null, server))
+					{
+						Player.Commands c = new Player.Commands();
+						Run(c, SignIn);
+						UntilUploaded(c, server);
+						Environment.SetEnvironmentVariable("FTP_SERVER", "127.0.0.1:1");
+						Run(c, "click StartUIPanel/StartUI/FunctionBtn/GM", "click GMPanel/1/True", "click GMPanel/2/Up", "click GMPanel/ConfirmUI/True");
+						Assert.Contains("Desc: \"Upload failed. Please try again later.\"", Until(c, s => s.Contains("ResultUI")));
+						Run(c, "click GMPanel/ResultUI/Button", "click GMPanel/2/Down", "click GMPanel/ConfirmUI/True");
+						Assert.Contains("Desc: \"Download failed. Please try again later.\"", Until(c, s => s.Contains("ResultUI")));
+						Run(c, "click GMPanel/ResultUI/Button", "click GMPanel/2/Ret", "click StartUIPanel/StartUI/FunctionBtn/Bug", "click BugPanel/Button",
+							"type BugPanel/EMailUI/Path/InputField zhang@example.com", "click BugPanel/EMailUI/True");
+						Assert.Contains("Desc: \"Upload failed. Please try again later.\"", Until(c, s => s.Contains("ResultUI")));
+					}
+				}
+				finally
+				{
+					Environment.SetEnvironmentVariable("FTP_SERVER", ftp);
+					Environment.SetEnvironmentVariable("GAME_SERVER_BASE", null);
+				}
+			}
+		}
+	}
+}
