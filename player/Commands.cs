@@ -94,12 +94,28 @@ namespace Player
 			return (problem != null ? "? " + problem + "\n" : string.Empty) + Screen() + Errors();
 		}
 
-		// The active object at PATH under Canvas.
+		// The active object at PATH under Canvas; where siblings share a name (copies of one
+		// template), each is tried in turn.
 		private static GameObject Find(string path, out string problem)
 		{
-			GameObject go = path.Length > 0 ? GameObject.Find("Canvas/" + path.Trim('/')) : null;
-			problem = go == null ? "nothing active at Canvas/" + path : null;
-			return go;
+			GameObject canvas = GameObject.Find("Canvas");
+			Transform t = canvas != null && path.Length > 0 ? Match(canvas.transform, path.Trim('/').Split('/'), 0) : null;
+			problem = t == null ? "nothing active at Canvas/" + path : null;
+			return t != null ? t.gameObject : null;
+		}
+
+		private static Transform Match(Transform t, string[] parts, int i)
+		{
+			for (int c = 0; i < parts.Length && c < t.childCount; c++)
+			{
+				Transform child = t.GetChild(c);
+				Transform found = child.gameObject.activeSelf && child.name == parts[i] ? Match(child, parts, i + 1) : null;
+				if (found != null)
+				{
+					return found;
+				}
+			}
+			return i < parts.Length ? null : t;
 		}
 
 		private static void Call(Action action)

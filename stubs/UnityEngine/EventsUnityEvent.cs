@@ -68,6 +68,7 @@ namespace UnityEngine.Events
 
 		public void Invoke(T0 arg0)
 		{
+			InvokePersistent();
 			foreach (Delegate call in Current())
 			{
 				((UnityAction<T0>)call)(arg0);

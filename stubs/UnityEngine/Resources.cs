@@ -147,7 +147,8 @@ namespace UnityEngine
 					{
 						// "Button(Method)": the button's onClick calls Method, as a call set on the prefab
 						// does, on the nearest script of the object or its parents that has it; a
-						// Method(GameObject) gets the button's own object. "Image(ImagePref/...)": the
+						// Method(GameObject) gets the button's own object. "InputField(Method)": the end
+						// of an edit calls Method, as set on the prefab. "Image(ImagePref/...)": the
 						// picture set on the prefab, the sprite of that art prefab.
 						string entry = part.Trim();
 						int paren = entry.IndexOf('(');
@@ -158,6 +159,10 @@ namespace UnityEngine
 							if (method != null && c is UI.Button button)
 							{
 								button.onClick.AddPersistentListener(FindTarget(go, method, path), method, go);
+							}
+							else if (method != null && c is UI.InputField field)
+							{
+								field.onEndEdit.AddPersistentListener(FindTarget(go, method, path), method, null);
 							}
 							else if (method != null && c is UI.Image image)
 							{
