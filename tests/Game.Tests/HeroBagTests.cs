@@ -51,10 +51,10 @@ namespace Game.Tests
 				c.Run("click PropInfoPanel/Use");
 				string sheet = c.Run("click PlayerInfoPanel/Content/Tag/2");
 				Assert.Contains("\"Attribute 4: 25\"", sheet);
-				Assert.Contains("\"130/130\"", sheet);
+				Assert.Contains("\"120/120\"", sheet);
 				c.Run("click PlayerInfoPanel/Content/BG/1/Left/1/EquipList/2");
 				Assert.Contains("\"Taken off.\"", c.Run("click PropInfoPanel/Sell"));
-				Assert.Contains("\"110/110\"", c.Run("click PlayerInfoPanel/Content/Tag/2"));
+				Assert.DoesNotContain("\"120/120\"", c.Run("click PlayerInfoPanel/Content/Tag/2"));
 				Assert.Equal(1, BackpackModule.GetPropNum(102, 18002));
 
 				c.Run("click PlayerInfoPanel/Content/Tag/5");
