@@ -13,7 +13,7 @@ namespace Game.Tests
 	public sealed class PlayerRun : IDisposable
 	{
 		readonly string dir = Path.Combine(Path.GetTempPath(), "run-" + Guid.NewGuid().ToString("N"));
-		readonly string serverPid;
+		string serverPid;
 		readonly int port;
 
 		public PlayerRun()
@@ -22,7 +22,30 @@ namespace Game.Tests
 			probe.Start();
 			port = ((IPEndPoint)probe.LocalEndpoint).Port;
 			probe.Stop();
+			StartServer();
+		}
+
+		/// <summary>The player's save folder (GAME_SAVE_DIR).</summary>
+		public string Saves
+		{
+			get { return Path.Combine(dir, "saves"); }
+		}
+
+		void StartServer()
+		{
 			serverPid = Start("bash", "stubs/GameServer/start.sh " + port + " " + Path.Combine(dir, "server"), null).Trim();
+		}
+
+		/// <summary>Stops the server stand-in, lets change edit its data folder, and starts it again on the same port.</summary>
+		public void ChangeServer(Action<string> change)
+		{
+			using (Process server = Process.GetProcessById(int.Parse(serverPid)))
+			{
+				server.Kill();
+				server.WaitForExit();
+			}
+			change(Path.Combine(dir, "server"));
+			StartServer();
 		}
 
 		/// <summary>One start of the player: the lines typed, then the end of input; returns all it printed.</summary>
@@ -45,7 +68,7 @@ namespace Game.Tests
 			info.RedirectStandardOutput = true;
 			info.RedirectStandardError = true;
 			info.Environment["GAME_SERVER_BASE"] = "http://127.0.0.1:" + port;
-			info.Environment["GAME_SAVE_DIR"] = Path.Combine(dir, "saves");
+			info.Environment["GAME_SAVE_DIR"] = Saves;
 			using (Process p = Process.Start(info))
 			{
 				p.ErrorDataReceived += (s, e) => { };

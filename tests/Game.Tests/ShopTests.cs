@@ -1,0 +1,114 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The shop, its hint panels, the holiday packs and the start reward, as a player reaches them.</summary>
+	public class ShopTests
+	{
+		const string DiamondGoods = "click ShopPanel/Content/Tips/3";
+		const string Daily = "click ShopPanel/Content/Top/Tips/2";
+		const string BuyGoods = "click ShopPanel/Content/4/Right/Button";
+		const string Confirm = "click ShopPanel/Content/ConfirmedUI/True";
+
+		// A new game on a device where the tutorial was finished before: the guide's Skip leads to the home screen.
+		static Player.Commands Home()
+		{
+			PlayerData.Me.GetGSystem().IsCanPassGuild = true;
+			Hero.CreateHero(1, "Survivor");
+			EnterGameModule.CreateGame();
+			Host.Run(1f);
+			Player.Commands c = new Player.Commands();
+			c.Run("click GuidePanel/Pass");
+			return c;
+		}
+
+		// The part of a screen from the line starting with name to the next panel.
+		static string Panel(string screen, string name)
+		{
+			int start = screen.IndexOf("\n" + name + "\n");
+			start = start < 0 ? (screen.StartsWith(name + "\n") ? 0 : -1) : start + 1;
+			Assert.True(start >= 0, name + " is not on the screen:\n" + screen);
+			int end = screen.IndexOf("\n", start + name.Length + 1);
+			while (end >= 0 && end + 1 < screen.Length && screen[end + 1] == ' ')
+			{
+				end = screen.IndexOf("\n", end + 1);
+			}
+			return end < 0 ? screen.Substring(start) : screen.Substring(start, end - start);
+		}
+
+		static string Property(string screen)
+		{
+			string shop = Panel(screen, "ShopPanel");
+			string[] lines = shop.Split('\n');
+			int gold = Array.FindIndex(lines, l => l.Trim() == "Gold");
+			int diamond = Array.FindIndex(lines, l => l.Trim() == "Diamond");
+			return lines[gold + 1].Trim() + " " + lines[diamond + 1].Trim();
+		}
+
+		[Fact]
+		public void DiamondGoodsArePaidFromTheServerBalanceAndKeptAfterQuitAndContinue()
+		{
+			using (PlayerRun run = new PlayerRun())
+			{
+				using (GameScene.Boot())
+				{
+					PlayerData.Me.GetGSystem().IsCanPassGuild = true;
+					PlayerData.Me.SaveFile();
+					Directory.CreateDirectory(run.Saves);
+					File.Copy(Path.Combine(Host.PersistentDataPath, "FileSave.txt"), Path.Combine(run.Saves, "FileSave.txt"));
+				}
+				string[] first = PlayerRun.Screens(run.Play(
+					"wait 3", "click AndroidLoginPanel/PrivacyUI/True", "wait 2",
+					"type AuthPanel/NameInputField Zhang San", "type AuthPanel/IdNoInputField 110101199001011237", "click AuthPanel/Button",
+					"click StartUIPanel/AgreementUI/True", "click StartUIPanel/StartUI/Start", "click ReadSavePanel/Into",
+					"click SelectPeoplePanel/True", "wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 12",
+					"click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 3",
+					"click GuidePanel/Pass", "click MainPanel/UpLeft/Shop", DiamondGoods, Daily, BuyGoods,
+					"click ShopPanel/Content/Tips/1", "click ShopPanel/Content/10/Right/Button", "click ShopPanel/Content/ConfirmedUI/True", "wait 3", "quit"));
+				// No diamonds on the account yet: the code's own refusal. A pack costs real money: the channel never reports it paid.
+				Assert.Equal("Num: \"0\" Num: \"0\"", Property(first[first.Length - 6]));
+				Assert.Contains("Text: \"Not enough diamonds.\"", Panel(first[first.Length - 6], "GameHintPanel"));
+				Assert.Contains("ConfirmedUI\n      Text: \"12 yuan: buy Starter pack x1?\"", first[first.Length - 4]);
+				string unpaid = Panel(first[first.Length - 2], "ShopPanel");
+				Assert.Contains("Num: \"Purchase limit: 2 left\"", unpaid);
+				Assert.DoesNotContain("ConfirmedUI", unpaid);
+				Assert.DoesNotContain("Berries*5", first[first.Length - 2]);
+
+				run.ChangeServer(data =>
+				{
+					string file = Path.Combine(data, "accounts.json");
+					JsonNode store = JsonNode.Parse(File.ReadAllText(file));
+					store["accounts"][0]["diamonds"] = 300;
+					File.WriteAllText(file, store.ToJsonString());
+				});
+				string[] continued = { "wait 3", "click StartUIPanel/StartUI/Start", "click ReadSavePanel/SaveFile/1", "click ReadSavePanel/Into", "wait 1",
+					"click MainPanel/UpLeft/Shop", DiamondGoods, Daily };
+				string[] second = PlayerRun.Screens(run.Play(continued.Concat(new[]
+				{
+					BuyGoods, Confirm, "wait 1", "click ShopPanel/Content/4/Left/Scroll View/Viewport/Content/26002", BuyGoods, Confirm, "wait 1",
+					"click ShopPanel/Content/Top/Tips/3", "click ShopPanel/Content/4/Left/Scroll View/Viewport/Content/26004", BuyGoods, "quit",
+				}).ToArray()));
+				int bought = second.Length - 11;
+				Assert.Equal("Num: \"0\" Num: \"300\"", Property(second[bought - 1]));
+				Assert.Contains("Text: \"50 diamonds: buy Gold pouch x1?\"", second[bought]);
+				Assert.Equal("Num: \"500\" Num: \"250\"", Property(second[bought + 2]));
+				Assert.Equal("Num: \"500\" Num: \"220\"", Property(second[bought + 6]));
+				Assert.Contains("Text: \"Berries*3\"", Panel(second[bought + 6], "GameHintPanel"));
+				Assert.Contains("Name: \"Treasure chest\"", second[second.Length - 2]);
+				Assert.Contains("Text: \"Not enough diamonds.\"", Panel(second[second.Length - 2], "GameHintPanel"));
+				Assert.Equal("Num: \"500\" Num: \"220\"", Property(second[second.Length - 2]));
+
+				string[] third = PlayerRun.Screens(run.Play(continued.Concat(new[] { "quit" }).ToArray()));
+				string shop = third[third.Length - 2];
+				Assert.Equal("Num: \"500\" Num: \"220\"", Property(shop));
+				Assert.Contains("Name: \"Gold pouch\"", shop);
+				Assert.Contains("Title: \"Purchase limit: 2 left\"", shop);
+			}
+		}
+	}
+}
