@@ -110,5 +110,113 @@ namespace Game.Tests
 				Assert.Contains("Title: \"Purchase limit: 2 left\"", shop);
 			}
 		}
+
+		[Fact]
+		public void GoldPaysForMarketGoodsLicencesAndLooksAndTooLittleIsRefused()
+		{
+			using (GameScene.Boot())
+			{
+				Player.Commands c = Home();
+				c.Run("click MainPanel/UpLeft/Shop");
+				c.Run(DiamondGoods);
+				c.Run("click ShopPanel/Content/Top/Tips/4");
+				Assert.Contains("Text: \"Not enough gold.\"", Panel(c.Run(BuyGoods), "GameHintPanel"));
+				c.Run("click ShopPanel/Content/Tips/2");
+				c.Run(BuyGoods);
+				Assert.Contains("Text: \"Not enough gold.\"", Panel(c.Run("click ShopPanel/Content/BuyAccessUI/True"), "GameHintPanel"));
+
+				PlayerData.Me.GetHero().Gold = 700;
+				c.Run("click ShopPanel/Content/BuyAccessUI/True");
+				Assert.Contains("Hint: \"You hold the licence for this.\"", c.Run("screen"));
+				c.Run(DiamondGoods);
+				c.Run("click ShopPanel/Content/Top/Tips/4");
+				c.Run(BuyGoods);
+				string bought = c.Run(Confirm);
+				Assert.Equal("Num: \"400\" Num: \"0\"", Property(bought));
+				Assert.Contains("Text: \"Berries*3\"", Panel(bought, "GameHintPanel"));
+				Assert.Equal(3, BackpackModule.GetPropNum(100, 1));
+
+				c.Run("click ShopPanel/Content/Tips/4");
+				c.Run("click ShopPanel/Content/Top/Tips/2");
+				c.Run("click ShopPanel/Content/5/Right/GoldBtn");
+				string frame = c.Run("click ShopPanel/Content/OtherWayConfirmedUI/True");
+				Assert.Equal("Num: \"100\" Num: \"0\"", Property(frame));
+				Assert.Contains("GoldBtn [button]\n          Text: \"Owned\"", frame);
+				Assert.Contains(26001, PlayerData.Me.GetThisFileShopInfo().HeadframeList);
+				Assert.Contains("Text: \"Sold out.\"", Panel(c.Run("click ShopPanel/Content/5/Right/GoldBtn"), "GameHintPanel"));
+				Assert.Empty(Host.Errors);
+			}
+		}
+
+		[Fact]
+		public void APacksSurvivorOpensItsIntroductionAndTheHintPanelsShowTheirWords()
+		{
+			using (GameScene.Boot())
+			{
+				Player.Commands c = Home();
+				c.Run("click MainPanel/UpLeft/Shop");
+				c.Run("click ShopPanel/Content/10/Left/Scroll View/Viewport/Content/26002");
+				string intro = Panel(c.Run("click ShopPanel/Content/10/Right/RewardList/Scroll View/Viewport/Content/0"), "ShopIntroductionPanel");
+				Assert.Contains("Title: \"Engineer\"", intro);
+				Assert.Contains("2: \"A builder of machines.\"", intro);
+				Assert.DoesNotContain("\nShopIntroductionPanel\n", c.Run("click ShopIntroductionPanel/Button"));
+
+				// As the token refresh of a payment and a channel's failed payment open them.
+				ServicesDataMethod.Me.SetIsResetToken(true);
+				Assert.Contains("Button [button]\n    Text: \"OK\"", Panel(c.Run("screen"), "BuyShopHintPanel"));
+				Assert.DoesNotContain("\nBuyShopHintPanel\n", c.Run("click BuyShopHintPanel/Button"));
+				LoadPanel.AddPanel("PayStateHintPanel");
+				Assert.StartsWith("PayStateHintPanel [button]\n  Text: \"Paying", Panel(c.Run("screen"), "PayStateHintPanel [button]"));
+				PayStateHintPanel.Me.SetIsPayFail("cancelled");
+				Assert.Contains("Text: \"Payment failed: cancelled\"", Panel(c.Run("screen"), "PayStateHintPanel [button]"));
+				Assert.DoesNotContain("\nPayStateHintPanel", c.Run("click PayStateHintPanel"));
+			}
+		}
+
+		[Fact]
+		public void TheHolidayPacksShowTheirTableAndTheFreeOneIsTakenOncePerSave()
+		{
+			using (GameScene.Boot())
+			{
+				Player.Commands c = Home();
+				string packs = Panel(c.Run("click MainPanel/UpLeft/FeastsGift"), "FeastsGiftPanel");
+				Assert.Contains("Time: \"On all year round\"", packs);
+				Assert.Contains("Name: \"Festival feast\"\n            Price: \"¥0\"", packs);
+				Assert.Contains("Name: \"Festival coat\"\n            Price: \"¥6\"", packs);
+				Assert.Contains("Desc: \"Food for the festival. Free: one for each save.\"", packs);
+				c.Run("click FeastsGiftPanel/Right/Button");
+				string taken = c.Run("click FeastsGiftPanel/ConfirmedUI/True");
+				Assert.Contains("Text: \"Berries*5\"", Panel(taken, "GameHintPanel"));
+				Assert.Contains("Price: \"¥0\"\n            SellOut", Panel(taken, "FeastsGiftPanel"));
+				Assert.Contains("Text: \"Sold out.\"", Panel(c.Run("click FeastsGiftPanel/Right/Button"), "GameHintPanel"));
+				Assert.Equal(5, BackpackModule.GetPropNum(100, 1));
+
+				c.Run("click FeastsGiftPanel/Left/Scroll View/Viewport/Content/26002");
+				string coat = Panel(c.Run("click FeastsGiftPanel/Right/RewardList/Scroll View/Viewport/Content/0"), "ShopIntroductionPanel");
+				Assert.Contains("Title: \"Hunter coat\"", coat);
+				Assert.Empty(Host.Errors);
+			}
+		}
+
+		[Fact]
+		public void TheStartRewardShowsItsPlaceActivityRow()
+		{
+			using (GameScene.Boot())
+			{
+				Player.Commands c = new Player.Commands();
+				// As the start screen opens it (StartUIPanel.ShowStartRewardUI, OnClickStartGameRewardBtn).
+				LoadPanel.AddPanel("StartGameRewardPanel");
+				StartGameRewardPanel.Me.Init(RewardType.BuyFromGameCenter);
+				string reward = Panel(c.Run("screen"), "StartGameRewardPanel");
+				Assert.Contains("Title: \"Game center gift\"", reward);
+				Assert.Contains("Desc2: \"Start the game from the game center each day.\"", reward);
+				Assert.Contains("Image\n        Text: \"200\"\n      Text: \"Gold\"", reward);
+				Assert.Contains("Image\n        Text: \"3\"\n      Text: \"Berries\"", reward);
+				Assert.Contains("Image\n        Text: \"2\"\n      Text: \"Dried fish\"", reward);
+				Assert.Contains("Title: \"Berries\"", Panel(c.Run("click StartGameRewardPanel/Reward/1"), "PropInfoPanel"));
+				Assert.DoesNotContain("\nStartGameRewardPanel\n", c.Run("click StartGameRewardPanel/Ret"));
+				Assert.Empty(Host.Errors);
+			}
+		}
 	}
 }
