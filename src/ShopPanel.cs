@@ -1428,7 +1428,7 @@ public class ShopPanel : MonoBehaviour
                     DropID = CSV.system_first_pay_def.Get(102).drop_id;
                 }
             }
-            else if (ClickTipsType == 5)
+            else if (ClickTipsType == 4)
             {
                 CSV.system_limit_time_content aitem = CSV.system_limit_time_content.Get(ThisFileShopInfo.LimitShopID);
                 DropID = aitem.drop_id;

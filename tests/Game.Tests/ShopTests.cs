@@ -149,6 +149,31 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheLimitedShopIsClosedAtFirstAndOpensWithAnOfferAfterItsCooldown()
+		{
+			using (GameScene.Boot())
+			{
+				Player.Commands c = Home();
+				c.Run("click MainPanel/UpLeft/Shop");
+				string closed = Panel(c.Run("click ShopPanel/Content/Top/Tips/4"), "ShopPanel");
+				Assert.Contains("Time: \"The limited shop opens again in 1日", closed);
+				c.Run("click ShopPanel/Content/Ret");
+
+				// 47 hours of play later (the longest cooldown; the first invasion comes at 48), the hourly check (TimeSchedule) opens it with an offer of system_limit_time_content.
+				PlayerData.Me.GetWorldInfo().TheWorldTimeLong += 47 * 3600;
+				ShopModule.UpdateLimitShop();
+				CSV.system_limit_time_content offer = CSV.system_limit_time_content.Get(PlayerData.Me.GetThisFileShopInfo().LimitShopID);
+				string open = c.Run("screen");
+				Assert.Contains("    LimitShop [button]", Panel(open, "MainPanel"));
+				Assert.Contains("Image\n        Text: \"" + DescFormat.GetDesc(offer.package_name) + "\"", Panel(open, "ShopPanel"));
+				Assert.Contains("Time: \"Offer ends in 0日", open);
+				string detail = offer.goods_type == 1 ? open : c.Run("click ShopPanel/Content/3/Reward/1");
+				Assert.Contains(offer.goods_type == 1 ? "Name: \"Lucky charm\"" : "Title: \"Engineer\"", detail);
+				Assert.Empty(Host.Errors);
+			}
+		}
+
+		[Fact]
 		public void APacksSurvivorOpensItsIntroductionAndTheHintPanelsShowTheirWords()
 		{
 			using (GameScene.Boot())
@@ -161,7 +186,7 @@ namespace Game.Tests
 				Assert.Contains("2: \"A builder of machines.\"", intro);
 				Assert.DoesNotContain("\nShopIntroductionPanel\n", c.Run("click ShopIntroductionPanel/Button"));
 
-				// As the token refresh of a payment and a channel's failed payment open them.
+				// As a payment's token refresh (SetIsResetToken with IsPay) and a channel's failed payment (IAPExample, WXAPI) open them.
 				ServicesDataMethod.Me.SetIsResetToken(true);
 				Assert.Contains("Button [button]\n    Text: \"OK\"", Panel(c.Run("screen"), "BuyShopHintPanel"));
 				Assert.DoesNotContain("\nBuyShopHintPanel\n", c.Run("click BuyShopHintPanel/Button"));
