@@ -41,6 +41,7 @@ namespace Game.Tests
 			return end < 0 ? screen.Substring(start) : screen.Substring(start, end - start);
 		}
 
+		// The shop's gold and diamonds: Num: "gold" Num: "diamonds".
 		static string Property(string screen)
 		{
 			string shop = Panel(screen, "ShopPanel");
@@ -55,6 +56,7 @@ namespace Game.Tests
 		{
 			using (PlayerRun run = new PlayerRun())
 			{
+				// A device where the tutorial was finished before, so the new game's guide offers Skip.
 				using (GameScene.Boot())
 				{
 					PlayerData.Me.GetGSystem().IsCanPassGuild = true;
@@ -79,6 +81,7 @@ namespace Game.Tests
 				Assert.DoesNotContain("ConfirmedUI", unpaid);
 				Assert.DoesNotContain("Berries*5", first[first.Length - 2]);
 
+				// The account's balance on the server stand-in, which the next sign-in takes.
 				run.ChangeServer(data =>
 				{
 					string file = Path.Combine(data, "accounts.json");
