@@ -22,18 +22,19 @@ namespace Game.Tests
 			probe.Start();
 			port = ((IPEndPoint)probe.LocalEndpoint).Port;
 			probe.Stop();
-			StartServer();
+			serverPid = Start("bash", "stubs/GameServer/start.sh " + port + " " + ServerData, null).Trim();
+		}
+
+		/// <summary>The server stand-in's data folder (its accounts and mail outbox).</summary>
+		public string ServerData
+		{
+			get { return Path.Combine(dir, "server"); }
 		}
 
 		/// <summary>The player's save folder (GAME_SAVE_DIR).</summary>
 		public string Saves
 		{
 			get { return Path.Combine(dir, "saves"); }
-		}
-
-		void StartServer()
-		{
-			serverPid = Start("bash", "stubs/GameServer/start.sh " + port + " " + Path.Combine(dir, "server"), null).Trim();
 		}
 
 		/// <summary>Stops the server stand-in, lets change edit its data folder, and starts it again on the same port.</summary>
@@ -44,8 +45,8 @@ namespace Game.Tests
 				server.Kill();
 				server.WaitForExit();
 			}
-			change(Path.Combine(dir, "server"));
-			StartServer();
+			change(ServerData);
+			serverPid = Start("bash", "stubs/GameServer/start.sh " + port + " " + ServerData, null).Trim();
 		}
 
 		/// <summary>One start of the player: the lines typed, then the end of input; returns all it printed.</summary>
