@@ -13,7 +13,7 @@ namespace Game.Tests
 	public sealed class PlayerRun : IDisposable
 	{
 		readonly string dir = Path.Combine(Path.GetTempPath(), "run-" + Guid.NewGuid().ToString("N"));
-		readonly string serverPid;
+		string serverPid;
 		readonly int port;
 
 		public PlayerRun()
@@ -37,10 +37,22 @@ namespace Game.Tests
 			get { return Path.Combine(dir, "server"); }
 		}
 
-		/// <summary>The player's save folder (GAME_SAVE_DIR), for a test that plays on it in-process.</summary>
+		/// <summary>The player's save folder (GAME_SAVE_DIR).</summary>
 		public string Saves
 		{
 			get { return Path.Combine(dir, "saves"); }
+		}
+
+		/// <summary>Stops the server stand-in, lets change edit its data folder, and starts it again on the same port.</summary>
+		public void ChangeServer(Action<string> change)
+		{
+			using (Process server = Process.GetProcessById(int.Parse(serverPid)))
+			{
+				server.Kill();
+				server.WaitForExit();
+			}
+			change(ServerData);
+			serverPid = Start("bash", "stubs/GameServer/start.sh " + port + " " + ServerData, null).Trim();
 		}
 
 		/// <summary>One start of the player: the lines typed, then the end of input; returns all it printed.</summary>
