@@ -8,8 +8,8 @@ using UnityEngine.UI;
 namespace Player
 {
 	/// <summary>
-	/// The player's commands, one a line: screen, click PATH, type PATH TEXT (an input field's text or
-	/// a slider's value), key NAME, wait SECONDS, quit. PATH is under Canvas. After each command the frames of Settle seconds run, and the
+	/// The player's commands, one a line: screen, click PATH, drag PATH to PATH, type PATH TEXT (an input
+	/// field's text or a slider's value), key NAME, wait SECONDS, quit. PATH is under Canvas. After each command the frames of Settle seconds run, and the
 	/// answer is the screen with the script exceptions of that time.
 	/// </summary>
 	public class Commands
@@ -41,6 +41,19 @@ namespace Player
 					if (target != null)
 					{
 						Host.Click(target);
+					}
+					break;
+				case "drag":
+					int to = rest.IndexOf(" to ");
+					GameObject from = Find(to < 0 ? rest : rest.Substring(0, to), out problem);
+					GameObject onto = from != null && to >= 0 ? Find(rest.Substring(to + 4), out problem) : null;
+					if (onto != null)
+					{
+						Host.Drag(from, onto);
+					}
+					else if (problem == null)
+					{
+						problem = "drag PATH to PATH";
 					}
 					break;
 				case "type":
@@ -90,7 +103,7 @@ namespace Player
 					Host.Quit();
 					return Errors();
 				default:
-					problem = "commands: screen, click PATH, type PATH TEXT, key NAME, wait SECONDS, quit";
+					problem = "commands: screen, click PATH, drag PATH to PATH, type PATH TEXT, key NAME, wait SECONDS, quit";
 					break;
 			}
 			if (problem == null)

@@ -175,8 +175,7 @@ public class BridgePanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Removes the current stage's materials; it must run before BridgeLv is raised, but
-    /// UpdateCollectProgress raises the level first, so this reads the next stage's columns.
+    /// Removes the current stage's materials; it must run before BridgeLv is raised.
     /// </summary>
     void DeleteMaterial()
     {
@@ -297,15 +296,15 @@ public class BridgePanel : MonoBehaviour
             if (ProgressTrans.Find("Image").GetComponent<Image>().fillAmount >= 1)
             {
                 IsRepairing = false;
-                // Level goes up before DeleteMaterial, which chooses its stage from this new
-                // level.
+                // The stage's materials go before the level rises, as DeleteMaterial chooses its
+                // stage from the level.
+                DeleteMaterial();
                 ThisExplorationSchedule.BridgeLv++;
                 LvText.text = DescFormat.GetWorldStockDesc(307) + ThisExplorationSchedule.BridgeLv + "/3";
                 // A finished stage clears the dispersal flag and its running time.
                 ThisExplorationSchedule.IsDisperse = false;
                 ThisExplorationSchedule.DisperseContinueTime = 0;
                 ProgressTrans.gameObject.SetActive(false);
-                DeleteMaterial();
                 if (ThisExplorationSchedule.BridgeLv >= ThisExplorationSchedule.MaxBridgeLv)
                 {
                      FinishDescText.text = DescFormat.GetWorldStockDesc(310);

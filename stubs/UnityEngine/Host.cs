@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's host side: what the player and the tests do in the engine's place
-// (reset the world, run frames, click, press keys, pause, quit, list the scene's roots).
+// (reset the world, run frames, click, drag, press keys, pause, quit, list the scene's roots).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -78,6 +78,28 @@ namespace UnityEngine
 			{
 				ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerDownHandler);
 				ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerClickHandler);
+			}
+			catch (Exception e)
+			{
+				World.Report(e);
+			}
+		}
+
+		// A pointer drag from one object onto another: begin, one move by the way between them, end,
+		// each to the object that the drag started on (the nearest one upward that handles a drag).
+		public static void Drag(GameObject source, GameObject target)
+		{
+			Vector3 from = source.transform.position;
+			PointerEventData data = new PointerEventData();
+			data.position = new Vector2(Screen.width / 2f + from.x, Screen.height / 2f + from.y);
+			GameObject handler = ExecuteEvents.GetEventHandler<IDragHandler>(source);
+			try
+			{
+				ExecuteEvents.Execute(handler, data, ExecuteEvents.beginDragHandler);
+				data.delta = target.transform.position - from;
+				data.position += data.delta;
+				ExecuteEvents.Execute(handler, data, ExecuteEvents.dragHandler);
+				ExecuteEvents.Execute(handler, data, ExecuteEvents.endDragHandler);
 			}
 			catch (Exception e)
 			{

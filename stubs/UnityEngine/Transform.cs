@@ -91,6 +91,11 @@ namespace UnityEngine
 			}
 		}
 
+		public Vector3 InverseTransformPoint(Vector3 position)
+		{
+			return Div(position - this.position, lossyScale);
+		}
+
 		public void Rotate(Vector3 eulers)
 		{
 			m_LocalEuler = m_LocalEuler + eulers;

@@ -1,0 +1,137 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The puzzles on the world map: each reached from its map object (the story's flags set as the
+	/// story before it sets them), walked to, refused with a wrong answer, solved with the right one,
+	/// and still solved after a save and a continue.
+	/// </summary>
+	public class PuzzleTests
+	{
+		const int Material = 1;
+
+		static Player.Commands OnTheWorldMap()
+		{
+			Player.Commands c = new Player.Commands();
+			c.Run("click HomeFunctionPanel/FunctionBtn/Export");
+			Assert.Contains("\nWorldMapPanel\n", "\n" + c.Run("click ExitPanel/True"));
+			return c;
+		}
+
+		static string Panel(string screen, string name)
+		{
+			int at = ("\n" + screen).IndexOf("\n" + name + "\n");
+			Assert.True(at >= 0, name + " is not open:\n" + screen);
+			string rest = screen.Substring(at + name.Length + 1);
+			int end = rest.Split('\n').TakeWhile(l => l.Length == 0 || l.StartsWith(" ")).Sum(l => l.Length + 1);
+			return rest.Substring(0, System.Math.Min(end, rest.Length));
+		}
+
+		// The hint that the game's own check answers with.
+		static void Refused(string screen, string words)
+		{
+			Assert.Contains("Text: \"" + words + "\"", Panel(screen, "GameHintPanel"));
+		}
+
+		// A click on the map object, then its button that walks the hero there; the panel that
+		// opens on arrival.
+		static string WalkTo(Player.Commands c, string mapObject, string goButton, int place)
+		{
+			c.Run("click WorldMapPanel/" + mapObject);
+			c.Run("click " + goButton);
+			HeroInfo hero = PlayerData.Me.GetHero();
+			Assert.True(hero.MoveState.IsMoving);
+			for (int i = 0; i < 60 && hero.MoveState.StartPlaceID != place; i++)
+			{
+				c.Run("wait 1");
+			}
+			Assert.Equal(place, hero.MoveState.StartPlaceID);
+			return c.Run("screen");
+		}
+
+		// The game saved, PlayerData dropped, the slot read back and continued; the world map again.
+		static string SaveAndContinue(Player.Commands c)
+		{
+			PlayerData.Me.Save(1);
+			typeof(PlayerData).GetField("ms_me", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			PlayerData.Me.LoadFile();
+			PlayerData.Me.Load(1);
+			EnterGameModule.ContinueGame();
+			Host.Run(1f);
+			return Panel(c.Run("screen"), "WorldMapPanel");
+		}
+
+		[Fact]
+		public void TheNumberBoxOpensWhenEveryRowAndColumnAddsUp()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				Player.Commands c = OnTheWorldMap();
+				ExplorationSchedule es = PlayerData.Me.GetexplorationSchedule();
+				// The three stone desks lit and the hermit beaten: the box shows.
+				es.IsActivateStoneDesk_1 = es.IsActivateStoneDesk_2 = es.IsActivateStoneDesk_3 = true;
+				es.KillBossID.Add(1015);
+				c.Run("screen");
+				Assert.Contains("Text: \"Go\"", Panel(c.Run("click WorldMapPanel/MapElement/Sudoku"), "SudokuPanel"));
+				string box = Panel(WalkTo(c, "MapElement/Sudoku", "SudokuPanel/1/True", -19), "SudokuPanel");
+				Assert.Contains("Text: \"Open the box\"", box);
+				box = Panel(c.Run("click SudokuPanel/1/True"), "SudokuPanel");
+
+				// The sums at the rows' and columns' ends, as shown.
+				int[] hints = Enumerable.Range(1, 6).Select(i => int.Parse(box.Split('\n').First(l => l.Trim().StartsWith(i + ": \"")).Trim().Split('"')[1])).ToArray();
+				Refused(c.Run("click SudokuPanel/2/True"), "The sums do not match. The box stays shut.");
+				Assert.False(es.IsOpenSudoku);
+
+				int[] cycle = { 0, 1, 2, 3, 6, 9, 18, 27 };
+				int[] grid = Solve(hints, cycle);
+				for (int cell = 0; cell < 9; cell++)
+				{
+					for (int n = System.Array.IndexOf(cycle, grid[cell]); n > 0; n--)
+					{
+						c.Run("click SudokuPanel/2/Sudoku/" + (cell + 1));
+					}
+				}
+				Assert.Equal(grid, es.sudokuInfo.SudokuNumList);
+				Assert.Contains("Desc: \"The number box clicks open.", Panel(c.Run("click SudokuPanel/2/True"), "SudokuPanel"));
+				Assert.True(es.IsOpenSudoku);
+				c.Run("click SudokuPanel/3/True");
+
+				// Solved: the box gone from the map, the storm lord there, after a save too.
+				foreach (string map in new[] { Panel(c.Run("screen"), "WorldMapPanel"), SaveAndContinue(c) })
+				{
+					Assert.DoesNotContain("Sudoku", map);
+					Assert.Contains("1016 [button]", map);
+				}
+				Assert.True(PlayerData.Me.GetexplorationSchedule().IsOpenSudoku);
+				Assert.Empty(Host.Errors);
+			}
+		}
+
+		// A grid of the cycle's values whose rows add up to hints 0..2 and columns to 3..5.
+		static int[] Solve(int[] hints, int[] values)
+		{
+			List<int[]>[] rows = new List<int[]>[3];
+			for (int r = 0; r < 3; r++)
+			{
+				rows[r] = (from a in values from b in values from d in values where a + b + d == hints[r] select new[] { a, b, d }).ToList();
+			}
+			foreach (int[] r1 in rows[0])
+			{
+				foreach (int[] r2 in rows[1])
+				{
+					int[] r3 = Enumerable.Range(0, 3).Select(j => hints[3 + j] - r1[j] - r2[j]).ToArray();
+					if (r3.All(v => values.Contains(v)) && r3.Sum() == hints[2])
+					{
+						return r1.Concat(r2).Concat(r3).ToArray();
+					}
+				}
+			}
+			throw new Xunit.Sdk.XunitException("no grid adds up to " + string.Join(",", hints));
+		}
+	}
+}
