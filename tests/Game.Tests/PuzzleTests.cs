@@ -112,6 +112,117 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void TheTornMapIsDraggedTogetherAndGluedAndOpensTheLiftsDoor()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				Player.Commands c = OnTheWorldMap();
+				ExplorationSchedule es = PlayerData.Me.GetexplorationSchedule();
+				// The scene's find opens the hint as SceneMapPanel.OnClickJigsawEntrance does.
+				LoadPanel.AddPanel("IntoJigsawPanel");
+				Assert.Contains("Title: \"Torn map\"", Panel(c.Run("screen"), "IntoJigsawPanel"));
+				string board = Panel(c.Run("click IntoJigsawPanel/Button"), "JigsawPanel");
+				Assert.Contains("Hint: \"<color=#ab0e0e>Glue:0/1</color>\"", board);
+				JigsawInfo jigsaw = es.jigsawInfo;
+				Assert.Equal(17, jigsaw.DebrisList.Count);
+				int[] right = Chapter2SystemModule.GetDebrisArray(jigsaw.MapID);
+				Refused(c.Run("click JigsawPanel/Gluing"), "The pieces do not fit together yet.");
+
+				// A wrong piece on the first slot, then dragged off the board again.
+				int wrong = jigsaw.DebrisList.FindIndex(id => !right.Contains(id));
+				c.Run("drag JigsawPanel/Scroll View/Viewport/Content/" + wrong + " to JigsawPanel/Map/0");
+				Assert.Equal(jigsaw.DebrisList[wrong], jigsaw.JigsawSchedule[0]);
+				Assert.Contains("Hint: \"Placed\"", c.Run("screen"));
+				Refused(c.Run("click JigsawPanel/Gluing"), "The pieces do not fit together yet.");
+				c.Run("drag JigsawPanel/Map/0 to JigsawPanel/Hint");
+				Assert.Equal(0, jigsaw.JigsawSchedule[0]);
+
+				for (int slot = 0; slot < 9; slot++)
+				{
+					c.Run("drag JigsawPanel/Scroll View/Viewport/Content/" + jigsaw.DebrisList.IndexOf(right[slot]) + " to JigsawPanel/Map/" + slot);
+				}
+				Assert.Equal(right, jigsaw.JigsawSchedule);
+				Refused(c.Run("click JigsawPanel/Gluing"), "You need glue to join the pieces.");
+				DropModule.AddDropProp(Material, 24010, 1);
+				Assert.Contains("Desc: \"The map is whole again: it shows the way to the lift.\"", Panel(c.Run("click JigsawPanel/Gluing"), "ShowImageHintPanel"));
+				Assert.True(es.IsFinishJigsaw);
+				Assert.Equal(0, BackpackModule.GetPropNum(Material, 24010));
+				c.Run("click ShowImageHintPanel/True");
+
+				// The lift on the map: its door opened at the end of the walk there.
+				string door = Panel(WalkTo(c, "StrengthenBuild/2", "IntoLockStrengthPanel/True", -21), "OpenDoorPanel");
+				Assert.Contains("Desc: \"Push the gate open and enter the mysterious fortress.\"", door);
+				Assert.Contains("Desc: \"The gate is open.\"", Panel(c.Run("click OpenDoorPanel/True"), "OpenDoorPanel"));
+				Assert.True(es.IsOpenLockDoor);
+				c.Run("click OpenDoorPanel/True");
+				foreach (string map in new[] { Panel(c.Run("screen"), "WorldMapPanel"), SaveAndContinue(c) })
+				{
+					Assert.Contains("StrengthenBuild\n    1 [button]\n    2 [button]\n    4 [button]\n    5 [button]", map);
+				}
+				es = PlayerData.Me.GetexplorationSchedule();
+				Assert.True(es.IsFinishJigsaw && es.IsOpenLockDoor && es.IsUnLockStrength_1);
+				Assert.Empty(Host.Errors);
+			}
+		}
+
+		[Fact]
+		public void TheCodeDoorOpensWithItsEightDigitsAndTheKeyCard()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				Player.Commands c = OnTheWorldMap();
+				ExplorationSchedule es = PlayerData.Me.GetexplorationSchedule();
+				Assert.Contains("Desc: \"A steel door with an eight-digit lock.\"", Panel(c.Run("click WorldMapPanel/MapElement/CodeDoor"), "CodeDoorPanel"));
+				WalkTo(c, "MapElement/CodeDoor", "CodeDoorPanel/1/True", -20);
+				string door = Panel(c.Run("click CodeDoorPanel/1/True"), "CodeDoorPanel");
+				Assert.Contains("Title: \"Enter the code\"", door);
+				Assert.Contains("Hint: \"Key: Key card(0/1)\"", door);
+				List<int> code = es.codeDoorInfo.FixCode;
+				Assert.Equal(8, code.Count);
+				if (code.SequenceEqual(es.codeDoorInfo.InputCode))
+				{
+					c.Run("click CodeDoorPanel/2/Code/7/Add");
+				}
+				Refused(c.Run("click CodeDoorPanel/2/UnLockBtn"), "Wrong code. The lock does not move.");
+
+				// The first digit bought with a code scrap, then locked against change.
+				Assert.Contains("Num: \"<color=#ab0e0e>0/1</color>\"", Panel(c.Run("click CodeDoorPanel/2/GetCodeBtn"), "CodeDoorPanel"));
+				Refused(c.Run("click CodeDoorPanel/GetCodeUI/True"), "Not enough materials");
+				c.Run("click CodeDoorPanel/GetCodeUI/Ret");
+				DropModule.AddDropProp(Material, 24007, 1);
+				c.Run("click CodeDoorPanel/2/GetCodeBtn");
+				Assert.Contains("Text: \"<color=#ab0e0e>" + code[0] + "</color>\"", Panel(c.Run("click CodeDoorPanel/GetCodeUI/True"), "CodeDoorPanel"));
+				Assert.Equal(0, BackpackModule.GetPropNum(Material, 24007));
+				Refused(c.Run("click CodeDoorPanel/2/Code/0/Add"), "This digit is already known.");
+
+				// The rest typed in digit by digit (the door's hint shows them as pictures).
+				for (int i = 1; i < 8; i++)
+				{
+					string button = code[i] >= es.codeDoorInfo.InputCode[i] ? "Add" : "Delete";
+					while (es.codeDoorInfo.InputCode[i] != code[i])
+					{
+						c.Run("click CodeDoorPanel/2/Code/" + i + "/" + button);
+					}
+				}
+				Assert.Contains("Text: \"" + code[7] + "\"", Panel(c.Run("screen"), "CodeDoorPanel"));
+				Refused(c.Run("click CodeDoorPanel/2/UnLockBtn"), "Not enough materials");
+				DropModule.AddDropProp(Material, 24008, 1);
+				Assert.Contains("Desc: \"The lock clicks and the door swings open.\"", Panel(c.Run("click CodeDoorPanel/2/UnLockBtn"), "CodeDoorPanel"));
+				Assert.True(es.IsOpenCodeDoor && es.IsUnLockStrength_2);
+				Assert.Equal(0, BackpackModule.GetPropNum(Material, 24008));
+				c.Run("click CodeDoorPanel/3/True");
+
+				// The warden stands behind the open door, after a save too.
+				foreach (string map in new[] { Panel(c.Run("screen"), "WorldMapPanel"), SaveAndContinue(c) })
+				{
+					Assert.Contains("1012 [button]", map);
+				}
+				Assert.True(PlayerData.Me.GetexplorationSchedule().IsOpenCodeDoor);
+				Assert.Empty(Host.Errors);
+			}
+		}
+
 		// A grid of the cycle's values whose rows add up to hints 0..2 and columns to 3..5.
 		static int[] Solve(int[] hints, int[] values)
 		{
