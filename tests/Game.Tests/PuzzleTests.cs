@@ -38,11 +38,14 @@ namespace Game.Tests
 			Assert.Contains("Text: \"" + words + "\"", Panel(screen, "GameHintPanel"));
 		}
 
-		// A click on the map object, then its button that walks the hero there; the panel that
+		// A click on the map object (unless its panel is open), then its button that walks the hero there; the panel that
 		// opens on arrival.
 		static string WalkTo(Player.Commands c, string mapObject, string goButton, int place)
 		{
-			c.Run("click WorldMapPanel/" + mapObject);
+			if (mapObject != null)
+			{
+				c.Run("click WorldMapPanel/" + mapObject);
+			}
 			c.Run("click " + goButton);
 			HeroInfo hero = PlayerData.Me.GetHero();
 			Assert.True(hero.MoveState.IsMoving);
@@ -221,6 +224,122 @@ namespace Game.Tests
 				Assert.True(PlayerData.Me.GetexplorationSchedule().IsOpenCodeDoor);
 				Assert.Empty(Host.Errors);
 			}
+		}
+
+		[Fact]
+		public void TheTrackerTakesASampleAndTheRedPointsAreLockedWithRedStones()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				Player.Commands c = OnTheWorldMap();
+				ExplorationSchedule es = PlayerData.Me.GetexplorationSchedule();
+				es.IsShowButterfly = true;
+				c.Run("screen");
+				string tracker = Panel(WalkTo(c, "MapElement/PlayTips_1/Butterflies", "TrackerPanel/Button", -1), "TrackerPanel");
+				Assert.Contains("Text: \"Put in a sample\"", tracker);
+				Refused(c.Run("click TrackerPanel/Button"), "You have no sample to put in.");
+				DropModule.AddDropProp(Material, 24004, 1);
+				Assert.Contains("Time: \"Tracking (0日0时59分)\"", Panel(c.Run("click TrackerPanel/Button"), "TrackerPanel"));
+				Assert.Equal(0, BackpackModule.GetPropNum(Material, 24004));
+				// Before its hour is up the tracker only closes.
+				Assert.DoesNotContain("TrackerPanel", c.Run("click TrackerPanel/Button"));
+				PlayerData.Me.GetWorldInfo().TheWorldTimeLong += 3600;
+				tracker = Panel(c.Run("click WorldMapPanel/MapElement/PlayTips_1/Butterflies"), "TrackerPanel");
+				Assert.Contains("Hint: \"Tracking is done.\"", tracker);
+				Assert.Contains("Text: \"View the result\"", tracker);
+				Assert.Contains("Desc: \"The tracker shows where the butterflies gather.\"", Panel(c.Run("click TrackerPanel/Button"), "TrackerPanel"));
+				Assert.True(es.IsViewTrackerResult);
+				c.Run("click TrackerPanel/Ret");
+
+				// The red points show once the lizards have gathered; their clicks are the map's own handlers.
+				WorldMapPanel.Me.OnClickRetPoint_1();
+				c.Run("screen");
+				string energyLock = Panel(WalkTo(c, null, "EnergyLockPanel/Button", -2), "EnergyLockPanel");
+				Assert.Contains("Num: \"<color=#ab0e0e>Red anchor stone: 0/1</color>\"", energyLock);
+				Assert.Contains("Text: \"Lock\"", energyLock);
+				Refused(c.Run("click EnergyLockPanel/Button"), "Not enough materials");
+				Assert.False(es.IsFinishLocking_1);
+				DropModule.AddDropProp(Material, 24005, 2);
+				WorldMapPanel.Me.OnClickRetPoint_1();
+				c.Run("screen");
+				string locked = c.Run("click EnergyLockPanel/Button");
+				Refused(locked, "Energy locked.");
+				Assert.Contains("LockHint: \"This point is locked.\"", Panel(locked, "EnergyLockPanel"));
+				c.Run("click EnergyLockPanel/Ret");
+				WorldMapPanel.Me.OnClickRetPoint_2();
+				c.Run("screen");
+				WalkTo(c, null, "EnergyLockPanel/Button", -3);
+				c.Run("click EnergyLockPanel/Button");
+				c.Run("click EnergyLockPanel/Ret");
+				Assert.True(es.IsFinishLocking_1 && es.IsFinishLocking_2);
+				Assert.Equal(0, BackpackModule.GetPropNum(Material, 24005));
+
+				// Both points locked: the butterflies gather and the giant lizard comes, after a save too.
+				c.Run("wait 2");
+				Assert.True(es.LizardManIsShow);
+				foreach (string map in new[] { Panel(c.Run("screen"), "WorldMapPanel"), SaveAndContinue(c) })
+				{
+					Assert.Contains("1000 [button]", map);
+				}
+				es = PlayerData.Me.GetexplorationSchedule();
+				Assert.True(es.IsViewTrackerResult && es.IsFinishLocking_1 && es.IsFinishLocking_2);
+				Assert.Empty(Host.Errors);
+			}
+		}
+
+		[Fact]
+		public void TheBridgeIsRepairedStageByStageWithEachStagesMaterials()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				Player.Commands c = OnTheWorldMap();
+				ExplorationSchedule es = PlayerData.Me.GetexplorationSchedule();
+				// The giant lizard beaten, and the fog over the gorge driven off for two hours.
+				es.KillBossID.Add(1000);
+				Disperse(es);
+				Assert.DoesNotContain("Altars", Panel(c.Run("screen"), "WorldMapPanel"));
+				string bridge = Panel(WalkTo(c, "MapElement/PlayTips_2/Bridge", "BridgePanel/Button", -5), "BridgePanel");
+				Assert.Contains("Lv: \"Repaired stages: 0/3\"", bridge);
+				Assert.Contains("Name: \"Plank\"\n      Num: \"Have: <color=#ab0e0e>0/2</color>\"", bridge);
+				Refused(c.Run("click BridgePanel/Button"), "Not enough materials for this stage.");
+				c.Run("click BridgePanel/Ret");
+
+				int[][] stages = { new[] { 2, 0 }, new[] { 2, 1 }, new[] { 3, 1 } };
+				for (int stage = 0; stage < 3; stage++)
+				{
+					// Each stage is worked on while the fog is away; a spare plank stays in the bag.
+					Disperse(es);
+					DropModule.AddDropProp(Material, 16001, stages[stage][0] + 1);
+					DropModule.AddDropProp(Material, 20001, stages[stage][1]);
+					c.Run("screen");
+					c.Run("click WorldMapPanel/MapElement/PlayTips_2/Bridge");
+					Assert.Contains("Text: \"Repairing...\"", Panel(c.Run("click BridgePanel/Button"), "BridgePanel"));
+					bridge = Panel(c.Run("wait 6"), "BridgePanel");
+					Assert.Contains("Lv: \"Repaired stages: " + (stage + 1) + "/3\"", bridge);
+					Assert.Contains(stage < 2 ? "This stage is repaired." : "The bridge is whole again.", bridge);
+					Assert.Equal(1, BackpackModule.GetPropNum(Material, 16001));
+					Assert.Equal(0, BackpackModule.GetPropNum(Material, 20001));
+					BackpackModule.DeleteProp(Material, 16001, 1);
+					c.Run("click BridgePanel/Button");
+				}
+
+				// Whole: the fog gone for good, the shell beasts and the altar beyond it, after a save too.
+				foreach (string map in new[] { Panel(c.Run("screen"), "WorldMapPanel"), SaveAndContinue(c) })
+				{
+					Assert.DoesNotContain("IsLandFog", map);
+					Assert.Contains("Bridge [button]", map);
+					Assert.Contains("Altars [button]", map);
+				}
+				Assert.Equal(3, PlayerData.Me.GetexplorationSchedule().BridgeLv);
+				Assert.Empty(Host.Errors);
+			}
+		}
+
+		static void Disperse(ExplorationSchedule es)
+		{
+			es.IsDisperse = true;
+			es.DisperseContinueTime = 2;
+			es.DisperseStartTime = "" + PlayerData.Me.GetWorldInfo().TheWorldTimeLong;
 		}
 
 		// A grid of the cycle's values whose rows add up to hints 0..2 and columns to 3..5.
