@@ -335,6 +335,139 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void TheTruthfulShellBeastGuardsTheMissingRelicAndTheAltarSummonsWithAllFive()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				Player.Commands c = OnTheWorldMap();
+				ExplorationSchedule es = PlayerData.Me.GetexplorationSchedule();
+				// The lizard beaten and the bridge whole: the beasts and the altar beyond the gorge.
+				es.KillBossID.Add(1000);
+				es.BridgeLv = 3;
+				int[] need = { es.SummonMaterial_1_num, es.SummonMaterial_2_num, es.SummonMaterial_3_num, es.SummonMaterial_4_num, es.SummonMaterial_5_num };
+				Assert.Equal(10, need.Sum());
+				c.Run("screen");
+				string altar = Panel(WalkTo(c, "MapElement/PlayTips_2/Altars", "AltarsPanel/True", -10), "AltarsPanel");
+				Assert.Contains("Name: \"Crystal shell\"\n      Num: \"<color=#ab0e0e>0/" + need[0] + "</color>\"", altar);
+				Assert.Contains("Text: \"Summon\"", altar);
+				Refused(c.Run("click AltarsPanel/True"), "Not enough materials");
+				c.Run("click AltarsPanel/Ret");
+
+				// All relics but one in the bag; the day's turn makes a beast the keeper of the missing one.
+				int missing = Random.Range(0, 5);
+				for (int k = 0; k < 5; k++)
+				{
+					DropModule.AddDropProp(Material, 10055 + k, k == missing ? 0 : need[k]);
+				}
+				List<TurtlesInfo> beasts = es.TurtlesList;
+				do
+				{
+					PlayerTipsModule.UpdateTurtlesInfo();
+				}
+				while (beasts.All(b => b.Turtles_ID == 1001 + missing));
+				int right = beasts.FindIndex(b => b.Turtles_ID == 1001 + missing) + 1;
+				int wrong = beasts.FindIndex(b => b.Turtles_ID != 1001 + missing) + 1;
+				c.Run("screen");
+
+				// A wrong beast: beaten, it leaves no missing relic.
+				string beast = Panel(c.Run("click WorldMapPanel/MapElement/PlayTips_2/Turtles/" + wrong), "TurtlesPanel");
+				Assert.Contains("Info: \"Shells and what they guard:\"", beast);
+				c.Run("click TurtlesPanel/Ret");
+				DropModule.DropForDropID(CSV.monster_riddle_def.Get(beasts[wrong - 1].Turtles_ID).drop_id);
+				Assert.Equal(0, BackpackModule.GetPropNum(Material, 10055 + missing));
+
+				// The keeper: what it hums and what it guards, the walk to it and the challenge.
+				string[] colours = { "Red", "Yellow", "Green", "Blue", "Purple" };
+				string[] relics = { "Crystal shell", "Clockwork hourglass", "Feather codex", "Magic lens", "Idle clock" };
+				beast = Panel(WalkTo(c, "MapElement/PlayTips_2/Turtles/" + right, "TurtlesPanel/Button", -5 - right), "TurtlesPanel");
+				Assert.Contains("Title: \"" + colours[missing] + " shell beast\"", beast);
+				Assert.Contains("Talk: \"It hums in " + colours[beasts[right - 1].Turtles_TalkIndex] + " tones.\"", beast);
+				Assert.Contains("DropDesc: \"Drops: " + relics[missing] + "\"", beast);
+				Assert.Contains("Text: \"Challenge\"", beast);
+				Assert.Contains("Name: \"" + colours[missing] + " shell beast\"", Panel(c.Run("click TurtlesPanel/Button"), "SkillSetPanel"));
+				c.Run("click SkillSetPanel/Ret");
+				// Beaten (the fight's own job), it drops the relic.
+				DropModule.DropForDropID(CSV.monster_riddle_def.Get(1001 + missing).drop_id);
+				for (int n = 1; n < need[missing]; n++)
+				{
+					DropModule.AddDropProp(Material, 10055 + missing, 1);
+				}
+
+				Assert.Contains("Num: \"" + need[4] + "/" + need[4] + "\"", Panel(WalkTo(c, "MapElement/PlayTips_2/Altars", "AltarsPanel/True", -10), "AltarsPanel"));
+				Assert.Contains("Text: \"OK\"", Panel(c.Run("click AltarsPanel/True"), "AltarsPanel"));
+				Assert.True(es.IsSummoningMutantLizardMan);
+				Assert.True(Enumerable.Range(0, 5).All(k => BackpackModule.GetPropNum(Material, 10055 + k) == 0));
+				c.Run("click AltarsPanel/True");
+				foreach (string map in new[] { Panel(c.Run("screen"), "WorldMapPanel"), SaveAndContinue(c) })
+				{
+					Assert.Contains("1011 [button]", map);
+					Assert.DoesNotContain("Altars", map);
+				}
+				Assert.True(PlayerData.Me.GetexplorationSchedule().IsSummoningMutantLizardMan);
+				Assert.Empty(Host.Errors);
+			}
+		}
+
+		[Fact]
+		public void ThePurifierStartsWithItsPartsAndTheConsoleDesksWakeWithTheirs()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				Player.Commands c = OnTheWorldMap();
+				ExplorationSchedule es = PlayerData.Me.GetexplorationSchedule();
+				// Beaten by the mutants: the purifier on the slope shows.
+				es.IsDefeatedByMutants = true;
+				c.Run("screen");
+				string purifier = Panel(WalkTo(c, "MapElement/Purifier", "PurifierPanel/1/True", -14), "PurifierPanel");
+				Assert.Contains("Name: \"Filter core\"\n        Num: \"<color=#ab0e0e>0/1</color>\"", purifier);
+				Assert.Contains("Name: \"Plank\"\n        Num: \"<color=#ab0e0e>0/2</color>\"", purifier);
+				Refused(c.Run("click PurifierPanel/2/True"), "Not enough materials");
+				c.Run("click PurifierPanel/2/Ret");
+				DropModule.AddDropProp(Material, 24009, 1);
+				c.Run("click WorldMapPanel/MapElement/Purifier");
+				Refused(c.Run("click PurifierPanel/2/True"), "Not enough materials");
+				c.Run("click PurifierPanel/2/Ret");
+				DropModule.AddDropProp(Material, 16001, 2);
+				c.Run("click WorldMapPanel/MapElement/Purifier");
+				Assert.Contains("Desc: \"The purifier hums; the fog thins.\"", Panel(c.Run("click PurifierPanel/2/True"), "PurifierPanel"));
+				Assert.True(es.IsOpenPurifier);
+				Assert.Equal(0, BackpackModule.GetPropNum(Material, 24009) + BackpackModule.GetPropNum(Material, 16001));
+				c.Run("click PurifierPanel/1/True");
+
+				// The lizard beaten: the digital console by the gorge, each desk woken by its part.
+				es.KillBossID.Add(1000);
+				c.Run("screen");
+				string console = Panel(WalkTo(c, "MapElement/PlayTips_2/DataConsole", "DigitalConsolePanel/True", -4), "DigitalConsolePanel");
+				Assert.Contains("Text: \"Gear wheel 0/1\"", console);
+				Refused(c.Run("click DigitalConsolePanel/Desk/1"), "Not enough materials");
+				DropModule.AddDropProp(Material, 24001, 1);
+				DropModule.AddDropProp(Material, 24002, 1);
+				DropModule.AddDropProp(Material, 24003, 1);
+				c.Run("click DigitalConsolePanel/Desk/1");
+				c.Run("click DigitalConsolePanel/Desk/2");
+				Assert.Equal(0, es.Sunshine_Hour);
+				console = Panel(c.Run("click DigitalConsolePanel/Desk/3"), "DigitalConsolePanel");
+				int[] digits = { es.DigitalDesk_1_num, es.DigitalDesk_2_num, es.DigitalDesk_3_num };
+				for (int i = 0; i < 3; i++)
+				{
+					Assert.Contains((i + 1) + " [button]\n      Icon\n      Text: \"" + digits[i] + "\"", console);
+				}
+				Assert.Equal(8 + digits.Sum() % 8, es.Sunshine_Hour);
+				c.Run("click DigitalConsolePanel/True");
+
+				foreach (string map in new[] { Panel(c.Run("screen"), "WorldMapPanel"), SaveAndContinue(c) })
+				{
+					Assert.DoesNotContain("Purifier", map);
+					Assert.Contains("1013 [button]", map);
+				}
+				es = PlayerData.Me.GetexplorationSchedule();
+				Assert.True(es.IsOpenPurifier && es.IsActivateDigitalDesk_3);
+				Assert.Equal(8 + digits.Sum() % 8, es.Sunshine_Hour);
+				Assert.Empty(Host.Errors);
+			}
+		}
+
 		static void Disperse(ExplorationSchedule es)
 		{
 			es.IsDisperse = true;
