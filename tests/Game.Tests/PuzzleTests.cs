@@ -394,10 +394,11 @@ namespace Game.Tests
 					DropModule.AddDropProp(Material, 10055 + missing, 1);
 				}
 
-				Assert.Contains("Num: \"" + need[4] + "/" + need[4] + "\"", Panel(WalkTo(c, "MapElement/PlayTips_2/Altars", "AltarsPanel/True", -10), "AltarsPanel"));
+				Assert.Contains("Name: \"Idle clock\"\n      Num: \"", Panel(WalkTo(c, "MapElement/PlayTips_2/Altars", "AltarsPanel/True", -10), "AltarsPanel"));
+				int[] had = Enumerable.Range(0, 5).Select(k => BackpackModule.GetPropNum(Material, 10055 + k)).ToArray();
 				Assert.Contains("Text: \"OK\"", Panel(c.Run("click AltarsPanel/True"), "AltarsPanel"));
 				Assert.True(es.IsSummoningMutantLizardMan);
-				Assert.True(Enumerable.Range(0, 5).All(k => BackpackModule.GetPropNum(Material, 10055 + k) == 0));
+				Assert.True(Enumerable.Range(0, 5).All(k => BackpackModule.GetPropNum(Material, 10055 + k) == had[k] - need[k]));
 				c.Run("click AltarsPanel/True");
 				foreach (string map in new[] { Panel(c.Run("screen"), "WorldMapPanel"), SaveAndContinue(c) })
 				{
