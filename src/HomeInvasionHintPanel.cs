@@ -89,16 +89,17 @@ public class HomeInvasionHintPanel : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Guide steps 102 and 112 point at the picture button, 104 at the confirm button.
+	/// Guide step 102 points at the picture button, 104 at the confirm button, and 112 at the
+	/// confirm button of the raid's outcome.
 	/// </summary>
 	public Vector3 GetGuidePosition(int GuideID)
 	{
 		Transform Target = null;
-		if (GuideID == 102 || GuideID == 112)
+		if (GuideID == 102)
 		{
 			Target = LookBtn.transform;
 		}
-		else if (GuideID == 104)
+		else if (GuideID == 104 || GuideID == 112)
 		{
 			Target = TrueBtn.transform;
 		}

@@ -87,6 +87,7 @@ namespace UnityEngine
 
 		// A pointer drag from one object onto another: begin, one move by the way between them, end,
 		// each to the object that the drag started on (the nearest one upward that handles a drag).
+		// With no drag handler there, the pointer is pressed, moved and held over the next frames.
 		public static void Drag(GameObject source, GameObject target)
 		{
 			Vector3 from = source.transform.position;
@@ -95,6 +96,16 @@ namespace UnityEngine
 			GameObject handler = ExecuteEvents.GetEventHandler<IDragHandler>(source);
 			try
 			{
+				if (handler == null)
+				{
+					// A map that follows the pointer: pressed on the first object, held while the
+					// pointer moves onto the second, then released.
+					Input.mousePosition = data.position;
+					ExecuteEvents.ExecuteHierarchy(source, data, ExecuteEvents.pointerDownHandler);
+					Input.mousePosition = data.position + (Vector2)(target.transform.position - from);
+					Input.Hold(KeyCode.Mouse0, 3);
+					return;
+				}
 				ExecuteEvents.Execute(handler, data, ExecuteEvents.beginDragHandler);
 				data.delta = target.transform.position - from;
 				data.position += data.delta;

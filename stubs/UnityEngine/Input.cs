@@ -16,6 +16,7 @@ namespace UnityEngine
 		private static readonly List<KeyCode> s_Down = new List<KeyCode>();
 		private static readonly List<KeyCode> s_Up = new List<KeyCode>();
 		private static readonly List<KeyCode> s_Held = new List<KeyCode>();
+		private static int s_HeldFrames;
 
 		public static Vector3 mousePosition { get; internal set; }
 
@@ -24,9 +25,10 @@ namespace UnityEngine
 			get { return Vector3.zero; }
 		}
 
+		// The device's finger is down while the pointer is held.
 		public static int touchCount
 		{
-			get { return 0; }
+			get { return s_Held.Contains(KeyCode.Mouse0) ? 1 : 0; }
 		}
 
 		public static bool GetKeyUp(KeyCode key)
@@ -42,15 +44,29 @@ namespace UnityEngine
 		// A queued press goes down in the next frame and up in the frame after it.
 		internal static void Press(KeyCode key)
 		{
+			Hold(key, 1);
+		}
+
+		// A queued press that stays held for that many frames before it goes up.
+		internal static void Hold(KeyCode key, int frames)
+		{
 			s_Queued.Add(key);
+			s_HeldFrames = frames;
 		}
 
 		internal static void NextFrame()
 		{
 			s_Down.Clear();
 			s_Up.Clear();
-			s_Up.AddRange(s_Held);
-			s_Held.Clear();
+			if (s_Held.Count > 0 && s_HeldFrames > 1)
+			{
+				s_HeldFrames--;
+			}
+			else
+			{
+				s_Up.AddRange(s_Held);
+				s_Held.Clear();
+			}
 			s_Down.AddRange(s_Queued);
 			s_Held.AddRange(s_Queued);
 			s_Queued.Clear();
@@ -62,6 +78,7 @@ namespace UnityEngine
 			s_Down.Clear();
 			s_Up.Clear();
 			s_Held.Clear();
+			s_HeldFrames = 0;
 			mousePosition = Vector3.zero;
 		}
 	}

@@ -63,5 +63,51 @@ namespace Game.Tests
 				Assert.Empty(Host.Errors);
 			}
 		}
+			// The clicks of one guide step, each after the hand has reached its target.
+		static string Steps(Player.Commands c, params string[] lines)
+		{
+			string screen = null;
+			foreach (string line in lines)
+			{
+				c.Run("wait 1");
+				screen = c.Run(line);
+			}
+			return screen;
+		}
+
+		[Fact]
+		public void TheFirstRaidOnTheYardRunsTheHomeGuideThroughTheTrapsPlacingToItsEnd()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				Player.Commands c = new Player.Commands();
+				c.Run("click HomeFunctionPanel/Image/Function/Defend");
+				c.Run("click IntoHomeInvasionHintPanel/True");
+				PlayerData.Me.GethomeInvasion().NextHappenTime = "" + PlayerData.Me.GetWorldInfo().TheWorldTimeLong;
+				Assert.Contains("Beasts have found your home!", c.Run("wait 2"));
+				Assert.Equal(100, PlayerData.Me.GetexplorationSchedule().GuideID);
+				Assert.Contains("Pass [button]", c.Run("screen"));
+
+				Steps(c, "click HomeGuideHintPanel/True", "click MainPanel/UpRight/HomeInvasion", "click HomeInvasionHintPanel/Look",
+					"click DisplayImagePanel/Ret", "click HomeInvasionHintPanel/True", "drag HomePanel/Image/GuideScope to MainPanel/Guide_103",
+					"click HomeBuildPlacePanel/1/Image", "click HomeBuildPlacePanel/1/BuildList/Tips/3",
+					"click HomeBuildPlacePanel/1/BuildList/Scroll View/Viewport/Content/2200/Image", "click HomePanel/Image/Guide_107");
+				Assert.Equal(110, PlayerData.Me.GetexplorationSchedule().GuideID);
+				Assert.Contains("Here they come!", Steps(c, "click HomeBuildPlacePanel/1/True"));
+				Assert.Equal(2200, Assert.Single(PlayerData.Me.GetDefenseBuildList()).ID);
+				Steps(c, "click HomePanel/Image/InvasionList/0/Image");
+
+				// The trap and the crystal take the raid's time; here the beasts fall at once.
+				foreach (MonsterInfo monster in PlayerData.Me.GetHomeInvasionMonster())
+				{
+					monster.Hp = 0;
+				}
+				Assert.Contains("Home defended", c.Run("wait 1"));
+				Steps(c, "click HomeInvasionHintPanel/True", "click MainPanel/UpRight/HomeInvasion");
+				Assert.Equal(114, PlayerData.Me.GetexplorationSchedule().GuideID);
+				Assert.DoesNotContain("\nGuidePanel\n", c.Run("wait 1"));
+				Assert.Empty(Host.Errors);
+			}
+		}
 	}
 }
