@@ -47,7 +47,7 @@ namespace UnityEngine
 
 		// The blank stand-in for a missing art prefab, sound or font, named after the last part of its
 		// path: an art prefab is an inactive template carrying a SpriteRenderer with a blank sprite of
-		// that name, as the real prefab's sprite is named after its picture.
+		// that name (on a blank texture of no size), as the real prefab's sprite is named after its picture.
 		private static Object Placeholder(string path, Type type)
 		{
 			Object blank;
@@ -58,7 +58,7 @@ namespace UnityEngine
 				{
 					GameObject go = new GameObject(name, false, true);
 					go.m_ActiveSelf = false;
-					go.AddComponent<SpriteRenderer>().sprite = new Sprite { name = name };
+					go.AddComponent<SpriteRenderer>().sprite = new Sprite { name = name, texture = new Texture { name = name } };
 					blank = go;
 				}
 				else
