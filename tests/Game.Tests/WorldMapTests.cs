@@ -24,7 +24,7 @@ namespace Game.Tests
 			return c;
 		}
 
-		static string Panel(string screen, string name)
+		internal static string Panel(string screen, string name)
 		{
 			int at = ("\n" + screen).IndexOf("\n" + name + "\n");
 			Assert.True(at >= 0, name + " is not open:\n" + screen);
