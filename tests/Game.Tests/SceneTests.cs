@@ -67,6 +67,10 @@ namespace Game.Tests
 
 				Assert.Contains("Title: \"Pick berries\"", c.Run(Map + "MonsterList/21001_21001/1/Image"));
 				Assert.Equal(2, BackpackModule.GetPropNum(Food, Berries));
+				// The rest of the bush gathered at once.
+				Assert.Contains("Num: \"Left: 1\"", Panel(c.Run("click OtherEventPanel/AutomaticBattle"), "AutomaticBattlePanel"));
+				Assert.Contains("3: \"Left: 0/2\"", Panel(c.Run("click AutomaticBattlePanel/True"), "OtherEventPanel"));
+				Assert.Equal(4, BackpackModule.GetPropNum(Food, Berries));
 				c.Run("click OtherEventPanel/Ret");
 				Assert.Contains("Text: \"You need an axe in hand to chop.\"", Panel(c.Run(Map + "MonsterList/14_20002/0/Image"), "GameHintPanel"));
 				Assert.DoesNotContain("OtherEventPanel", c.Run("screen"));
@@ -201,6 +205,9 @@ namespace Game.Tests
 				string chop = Panel(c.Run(Map + "MonsterList/14_20002/2/Image"), "OtherEventPanel");
 				Assert.Contains("Title: \"Chop the dead tree\"", chop);
 				Assert.Contains("FightState\n    Text: \"Chopping...\"", chop);
+				// Stopping is offered, and turned down the chopping goes on.
+				Assert.Contains("Stop chopping? The tree stays as it is.", Panel(c.Run("click OtherEventPanel/Finish"), "EndFightPanel"));
+				c.Run("click EndFightPanel/Cancel");
 				chop = Panel(c.Run("wait 6"), "OtherEventPanel");
 				Assert.Contains("Chips fly from the dry wood.", chop);
 				Assert.Contains("The tree comes down and you cut it into planks.", chop);
