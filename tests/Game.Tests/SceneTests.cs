@@ -84,6 +84,12 @@ namespace Game.Tests
 				Assert.Contains("\nWorldMapPanel\n", "\n" + world);
 				Assert.DoesNotContain("SceneMapPanel", world);
 				Assert.Contains("Name: \"Old lighthouse\"", c.Run("click WorldMapPanel/Fog/1"));
+				c.Run("click ChapterSceneListPanel/Ret");
+
+				QuitAndContinue();
+				Assert.Equal((4, 4), (BackpackModule.GetPropNum(Material, Plank), BackpackModule.GetPropNum(Food, Berries)));
+				Assert.Contains(1001, PlayerData.Me.GetexplorationSchedule().PassSceneID);
+				Assert.Contains("Name: \"Old lighthouse\"", c.Run("click WorldMapPanel/Fog/1"));
 				Assert.Empty(Host.Errors);
 			}
 		}
