@@ -224,6 +224,15 @@ namespace Game.Tests
 				Assert.Contains("2\n          Image [button]\n          Name: \"Dead tree\"\n          Num: \"0/1\"", Panel(c.Run("screen"), "SceneMapPanel"));
 				Assert.Contains(14, PlayerData.Me.GetexplorationSchedule().PassEventID);
 				Assert.Contains("1: \"Count: 2/3\"", c.Run(Map + "MonsterList/14_20002/Image"));
+				c.Run("click RaceInfoPanel/Button");
+
+				// The last two felled as well: bringing the trees back costs diamonds that a new game lacks.
+				Monster.KillMonster(20002, 0);
+				Monster.KillMonster(20002, 1);
+				c.Run(Map + "MonsterList/14_20002/Image");
+				Assert.Contains("Desc: \"Bring them back for 10 diamonds?\"", Panel(c.Run("click RaceInfoPanel/ReLiveBtn"), "RaceInfoPanel"));
+				Assert.Contains("\nGoToShopPanel\n", "\n" + c.Run("click RaceInfoPanel/ReLiveHintUI/True"));
+				Assert.Equal(0, Monster.GetRaceNum(20002));
 				Assert.Empty(Host.Errors);
 			}
 		}
