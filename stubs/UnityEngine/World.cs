@@ -30,6 +30,12 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
+			// The old scene is unloaded: its objects count as destroyed (with no messages), so that a
+			// reference kept to one, such as a panel's static Me, compares equal to null as in Unity.
+			foreach (GameObject root in s_Roots)
+			{
+				Forget(root);
+			}
 			s_Roots.Clear();
 			Behaviours.Clear();
 			Invokes.Clear();
@@ -206,6 +212,19 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.m_Children.ToArray())
 			{
 				Kill(child.gameObject);
+			}
+			go.m_Destroyed = true;
+		}
+
+		private static void Forget(GameObject go)
+		{
+			foreach (Component c in go.m_Components)
+			{
+				c.m_Destroyed = true;
+			}
+			foreach (Transform child in go.transform.m_Children)
+			{
+				Forget(child.gameObject);
 			}
 			go.m_Destroyed = true;
 		}
