@@ -1,6 +1,6 @@
-// World time passed for each scaled second, awake and asleep.
+// World time passed for each scaled second, awake and asleep (TimeSchedule.CountTime's rate 60).
 public enum FoodStats
 {
-	None = 1,
-	Sleep = 10,
+	None = 60,
+	Sleep = 600,
 }

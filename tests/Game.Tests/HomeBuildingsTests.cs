@@ -36,7 +36,7 @@ namespace Game.Tests
 				Hero.ChangeHeroVigor(-50);
 				c.Run("click HomeFunctionPanel/Image/BuildList/0_1000/Image");
 				Assert.Contains("Sleeping...", c.Run("click SleepPanel/Content/1/2"));
-				Host.Run(740f);
+				Host.Run(13f);
 				string screen = c.Run("screen");
 				Assert.Contains("Health+10\\nVigour+20\\nFood+-4", screen);
 				Assert.True(PlayerData.Me.GetWorldInfo().TheWorldTimeLong >= 7200);
