@@ -18,7 +18,7 @@ public class EnterGameModule : MonoBehaviour
 	static bool IsRunStarted = false;
 
 	/// <summary>
-	/// 新游戏：初始化四季、天气、气温、基地建筑、神坛材料和第一次家园入侵后进入
+	/// 新游戏：初始化四季、天气、气温、基地建筑、神坛材料、限时商店和第一次家园入侵后进入
 	/// </summary>
 	public static void CreateGame()
 	{
@@ -28,6 +28,7 @@ public class EnterGameModule : MonoBehaviour
 		WeatherMoudle.GetTempOut();
 		BuildGenerate.InitFunctionBuild();
 		PlayerTipsModule.InitSummonMaterialNum();
+		ShopModule.InitShopInfo();
 		HomeInvasionModule.InitInvasion();
 		EnterGame();
 	}
