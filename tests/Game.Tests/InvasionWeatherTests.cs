@@ -52,8 +52,8 @@ namespace Game.Tests
 				BackpackModule.PutInBackpack(PropModule.CreatProp(Material, Plank, 10));
 				PlayerData.Me.GetDefenseBuildList().Add(new DefenseBuild { ID = 2200, Type = 302, Hp = 100, MaxHp = 100, IsPlace = true, x = 31, y = 9 });
 				Assert.Contains("Text: \"Next invasion in 2 days 23:5", c.Run("screen"));
-				c.Run("click HomeFunctionPanel/Image/Function/Defend");
-				c.Run("click IntoHomeInvasionHintPanel/True");
+				Assert.Contains("Desc: \"Invaders will reach your home in 71时5", c.Run("click MainPanel/UpRight/HomeInvasion"));
+				Assert.Contains("HomePanel\n", c.Run("click HomeInvasionHintPanel/True"));
 
 				Soon();
 				string fight = c.Run("wait 3");
