@@ -30,6 +30,12 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
+			// The old scene's scripts are gone, as when Unity loads a new scene: references kept to
+			// them (a panel's static Me) read as null.
+			foreach (MonoBehaviour mb in Behaviours)
+			{
+				mb.m_Destroyed = true;
+			}
 			s_Roots.Clear();
 			Behaviours.Clear();
 			Invokes.Clear();

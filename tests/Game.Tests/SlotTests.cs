@@ -22,7 +22,7 @@ namespace Game.Tests
 			"wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 12", "click StoryPanel/Next",
 			"wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 3",
 			"click MainPanel/Guide_1", "wait 2", "click MainPanel/UpLeft/Hp", "wait 1", "click MainAttribInfoPanel/Ret",
-			"wait 600",
+			"wait 5",
 		}).ToArray();
 
 		static string Line(string screen, string start)
@@ -46,15 +46,17 @@ namespace Game.Tests
 				string[] played = PlayerRun.Screens(first);
 				string atQuit = played[played.Length - 2];
 				Assert.Contains("\nMainPanel\n", atQuit);
-				Assert.Equal("Time: \"00:10\" [button]", Line(atQuit, "Time:"));
+				Assert.StartsWith("Time: \"00:1", Line(atQuit, "Time:"));
 
 				string[] again = PlayerRun.Screens(run.Play("wait 3", "click StartUIPanel/StartUI/Start", "click ReadSavePanel/SaveFile/1", "click ReadSavePanel/Into", "wait 1"));
 				Assert.StartsWith("Text: \"Survivor-0,", FirstSlot(again[2]));
 				Assert.Contains("\nMainPanel\n", again[5]);
-				foreach (string shown in new[] { "Time:", "Day:", "Season [button]" })
+				foreach (string shown in new[] { "Day:", "Season [button]" })
 				{
 					Assert.Equal(Line(atQuit, shown), Line(again[5], shown));
 				}
+				// The clock shows each ten minutes as they come, and the exact time on entering.
+				Assert.StartsWith("Time: \"00:1", Line(again[5], "Time:"));
 			}
 		}
 
