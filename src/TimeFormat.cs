@@ -63,7 +63,7 @@ public class TimeFormat : MonoBehaviour
 	/// Clock text of a world time in seconds. Format names the parts out of "日时分秒"; every part is
 	/// taken within the next larger unit, so hours run 0-23. With a separator the parts are joined
 	/// by it, two digits from the hour on ("08:05"); without one each number is followed by its
-	/// character ("8时5分").
+	/// unit's letter in English ("8h5m").
 	/// </summary>
 	public static string GetTimeFormat_1(long Seconds, string Format, string Separator = "")
 	{
@@ -103,7 +103,7 @@ public class TimeFormat : MonoBehaviour
 
 			if (string.IsNullOrEmpty(Separator))
 			{
-				Text.Append(Value).Append(Units[i]);
+				Text.Append(Value).Append("dhms"[i]);
 			}
 			else
 			{

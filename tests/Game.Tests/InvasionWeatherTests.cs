@@ -52,7 +52,7 @@ namespace Game.Tests
 				BackpackModule.PutInBackpack(PropModule.CreatProp(Material, Plank, 10));
 				PlayerData.Me.GetDefenseBuildList().Add(new DefenseBuild { ID = 2200, Type = 302, Hp = 100, MaxHp = 100, IsPlace = true, x = 31, y = 9 });
 				Assert.Contains("Text: \"Next invasion in 2 days 23:5", c.Run("screen"));
-				Assert.Contains("Desc: \"Invaders will reach your home in 71时5", c.Run("click MainPanel/UpRight/HomeInvasion"));
+				Assert.Contains("Desc: \"Invaders will reach your home in 71h5", c.Run("click MainPanel/UpRight/HomeInvasion"));
 				Assert.Contains("HomePanel\n", c.Run("click HomeInvasionHintPanel/True"));
 
 				Soon();
@@ -90,7 +90,7 @@ namespace Game.Tests
 				Soon();
 				string warned = c.Run("wait 3");
 				Assert.Contains("\nWarningPanel\n", warned);
-				Assert.Contains("Hint: \"Danger ends in 1时5", warned);
+				Assert.Contains("Hint: \"Danger ends in 1h5", warned);
 				Assert.Equal((true, false), (invasion.IsWarn, invasion.InvasionIsHappen));
 
 				// Called home from the world map (SceneInfoPanel opens it once the time has come): No
@@ -227,6 +227,27 @@ namespace Game.Tests
 				string temp = c.Run("click MainPanel/UpRight/Temp");
 				Assert.Contains("℃ (Freezing)", temp);
 				Assert.Contains("Text: \"" + world.Temperature_Home + "℃\"", temp);
+			}
+		}
+
+		[Fact]
+		public void RainFallsOnTheYardAndThunderRollsInIt()
+		{
+			Player.Commands c = new Player.Commands();
+			using (GameScene.NewGamePastGuide())
+			{
+				PlayerData.Me.GetWorldInfo().WeatherID = 56;
+				// Into the yard: its spring sounds are set up for the rain, the thunder among them.
+				c.Run("click HomeFunctionPanel/Image/Function/Defend");
+				Assert.Contains("WeatherEffectPanel\n  Image\n", c.Run("click IntoHomeInvasionHintPanel/True"));
+				string screen = string.Empty;
+				for (int i = 0; i < 25 && !screen.Contains("\nThunderPanel\n"); i++)
+				{
+					screen = c.Run("wait 0.5");
+				}
+				Assert.Contains("\nThunderPanel\n", screen);
+				Assert.DoesNotContain("ThunderPanel", c.Run("wait 2"));
+				Assert.Empty(Host.Errors);
 			}
 		}
 
