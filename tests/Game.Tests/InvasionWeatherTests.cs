@@ -51,6 +51,7 @@ namespace Game.Tests
 				HomeInvasionInfo invasion = PlayerData.Me.GethomeInvasion();
 				BackpackModule.PutInBackpack(PropModule.CreatProp(Material, Plank, 10));
 				PlayerData.Me.GetDefenseBuildList().Add(new DefenseBuild { ID = 2200, Type = 302, Hp = 100, MaxHp = 100, IsPlace = true, x = 31, y = 9 });
+				PlayerData.Me.GetHomePet().Add(new Pet { ID = 16050, Hp = 80, MaxHp = 80, x = 33, y = 9 });
 				Assert.Contains("Text: \"Next invasion in 2 days 23:5", c.Run("screen"));
 				Assert.Contains("Desc: \"Invaders will reach your home in 71h5", c.Run("click MainPanel/UpRight/HomeInvasion"));
 				Assert.Contains("HomePanel\n", c.Run("click HomeInvasionHintPanel/True"));
@@ -60,8 +61,11 @@ namespace Game.Tests
 				Assert.Contains("\nWarningPanel\n", fight);
 				Assert.Contains("Text: \"Invasion ends in ", fight);
 				Assert.Contains("      0_DefendBuild\n", fight);
+				Assert.Contains("      0_Pet\n", fight);
 				Assert.True(invasion.InvasionIsHappen);
-				Assert.Contains("Title: \"Home defended\"", UntilResult(c, 60));
+				string won = UntilResult(c, 60);
+				Assert.Contains("Title: \"Home defended\"", won);
+				Assert.DoesNotContain("\n! ", won);
 				Assert.True(BuildGenerate.GetFunctionBuildByType(7).Durable > 0);
 				c.Run("click HomeInvasionHintPanel/True");
 
@@ -71,6 +75,7 @@ namespace Game.Tests
 				string lost = UntilResult(c, 90);
 				Assert.Contains("Title: \"Home lost\"", lost);
 				Assert.Contains("Desc: \"The invaders took:", lost);
+				Assert.DoesNotContain("\n! ", lost);
 				Assert.True(BackpackModule.GetPropNum(Material, Plank) < 10 || lost.Contains("Nothing was lost."));
 				Assert.False(invasion.InvasionIsHappen);
 				Assert.Equal(4, invasion.InvasionTimes);
