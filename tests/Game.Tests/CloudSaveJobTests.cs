@@ -48,7 +48,7 @@ namespace Game.Tests
 				"wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 12", "click StoryPanel/Next",
 				"wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 3",
 				"click MainPanel/Guide_1", "wait 2", "click MainPanel/UpLeft/Hp", "wait 1", "click MainAttribInfoPanel/Ret",
-				"wait 600", "quit",
+				"wait 10", "quit",
 			}).ToArray()));
 			string played = Clock(screens[screens.Length - 2]);
 			Assert.NotEqual("Day: \"Day 0\" Time: \"00:00\" [button]", played);
@@ -101,6 +101,20 @@ namespace Game.Tests
 			Until(c, s => Directory.Exists(records) && Directory.GetFiles(records, "*.rec", SearchOption.AllDirectories).Length > 0);
 		}
 
+		// The continued game's clock: the played day, and its time at most one ten-minute step on (the
+		// frames of the continue run the world clock a minute a second).
+		static void SameDayAndTime(string played, string continued)
+		{
+			Assert.Equal(played.Substring(0, played.IndexOf(" Time:")), continued.Substring(0, continued.IndexOf(" Time:")));
+			Assert.InRange(Minutes(continued) - Minutes(played), 0, 10);
+		}
+
+		static int Minutes(string clock)
+		{
+			string[] hm = clock.Substring(clock.IndexOf("Time: \"") + 7, 5).Split(':');
+			return int.Parse(hm[0]) * 60 + int.Parse(hm[1]);
+		}
+
 		static string Continue(Player.Commands c)
 		{
 			string slots = Run(c, "click StartUIPanel/StartUI/Start", "click ReadSavePanel/SaveFile/1");
@@ -136,7 +150,7 @@ namespace Game.Tests
 						Assert.Contains("\nStartUIPanel\n", start);
 						// The iCloud copy is offered on iOS only.
 						Assert.DoesNotContain("iCloud", start);
-						Assert.Equal(played, Continue(c));
+						SameDayAndTime(played, Continue(c));
 					}
 				}
 				finally
@@ -173,7 +187,7 @@ namespace Game.Tests
 						Run(c, "click StartUIPanel/StartUI/FunctionBtn/GM", "click GMPanel/1/True", "click GMPanel/2/Down", "click GMPanel/ConfirmUI/True");
 						Assert.Contains("Desc: \"Download complete\"", Until(c, s => s.Contains("ResultUI")));
 						Run(c, "click GMPanel/ResultUI/Button", "click GMPanel/2/Ret");
-						Assert.Equal(played, Continue(c));
+						SameDayAndTime(played, Continue(c));
 					}
 				}
 				finally

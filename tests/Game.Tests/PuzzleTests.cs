@@ -239,7 +239,7 @@ namespace Game.Tests
 				Assert.Contains("Text: \"Put in a sample\"", tracker);
 				Refused(c.Run("click TrackerPanel/Button"), "You have no sample to put in.");
 				DropModule.AddDropProp(Material, 24004, 1);
-				Assert.Contains("Time: \"Tracking (0日0时59分)\"", Panel(c.Run("click TrackerPanel/Button"), "TrackerPanel"));
+				Assert.Contains("Time: \"Tracking (0d0h59m)\"", Panel(c.Run("click TrackerPanel/Button"), "TrackerPanel"));
 				Assert.Equal(0, BackpackModule.GetPropNum(Material, 24004));
 				// Before its hour is up the tracker only closes.
 				Assert.DoesNotContain("TrackerPanel", c.Run("click TrackerPanel/Button"));

@@ -159,7 +159,7 @@ namespace Game.Tests
 				Player.Commands c = Home();
 				c.Run("click MainPanel/UpLeft/Shop");
 				string closed = Panel(c.Run("click ShopPanel/Content/Top/Tips/4"), "ShopPanel");
-				Assert.Contains("Time: \"The limited shop opens again in 1日", closed);
+				Assert.Contains("Time: \"The limited shop opens again in 1d", closed);
 				c.Run("click ShopPanel/Content/Ret");
 
 				// 47 hours of play later (the longest cooldown; the first invasion comes at 48), the hourly check (TimeSchedule) opens it with an offer of system_limit_time_content.
@@ -169,7 +169,7 @@ namespace Game.Tests
 				string open = c.Run("screen");
 				Assert.Contains("    LimitShop [button]", Panel(open, "MainPanel"));
 				Assert.Contains("Image\n        Text: \"" + DescFormat.GetDesc(offer.package_name) + "\"", Panel(open, "ShopPanel"));
-				Assert.Contains("Time: \"Offer ends in 0日", open);
+				Assert.Contains("Time: \"Offer ends in 0d", open);
 				string detail = offer.goods_type == 1 ? open : c.Run("click ShopPanel/Content/3/Reward/1");
 				Assert.Contains(offer.goods_type == 1 ? "Name: \"Lucky charm\"" : "Title: \"Engineer\"", detail);
 				Assert.Empty(Host.Errors);

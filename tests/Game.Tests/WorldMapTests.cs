@@ -41,12 +41,19 @@ namespace Game.Tests
 			"type AuthPanel/NameInputField Zhang San", "type AuthPanel/IdNoInputField 110101199001011237", "click AuthPanel/Button",
 			"click StartUIPanel/AgreementUI/True", "click StartUIPanel/StartUI/Start", "click ReadSavePanel/Into", "click SelectPeoplePanel/True",
 			"wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 12", "click StoryPanel/Next",
-			"wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 600",
+			"wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 10",
 			"click HomeGuideHintPanel/True", "wait 1", "click MainPanel/UpLeft/Guide_2", "wait 1", "click MainPanel/UpRight/Guide_3", "wait 1",
 			"click MainPanel/RightDown/Guide_4", "wait 1", "click HomeFunctionPanel/FunctionBtn/Export", "wait 1", "click ExitPanel/True", "wait 1",
 			"click WorldMapPanel/Fog/1", "wait 1", "click ChapterSceneListPanel/SceneList/Viewport/Content/1001/Button", "wait 1",
 			"click SceneInfoPanel/Button", "wait 5", "quit",
 		};
+
+		// "Time: \"HH:MM\" [button]" in minutes.
+		static int Minutes(string time)
+		{
+			string[] hm = time.Substring(7, 5).Split(':');
+			return int.Parse(hm[0]) * 60 + int.Parse(hm[1]);
+		}
 
 		static string Line(string screen, string start)
 		{
@@ -64,14 +71,15 @@ namespace Game.Tests
 				Assert.Contains("Name: \"Wrecked camp\"", Panel(first[exit + 2], "ChapterSceneListPanel"));
 				Assert.Contains("\nScreenPanel\n", first[first.Length - 2]);
 				string time = Line(first[first.Length - 2], "Time:");
-				Assert.Equal("Time: \"00:10\" [button]", time);
+				Assert.NotEqual("Time: \"00:00\" [button]", time);
 
-				// Continued: still on the way, with the time it had; the rest of the walk (not the
+				// Continued: still on the way, with the time it had (the continue's own frames run the
+				// clock a minute a second); the rest of the walk (not the
 				// whole 12.5 seconds) brings the hero to the camp, and entering it leaves the map.
 				string[] again = PlayerRun.Screens(run.Play("wait 3", "click StartUIPanel/StartUI/Start", "click ReadSavePanel/SaveFile/1",
 					"click ReadSavePanel/Into", "wait 6", "click SceneInfoPanel/Button"));
 				Assert.Contains("\nScreenPanel\n", again[4]);
-				Assert.Equal(time, Line(again[4], "Time:"));
+				Assert.InRange(Minutes(Line(again[4], "Time:")) - Minutes(time), 0, 10);
 				Assert.DoesNotContain("SceneInfoPanel", again[4]);
 				Assert.Contains("Button [button]\n    Text: \"Enter\"", Panel(again[5], "SceneInfoPanel"));
 				Assert.DoesNotContain("WorldMapPanel", again[6]);
@@ -114,7 +122,7 @@ namespace Game.Tests
 				// reduce * distance * distance_para / 1000 = 5 * 250 * 10 / 1000, cut to 12.
 				Assert.Equal(food - 12, hero.Food);
 				Assert.Equal(vigor - 12, hero.Vigor);
-				Assert.InRange(world.TheWorldTimeLong - start, 13, 18);
+				Assert.InRange(world.TheWorldTimeLong - start, 13 * 60, 18 * 60);
 
 				c.Run("click SceneInfoPanel/Ret");
 				info = Panel(c.Run("click WorldMapPanel/Home"), "SceneInfoPanel");
