@@ -1,0 +1,296 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Chapter 2's direction stones and their spectrum, the energy detector and the far isle's stone
+	/// platforms, and the riddle items that the bag opens: each reached where the game opens it (the
+	/// story's flags set as the story before it sets them), refused once as its code refuses, played
+	/// to its end, and kept after a save and a continue.
+	/// </summary>
+	public class StonesRiddlesTests
+	{
+		const int Material = 1;
+		const int Clue = 106;
+
+		static Player.Commands OnTheWorldMap()
+		{
+			Player.Commands c = new Player.Commands();
+			c.Run("click HomeFunctionPanel/FunctionBtn/Export");
+			Assert.Contains("\nWorldMapPanel\n", "\n" + c.Run("click ExitPanel/True"));
+			return c;
+		}
+
+		static string Panel(string screen, string name)
+		{
+			int at = ("\n" + screen).IndexOf("\n" + name + "\n");
+			Assert.True(at >= 0, name + " is not open:\n" + screen);
+			string rest = screen.Substring(at + name.Length + 1);
+			int end = rest.Split('\n').TakeWhile(l => l.Length == 0 || l.StartsWith(" ")).Sum(l => l.Length + 1);
+			return rest.Substring(0, System.Math.Min(end, rest.Length));
+		}
+
+		// The hint that the game's own check answers with.
+		static void Refused(string screen, string words)
+		{
+			Assert.Contains("Text: \"" + words + "\"", Panel(screen, "GameHintPanel"));
+		}
+
+		// The button that walks the hero to a place; the screen once there.
+		static string WalkTo(Player.Commands c, string goButton, int place)
+		{
+			c.Run("click " + goButton);
+			HeroInfo hero = PlayerData.Me.GetHero();
+			Assert.True(hero.MoveState.IsMoving);
+			for (int i = 0; i < 60 && hero.MoveState.StartPlaceID != place; i++)
+			{
+				c.Run("wait 1");
+			}
+			Assert.Equal(place, hero.MoveState.StartPlaceID);
+			return c.Run("screen");
+		}
+
+		// A found clue (its notice shown and closed), or an item of the bag's list clicked.
+		static void Find(Player.Commands c, int type, int id, int num)
+		{
+			DropModule.AddDropProp(type, id, num);
+			c.Run("screen");
+			if (type == Clue)
+			{
+				c.Run("click SolvingPuzzlesInfoPanel/Button");
+			}
+		}
+
+		static string ClickInBag(Player.Commands c, int type, int id)
+		{
+			int at = PlayerData.Me.GetbackpackInfo().PropList.FindIndex(p => p.Type == type && p.ID == id);
+			return c.Run("click PlayerInfoPanel/Content/BG/1/Right/3/Scroll View/Viewport/Content/PropList(Clone)/" + at + "/Image");
+		}
+
+		// The game saved, PlayerData dropped, the slot read back and continued.
+		static string SaveAndContinue(Player.Commands c)
+		{
+			PlayerData.Me.Save(1);
+			typeof(PlayerData).GetField("ms_me", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			PlayerData.Me.LoadFile();
+			PlayerData.Me.Load(1);
+			EnterGameModule.ContinueGame();
+			Host.Run(1f);
+			return c.Run("screen");
+		}
+
+		[Fact]
+		public void TheDirectionStonesLightWithTheNumbersOfTheDecodedSpectrum()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				Player.Commands c = OnTheWorldMap();
+				ExplorationSchedule es = PlayerData.Me.GetexplorationSchedule();
+				// The warden of the misty isle beaten and the isle reached: its four stones show.
+				es.KillBossID.Add(1013);
+				es.IsArriveIsland_1 = true;
+				Assert.Contains("Spectrum\n      0 [button]", Panel(c.Run("screen"), "WorldMapPanel"));
+
+				// The central stone: the card, which only a spectrum lens decodes.
+				Assert.Contains("Text: \"Go\"", Panel(c.Run("click WorldMapPanel/MapElement/Spectrum/0"), "SpectrumStoneInfoPanel"));
+				string stone = Panel(WalkTo(c, "SpectrumStoneInfoPanel/True", -15), "SpectrumStoneInfoPanel");
+				Assert.Contains("Title: \"Spectrum card\"", stone);
+				Assert.Contains("Text: \"Look\"", stone);
+				c.Run("click SpectrumStoneInfoPanel/True");
+				string card = c.Run("click SpectrumPanel/DecodeBtn");
+				Refused(card, "You need a spectrum lens to decode the card.");
+				Assert.DoesNotContain("MapDecode", Panel(card, "SpectrumPanel"));
+				Find(c, Material, 10068, 1);
+				Assert.Contains("MapDecode", Panel(c.Run("click SpectrumPanel/DecodeBtn"), "SpectrumPanel"));
+				c.Run("click SpectrumPanel/Ret");
+
+				// Each outer stone takes the decoded number of its shards, no more and no fewer.
+				CSV.moire_def spectrum = CSV.moire_def.Get(es.spectrumInfo.TabID);
+				int gold = PlayerData.Me.GetHero().Gold;
+				for (int n = 1; n <= 3; n++)
+				{
+					int need = spectrum.cost_item_quantity[n - 1];
+					Find(c, spectrum.cost_item_type[n - 1], spectrum.cost_item_id[n - 1], need + 1);
+					c.Run("click WorldMapPanel/MapElement/Spectrum/" + n);
+					WalkTo(c, "SpectrumStoneInfoPanel/True", -15 - n);
+					Assert.Contains("Num: \"Owned: " + (need + 1) + "\"", Panel(c.Run("click SpectrumStoneInfoPanel/True"), "SpectrumStonePanel"));
+					for (int k = 0; k <= need; k++)
+					{
+						c.Run("click SpectrumStonePanel/Material/Add");
+					}
+					if (n == 1)
+					{
+						Refused(c.Run("click SpectrumStonePanel/True"), "The stone stays dark: that is not the right number.");
+						Assert.False(es.spectrumInfo.StoneOpneList[0]);
+					}
+					c.Run("click SpectrumStonePanel/Material/Delete");
+					Assert.Contains("Desc: \"The stone glows; its beam points at the centre.\"", Panel(c.Run("click SpectrumStonePanel/True"), "SpectrumStoneInfoPanel"));
+					Assert.True(es.spectrumInfo.StoneOpneList[n - 1]);
+					string after = c.Run("click SpectrumStoneInfoPanel/True");
+					Assert.Equal(n == 3, after.Contains("\nSpectrumFinishPanel\n"));
+				}
+				Assert.Contains("Desc: \"The three beams meet at the centre.", Panel(c.Run("screen"), "SpectrumFinishPanel"));
+				c.Run("click SpectrumFinishPanel/True");
+				Assert.Equal(gold + 300, PlayerData.Me.GetHero().Gold);
+
+				// The beams drawn, then the stones gone and the lizard lord there, after a save too.
+				c.Run("wait 1");
+				foreach (string map in new[] { Panel(c.Run("screen"), "WorldMapPanel"), Panel(SaveAndContinue(c), "WorldMapPanel") })
+				{
+					Assert.DoesNotContain("Spectrum", map);
+					Assert.Contains("1014 [button]", map);
+				}
+				Assert.Equal(new List<bool> { true, true, true }, PlayerData.Me.GetexplorationSchedule().spectrumInfo.StoneOpneList);
+				Assert.Empty(Host.Errors);
+			}
+		}
+
+		[Fact]
+		public void TheDetectorMeasuresTheOutpostAndBothIslesAndKeystonesLightTheFarIslesPlatforms()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				Player.Commands c = OnTheWorldMap();
+				ExplorationSchedule es = PlayerData.Me.GetexplorationSchedule();
+				// The crypt's task 608 done as its fight reports it: energy detection opens.
+				PlayerData.Me.GetTaskbarDic()["608"] = new TaskbarNature { TaskbarID = 608 };
+				PlayerData.Me.GetMonsterCrypt().Lv = 5;
+				TaskbarModule.UpdateTaskbarState_Type116();
+				Assert.Contains("Desc: \"Clear level 5 of the monster crypt\"", Panel(c.Run("screen"), "OpenEnergyDetectionPanel"));
+				c.Run("click OpenEnergyDetectionPanel/True");
+				// The spectrum's lord beaten, the crypt's depth reached: the quiet isle shows.
+				es.KillBossID.AddRange(new[] { 1013, 1014 });
+				es.IsArriveIsland_1 = es.IsStartEnergyDetectoin = true;
+				es.spectrumInfo.StoneOpneList = new List<bool> { true, true, true };
+				Find(c, Material, 10067, 1);
+				Find(c, Clue, 9, 1);
+
+				// The outpost's reading, from the bag: refused until sixteen readings are in.
+				c.Run("click MainPanel/RightDown/Bag");
+				Assert.Contains("islandName: \"Outpost\"", Panel(ClickInBag(c, Clue, 9), "EnergyDetectionPanel"));
+				Refused(c.Run("click EnergyDetectionPanel/True"), "Detection not finished: wait for more readings.");
+				c.Run("click EnergyDetectionPanel/Right");
+				Refused(c.Run("click EnergyDetectionPanel/True"), "Go to that place to measure its energy.");
+				c.Run("click EnergyDetectionPanel/Left");
+				c.Run("wait 50");
+				Refused(c.Run("click EnergyDetectionPanel/True"), "Energy data recorded.");
+				Assert.Equal(16, es.energyDetectoinInfo.EnergyDataList[0].Count);
+				c.Run("click EnergyDetectionPanel/Ret");
+				c.Run("click PlayerInfoPanel/Content/Ret");
+
+				// Each isle, crossed by raft: its arrival hint offers the detector.
+				string[] isles = { "Misty isle", "Quiet isle" };
+				for (int n = 1; n <= 2; n++)
+				{
+					c.Run("click WorldMapPanel/Island" + n);
+					Assert.Contains("Desc: \"Your detector picks up energy here.", Panel(WalkTo(c, "Chapter2IslandPanel/1/True", -22 - n), "IslandArriveHintPanel"));
+					Assert.Contains("islandName: \"" + isles[n - 1] + "\"", Panel(c.Run("click IslandArriveHintPanel/Button"), "EnergyDetectionPanel"));
+					c.Run("wait 50");
+					c.Run("click EnergyDetectionPanel/True");
+					Assert.Equal(16, es.energyDetectoinInfo.EnergyDataList[n].Count);
+					if (n == 1)
+					{
+						c.Run("click EnergyDetectionPanel/Ret");
+					}
+				}
+				Assert.Contains("Desc: \"All three readings are in.", Panel(c.Run("screen"), "EnergyDetectionPanel"));
+				Assert.True(es.IsFinishEnergyDetectoin);
+				c.Run("click EnergyDetectionPanel/FinishUI/True");
+				c.Run("click EnergyDetectionPanel/FinishUI/True");
+
+				// The far isle, reached: its three platforms, each lit with a keystone.
+				c.Run("click WorldMapPanel/Island3");
+				Assert.Contains("Hint: \"<color=#ab0e0e>", Panel(WalkTo(c, "Chapter2IslandPanel/1/True", -25), "Chapter2IslandPanel"));
+				c.Run("click Chapter2IslandPanel/2/True");
+				for (int n = 1; n <= 3; n++)
+				{
+					c.Run("click WorldMapPanel/MapElement/Stone/" + n);
+					Assert.Contains("Text: \"Activate\"", Panel(WalkTo(c, "EnergyStonePanel/True", -25 - n), "EnergyStonePanel"));
+					if (n == 1)
+					{
+						Refused(c.Run("click EnergyStonePanel/True"), "Not enough keystones");
+						Assert.False(es.IsActivateStoneDesk_1);
+					}
+					Find(c, Material, 10069, 1);
+					Assert.Contains("Text: \"Lit\"", Panel(c.Run("click EnergyStonePanel/True"), "EnergyStonePanel"));
+					Assert.Equal(0, BackpackModule.GetPropNum(Material, 10069));
+					c.Run("click EnergyStonePanel/True");
+				}
+
+				// All lit: the platforms gone from the map and the hermit there, after a save too.
+				foreach (string map in new[] { Panel(c.Run("screen"), "WorldMapPanel"), Panel(SaveAndContinue(c), "WorldMapPanel") })
+				{
+					Assert.DoesNotContain("Stone", map);
+					Assert.Contains("1015 [button]", map);
+				}
+				es = PlayerData.Me.GetexplorationSchedule();
+				Assert.True(es.IsFinishEnergyDetectoin && es.IsActivateStoneDesk_1 && es.IsActivateStoneDesk_2 && es.IsActivateStoneDesk_3);
+				Assert.All(es.energyDetectoinInfo.EnergyDataList, data => Assert.Equal(16, data.Count));
+				Assert.Empty(Host.Errors);
+			}
+		}
+
+		[Fact]
+		public void TheBagsRiddleItemsShowTheirCluesAndTheCollectorGathersSunlightOnlyByDay()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				Player.Commands c = new Player.Commands();
+				ExplorationSchedule es = PlayerData.Me.GetexplorationSchedule();
+				// Each clue announced as it is found.
+				DropModule.AddDropProp(Clue, 1, 1);
+				string found = Panel(c.Run("screen"), "SolvingPuzzlesInfoPanel");
+				Assert.Contains("Title: \"Scratch card\"", found);
+				Assert.Contains("Hint: \"A clue. It is kept in your bag.\"", found);
+				c.Run("click SolvingPuzzlesInfoPanel/Button");
+				Find(c, Clue, 3, 1);
+				Find(c, Clue, 4, 1);
+				Find(c, Material, 24004, 2);
+				c.Run("click MainPanel/RightDown/Bag");
+				Assert.Contains("Text: \"Clues\"", Panel(c.Run("screen"), "PlayerInfoPanel"));
+
+				// The scratch card and the watch show what the search has reached.
+				es.ButterflyShowPara = "37.5";
+				string card = Panel(ClickInBag(c, Clue, 1), "ScratchingMusicPanel");
+				Assert.Contains("PropNum: \"Bio sample: 2\"", card);
+				Assert.Contains("Progress: \"Found: 37.50%\"", card);
+				c.Run("click ScratchingMusicPanel/Button");
+				es.PocketWatch_Hour = 14;
+				es.PocketWatch_Minutes = 5;
+				string watch = Panel(ClickInBag(c, Clue, 3), "PocketWatchPanel");
+				Assert.Contains("Text: \"14:05:00\"", watch);
+				Assert.Contains("Text: \"PM\"", watch);
+				c.Run("click PocketWatchPanel/Ret");
+
+				// The collector: refused at night, then an hour of day gathered.
+				WorldBaseInfo world = PlayerData.Me.GetWorldInfo();
+				world.TheWorldTimeLong = 3 * 3600;
+				Assert.Contains("3: \"Sunlight of 3:00 (not gathered)\"", Panel(ClickInBag(c, Clue, 4), "UltravioletCollectorPanel"));
+				Refused(c.Run("click UltravioletCollectorPanel/CollectBtn"), "Sunlight can only be gathered between 8:00 and 16:00.");
+				world.TheWorldTimeLong = 10 * 3600;
+				Assert.Contains("Desc: \"Gather the sunlight of 10:00?\"", Panel(c.Run("click UltravioletCollectorPanel/CollectBtn"), "UltravioletCollectorPanel"));
+				c.Run("click UltravioletCollectorPanel/SecondaryUI/True");
+				Assert.Equal(-1, es.CollectSunshine_Hour);
+				Refused(c.Run("wait 6"), "Sunlight gathered.");
+				Assert.Equal(10, es.CollectSunshine_Hour);
+				c.Run("click UltravioletCollectorPanel/Ret");
+				c.Run("click PlayerInfoPanel/Content/Ret");
+
+				// Kept: the hour in the collector, after a save and a continue.
+				SaveAndContinue(c);
+				Assert.Equal(10, PlayerData.Me.GetexplorationSchedule().CollectSunshine_Hour);
+				world = PlayerData.Me.GetWorldInfo();
+				world.TheWorldTimeLong = 12 * 3600;
+				c.Run("click MainPanel/RightDown/Bag");
+				Assert.Contains("3: \"Sunlight of 10:00 (gathered)\"", Panel(ClickInBag(c, Clue, 4), "UltravioletCollectorPanel"));
+				Assert.Contains("Desc: \"The collector holds the sunlight of 10:00. Gather that of 12:00 instead?\"",
+					Panel(c.Run("click UltravioletCollectorPanel/CollectBtn"), "UltravioletCollectorPanel"));
+				Assert.Empty(Host.Errors);
+			}
+		}
+	}
+}
