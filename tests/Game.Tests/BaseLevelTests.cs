@@ -57,7 +57,7 @@ namespace Game.Tests
 					c.Run(Nurture);
 				}
 				Assert.Contains("MaterialTitle: \"Advancing needs\"", c.Run("screen"));
-				Assert.Contains("Base advanced: a production building is open.", c.Run(Nurture));
+				Assert.Contains("Advanced a stage.", c.Run(Nurture));
 				for (int i = 0; i < 20; i++)
 				{
 					c.Run(Nurture);
