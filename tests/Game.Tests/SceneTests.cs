@@ -15,7 +15,7 @@ namespace Game.Tests
 		const string Map = "click SceneMapPanel/Image/";
 
 		// Out through the home's exit, the walk to the camp, and in.
-		static Player.Commands InTheCamp()
+		internal static Player.Commands InTheCamp()
 		{
 			Player.Commands c = new Player.Commands();
 			c.Run("click HomeFunctionPanel/FunctionBtn/Export");
@@ -34,7 +34,7 @@ namespace Game.Tests
 		}
 
 		// What a quit saves, then a continue of that slot, as ReadSavePanel continues it.
-		static void QuitAndContinue()
+		internal static void QuitAndContinue()
 		{
 			PlayerData.Me.Save(1);
 			typeof(PlayerData).GetField("ms_me", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
