@@ -102,6 +102,41 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheEscapeWaitsForAllNineGoalsAndItsPageClosesOnceUncovered()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				Player.Commands c = new Player.Commands();
+				foreach (int item in new[] { 33010, 13001, 33011, 33012, 33013, 33014, 33015, 33016, 33017 })
+				{
+					DropModule.AddDropProp(4, item, 1);
+				}
+				c.Run("click EscapeInfoPanel/Go");
+				c.Run("click MainPanel/RightDown/Plot");
+				c.Run("click MainPanel/RightDown/List1/Target");
+				for (int goal = 60000; goal < 60008; goal++)
+				{
+					c.Run("click MainTargetPanel/Target/" + goal);
+					c.Run("click MainTargetPanel/TargetInfoUI/PutIn");
+				}
+				// The lines follow the furthest goal placed.
+				Assert.Contains("Line_1\n    Line_2\n    Line_3", Panel(c.Run("screen"), "MainTargetPanel"));
+				Assert.Contains("Text: \"Not every escape item is in place yet.\"", Panel(c.Run("click MainTargetPanel/Button"), "GameHintPanel"));
+
+				Assert.Contains("Name: \"Sea chart\"", c.Run("click MainTargetPanel/Target/60008"));
+				c.Run("click MainTargetPanel/TargetInfoUI/PutIn");
+				string finish = Panel(c.Run("click MainTargetPanel/Button"), "MainTargetPanel");
+				Assert.Contains("Desc: \"The flare burns red over the bay.\\nA ship turns towards the island.\\nAt last you leave the island behind.\"", finish);
+				// The page stays until its cover has faded, about a second.
+				Assert.Contains("FinishUI", c.Run("click MainTargetPanel/FinishUI/Button"));
+				c.Run("wait 2");
+				Assert.DoesNotContain("FinishUI", c.Run("click MainTargetPanel/FinishUI/Button"));
+				Assert.Equal(9, PlayerData.Me.GetEscapeProps().Count);
+				Assert.Empty(Host.Errors);
+			}
+		}
+
+		[Fact]
 		public void TheLetterTheTapeAndTheNotesAreReadFromTheBagAfterAQuitAndTheTapeAfterTheMutantsFall()
 		{
 			using (GameScene.NewGamePastGuide())
