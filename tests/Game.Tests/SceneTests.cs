@@ -75,9 +75,10 @@ namespace Game.Tests
 				Assert.Contains("Text: \"You need an axe in hand to chop.\"", Panel(c.Run(Map + "MonsterList/14_20002/0/Image"), "GameHintPanel"));
 				Assert.DoesNotContain("OtherEventPanel", c.Run("screen"));
 
-				// Both marked events done: the camp is cleared, and the exit leads back to the world map.
+				// Its marked event (the search, as the opening guide plays it) done: the camp is cleared,
+				// and the exit leads back to the world map.
 				Assert.Contains(1001, PlayerData.Me.GetexplorationSchedule().PassSceneID);
-				Assert.Contains("2: \"2、Pick berries (done)\"", Panel(c.Run("click SceneMapPanel/FunctionBtn/SceneInfo"), "SceneInfoPanel"));
+				Assert.Contains("1: \"1、Search the camp (done)\"", Panel(c.Run("click SceneMapPanel/FunctionBtn/SceneInfo"), "SceneInfoPanel"));
 				c.Run("click SceneInfoPanel/Button");
 				c.Run("click SceneMapPanel/FunctionBtn/Export");
 				string world = c.Run("click ExitPanel/True");

@@ -75,6 +75,102 @@ namespace Game.Tests
 			return screen;
 		}
 
+		// The opening guide's targets, from the story's end to its last step, each clicked once the
+		// guide's hand has reached it; the feature-unlock hint that clearing the camp brings is taken
+		// on the world map. Walks take their time on the way.
+		static readonly string[] GuideClicks =
+		{
+			"HomeGuideHintPanel/True", "MainPanel/UpLeft/Guide_2", "MainPanel/UpRight/Guide_3", "MainPanel/RightDown/Guide_4",
+			"HomeFunctionPanel/FunctionBtn/Export", "ExitPanel/True", "WorldMapPanel/Fog/1",
+			"ChapterSceneListPanel/SceneList/Viewport/Content/1001/Button", "SceneInfoPanel/Button", "wait 14", "SceneInfoPanel/Button",
+			"SceneMapPanel/Image/MonsterList/9_50000/2/Image", "OtherEventPanel/Fight", "OtherEventPanel/Ret",
+			"MainPanel/RightDown/Bag", "PlayerInfoPanel/Content/BG/1/Right/3/Scroll View/Viewport/Content/PropList(Clone)/12/Image",
+			"PropInfoPanel/Use", "PlayerInfoPanel/Content/Ret", "SceneMapPanel/Image/MonsterList/14_20002/2/Image", "wait 6",
+			"OtherEventPanel/Guide_15", "OtherEventPanel/Ret", "SceneMapPanel/FunctionBtn/Export", "ExitPanel/True",
+			"FunctionpenHintPanel/True", "wait 1", "FunctionpenHintPanel/True",
+			"WorldMapPanel/Home", "SceneInfoPanel/Button", "wait 14", "SceneInfoPanel/Button",
+			"HomeFunctionPanel/Image/BuildList/0_1000/Image", "SleepPanel/Top/Button", "SleepPanel/Ret",
+			"HomeFunctionPanel/Image/BuildList/2_1002/Image", "DrugHousePanel/Top/Matrial/ClickScope", "DrugHousePanel/Ret",
+			"MainPanel/RightDown/Achievement", "AchievementPanel/Scroll View/Viewport/Content/32001/Get", "AchievementPanel/Ret",
+			"HomeFunctionPanel/FunctionBtn/Export", "ExitPanel/True", "WorldMapPanel/Fog/1",
+			"ChapterSceneListPanel/SceneList/Viewport/Content/1001/Button", "SceneInfoPanel/Button", "wait 14", "SceneInfoPanel/Button",
+			"SceneMapPanel/FunctionBtn/SceneInfo", "SceneInfoPanel/Guild_42", "SceneInfoPanel/Guild_43", "SceneInfoPanel/Button",
+			"SceneMapPanel/Image/MonsterList/13_50004/0/Image", "OtherEventPanel/Ret",
+			"SceneMapPanel/Image/MonsterList/11_50002/0/Image", "OtherEventPanel/Ret",
+			"SceneMapPanel/FunctionBtn/SceneInfo", "SceneInfoPanel/Button", "SceneMapPanel/FunctionBtn/Export", "ExitPanel/True",
+			"WorldMapPanel/Fog/1", "ChapterSceneListPanel/SceneList/Viewport/Content/1002/Button",
+		};
+
+		static readonly string[] SignIn =
+		{
+			"wait 3", "click AndroidLoginPanel/PrivacyUI/True", "wait 2",
+			"type AuthPanel/NameInputField Zhang San", "type AuthPanel/IdNoInputField 110101199001011237", "click AuthPanel/Button",
+			"click StartUIPanel/AgreementUI/True",
+		};
+
+		static readonly string[] Story =
+		{
+			"click SelectPeoplePanel/True", "wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 12",
+			"click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 3",
+		};
+
+		static string[] Guided()
+		{
+			System.Collections.Generic.List<string> lines = new System.Collections.Generic.List<string>(SignIn);
+			lines.AddRange(new[] { "click StartUIPanel/StartUI/Start", "click ReadSavePanel/Into" });
+			lines.AddRange(Story);
+			foreach (string click in GuideClicks)
+			{
+				lines.Add(click.StartsWith("wait") ? click : "wait 1");
+				if (!click.StartsWith("wait"))
+				{
+					lines.Add("click " + click);
+				}
+			}
+			lines.Add("quit");
+			return lines.ToArray();
+		}
+
+		[Fact]
+		public void TheOpeningGuidePlaysFromANewGameToItsEndAndALaterGameMayPassIt()
+		{
+			using (PlayerRun run = new PlayerRun())
+			{
+				string[] lines = Guided();
+				string[] screens = PlayerRun.Screens(run.Play(lines));
+				int bag = System.Array.IndexOf(lines, "click MainPanel/RightDown/Bag") + 1;
+				Assert.Contains("Text: \"Tap the hatchet you found.\"", screens[bag + 1]);
+				int open = System.Array.IndexOf(lines, "click FunctionpenHintPanel/True") + 1;
+				Assert.Contains("Desc: \"Artifacts are open", screens[open - 1]);
+				Assert.Contains("Desc: \"The lost land is open", screens[open + 1]);
+				int claim = System.Array.IndexOf(lines, "click AchievementPanel/Scroll View/Viewport/Content/32001/Get") + 1;
+				Assert.Contains("Progress: \"1/2\"", screens[claim]);
+				string end = screens[lines.Length - 1];
+				Assert.DoesNotContain("\nGuidePanel\n", end);
+				Assert.Contains("Title: \"Old lighthouse\"", end);
+
+				// Continued: the guide stays over, the opened features keep their buttons and the task
+				// its claimed reward.
+				string[] again = PlayerRun.Screens(run.Play("wait 3", "click StartUIPanel/StartUI/Start", "click ReadSavePanel/SaveFile/1",
+					"click ReadSavePanel/Into", "wait 2", "click MainPanel/RightDown/Achievement"));
+				Assert.DoesNotContain("\nGuidePanel\n", again[5]);
+				Assert.Contains("    LostLand [button]\n      Text: \"Lost land\"", again[5]);
+				Assert.Contains("    Artifact [button]", again[5]);
+				Assert.Contains("32001\n          Desc: \"Clear an event in a scene\"\n          Reward: \"Gold*50\"\n          Finish", again[6]);
+
+				// A second game's guide offers to be passed, as one finished guide allows.
+				System.Collections.Generic.List<string> second = new System.Collections.Generic.List<string>
+				{
+					"wait 3", "click StartUIPanel/StartUI/Start", "click ReadSavePanel/SaveFile/2", "click ReadSavePanel/Into",
+				};
+				second.AddRange(Story);
+				second.Add("click GuidePanel/Pass");
+				string[] passed = PlayerRun.Screens(run.Play(second.ToArray()));
+				Assert.Contains("GuidePanel\n  Hand\n    Image\n  Pass [button]\n    Text: \"Skip\"", passed[second.Count - 1]);
+				Assert.DoesNotContain("\nGuidePanel\n", passed[second.Count]);
+			}
+		}
+
 		[Fact]
 		public void TheFirstRaidOnTheYardRunsTheHomeGuideThroughTheTrapsPlacingToItsEnd()
 		{
