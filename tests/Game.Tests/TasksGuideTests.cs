@@ -57,13 +57,37 @@ namespace Game.Tests
 				Assert.Equal(3, PlayerData.Me.GetTaskbarDic()["27002"].FinishState);
 				Assert.Contains("Finish", c.Run("click " + Task + "27002/Get"));
 				Assert.Equal(gold + 20, PlayerData.Me.GetHero().Gold);
+				c.Run("click AchievementPanel/Ret");
+
+				// The stage's other task: out to the camp, whose supplies are searched to the end; the
+				// stage is cleared and scored.
+				foreach (string line in new[] { "click HomeFunctionPanel/FunctionBtn/Export", "click ExitPanel/True", "click WorldMapPanel/Fog/1",
+					"click ChapterSceneListPanel/SceneList/Viewport/Content/1001/Button", "click SceneInfoPanel/Button", "wait 14",
+					"click SceneInfoPanel/Button", "click SceneMapPanel/Image/MonsterList/9_50000/0/Image" })
+				{
+					c.Run(line);
+				}
+				string scored = c.Run("click OtherEventPanel/Fight");
+				Assert.Contains("TaskChallengePanel\n  Title: \"Stage cleared\"\n  1: \"Stage: First steps\"\n  2: \"Result: in time\"", scored);
+				int score = PlayerData.Me.GetexplorationSchedule().TaskTips1Integral;
+				Assert.True(score > 0);
+				Assert.Equal(score, PlayerData.Me.GetGAchievement().TaskTips1Integral);
+				Assert.Contains("Chapter1\n    Name: \"First steps\"\n    Num: \"" + score + "\"", c.Run("click TaskChallengePanel/InfoBtn"));
+				c.Run("click MyIntegralPanel/True");
+				c.Run("click TaskChallengePanel/True");
+				c.Run("click OtherEventPanel/Ret");
+				c.Run("click MainPanel/RightDown/Achievement");
+				c.Run("click " + Task + "32001/Get");
+				Assert.Equal(gold + 70, PlayerData.Me.GetHero().Gold);
 
 				QuitAndContinue();
 				Assert.Equal(3, PlayerData.Me.GetTaskbarDic()["27002"].FinishState);
+				Assert.Equal(3, PlayerData.Me.GetTaskbarDic()["32001"].FinishState);
+				Assert.Equal(score, PlayerData.Me.GetexplorationSchedule().TaskTips1Integral);
 				Assert.Empty(Host.Errors);
 			}
 		}
-			// The clicks of one guide step, each after the hand has reached its target.
+		// The clicks of one guide step, each after the hand has reached its target.
 		static string Steps(Player.Commands c, params string[] lines)
 		{
 			string screen = null;
@@ -73,6 +97,81 @@ namespace Game.Tests
 				screen = c.Run(line);
 			}
 			return screen;
+		}
+
+		[Fact]
+		public void TheStartScreensAchievementsShowProgressAndHandOutOnlyWhatIsReached()
+		{
+			const string List = "GameAchievementPanel/AchievementList/Viewport/Content/";
+			using (GameScene.Boot())
+			{
+				Player.Commands c = new Player.Commands();
+				// The server's time as its answer sets it (the start screen counts the days played by it).
+				PlayerData.Me.GetTimeSystem().RealTime = 20000 * 86400.0;
+				PlayerData.Me.GetTimeSystem().IntoGameTime = Time.time;
+				LoadPanel.AddPanel("StartUIPanel");
+				Host.Run(0.5f);
+				string shown = c.Run("click StartUIPanel/StartUI/Achievement");
+				Assert.Contains("1 [button]\n          Icon\n          Name: \"Survivor: \"\n          Progress: \"0/1\"", shown);
+				Assert.Contains("Name: \"Regular: \"\n          Progress: \"1/7\"", shown);
+				// Played on one day: the welcome is reached and handed out, the week's reward is not.
+				string kind = c.Run("click " + List + "4");
+				Assert.Contains("18001\n            Icon\n            Name: \"Welcome: \"\n            Progress: \"1/1\"", kind);
+				Assert.Contains("FinishTags\n          12\n", kind);
+				Assert.DoesNotContain("Gold*100\"\n            Slider\n              Image\n            FinishTags", kind);
+				Assert.Equal(5, BackpackModule.GetPropNum(100, 1));
+				Assert.Equal(0, PlayerData.Me.GetHero().Gold);
+				c.Run("click GameAchievementPanel/AchievementTypeList/Ret");
+				c.Run("click GameAchievementPanel/Button");
+				LoadPanel.ClosePanel("StartUIPanel");
+
+				// A game lived past its first day; the days kept with the start screen's file.
+				Hero.CreateHero(1, "Survivor");
+				EnterGameModule.CreateGame();
+				PlayerData.Me.GetWorldInfo().TheWorldTimeLong = 24 * 3600 - 30;
+				Host.Run(2f);
+				PlayerData.Me.SaveFile();
+				typeof(PlayerData).GetField("ms_me", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+				PlayerData.Me.LoadFile();
+				Assert.Equal((1, 1), (PlayerData.Me.GetGAchievement().SurvivalDays, PlayerData.Me.GetGAchievement().Cumulative));
+				LoadPanel.AddPanel("GameAchievementPanel");
+				Assert.Contains("Name: \"Old hand: \"\n          Progress: \"1/3\"", c.Run("wait 1"));
+				Assert.Empty(Host.Errors);
+			}
+		}
+
+		[Fact]
+		public void ClearingTheCampOpensTheArtifactsAndTheLostLandWhoseIconsStay()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				Player.Commands c = new Player.Commands();
+				Assert.DoesNotContain("LostLand [button]", c.Run("screen"));
+				foreach (string line in new[] { "click HomeFunctionPanel/FunctionBtn/Export", "click ExitPanel/True", "click WorldMapPanel/Fog/1",
+					"click ChapterSceneListPanel/SceneList/Viewport/Content/1001/Button", "click SceneInfoPanel/Button", "wait 14",
+					"click SceneInfoPanel/Button", "click SceneMapPanel/Image/MonsterList/9_50000/0/Image", "click OtherEventPanel/Fight",
+					"click OtherEventPanel/Ret", "click SceneMapPanel/FunctionBtn/Export" })
+				{
+					c.Run(line);
+				}
+				c.Run("click ExitPanel/True");
+				Assert.Contains("Desc: \"Artifacts are open", c.Run("wait 1"));
+				c.Run("click FunctionpenHintPanel/True");
+				Assert.Contains("FunctionIconMovePanel\n  Icon\n", c.Run("screen"));
+				string next = c.Run("wait 1");
+				Assert.Contains("    Artifact [button]", next);
+				Assert.Contains("Title: \"Newly open\"\n  Icon\n  Desc: \"The lost land is open", next);
+				c.Run("click FunctionpenHintPanel/Ret");
+				Assert.Contains("    LostLand [button]\n      Text: \"Lost land\"", c.Run("wait 1"));
+				Assert.Equal(new[] { 2, 1 }, PlayerData.Me.GetexplorationSchedule().OpenFunctionList);
+
+				QuitAndContinue();
+				string kept = c.Run("screen");
+				Assert.Contains("    LostLand [button]", kept);
+				Assert.Contains("    Artifact [button]", kept);
+				Assert.DoesNotContain("FunctionpenHintPanel", c.Run("wait 1"));
+				Assert.Empty(Host.Errors);
+			}
 		}
 
 		// The opening guide's targets, from the story's end to its last step, each clicked once the
