@@ -292,12 +292,9 @@ namespace Game.Tests
 				Assert.Equal(2200, Assert.Single(PlayerData.Me.GetDefenseBuildList()).ID);
 				Steps(c, "click HomePanel/Image/InvasionList/0/Image");
 
-				// The trap and the crystal take the raid's time; here the beasts fall at once.
-				foreach (MonsterInfo monster in PlayerData.Me.GetHomeInvasionMonster())
-				{
-					monster.Hp = 0;
-				}
-				Assert.Contains("Home defended", c.Run("wait 1"));
+				// The wolves get past one trap to the crystal: the raid is lost, and the guide points at
+				// its outcome.
+				Assert.Contains("Title: \"Home lost\"", c.Run("wait 15"));
 				Steps(c, "click HomeInvasionHintPanel/True", "click MainPanel/UpRight/HomeInvasion");
 				Assert.Equal(114, PlayerData.Me.GetexplorationSchedule().GuideID);
 				Assert.DoesNotContain("\nGuidePanel\n", c.Run("wait 1"));
