@@ -24,69 +24,75 @@ namespace Game.Tests
 			Host.Run(1f);
 		}
 
+		static void Play(Player.Commands c, params string[] lines)
+		{
+			foreach (string line in lines)
+			{
+				c.Run(line);
+			}
+		}
+
 		[Fact]
-		public void AMadeBandageFinishesItsTaskWhoseRewardIsTakenOnceAndKept()
+		public void EachStagesTaskIsDoneScoredAndItsRewardTakenOnceAndKept()
 		{
 			using (GameScene.NewGamePastGuide())
 			{
 				Player.Commands c = new Player.Commands();
-				string list = c.Run("click MainPanel/RightDown/Achievement");
-				Assert.Contains("Title: \"First steps\"", list);
-				Assert.Contains("Progress: \"0/2\"", list);
-				Assert.Contains("Enter a scene from the world map", c.Run("click " + Task + "32001/Tips"));
-				c.Run("click TaskMethodPanel/True");
-				Assert.Contains("TaskAdPanel", c.Run("click " + Task + "27002/Tips"));
-				c.Run("click TaskAdPanel/Ret");
-				c.Run("click AchievementPanel/Ret");
-
-				for (int i = 0; i < 2; i++)
-				{
-					c.Run("click HomeFunctionPanel/Image/BuildList/2_1002/Image");
-					c.Run("click DrugHousePanel/Center/Left/Scroll View/Viewport/Content/16011");
-					c.Run("click DrugHousePanel/Center/Right/Button");
-					c.Run("click DrugHousePanel/Ret");
-				}
-				c.Run("click HomeFunctionPanel/Image/BuildList/1_1001/Image");
-				c.Run("click DrugHousePanel/Center/Right/Button");
-				Assert.Contains("Achievements\"\n      Image\n", c.Run("click DrugHousePanel/Ret"));
-
 				int gold = PlayerData.Me.GetHero().Gold;
-				Assert.Contains("Progress: \"1/2\"", c.Run("click MainPanel/RightDown/Achievement"));
-				c.Run("click " + Task + "27002/Get");
-				Assert.Equal(gold + 20, PlayerData.Me.GetHero().Gold);
-				Assert.Equal(3, PlayerData.Me.GetTaskbarDic()["27002"].FinishState);
-				Assert.Contains("Finish", c.Run("click " + Task + "27002/Get"));
-				Assert.Equal(gold + 20, PlayerData.Me.GetHero().Gold);
+				string list = c.Run("click MainPanel/RightDown/Achievement");
+				Assert.Contains("Title: \"First steps\"\n  Progress: \"0/1\"", list);
+				Assert.Contains("Enter a scene from the world map", c.Run("click " + Task + "101/Tips"));
+				c.Run("click TaskMethodPanel/True");
+				// The next stage stays shut while this one is under way.
+				Assert.Contains("Title: \"First steps\"", c.Run("click AchievementPanel/Next"));
 				c.Run("click AchievementPanel/Ret");
 
-				// The stage's other task: out to the camp, whose supplies are searched to the end; the
-				// stage is cleared and scored.
-				foreach (string line in new[] { "click HomeFunctionPanel/FunctionBtn/Export", "click ExitPanel/True", "click WorldMapPanel/Fog/1",
+				// Out to the camp, whose supplies are searched to the end: the stage is cleared and scored.
+				Play(c, "click HomeFunctionPanel/FunctionBtn/Export", "click ExitPanel/True", "click WorldMapPanel/Fog/1",
 					"click ChapterSceneListPanel/SceneList/Viewport/Content/1001/Button", "click SceneInfoPanel/Button", "wait 14",
-					"click SceneInfoPanel/Button", "click SceneMapPanel/Image/MonsterList/9_50000/0/Image" })
-				{
-					c.Run(line);
-				}
+					"click SceneInfoPanel/Button", "click SceneMapPanel/Image/MonsterList/9_50000/0/Image");
 				string scored = c.Run("click OtherEventPanel/Fight");
 				Assert.Contains("TaskChallengePanel\n  Title: \"Stage cleared\"\n  1: \"Stage: First steps\"\n  2: \"Result: in time\"", scored);
 				int score = PlayerData.Me.GetexplorationSchedule().TaskTips1Integral;
 				Assert.True(score > 0);
 				Assert.Equal(score, PlayerData.Me.GetGAchievement().TaskTips1Integral);
 				Assert.Contains("Chapter1\n    Name: \"First steps\"\n    Num: \"" + score + "\"", c.Run("click TaskChallengePanel/InfoBtn"));
-				c.Run("click MyIntegralPanel/True");
-				c.Run("click TaskChallengePanel/True");
-				c.Run("click OtherEventPanel/Ret");
+				Play(c, "click MyIntegralPanel/True", "click TaskChallengePanel/True", "click OtherEventPanel/Ret");
+
+				Assert.Contains("Achievement [button]\n      Text: \"Achievements\"\n      Image\n", c.Run("screen"));
 				c.Run("click MainPanel/RightDown/Achievement");
-				c.Run("click " + Task + "32001/Get");
-				Assert.Equal(gold + 70, PlayerData.Me.GetHero().Gold);
+				Assert.Contains("Finish", c.Run("click " + Task + "101/Get"));
+				Assert.Equal(gold + 50, PlayerData.Me.GetHero().Gold);
+				// Stage two's task is not done: no reward to take, and its walkthrough wants an ad.
+				string two = c.Run("click AchievementPanel/Next");
+				Assert.Contains("201\n          Desc: \"Make a bandage\"\n          Reward: \"Gold*30\"\n          Tips [button]", two);
+				Assert.Contains("\nTaskAdPanel\n", c.Run("click " + Task + "201/Tips"));
+				Play(c, "click TaskAdPanel/Ret", "click AchievementPanel/Ret");
+
+				// Home, where a bandage is made from the workbench's herbs.
+				Play(c, "click SceneMapPanel/FunctionBtn/Export", "click ExitPanel/True", "click WorldMapPanel/Home", "click SceneInfoPanel/Button",
+					"wait 14", "click SceneInfoPanel/Button");
+				for (int i = 0; i < 2; i++)
+				{
+					Play(c, "click HomeFunctionPanel/Image/BuildList/2_1002/Image", "click DrugHousePanel/Center/Left/Scroll View/Viewport/Content/16011",
+						"click DrugHousePanel/Center/Right/Button", "click DrugHousePanel/Ret");
+				}
+				c.Run("click HomeFunctionPanel/Image/BuildList/1_1001/Image");
+				Assert.Contains("1: \"Stage: Stage two\"", c.Run("click DrugHousePanel/Center/Right/Button"));
+				Play(c, "click TaskChallengePanel/True", "click DrugHousePanel/Ret", "click MainPanel/RightDown/Achievement");
+				c.Run("click " + Task + "201/Get");
+				Assert.Equal(gold + 80, PlayerData.Me.GetHero().Gold);
+				Assert.Contains("Finish", c.Run("click " + Task + "201/Get"));
+				Assert.Equal(gold + 80, PlayerData.Me.GetHero().Gold);
 
 				QuitAndContinue();
-				Assert.Equal(3, PlayerData.Me.GetTaskbarDic()["27002"].FinishState);
-				Assert.Equal(3, PlayerData.Me.GetTaskbarDic()["32001"].FinishState);
+				Assert.Equal((3, 3), (PlayerData.Me.GetTaskbarDic()["101"].FinishState, PlayerData.Me.GetTaskbarDic()["201"].FinishState));
 				Assert.Equal(score, PlayerData.Me.GetexplorationSchedule().TaskTips1Integral);
+				Assert.True(PlayerData.Me.GetexplorationSchedule().TaskTips2Integral > 0);
 				Assert.Empty(Host.Errors);
 			}
 		}
+
 		// The clicks of one guide step, each after the hand has reached its target.
 		static string Steps(Player.Commands c, params string[] lines)
 		{
@@ -182,7 +188,7 @@ namespace Game.Tests
 			"HomeGuideHintPanel/True", "MainPanel/UpLeft/Guide_2", "MainPanel/UpRight/Guide_3", "MainPanel/RightDown/Guide_4",
 			"HomeFunctionPanel/FunctionBtn/Export", "ExitPanel/True", "WorldMapPanel/Fog/1",
 			"ChapterSceneListPanel/SceneList/Viewport/Content/1001/Button", "SceneInfoPanel/Button", "wait 14", "SceneInfoPanel/Button",
-			"SceneMapPanel/Image/MonsterList/9_50000/2/Image", "OtherEventPanel/Fight", "OtherEventPanel/Ret",
+			"SceneMapPanel/Image/MonsterList/9_50000/2/Image", "OtherEventPanel/Fight", "TaskChallengePanel/True", "OtherEventPanel/Ret",
 			"MainPanel/RightDown/Bag", "PlayerInfoPanel/Content/BG/1/Right/3/Scroll View/Viewport/Content/PropList(Clone)/12/Image",
 			"PropInfoPanel/Use", "PlayerInfoPanel/Content/Ret", "SceneMapPanel/Image/MonsterList/14_20002/2/Image", "wait 6",
 			"OtherEventPanel/Guide_15", "OtherEventPanel/Ret", "SceneMapPanel/FunctionBtn/Export", "ExitPanel/True",
@@ -190,7 +196,7 @@ namespace Game.Tests
 			"WorldMapPanel/Home", "SceneInfoPanel/Button", "wait 14", "SceneInfoPanel/Button",
 			"HomeFunctionPanel/Image/BuildList/0_1000/Image", "SleepPanel/Top/Button", "SleepPanel/Ret",
 			"HomeFunctionPanel/Image/BuildList/2_1002/Image", "DrugHousePanel/Top/Matrial/ClickScope", "DrugHousePanel/Ret",
-			"MainPanel/RightDown/Achievement", "AchievementPanel/Scroll View/Viewport/Content/32001/Get", "AchievementPanel/Ret",
+			"MainPanel/RightDown/Achievement", "AchievementPanel/Scroll View/Viewport/Content/101/Get", "AchievementPanel/Ret",
 			"HomeFunctionPanel/FunctionBtn/Export", "ExitPanel/True", "WorldMapPanel/Fog/1",
 			"ChapterSceneListPanel/SceneList/Viewport/Content/1001/Button", "SceneInfoPanel/Button", "wait 14", "SceneInfoPanel/Button",
 			"SceneMapPanel/FunctionBtn/SceneInfo", "SceneInfoPanel/Guild_42", "SceneInfoPanel/Guild_43", "SceneInfoPanel/Button",
@@ -242,8 +248,9 @@ namespace Game.Tests
 				int open = System.Array.IndexOf(lines, "click FunctionpenHintPanel/True") + 1;
 				Assert.Contains("Desc: \"Artifacts are open", screens[open - 1]);
 				Assert.Contains("Desc: \"The lost land is open", screens[open + 1]);
-				int claim = System.Array.IndexOf(lines, "click AchievementPanel/Scroll View/Viewport/Content/32001/Get") + 1;
-				Assert.Contains("Progress: \"1/2\"", screens[claim]);
+				int claim = System.Array.IndexOf(lines, "click AchievementPanel/Scroll View/Viewport/Content/101/Get") + 1;
+				Assert.Contains("Title: \"First steps\"\n  Progress: \"1/1\"", screens[claim]);
+				Assert.Contains("101\n          Desc: \"Clear an event in a scene\"\n          Reward: \"Gold*50\"\n          Finish", screens[claim]);
 				string end = screens[lines.Length - 1];
 				Assert.DoesNotContain("\nGuidePanel\n", end);
 				Assert.Contains("Title: \"Old lighthouse\"", end);
@@ -255,7 +262,7 @@ namespace Game.Tests
 				Assert.DoesNotContain("\nGuidePanel\n", again[5]);
 				Assert.Contains("    LostLand [button]\n      Text: \"Lost land\"", again[5]);
 				Assert.Contains("    Artifact [button]", again[5]);
-				Assert.Contains("32001\n          Desc: \"Clear an event in a scene\"\n          Reward: \"Gold*50\"\n          Finish", again[6]);
+				Assert.Contains("101\n          Desc: \"Clear an event in a scene\"\n          Reward: \"Gold*50\"\n          Finish", again[6]);
 
 				// A second game's guide offers to be passed, as one finished guide allows.
 				System.Collections.Generic.List<string> second = new System.Collections.Generic.List<string>
