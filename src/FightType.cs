@@ -1,5 +1,6 @@
 public enum FightType
 {
-	其他,
+	迷失之地怪物,
 	迷失之地Boss,
+	其他,
 }
