@@ -285,5 +285,90 @@ namespace Game.Tests
 				Assert.Empty(Host.Errors);
 			}
 		}
+
+		// One blow of the hero on the beast, as FightRule hands it to the fight screen: hit, crit, damage.
+		static (bool, bool, int) HeroBlow(MonsterInfo beast)
+		{
+			string[] fields = null;
+			FightRule.HeroVsMonster(beast, info => fields = info.Split('|'));
+			return (bool.Parse(fields[2].Split('=')[1]), bool.Parse(fields[3].Split('=')[1]), int.Parse(fields[4].Split('=')[1]));
+		}
+
+		[Fact]
+		public void DamageIsEachAttackLessItsDefenceNeverBelowNoughtPlusUpToTwoAndACritMultipliesIt()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				MonsterInfo wolf = Monster.CreateMonster(1, 0), warden = Monster.CreateMonster(1012, 0, true);
+				for (int i = 0; i < 20; i++)
+				{
+					// Attack 10 on the wolf's no defence, and the wolf's 5 on the hero's none.
+					Assert.InRange(FightRule.HeroVsMonsterDamge(wolf), 10, 12);
+					Assert.InRange(FightRule.MonsterVsHeroDamge(wolf), 5, 7);
+					// The wolf has no dodge: every blow hits, and with no crit rate none is critical.
+					Assert.Equal((true, false), (HeroBlow(wolf).Item1, HeroBlow(wolf).Item2));
+				}
+				// The warden's defence 12 outweighs the attack 10: that pair counts nought, not -2,
+				// so a fire attack of 20 comes through whole.
+				Hero.ChangeAttrib(5, 20);
+				for (int i = 0; i < 20; i++)
+				{
+					Assert.InRange(FightRule.HeroVsMonsterDamge(warden), 20, 22);
+				}
+				// On the wolf that is 30 to 32; a certain crit of 150% makes it 45 to 48.
+				Hero.ChangeAttrib(23, 10000);
+				Hero.ChangeAttrib(24, 150);
+				(bool hit, bool crit, int damage) = HeroBlow(wolf);
+				Assert.True(hit && crit);
+				Assert.InRange(damage, 45, 48);
+			}
+		}
+
+		[Fact]
+		public void TheQuickerSideActsFirstAnImprisonedBeastNotAtAllAndAPetInItsPlace()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				MonsterInfo wolf = Monster.CreateMonster(1, 0), bear = Monster.CreateMonster(22001, 0);
+				// Hero 1 and wolf 1: a tie goes to the hero. The bear's speed 2 goes first.
+				Assert.Equal(new List<int> { 1, 3 }, FightRule.FightOrder(wolf));
+				Assert.Equal(new List<int> { 3, 1 }, FightRule.FightOrder(bear));
+				bear.skillState.IsImprison = true;
+				Assert.Equal(new List<int> { 1 }, FightRule.FightOrder(bear));
+
+				// A fed pet joins by its speed (this sort puts it before a hero as quick); a hungry one stays out.
+				HeroInfo hero = PlayerData.Me.GetHero();
+				DropModule.AddDropProp(103, 18001, 1);
+				hero.pet = PlayerData.Me.GetPetHouse()[0];
+				hero.pet.Hp = 80;
+				Assert.Equal(new List<int> { 3, 2, 1 }, FightRule.FightOrder(Monster.CreateMonster(22001, 0)));
+				hero.pet.FoodValue = 0;
+				Assert.Equal(new List<int> { 1, 3 }, FightRule.FightOrder(wolf));
+			}
+		}
+
+		[Fact]
+		public void ASkillReadsItsBoughtColumnsOnceBoughtAndAnAmbushAddsHalfABlow()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				MonsterInfo bear = Monster.CreateMonster(22001, 0);
+				// Sharp throw takes a quarter at the start; bought, it takes half.
+				Assert.Equal(22001, SkillModule.FindSkillByEffectID(new List<int> { 22002, 22001 }, 113));
+				Assert.Equal(0.25f, SkillEffect.SkillEffect_113(bear, 1, 3, 22001));
+				PlayerData.Me.GetGProperty().BuySkillList.Add(22001);
+				Assert.Equal(0.5f, SkillEffect.SkillEffect_113(bear, 1, 3, 22001));
+				// Its chance is 10000 in 10000: it never fails.
+				Assert.True(SkillEffect.SkillEffect_102(1, 3, 22001));
+
+				// The bear's Ambush adds half its blow of 40 to 42 on the hero.
+				for (int i = 0; i < 20; i++)
+				{
+					Assert.InRange(SkillEffect.SkillEffect_109(bear, 3, 1, 22002), 20f, 21f);
+				}
+				// Effects the hero's pet defends against count only when it is the pet that is hit.
+				Assert.Equal(0f, SkillEffect.SkillEffect_106(bear, 3, 1, 22002));
+			}
+		}
 	}
 }
