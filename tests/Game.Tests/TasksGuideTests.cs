@@ -131,14 +131,12 @@ namespace Game.Tests
 				c.Run("click GameAchievementPanel/Button");
 				LoadPanel.ClosePanel("StartUIPanel");
 
-				// A game lived past its first day; the days kept with the start screen's file.
+				// A game lived past its first day; the days are kept in the file the start screen reads.
+				PlayerData.Me.GetWorldInfo().TheWorldTimeLong = 24 * 3600 - 30;
 				Hero.CreateHero(1, "Survivor");
 				EnterGameModule.CreateGame();
-				PlayerData.Me.GetWorldInfo().TheWorldTimeLong = 24 * 3600 - 30;
 				Host.Run(2f);
-				PlayerData.Me.SaveFile();
-				typeof(PlayerData).GetField("ms_me", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-				PlayerData.Me.LoadFile();
+				QuitAndContinue();
 				Assert.Equal((1, 1), (PlayerData.Me.GetGAchievement().SurvivalDays, PlayerData.Me.GetGAchievement().Cumulative));
 				LoadPanel.AddPanel("GameAchievementPanel");
 				Assert.Contains("Name: \"Old hand: \"\n          Progress: \"1/3\"", c.Run("wait 1"));
