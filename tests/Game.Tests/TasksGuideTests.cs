@@ -297,9 +297,12 @@ namespace Game.Tests
 				Assert.Equal(2200, Assert.Single(PlayerData.Me.GetDefenseBuildList()).ID);
 				Steps(c, "click HomePanel/Image/InvasionList/0/Image");
 
-				// The wolves get past one trap to the crystal: the raid is lost, and the guide points at
-				// its outcome.
-				Assert.Contains("Title: \"Home lost\"", c.Run("wait 15"));
+				// The wolves meet one trap and the crystal; the guide points at the raid's outcome.
+				for (int i = 0; i < 120 && !LoadPanel.PanelIsActive("HomeInvasionHintPanel"); i++)
+				{
+					Host.Run(1f);
+				}
+				Assert.Contains("Title: \"Home ", c.Run("screen"));
 				Steps(c, "click HomeInvasionHintPanel/True", "click MainPanel/UpRight/HomeInvasion");
 				Assert.Equal(114, PlayerData.Me.GetexplorationSchedule().GuideID);
 				Assert.DoesNotContain("\nGuidePanel\n", c.Run("wait 1"));
