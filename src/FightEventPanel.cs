@@ -2422,7 +2422,7 @@ public class FightEventPanel : MonoBehaviour
 			else
 			{
 				LoadPanel.AddPanel("ShowRewardPanel");
-				ShowRewardPanel.Me.Init(DropInfoList,MonsterIsCryptMonster,false,false);
+				ShowRewardPanel.Me.Init(DropInfoList,MonsterIsCryptMonster,MonsterIsResourceMonster,false);
 			}
 
 			for(int i = 0; i < DropInfoList.Count; i++)
