@@ -13,8 +13,8 @@ namespace Game.Tests
 		const int Material = 1, Food = 100, Equip = 102, Plank = 16001, Herb = 16003, Berries = 1, DriedFish = 2;
 		const int Charcoal = 10002, Rope = 18002, Spring = 23001, Spear = 18001, Coat = 18002;
 
-		// Out on the world map once the story has opened the fortress and workshop gates (code door
-		// and jigsaw), beaten the prophet (1014) and finished task 314; the server's time is known.
+		// Out on the world map once the story has opened the lift's door, glued the torn map, beaten
+		// the prophet (1014) and finished task 314; the server's time is known.
 		static Player.Commands OnTheWorldMap()
 		{
 			ExplorationSchedule es = PlayerData.Me.GetexplorationSchedule();
