@@ -113,6 +113,36 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AClearedMapOpensAgainAfterItsRenewTimeAndGivesOnlyItsDailyDrops()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				Player.Commands c = OnTheWorldMap();
+				c.Run("click WorldMapPanel/StrengthenBuild/4");
+				WalkTo(c, "ResourceMapPanel/Left/Button", -12);
+				c.Run("click ResourceMapPanel/Left/Button");
+				c.Run("click SceneMapPanel/Image/MonsterList/23001_23001/0/Image");
+				c.Run("click ShowRewardPanel/Button");
+				c.Run("click OtherEventPanel/Ret");
+
+				// A day later the hour's update renews the grove (24 hours) and its gathering.
+				PlayerData.Me.GetWorldInfo().TheWorldTimeLong += 25 * 3600;
+				c.Run("wait 1");
+				Assert.Equal(1, PlayerData.Me.GetresourceMapInfo().Map_1_Num);
+				Assert.DoesNotContain(3001, PlayerData.Me.GetexplorationSchedule().PassSceneID);
+				Assert.Contains("Times: \"Tries: 1/1\"", Panel(c.Run("click WorldMapPanel/StrengthenBuild/4"), "ResourceMapPanel"));
+				WalkTo(c, "ResourceMapPanel/Left/Button", -12);
+				c.Run("click ResourceMapPanel/Left/Button");
+				c.Run("click SceneMapPanel/Image/MonsterList/23001_23001/0/Image");
+				string reward = Panel(c.Run("screen"), "ShowRewardPanel");
+				Assert.Contains("Name: \"Berries\"", reward);
+				Assert.DoesNotContain("Plank", reward);
+				Assert.Equal((3, 10), (Bag(Material, Plank), Bag(Food, Berries)));
+				Assert.Empty(Host.Errors);
+			}
+		}
+
+		[Fact]
 		public void AResourceMonsterIsHuntedOnceADayForItsFirstDropsAndALockedOneShowsItsUnlock()
 		{
 			using (GameScene.NewGamePastGuide())
