@@ -24,16 +24,26 @@ JsonSerializerOptions json = new JsonSerializerOptions { IncludeFields = true };
 // The channel sign-in tokens that the channel SDKs would confirm: the channel stand-in's one local account.
 Dictionary<string, (string openId, string token)> channels = new Dictionary<string, (string, string)> { ["XM"] = ("mi_local_1", "mi-local-token-1"), ["WX"] = ("mi_local_1", "mi-local-token-1") };
 const int BossType = 101, DailyTries = 3, ListLength = 50, ScorePerCurrency = 100;
-int[] tierCurrency = { 1000, 800, 600, 400, 200 };
+// The reward bands of the game's reward tables: rank 1, 2-5, 6-10, 11-20, 21-40, 41-70, 71-100,
+// then the top 5%, 15%, 30%, 50%, 70% and the rest; a band's level is its place, from 1, and the
+// world boss pays the medals of its band.
+int[] bandRanks = { 1, 5, 10, 20, 40, 70, 100 };
+double[] bandShares = { 0.05, 0.15, 0.30, 0.50, 0.70 };
+int[] tierCurrency = { 1000, 800, 600, 500, 400, 300, 250, 200, 150, 120, 100, 80, 60 };
 // The world bosses (Boss_of_World ids) that take turns, one a week.
-int[] bossIds = { 1 };
+int[] bossIds = { 1, 2 };
 
 DateTime Beijing() => DateTime.UtcNow.AddHours(8);
 int Today() => (int)(Beijing().Date - DateTime.UnixEpoch).TotalDays;
 // A match (rank period) is a week from Monday 04:00, Beijing time.
 int Week() => (int)Math.Floor((Beijing() - new DateTime(1970, 1, 5, 4, 0, 0)).TotalDays / 7);
 string Ms() => "" + DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-int Level(int rank) => rank == 1 ? 1 : rank == 2 ? 2 : rank == 3 ? 3 : rank <= 10 ? 4 : 5;
+int Level(int rank, int count)
+{
+	int band = Array.FindIndex(bandRanks, r => rank <= r);
+	int share = Array.FindIndex(bandShares, x => rank <= count * x);
+	return band >= 0 ? band + 1 : share >= 0 ? bandRanks.Length + 1 + share : bandRanks.Length + bandShares.Length + 1;
+}
 
 List<Account> Board(int type, int match) => store.accounts.Where(x => x.scores.ContainsKey(type + ":" + match))
 	.OrderByDescending(x => x.scores[type + ":" + match]).ThenBy(x => x.userID).ToList();
@@ -57,7 +67,7 @@ object MatchInfo(Account a, int type, int match)
 	int rank = RankOf(a, type, match);
 	List<Account> board = Board(type, match);
 	var rewards = a.scores.Keys.Where(k => k.StartsWith(type + ":") && int.Parse(k.Split(':')[1]) < Week() && !a.rewarded.Contains(k))
-		.Select(k => int.Parse(k.Split(':')[1])).OrderBy(m => m).Select(m => new { matchID = m, rank = RankOf(a, type, m), score = a.scores[type + ":" + m], currNum = tierCurrency[Level(RankOf(a, type, m)) - 1] }).ToList();
+		.Select(k => int.Parse(k.Split(':')[1])).OrderBy(m => m).Select(m => new { matchID = m, rank = RankOf(a, type, m), score = a.scores[type + ":" + m], currNum = tierCurrency[Level(RankOf(a, type, m), Board(type, m).Count) - 1] }).ToList();
 	return new
 	{
 		code = 10000,
@@ -356,7 +366,7 @@ Dictionary<string, Func<JsonNode, Account, object>> game = new Dictionary<string
 			return new { code = 10703, msg = "no reward" };
 		}
 		a.rewarded.Add(key);
-		int level = Level(RankOf(a, type, match));
+		int level = Level(RankOf(a, type, match), Board(type, match).Count);
 		if (type == BossType)
 		{
 			a.currency += tierCurrency[level - 1];
