@@ -47,9 +47,19 @@ namespace Game.Tests
 			// the guide is passed; the clock reads a Wednesday noon, while the world boss is open.
 			public void Home()
 			{
-				Run("wait 3", "click AndroidLoginPanel/PrivacyUI/True", "wait 2",
+				SignIn();
+				Start();
+			}
+
+			public string SignIn()
+			{
+				return Run("wait 3", "click AndroidLoginPanel/PrivacyUI/True", "wait 2",
 					"type AuthPanel/NameInputField Zhang San", "type AuthPanel/IdNoInputField 110101199001011237", "click AuthPanel/Button",
 					"click StartUIPanel/AgreementUI/True");
+			}
+
+			public void Start()
+			{
 				PlayerData.Me.GetGSystem().IsCanPassGuild = true;
 				Run("click StartUIPanel/StartUI/Start", "click ReadSavePanel/Into",
 					"click SelectPeoplePanel/True", "wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 12",
@@ -147,7 +157,7 @@ namespace Game.Tests
 
 				// Last week's first place: its medals are taken as the boss's screen opens.
 				string reward = s.Run("click MainPanel/RightDown/BossOfWorld", "wait 1");
-				Assert.Contains("Rank: \"My rank: 1\"\n    Grades: \"Damage: 500\"", Panel(reward, "RankRewardPanel"));
+				Assert.Contains("Rank: \"My rank: 1\"\n    Grades: \"Score: 500\"", Panel(reward, "RankRewardPanel"));
 				Assert.Contains("0 [button]\n      Text: \"1000\"", Panel(reward, "RankRewardPanel"));
 				Assert.Equal(1000, BackpackModule.GetPropNum(Medal, MedalId));
 				string boss = Panel(s.Run("click RankRewardPanel/Button"), "BossOfWorldPanel");
@@ -162,7 +172,7 @@ namespace Game.Tests
 				string fought = s.Run("click BossOfWorldFightPanel/Button", "wait 1");
 				Assert.Contains("Desc: \"Damage dealt: " + damage + "\"", Panel(fought, "BossOfWorldRewardPanel"));
 				s.Run("click BossOfWorldRewardPanel/Button");
-				Assert.Contains("Rank: \"Rank: 2\"\n      Integral: \"Damage: " + damage + "\"", Panel(s.Run("screen"), "BossOfWorldPanel"));
+				Assert.Contains("Rank: \"Rank: 2\"\n      Integral: \"Score: " + damage + "\"", Panel(s.Run("screen"), "BossOfWorldPanel"));
 				string chart = Panel(s.Run(Boss + "Left/Rank"), "BossofWorldChartsPanel");
 				Assert.Contains("1\n          TopImage\n          TopDesc: \"\"\n          Name: \"Li Si\"\n          Grades: \"900\"\n        2\n          TopImage\n          TopDesc: \"\"\n          Name: \"\"\n          Grades: \"" + damage + "\"", chart);
 
@@ -205,6 +215,114 @@ namespace Game.Tests
 				Assert.Equal(medals - 30 - 30 - 50, BackpackModule.GetPropNum(Medal, MedalId));
 				Assert.Equal(berries + 10, BackpackModule.GetPropNum(100, 1));
 				Assert.Empty(Host.Errors);
+			}
+		}
+
+		[Fact]
+		public void TheRankListsShowTwoListsWithAnotherPlayerAndLastWeeksRewardIsTaken()
+		{
+			using (Session s = new Session())
+			{
+				SecondPlayer(s.Server.Server, "Li Si", 1, 3, 2, 2);
+				// The start screen keeps its rank list button hidden, on this platform as on all.
+				Assert.DoesNotContain("RankList", Panel(s.SignIn(), "StartUIPanel"));
+				s.Start();
+				s.LastWeek(2, 4);
+
+				// A day gone by is reported to the survivors' list.
+				PlayerData.Me.GetWorldInfo().TheWorldTimeLong += 86400;
+				TimeSchedule.Me.SetTimeInterval();
+				string days = Panel(s.Run("wait 1", "click MainPanel/RightDown/RankList", "wait 1"), "RankListPanel");
+				Assert.Contains("Title: \"Survivors\"", days);
+				Assert.Contains("MyRank: \"My rank: 2\"\n    MyGrades: \"Days survived: 1\"", days);
+				Assert.Contains("Name: \"Li Si\"\n            Grades: \"3\"\n          2\n            TopImage\n            TopDesc: \"\"\n            Name: \"\"\n            Grades: \"1\"", days);
+
+				// The beasts' list: last week's first place is rewarded as it opens, once.
+				int gold = PlayerData.Me.GetHero().Gold;
+				string beasts = s.Run("click RankListPanel/Content/Tag/2", "wait 1");
+				Assert.Contains("Name: \"Li Si\"\n            Grades: \"2\"", Panel(beasts, "RankListPanel"));
+				string reward = Panel(beasts, "RankRewardPanel");
+				Assert.Contains("Rank: \"My rank: 1\"\n    Grades: \"Score: 4\"", reward);
+				Assert.Contains("0 [button]\n      Text: \"300\"\n    1 [button]\n      Text: \"3\"", reward);
+				Assert.Equal(gold + 300, PlayerData.Me.GetHero().Gold);
+				s.Run("click RankRewardPanel/Button", "click RankListPanel/Content/Tag/1", "click RankListPanel/Content/Tag/2");
+				Assert.DoesNotContain("RankRewardPanel", s.Run("wait 1"));
+				Assert.Equal(gold + 300, PlayerData.Me.GetHero().Gold);
+
+				// Its two reward steps, and last week's list.
+				string steps = Panel(s.Run("click RankListPanel/Content/RewardInfo"), "RankRewardShowPanel");
+				Assert.Contains("0\n          1: \"1\"\n          Reward\n            201_0_300 [button]", steps);
+				Assert.Contains("1\n          1: \"2 ~ 5\"\n          Reward\n            201_0_100 [button]", steps);
+				string last = Panel(s.Run("click RankRewardShowPanel/Ret", "click RankListPanel/Content/LastWeekRank"), "RankListPanel");
+				Assert.Contains("WeekHint: \"Last week\"", last);
+				Assert.Contains("Name: \"\"\n            Grades: \"4\"", last);
+				Assert.Contains("Tag\n      1 [button]\n        Text: \"Scores\"", s.Run("click RankListPanel/Content/Tips/2"));
+				Assert.Empty(Host.Errors);
+			}
+		}
+
+		[Fact]
+		public void TheFirstStageDoneInTimeShowsItsChallengePointsWhichAreRankedWhereGameCenterIsNot()
+		{
+			using (Session s = new Session())
+			{
+				SecondPlayer(s.Server.Server, "Li Si", 5, 900);
+				s.Home();
+				// The first stage's tasks: a bandage made, then an event cleared in the camp.
+				s.Run("click HomeFunctionPanel/Image/BuildList/2_1002/Image", "click DrugHousePanel/Center/Left/Scroll View/Viewport/Content/16011",
+					"click DrugHousePanel/Center/Right/Button", "click DrugHousePanel/Center/Right/Button", "click DrugHousePanel/Ret",
+					"click HomeFunctionPanel/Image/BuildList/1_1001/Image", "click DrugHousePanel/Center/Right/Button", "click DrugHousePanel/Ret");
+				Assert.DoesNotContain("TaskChallengePanel", s.Run("screen"));
+				s.Run("click HomeFunctionPanel/FunctionBtn/Export", "click ExitPanel/True", "click WorldMapPanel/Fog/1",
+					"click ChapterSceneListPanel/SceneList/Viewport/Content/1001/Button", "click SceneInfoPanel/Button", "wait 14", "click SceneInfoPanel/Button");
+				long passed = PlayerData.Me.GetWorldInfo().TheWorldTimeLong;
+				string done = Panel(s.Run("click SceneMapPanel/Image/MonsterList/9_50000/0/Image"), "TaskChallengePanel");
+				// Within the 48 hours before the first raid: 100 points and 0.01 a second to spare.
+				int points = (int)(100 + 0.01f * (48 * 3600 - passed));
+				Assert.Contains("1: \"Stage: First steps\"\n  2: \"Result: in time\"\n  3: \"Score: " + points + " (new best)\"\n  4: \"Best: 0\"", done);
+
+				string mine = Panel(s.Run("click TaskChallengePanel/InfoBtn"), "MyIntegralPanel");
+				Assert.Contains("AllNum: \"Total: " + points + "\"", mine);
+				Assert.Contains("Chapter1\n    Name: \"First steps\"\n    Num: \"" + points + "\"\n  Chapter2\n    Name: \"Stage two\"\n    Num: \"???\"", mine);
+				// Game Center is never signed in here: the board stays empty with no rank of one's own.
+				string center = Panel(s.Run("click MyIntegralPanel/LookLeaderboad", "wait 1"), "LeaderboardPanel");
+				Assert.Contains("3: \"Challenge score\"\n  MyRank\n    Title: \"My rank\"\n    NoMyRank: \"Not ranked\"\n  Help", center);
+				s.Run("click LeaderboardPanel/Ret", "click MyIntegralPanel/True", "click TaskChallengePanel/True", "click OtherEventPanel/Ret");
+
+				string scores = Panel(s.Run("click MainPanel/RightDown/RankList", "wait 1", "click RankListPanel/Content/Tips/2", "wait 1"), "RankListPanel");
+				Assert.Contains("MyRank: \"My rank: 1\"\n    MyGrades: \"Stage scores: " + points + "\"", scores);
+				Assert.Contains("Name: \"\"\n            Grades: \"" + points + "\"\n          2\n            TopImage\n            TopDesc: \"\"\n            Name: \"Li Si\"\n            Grades: \"900\"", scores);
+				Assert.Empty(Host.Errors);
+			}
+		}
+
+		[Fact]
+		public void TheBossRestsFromSundayNightToMondayMorningAndItsHealthFallsDayByDay()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				// 2026-01-04 is a Sunday.
+				Func<int, int, int, bool> open = (day, hour, minute) =>
+				{
+					SetClock(new DateTime(2026, 1, day, hour, minute, 0));
+					return BossOfWorldModule.BossOfWorldIsOpen();
+				};
+				Assert.True(open(4, 21, 59));
+				Assert.False(open(4, 22, 0));
+				Assert.False(open(5, 3, 59));
+				Assert.True(open(5, 4, 0));
+
+				// Monday's health lies between Monday's and Tuesday's entries, Sunday's below Sunday's.
+				BossOfWorld boss = PlayerData.Me.GetBossOfWorld();
+				for (int i = 0; i < 20; i++)
+				{
+					SetClock(new DateTime(2026, 1, 5, 12, 0, 0));
+					BossOfWorldModule.UpdateBossHp();
+					Assert.InRange(boss.BossHp, 86, 99);
+					SetClock(new DateTime(2026, 1, 11, 12, 0, 0));
+					BossOfWorldModule.UpdateBossHp();
+					Assert.InRange(boss.BossHp, 0, 15);
+				}
 			}
 		}
 	}
