@@ -268,13 +268,10 @@ namespace Game.Tests
 			{
 				SecondPlayer(s.Server.Server, "Li Si", 5, 900);
 				s.Home();
-				// The first stage's tasks: a bandage made, then an event cleared in the camp.
-				s.Run("click HomeFunctionPanel/Image/BuildList/2_1002/Image", "click DrugHousePanel/Center/Left/Scroll View/Viewport/Content/16011",
-					"click DrugHousePanel/Center/Right/Button", "click DrugHousePanel/Center/Right/Button", "click DrugHousePanel/Ret",
-					"click HomeFunctionPanel/Image/BuildList/1_1001/Image", "click DrugHousePanel/Center/Right/Button", "click DrugHousePanel/Ret");
-				Assert.DoesNotContain("TaskChallengePanel", s.Run("screen"));
+				// The first stage's task: an event cleared in a scene, the camp's supplies searched.
 				s.Run("click HomeFunctionPanel/FunctionBtn/Export", "click ExitPanel/True", "click WorldMapPanel/Fog/1",
 					"click ChapterSceneListPanel/SceneList/Viewport/Content/1001/Button", "click SceneInfoPanel/Button", "wait 14", "click SceneInfoPanel/Button");
+				Assert.DoesNotContain("TaskChallengePanel", s.Run("screen"));
 				long passed = PlayerData.Me.GetWorldInfo().TheWorldTimeLong;
 				string done = Panel(s.Run("click SceneMapPanel/Image/MonsterList/9_50000/0/Image"), "TaskChallengePanel");
 				// Within the 48 hours before the first raid: 100 points and 0.01 a second to spare.
