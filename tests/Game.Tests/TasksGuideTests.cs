@@ -145,7 +145,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ClearingTheCampOpensTheArtifactsAndTheLostLandWhoseIconsStay()
+		public void ClearingTheCampOpensTheArtifactsTheWorldBossAndTheLostLandWhoseIconsStay()
 		{
 			using (GameScene.NewGamePastGuide())
 			{
@@ -162,12 +162,14 @@ namespace Game.Tests
 				Assert.Contains("Desc: \"Artifacts are open", c.Run("wait 1"));
 				c.Run("click FunctionpenHintPanel/True");
 				Assert.Contains("FunctionIconMovePanel\n  Icon\n", c.Run("screen"));
+				Assert.Contains("    Artifact [button]", c.Run("wait 1"));
+				c.Run("click FunctionpenHintPanel/True");
 				string next = c.Run("wait 1");
-				Assert.Contains("    Artifact [button]", next);
+				Assert.Contains("    BossOfWorld [button]", next);
 				Assert.Contains("Title: \"Newly open\"\n  Icon\n  Desc: \"The lost land is open", next);
 				c.Run("click FunctionpenHintPanel/Ret");
 				Assert.Contains("    LostLand [button]\n      Text: \"Lost land\"", c.Run("wait 1"));
-				Assert.Equal(new[] { 2, 1 }, PlayerData.Me.GetexplorationSchedule().OpenFunctionList);
+				Assert.Equal(new[] { 2, 3, 1 }, PlayerData.Me.GetexplorationSchedule().OpenFunctionList);
 
 				QuitAndContinue();
 				string kept = c.Run("screen");
@@ -190,7 +192,7 @@ namespace Game.Tests
 			"MainPanel/RightDown/Bag", "PlayerInfoPanel/Content/BG/1/Right/3/Scroll View/Viewport/Content/PropList(Clone)/12/Image",
 			"PropInfoPanel/Use", "PlayerInfoPanel/Content/Ret", "SceneMapPanel/Image/MonsterList/14_20002/2/Image", "wait 6",
 			"OtherEventPanel/Guide_15", "OtherEventPanel/Ret", "SceneMapPanel/FunctionBtn/Export", "ExitPanel/True",
-			"FunctionpenHintPanel/True", "wait 1", "FunctionpenHintPanel/True",
+			"FunctionpenHintPanel/True", "wait 1", "FunctionpenHintPanel/True", "wait 1", "FunctionpenHintPanel/True",
 			"WorldMapPanel/Home", "SceneInfoPanel/Button", "wait 14", "SceneInfoPanel/Button",
 			"HomeFunctionPanel/Image/BuildList/0_1000/Image", "SleepPanel/Top/Button", "SleepPanel/Ret",
 			"HomeFunctionPanel/Image/BuildList/2_1002/Image", "DrugHousePanel/Top/Matrial/ClickScope", "DrugHousePanel/Ret",
@@ -245,7 +247,7 @@ namespace Game.Tests
 				Assert.Contains("Text: \"Tap the hatchet you found.\"", screens[bag + 1]);
 				int open = System.Array.IndexOf(lines, "click FunctionpenHintPanel/True") + 1;
 				Assert.Contains("Desc: \"Artifacts are open", screens[open - 1]);
-				Assert.Contains("Desc: \"The lost land is open", screens[open + 1]);
+				Assert.Contains("Desc: \"The lost land is open", screens[System.Array.LastIndexOf(lines, "click FunctionpenHintPanel/True")]);
 				int claim = System.Array.IndexOf(lines, "click AchievementPanel/Scroll View/Viewport/Content/101/Get") + 1;
 				Assert.Contains("Title: \"First steps\"\n  Progress: \"1/1\"", screens[claim]);
 				Assert.Contains("101\n          Desc: \"Clear an event in a scene\"\n          Reward: \"Gold*50\"\n          Finish", screens[claim]);
