@@ -148,7 +148,7 @@ namespace UnityEngine
 						// "Button(Method)": the button's onClick calls Method, as a call set on the prefab
 						// does, on the nearest script of the object or its parents that has it; a
 						// Method(GameObject) gets the button's own object. "InputField(Method)": the end
-						// of an edit calls Method, as set on the prefab. "Image(ImagePref/...)": the
+						// of an edit calls Method, as set on the prefab, and "Slider(Method)" a change of its value. "Image(ImagePref/...)": the
 						// picture set on the prefab, the sprite of that art prefab.
 						string entry = part.Trim();
 						int paren = entry.IndexOf('(');
@@ -163,6 +163,10 @@ namespace UnityEngine
 							else if (method != null && c is UI.InputField field)
 							{
 								field.onEndEdit.AddPersistentListener(FindTarget(go, method, path), method, null);
+							}
+							else if (method != null && c is UI.Slider slider)
+							{
+								slider.onValueChanged.AddPersistentListener(FindTarget(go, method, path), method, null);
 							}
 							else if (method != null && c is UI.Image image)
 							{

@@ -54,9 +54,10 @@ namespace UnityEngine
 			set { m_LocalScale = value; }
 		}
 
+		// Read back as Unity gives them: each angle in [0, 360).
 		public Vector3 localEulerAngles
 		{
-			get { return m_LocalEuler; }
+			get { return new Vector3(Angle(m_LocalEuler.x), Angle(m_LocalEuler.y), Angle(m_LocalEuler.z)); }
 			set { m_LocalEuler = value; }
 		}
 
@@ -101,7 +102,13 @@ namespace UnityEngine
 			m_LocalEuler = m_LocalEuler + eulers;
 		}
 
-		private static Vector3 Mul(Vector3 a, Vector3 b)
+		private static float Angle(float a)
+		{
+			a %= 360f;
+			return a < 0f ? a + 360f : a;
+		}
+
+				private static Vector3 Mul(Vector3 a, Vector3 b)
 		{
 			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		}

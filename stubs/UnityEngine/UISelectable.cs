@@ -71,9 +71,27 @@ namespace UnityEngine.UI
 
 	public class Slider : Selectable
 	{
+		[Serializable]
+		public class SliderEvent : UnityEvent<float> { }
+
 		private float m_Value;
 
-		public float value { get { return m_Value; } set { m_Value = Math.Clamp(value, 0f, 1f); } }
+		// A changed value calls onValueChanged, as a drag of the handle or a set from code does.
+		public float value
+		{
+			get { return m_Value; }
+			set
+			{
+				float v = Math.Clamp(value, 0f, 1f);
+				if (v != m_Value)
+				{
+					m_Value = v;
+					onValueChanged.Invoke(v);
+				}
+			}
+		}
+
+		public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 	}
 
 	public class InputField : Selectable
