@@ -115,5 +115,54 @@ namespace Game.Tests
 				Assert.Empty(Host.Errors);
 			}
 		}
+
+		[Fact]
+		public void EachStretchPaysSuppliesForItsGridsFindsAndTheCampsSkillsAndASandglassHurryTheTripOn()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				Player.Commands c = OnTheTrip();
+				HeroInfo hero = PlayerData.Me.GetHero();
+				LostLandInfo trip = PlayerData.Me.GetThisLostLandInfo();
+				Assert.Contains("Text: \"Supplies: 2000/2000\"", Stretches(c, 0));
+				// The first stretch reaches the scrap field: marks for the grid and its gold.
+				string field = Stretches(c, 1);
+				Assert.Contains("Text: \"Supplies: 1950/2000\"", field);
+				Assert.Contains("Gold\n        Num: \"2\"", field);
+				Assert.Equal((100, 2), (hero.Gold, BackpackModule.GetPropNum(Points, Marks)));
+				string finds = Panel(c.Run("click LostLandExplorePanel/FunctionBtn/Scroll View/Viewport/Content/Bag"), "LostLandBagPanel");
+				Assert.Contains("500_28001_2 [button]\n          Text: \"2\"\n        201_0_100 [button]\n          Text: \"100\"", finds);
+				c.Run("click LostLandBagPanel/Ret");
+				string stash = Panel(c.Run("click LostLandExplorePanel/Scroll View/Viewport/Content/Image/28008"), "LostLandTrellisPanel");
+				Assert.Contains("Title: \"Hidden stash\"", stash);
+				Assert.Contains("EventCondition: \"To unlock: Learn Trail map at the camp\"", stash);
+				c.Run("click LostLandTrellisPanel/True");
+
+				// The camp: the trail map waits for the boss, the light pack for its marks.
+				c.Run("click LostLandExplorePanel/CampBtn");
+				Hint(c.Run(Camp + "28002"), "Unlocks after you defeat the lost land's boss");
+				Assert.Contains("NextDesc: \"<color=#ab0e0e>Wasteland marks: 2/4</color>\"", c.Run(Camp + "28001"));
+				Hint(c.Run("click LostLandSkillPanel/True"), "Not enough materials");
+				c.Run("click LostLandSkillPanel/Ret");
+				c.Run("click LostLandChildPanel/Ret");
+				Stretches(c, 1);
+				c.Run("click LostLandExplorePanel/CampBtn");
+				c.Run(Camp + "28001");
+				string learned = c.Run("click LostLandSkillPanel/True");
+				Hint(learned, "Learned: Light pack");
+				Assert.Contains("28001 [button]\n          Icon\n          Name: \"Light pack\"\n          Learned", learned);
+				Assert.Contains("Text: \"Supplies: 1900/2200\"", Panel(learned, "LostLandExplorePanel"));
+				c.Run("click LostLandChildPanel/Ret");
+
+				// A sandglass's hour passes thirty stretches of this one at once, each paid for.
+				DropModule.AddDropProp(Material, Sandglass, 1);
+				c.Run("click LostLandExplorePanel/SpeedUp");
+				string hurry = Panel(c.Run("click LostLandSpeedUpPanel/LocalPart"), "LostLandSpeedUpPanel");
+				Assert.Contains("Num: \"Owned: 1\"\n      SpeedNum: \"Time saved: 01:00:00\"", hurry);
+				Assert.Contains("Text: \"Supplies: 400/2200\"", Panel(c.Run("click LostLandSpeedUpPanel/PropUI/True"), "LostLandExplorePanel"));
+				Assert.Equal((32, 0), (trip.ExploreBoxNum, BackpackModule.GetPropNum(Material, Sandglass)));
+				Assert.Empty(Host.Errors);
+			}
+		}
 	}
 }
