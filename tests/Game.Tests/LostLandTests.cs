@@ -164,5 +164,129 @@ namespace Game.Tests
 				Assert.Empty(Host.Errors);
 			}
 		}
+
+		[Fact]
+		public void TheCacheTheExplorerAndTheShortcutWaitForTheirTermsAndTheWheelSpinsFreeThenForDiamonds()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				Player.Commands c = OnTheTrip();
+				LostLandInfo trip = PlayerData.Me.GetThisLostLandInfo();
+				// The second stretch finds the sealed cache, which opens once four grids are explored.
+				Stretches(c, 2);
+				string cache = Panel(c.Run(Events + "0"), "LostLandRewaedEventPanel");
+				Assert.Contains("EventCondition: \"<color=#ab0e0e>Explore 4 grids (not done)</color>\\n\"", cache);
+				Assert.Contains("True [button]\n    Text: \"OK\"", cache);
+				Assert.DoesNotContain("LostLandRewaedEventPanel", c.Run("click LostLandRewaedEventPanel/True"));
+				// Then the explorer, the shortcut and the wheel: four events wait.
+				Assert.Contains("Content\n          Bag [button]\n          3 [button]\n          2 [button]\n          1 [button]\n          0 [button]", Stretches(c, 3));
+				Assert.Contains("TaskDesc: \"Plank: 0/3<color=#ab0e0e> (not done)</color>\\n\"", c.Run(Events + "1"));
+				Hint(c.Run("click LostLandTaskPanel/True"), "Not enough materials");
+				c.Run("click LostLandTaskPanel/Ret");
+				// The shortcut passes a stretch for nothing: a grid more, the same supplies.
+				Assert.Contains("Desc: \"Skip 1~1 stretches without using supplies.\"", c.Run(Events + "2"));
+				Assert.Contains("Text: \"Supplies: 1750/2000\"", Panel(c.Run("click LostLandPassPanel/True"), "LostLandExplorePanel"));
+				Assert.Equal((6, 1), (trip.ExploreBoxNum, trip.PassRoundTimes));
+				Assert.Contains("Explore 4 grids (done)", c.Run(Events + "0"));
+				Hint(c.Run("click LostLandRewaedEventPanel/True"), "Plank * 3");
+				Assert.Contains("Plank: 3/3 (done)", c.Run(Events + "0"));
+				Hint(c.Run("click LostLandTaskPanel/True"), "Sandglass * 1");
+				Assert.Equal((0, 1), (BackpackModule.GetPropNum(Material, Plank), BackpackModule.GetPropNum(Material, Sandglass)));
+
+				// The wheel: a free spin, then one for diamonds, which the empty purse turns to the shop.
+				Assert.Contains("LuckyDrawTimes: \"Free spins: 1\"", c.Run(Events + "0"));
+				c.Run("click LostLandTurntablePanel/True");
+				string spun = Panel(c.Run("wait 6"), "LostLandTurntablePanel");
+				Assert.Contains("LuckyDrawTimes: \"Paid spins left: 1\"", spun);
+				Assert.Contains("RewardDesc: \"Spin 1: ", spun);
+				Assert.Contains("Price: \"Price: 10\"\n  True [button]\n    Text: \"Spin for diamonds\"", spun);
+				Assert.True(PlayerData.Me.GetHero().Gold == 150 || BackpackModule.GetPropNum(Material, Sandglass) == 2);
+				Assert.Contains("Desc: \"Spin again for 10 diamonds?\"", c.Run("click LostLandTurntablePanel/True"));
+				Assert.Contains("Desc: \"Not enough diamonds. Go to the shop?\"", c.Run("click LostLandTurntablePanel/ConfirmedUI/True"));
+				c.Run("click LostLandTurntablePanel/GoToShopUI/False");
+				// Closed with its spins spent, the wheel is gone; the shortcut led on to the boss's throne.
+				c.Run("click LostLandTurntablePanel/Ret");
+				Assert.Equal(new[] { 28007 }, trip.EventList.Select(e => e.ID));
+				Assert.Empty(Host.Errors);
+			}
+		}
+
+		[Fact]
+		public void TheShopSellsSandglassesForGoldRefusesWithoutItsPriceAndLeavesPacksToTheChannel()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				Player.Commands c = OnTheTrip();
+				HeroInfo hero = PlayerData.Me.GetHero();
+				hero.Gold = 150;
+				string packs = Panel(c.Run("click LostLandExplorePanel/GiftBtn"), "LostLandShopPanel");
+				Assert.Contains("Hint: \"2 left\"", packs);
+				Assert.Contains("Buy [button]\n      Text: \"¥6\"", packs);
+				Assert.Contains("Text: \"6 yuan: buy Explorer's pack x1?\"", c.Run("click LostLandShopPanel/1/Buy"));
+				// Real money goes to the channel, which never reports it paid.
+				c.Run("click LostLandShopPanel/ConfirmedUI/True");
+				Assert.Contains("Hint: \"2 left\"", Panel(c.Run("wait 2"), "LostLandShopPanel"));
+				Assert.Equal(0, BackpackModule.GetPropNum(Material, Sandglass));
+
+				string market = Panel(c.Run("click LostLandShopPanel/Tag/3"), "LostLandShopPanel");
+				Assert.Contains("Title: \"Sandglass\"\n                  1: \"100\"", market);
+				Assert.Contains("Title: \"Supply crate\"\n                  1: \"60\"", market);
+				Assert.Contains("GoldNum: \"100 gold\"", market);
+				Assert.Contains("Text: \"100 gold: buy Sandglass x1?\"", c.Run("click LostLandShopPanel/3/Right/Button"));
+				string bought = Panel(c.Run("click LostLandShopPanel/ConfirmedUI/True"), "LostLandShopPanel");
+				Assert.Contains("Title: \"Purchase limit: 2 left\"", bought);
+				Assert.Contains("Gold\n          Num: \"50\"", bought);
+				Assert.Equal((50, 1), (hero.Gold, BackpackModule.GetPropNum(Material, Sandglass)));
+				Hint(c.Run("click LostLandShopPanel/3/Right/Button"), "Not enough gold.");
+				c.Run("click LostLandShopPanel/3/Left/Scroll View/Viewport/Content/28002");
+				Hint(c.Run("click LostLandShopPanel/3/Right/Button"), "Not enough diamonds.");
+				Assert.DoesNotContain("ConfirmedUI", Panel(c.Run("screen"), "LostLandShopPanel"));
+				Assert.Equal((50, 0), (hero.Gold, BackpackModule.GetPropNum(Food, 2)));
+				Assert.Empty(Host.Errors);
+			}
+		}
+
+		[Fact]
+		public void TheScrapKingIsFoughtFromHisThroneAndHisFallOpensTheCampsTrailMapToTheHiddenStash()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				Player.Commands c = OnTheTrip();
+				HeroInfo hero = PlayerData.Me.GetHero();
+				LostLandInfo trip = PlayerData.Me.GetThisLostLandInfo();
+				// The sixth stretch reaches the throne: the boss is the fifth event waiting.
+				Stretches(c, 6);
+				string boss = Panel(c.Run(Events + "4"), "LostLandBossPanel");
+				Assert.Contains("Name: \"Scrap king\"", boss);
+				Assert.Contains("201_0_200 [button]\n          500_28001_5 [button]", boss);
+				Assert.Contains("Round 1", Panel(c.Run("click LostLandBossPanel/Fight"), "FightEventPanel"));
+				string fight = Panel(c.Run("wait 1"), "FightEventPanel");
+				for (int i = 0; i < 60 && !fight.Contains("\n  Ret [button]") && !fight.Contains("\n  Fail [button]"); i++)
+				{
+					fight = Panel(c.Run("wait 1"), "FightEventPanel");
+				}
+				Assert.Contains("You win!", fight);
+				// Its drop, its second drop (a sandglass, every time), and the event is done.
+				Assert.Equal((300, 17, 1), (hero.Gold, BackpackModule.GetPropNum(Points, Marks), BackpackModule.GetPropNum(Material, Sandglass)));
+				Assert.Equal((1, 1), (trip.ChallengeBossTimes, trip.ChallengeBossWinTimes));
+				Assert.DoesNotContain(trip.EventList, e => e.Type == 3);
+				c.Run("click FightEventPanel/Ret");
+
+				// The trail map, after the light pack, opens the hidden stash: the next round of the grid stops there.
+				c.Run("click LostLandExplorePanel/CampBtn");
+				c.Run(Camp + "28002");
+				Hint(c.Run("click LostLandSkillPanel/True"), "Learn the skill before it first.");
+				c.Run("click LostLandSkillPanel/Ret");
+				c.Run(Camp + "28001");
+				c.Run("click LostLandSkillPanel/True");
+				c.Run(Camp + "28002");
+				Hint(c.Run("click LostLandSkillPanel/True"), "Learned: Trail map");
+				Assert.Equal(new[] { 28008 }, trip.UnLockBox);
+				c.Run("click LostLandChildPanel/Ret");
+				Stretches(c, 8);
+				Assert.Equal((28008, 700), (trip.NowBoxId, hero.Gold));
+				Assert.Empty(Host.Errors);
+			}
+		}
 	}
 }
