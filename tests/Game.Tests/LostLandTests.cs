@@ -272,7 +272,9 @@ namespace Game.Tests
 				Assert.DoesNotContain(trip.EventList, e => e.Type == 3);
 				c.Run("click FightEventPanel/Ret");
 
-				// The trail map, after the light pack, opens the hidden stash: the next round of the grid stops there.
+				// The trail map, after the light pack, opens the hidden stash: its grid shows its event, no more the lock.
+				UnityEngine.UI.Image stash = LostLandExplorePanel.Me.transform.Find("Scroll View/Viewport/Content/Image/28008/Image").GetComponent<UnityEngine.UI.Image>();
+				Assert.Equal("Lock", stash.sprite.name);
 				c.Run("click LostLandExplorePanel/CampBtn");
 				c.Run(Camp + "28002");
 				Hint(c.Run("click LostLandSkillPanel/True"), "Learn the skill before it first.");
@@ -282,10 +284,66 @@ namespace Game.Tests
 				c.Run(Camp + "28002");
 				Hint(c.Run("click LostLandSkillPanel/True"), "Learned: Trail map");
 				Assert.Equal(new[] { 28008 }, trip.UnLockBox);
-				c.Run("click LostLandChildPanel/Ret");
-				Stretches(c, 8);
-				Assert.Equal((28008, 700), (trip.NowBoxId, hero.Gold));
+				Assert.Equal("EventType_1", stash.sprite.name);
 				Assert.Empty(Host.Errors);
+			}
+		}
+
+		[Fact]
+		public void TheTripsReportSendsItsHoursToTheServersRankListAndWhatItFoundIsInTheSave()
+		{
+			using (PlayerRun run = new PlayerRun())
+			{
+				// A game past its guide whose camp is cleared, with two sandglasses, in slot 1 as the story saves it.
+				using (GameScene.NewGamePastGuide())
+				{
+					LostLandOpen();
+					DropModule.AddDropProp(Material, Sandglass, 2);
+					PlayerData.Me.GetFileList()[0] = "Survivor-0,2024-01-01 00:00:00";
+					MainApp.Me.SaveFile();
+					foreach (string file in Directory.GetFiles(Host.PersistentDataPath, "*", SearchOption.AllDirectories))
+					{
+						string to = Path.Combine(run.Saves, Path.GetRelativePath(Host.PersistentDataPath, file));
+						Directory.CreateDirectory(Path.GetDirectoryName(to));
+						File.Copy(file, to);
+					}
+				}
+				string[] screens = PlayerRun.Screens(run.Play(
+					"wait 3", "click AndroidLoginPanel/PrivacyUI/True", "wait 2", "click AssetSynchronizationPanel/FinishUI/True",
+					"type AuthPanel/NameInputField Zhang San", "type AuthPanel/IdNoInputField 110101199001011237", "click AuthPanel/Button",
+					"click StartUIPanel/AgreementUI/True", "click StartUIPanel/StartUI/Start", "click ReadSavePanel/SaveFile/1", "click ReadSavePanel/Into", "wait 1",
+					"click MainPanel/RightDown/LostLand", "click LostLandPanel/True", "click ReadjustResourcesPanel/Go",
+					"click LostLandExplorePanel/SpeedUp", "click LostLandSpeedUpPanel/FullCourt", "click LostLandSpeedUpPanel/PropUI/SetNum/All",
+					"click LostLandSpeedUpPanel/PropUI/True", "click ShowHintInfoPanel/Button", "click LostLandExplorePanel/SettleBtn",
+					"click LostLandExplorePanel/EndHintUI/False", "wait 2", "click LostLandConclusionPanel/True", "quit"));
+				// Two sandglasses pass the whole trip: forty stretches of two minutes, until the supplies run out.
+				Assert.Contains("Title: \"Trip over\"", screens[screens.Length - 7]);
+				string report = Panel(screens[screens.Length - 3], "LostLandConclusionPanel");
+				Assert.Contains("Text: \"Grids explored: 40\"", report);
+				Assert.Contains("Text: \"Time explored: 01:20:00\"", report);
+				Assert.Contains("Text: \"Supplies used: 2000\"", report);
+				Assert.Contains("201_0_600 [button]", report);
+				Assert.DoesNotContain("LostLandConclusionPanel", screens[screens.Length - 2]);
+
+				// The server's rank list of explorers (row 4) holds the trip's whole hour.
+				JsonNode account = JsonNode.Parse(File.ReadAllText(Path.Combine(run.ServerData, "accounts.json")))["accounts"][0];
+				Assert.Equal(new[] { 1 }, account["scores"].AsObject().Where(p => p.Key.StartsWith("4:")).Select(p => (int)p.Value));
+
+				using (GameScene scene = new GameScene())
+				{
+					foreach (string file in Directory.GetFiles(run.Saves, "*", SearchOption.AllDirectories))
+					{
+						string to = Path.Combine(scene.SaveDir, Path.GetRelativePath(run.Saves, file));
+						Directory.CreateDirectory(Path.GetDirectoryName(to));
+						File.Copy(file, to);
+					}
+					PlayerData.Me.LoadFile();
+					PlayerData.Me.loadFileSaveResult();
+					PlayerData.Me.Load(int.Parse(PlayerData.Me.UseFileList.Split('|')[0]));
+					LostLandInfo trip = PlayerData.Me.GetThisLostLandInfo();
+					Assert.Equal((true, 1, 40), (trip.IsEndExplore, trip.ExploreTimes, trip.ExploreBoxNum));
+					Assert.Equal((600, 80, 0), (PlayerData.Me.GetHero().Gold, BackpackModule.GetPropNum(Points, Marks), BackpackModule.GetPropNum(Material, Sandglass)));
+				}
 			}
 		}
 	}
