@@ -96,7 +96,11 @@ namespace Game.Tests
 				DropModule.AddDropProp(Food, Berries, 3);
 				DropModule.AddDropProp(Material, Herb, 1);
 				DropModule.AddDropProp(Material, Rope, 2);
-				c.Run("click MainPanel/RightDown/LostLand");
+				// From the yard the trip is asked first.
+				c.Run("click HomeFunctionPanel/Image/Function/Defend");
+				c.Run("click IntoHomeInvasionHintPanel/True");
+				Assert.Contains("Desc: \"Go to the lost land?\"", Panel(c.Run("click MainPanel/RightDown/LostLand"), "GoToLostLandPanel"));
+				c.Run("click GoToLostLandPanel/True");
 				Assert.Contains("ResourcesValue\n      Image\n      Text: \"30/2000\"", c.Run("click LostLandPanel/True"));
 				Hint(c.Run("click ReadjustResourcesPanel/Go"), "Not enough supplies for the trip.");
 				c.Run("click ReadjustResourcesPanel/Center/Food");
