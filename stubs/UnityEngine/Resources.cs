@@ -148,8 +148,9 @@ namespace UnityEngine
 						// "Button(Method)": the button's onClick calls Method, as a call set on the prefab
 						// does, on the nearest script of the object or its parents that has it; a
 						// Method(GameObject) gets the button's own object. "InputField(Method)": the end
-						// of an edit calls Method, as set on the prefab, and "Slider(Method)" a change of its value. "Image(ImagePref/...)": the
-						// picture set on the prefab, the sprite of that art prefab.
+						// of an edit calls Method, as set on the prefab; "Slider(Method)": a change of its
+						// value does. "Image(ImagePref/...)": the picture set on the prefab, the sprite of
+						// that art prefab.
 						string entry = part.Trim();
 						int paren = entry.IndexOf('(');
 						if (entry.Length > 0)

@@ -108,7 +108,7 @@ namespace UnityEngine
 			return a < 0f ? a + 360f : a;
 		}
 
-				private static Vector3 Mul(Vector3 a, Vector3 b)
+		private static Vector3 Mul(Vector3 a, Vector3 b)
 		{
 			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		}
