@@ -69,6 +69,9 @@ namespace Game.Tests
 				PlayerData.Me.GetexplorationSchedule().PassSceneID.Add(1001);
 				TimeSchedule.Me.UpdateFunction();
 				c.Run("wait 1");
+				// The artifacts and the world boss open with the camp too, each with its hint first.
+				c.Run("click FunctionpenHintPanel/True");
+				c.Run("wait 2");
 				c.Run("click FunctionpenHintPanel/True");
 				Assert.Contains("Desc: \"The lost land is open: pack supplies and explore it.\"", c.Run("wait 2"));
 				c.Run("click FunctionpenHintPanel/True");
