@@ -54,9 +54,10 @@ namespace UnityEngine
 			set { m_LocalScale = value; }
 		}
 
+		// Read back as Unity gives them: each angle in [0, 360).
 		public Vector3 localEulerAngles
 		{
-			get { return m_LocalEuler; }
+			get { return new Vector3(Angle(m_LocalEuler.x), Angle(m_LocalEuler.y), Angle(m_LocalEuler.z)); }
 			set { m_LocalEuler = value; }
 		}
 
@@ -99,6 +100,12 @@ namespace UnityEngine
 		public void Rotate(Vector3 eulers)
 		{
 			m_LocalEuler = m_LocalEuler + eulers;
+		}
+
+		private static float Angle(float a)
+		{
+			a %= 360f;
+			return a < 0f ? a + 360f : a;
 		}
 
 		private static Vector3 Mul(Vector3 a, Vector3 b)
