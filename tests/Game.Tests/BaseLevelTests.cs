@@ -1,7 +1,7 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.GameScene;
 
 namespace Game.Tests
 {
@@ -15,11 +15,6 @@ namespace Game.Tests
 		const string Nurture = "click HomeNurturesPanel/Right/Uplifted";
 		const string Items = "click HomeAdornmentPanel/Content/Left/Scroll View/Viewport/Content/";
 
-		static void Give(int type, int id, int num)
-		{
-			BackpackModule.PutInBackpack(PropModule.CreatProp(type, id, num));
-		}
-
 		// The world map's strengthen building 1 opens its choice as WorldMapPanel.OnClickStrengthenBuild
 		// does once the code door has opened it; option 2 leads to the base's level.
 		static string OpenBaseLevel(Player.Commands c)
@@ -29,16 +24,6 @@ namespace Game.Tests
 			Assert.Contains("Text: \"Base level\"", c.Run("screen"));
 			c.Run("click IntoStrengthenPanel/Group/2");
 			return c.Run("click IntoStrengthenPanel/Into");
-		}
-
-		static void SaveAndContinue()
-		{
-			PlayerData.Me.Save(1);
-			typeof(PlayerData).GetField("ms_me", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-			PlayerData.Me.LoadFile();
-			PlayerData.Me.Load(1);
-			EnterGameModule.ContinueGame();
-			Host.Run(1f);
 		}
 
 		[Fact]

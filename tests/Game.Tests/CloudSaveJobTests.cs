@@ -5,6 +5,7 @@ using System.IO.Compression;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameScene;
 
 namespace Game.Tests
 {
@@ -27,11 +28,6 @@ namespace Game.Tests
 		{
 			string root = Environment.GetEnvironmentVariable("FTP_ROOT") ?? throw new InvalidOperationException("FTP_ROOT: .ci/run starts the FTP server");
 			return Path.Combine(new[] { root, "Survivor2" }.Concat(path).ToArray());
-		}
-
-		static string Line(string screen, string start)
-		{
-			return screen.Split('\n').First(l => l.TrimStart().StartsWith(start)).Trim();
 		}
 
 		static string Clock(string screen)

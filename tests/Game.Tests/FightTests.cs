@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameScene;
 
 namespace Game.Tests
 {
@@ -14,11 +15,6 @@ namespace Game.Tests
 		const int Material = 1, Pelt = 22001, Experience = 500, Charm = 10081;
 		const string Map = "click SceneMapPanel/Image/MonsterList/";
 		const string Cards = "SkillSetPanel/HeroSkill/Scroll View/Viewport/Content/";
-
-		static string Panel(string screen, string name)
-		{
-			return WorldMapTests.Panel(screen, name);
-		}
 
 		// Out through the home's exit, the walk to the Wrecked camp, and in: a pack of two wolves
 		// (event 22001) and a cave bear (22002) wait there.

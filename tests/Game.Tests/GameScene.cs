@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -64,6 +65,45 @@ namespace Game.Tests
 			EnterGameModule.CreateGame();
 			Host.Run(1f);
 			return scene;
+		}
+
+		/// <summary>What a quit saves, then a continue of that slot, as ReadSavePanel continues it.</summary>
+		public static void SaveAndContinue()
+		{
+			PlayerData.Me.Save(1);
+			typeof(PlayerData).GetField("ms_me", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			PlayerData.Me.LoadFile();
+			PlayerData.Me.Load(1);
+			EnterGameModule.ContinueGame();
+			Host.Run(1f);
+		}
+
+		/// <summary>A panel's lines on a printed screen (the panel open, or the test fails).</summary>
+		public static string Panel(string screen, string name)
+		{
+			int at = ("\n" + screen).IndexOf("\n" + name + "\n");
+			Assert.True(at >= 0, name + " is not open:\n" + screen);
+			string rest = screen.Substring(at + name.Length + 1);
+			int end = rest.Split('\n').TakeWhile(l => l.Length == 0 || l.StartsWith(" ")).Sum(l => l.Length + 1);
+			return rest.Substring(0, Math.Min(end, rest.Length));
+		}
+
+		/// <summary>The hint that the game's own check answers with.</summary>
+		public static void Refused(string screen, string words)
+		{
+			Assert.Contains("Text: \"" + words + "\"", Panel(screen, "GameHintPanel"));
+		}
+
+		/// <summary>The first line of a screen that starts (after its indent) with start.</summary>
+		public static string Line(string screen, string start)
+		{
+			return screen.Split('\n').First(l => l.TrimStart().StartsWith(start)).Trim();
+		}
+
+		/// <summary>Puts num of an item straight into the bag.</summary>
+		public static void Give(int type, int id, int num)
+		{
+			BackpackModule.PutInBackpack(PropModule.CreatProp(type, id, num));
 		}
 
 		static string FindRoot()

@@ -1,6 +1,7 @@
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameScene;
 
 namespace Game.Tests
 {
@@ -20,11 +21,6 @@ namespace Game.Tests
 			GameScene scene = GameScene.NewGamePastGuide();
 			Assert.Contains("HomeFunctionPanel\n", c.Run("screen"));
 			return scene;
-		}
-
-		static void Give(int type, int id, int num)
-		{
-			BackpackModule.PutInBackpack(PropModule.CreatProp(type, id, num));
 		}
 
 		[Fact]

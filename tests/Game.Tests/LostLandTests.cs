@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameScene;
 
 namespace Game.Tests
 {
@@ -16,11 +17,6 @@ namespace Game.Tests
 		const int Sandglass = 28001, Marks = 28001, Plank = 16001, Herb = 16003, Rope = 18002, Berries = 1;
 		const string Events = "click LostLandExplorePanel/FunctionBtn/Scroll View/Viewport/Content/";
 		const string Camp = "click LostLandChildPanel/Scroll View/Viewport/Content/";
-
-		static string Panel(string screen, string name)
-		{
-			return WorldMapTests.Panel(screen, name);
-		}
 
 		static void Hint(string screen, string text)
 		{

@@ -1,6 +1,6 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameScene;
 
 namespace Game.Tests
 {
@@ -37,16 +37,6 @@ namespace Game.Tests
 		static void Hint(string screen, string words)
 		{
 			Assert.Contains("Text: \"" + words + "\"", screen.Substring(screen.LastIndexOf("\nGameHintPanel")));
-		}
-
-		static void SaveAndContinue()
-		{
-			PlayerData.Me.Save(1);
-			typeof(PlayerData).GetField("ms_me", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-			PlayerData.Me.LoadFile();
-			PlayerData.Me.Load(1);
-			EnterGameModule.ContinueGame();
-			Host.Run(1f);
 		}
 
 		[Fact]

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameScene;
 
 namespace Game.Tests
 {
@@ -21,21 +21,6 @@ namespace Game.Tests
 			c.Run("click HomeFunctionPanel/FunctionBtn/Export");
 			Assert.Contains("\nWorldMapPanel\n", "\n" + c.Run("click ExitPanel/True"));
 			return c;
-		}
-
-		static string Panel(string screen, string name)
-		{
-			int at = ("\n" + screen).IndexOf("\n" + name + "\n");
-			Assert.True(at >= 0, name + " is not open:\n" + screen);
-			string rest = screen.Substring(at + name.Length + 1);
-			int end = rest.Split('\n').TakeWhile(l => l.Length == 0 || l.StartsWith(" ")).Sum(l => l.Length + 1);
-			return rest.Substring(0, System.Math.Min(end, rest.Length));
-		}
-
-		// The hint that the game's own check answers with.
-		static void Refused(string screen, string words)
-		{
-			Assert.Contains("Text: \"" + words + "\"", Panel(screen, "GameHintPanel"));
 		}
 
 		// A click on the map object (unless its panel is open), then its button that walks the hero there; the panel that
@@ -60,12 +45,7 @@ namespace Game.Tests
 		// The game saved, PlayerData dropped, the slot read back and continued; the world map again.
 		static string SaveAndContinue(Player.Commands c)
 		{
-			PlayerData.Me.Save(1);
-			typeof(PlayerData).GetField("ms_me", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-			PlayerData.Me.LoadFile();
-			PlayerData.Me.Load(1);
-			EnterGameModule.ContinueGame();
-			Host.Run(1f);
+			GameScene.SaveAndContinue();
 			return Panel(c.Run("screen"), "WorldMapPanel");
 		}
 

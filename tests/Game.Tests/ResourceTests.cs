@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameScene;
 
 namespace Game.Tests
 {
@@ -26,16 +27,6 @@ namespace Game.Tests
 			c.Run("click HomeFunctionPanel/FunctionBtn/Export");
 			Assert.Contains("\nWorldMapPanel\n", "\n" + c.Run("click ExitPanel/True"));
 			return c;
-		}
-
-		static string Panel(string screen, string name)
-		{
-			return WorldMapTests.Panel(screen, name);
-		}
-
-		static void Refused(string screen, string words)
-		{
-			Assert.Contains("Text: \"" + words + "\"", Panel(screen, "GameHintPanel"));
 		}
 
 		static int Bag(int type, int id)
@@ -104,7 +95,7 @@ namespace Game.Tests
 				c.Run("click OtherEventPanel/Ret");
 				Assert.Equal((8, 4), (Bag(Material, Plank), Bag(Food, DriedFish)));
 
-				SceneTests.QuitAndContinue();
+				SaveAndContinue();
 				Assert.Equal((8, 2, 5, 4), (Bag(Material, Plank), Bag(Material, Herb), Bag(Food, Berries), Bag(Food, DriedFish)));
 				ResourceMapInfo maps = PlayerData.Me.GetresourceMapInfo();
 				Assert.Equal((0, true, 0, true), (maps.Map_1_Num, maps.IsPassMap_1, maps.Map_2_Num, maps.IsPassMap_2));
@@ -161,7 +152,7 @@ namespace Game.Tests
 				WinFight(c);
 				Assert.Equal((2, 3, 3), (Bag(Food, DriedFish), Bag(Material, Herb), Bag(Material, Plank)));
 
-				SceneTests.QuitAndContinue();
+				SaveAndContinue();
 				Assert.Equal((2, 3, 3), (Bag(Food, DriedFish), Bag(Material, Herb), Bag(Material, Plank)));
 				Assert.All(PlayerData.Me.GetResourceMonsterInfoList().GetRange(0, 2), m => Assert.Equal((0, true), (m.FightNum, m.IsPass)));
 				Assert.Empty(Host.Errors);
@@ -189,7 +180,7 @@ namespace Game.Tests
 				Assert.DoesNotContain("Fight [button]", crypt);
 				Assert.Equal((4, 2), (Bag(Material, Plank), Bag(Material, Herb)));
 
-				SceneTests.QuitAndContinue();
+				SaveAndContinue();
 				Assert.Equal((4, 2), (Bag(Material, Plank), Bag(Material, Herb)));
 				Assert.Equal(2, PlayerData.Me.GetMonsterCrypt().Lv);
 				Assert.Empty(Host.Errors);
@@ -219,7 +210,7 @@ namespace Game.Tests
 				Assert.Contains("Null: \"Nothing yet\"", Panel(c.Run("click MonsterCryptPanel/HangUp"), "HangUpPanel"));
 				c.Run("click HangUpPanel/True");
 
-				SceneTests.QuitAndContinue();
+				SaveAndContinue();
 				Assert.Equal((2, 2), (Bag(Material, Plank), Bag(Food, Berries)));
 				Assert.Empty(Host.Errors);
 			}
@@ -257,7 +248,7 @@ namespace Game.Tests
 				c.Run("click ProcessingPanel/0/Left/Scroll View/Viewport/Content/23002");
 				Refused(c.Run("click ProcessingPanel/ProcessInfoUI/Button"), "Not enough materials");
 
-				SceneTests.QuitAndContinue();
+				SaveAndContinue();
 				Assert.Equal((2, 1, 0, 0), (Bag(Material, Charcoal), Bag(Material, Rope), Bag(Material, Plank), Bag(Material, Herb)));
 				Assert.Empty(Host.Errors);
 			}
@@ -300,7 +291,7 @@ namespace Game.Tests
 				Assert.Contains("Hint: \"Can forge: 0\"", c.Run("click AnvilPanel/Button/Make"));
 				Refused(c.Run("click AnvilPanel/Button/Make"), "Nothing to forge: melt equipment first.");
 
-				SceneTests.QuitAndContinue();
+				SaveAndContinue();
 				Assert.Equal((0, 1), (Bag(Equip, Spear), Bag(Equip, Coat)));
 				MeltingCastingInfo furnace = PlayerData.Me.GetprogressInfo().MeltingCasting;
 				Assert.Equal((100, 800, 0), (furnace.EnergyNum, furnace.Fuel, furnace.CanMakeEquipNum));

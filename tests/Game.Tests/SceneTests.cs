@@ -1,6 +1,6 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameScene;
 
 namespace Game.Tests
 {
@@ -26,22 +26,6 @@ namespace Game.Tests
 			c.Run("wait 14");
 			Assert.Contains("\nSceneMapPanel\n", "\n" + c.Run("click SceneInfoPanel/Button"));
 			return c;
-		}
-
-		static string Panel(string screen, string name)
-		{
-			return WorldMapTests.Panel(screen, name);
-		}
-
-		// What a quit saves, then a continue of that slot, as ReadSavePanel continues it.
-		internal static void QuitAndContinue()
-		{
-			PlayerData.Me.Save(1);
-			typeof(PlayerData).GetField("ms_me", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-			PlayerData.Me.LoadFile();
-			PlayerData.Me.Load(1);
-			EnterGameModule.ContinueGame();
-			Host.Run(1f);
 		}
 
 		[Fact]
@@ -87,7 +71,7 @@ namespace Game.Tests
 				Assert.Contains("Name: \"Old lighthouse\"", c.Run("click WorldMapPanel/Fog/1"));
 				c.Run("click ChapterSceneListPanel/Ret");
 
-				QuitAndContinue();
+				SaveAndContinue();
 				Assert.Equal((4, 4), (BackpackModule.GetPropNum(Material, Plank), BackpackModule.GetPropNum(Food, Berries)));
 				Assert.Contains(1001, PlayerData.Me.GetexplorationSchedule().PassSceneID);
 				Assert.Contains("Name: \"Old lighthouse\"", c.Run("click WorldMapPanel/Fog/1"));
@@ -182,7 +166,7 @@ namespace Game.Tests
 				Assert.Equal((0, 1), (BackpackModule.GetPropNum(Material, Plank), BackpackModule.GetPropNum(Food, DriedFish)));
 				c.Run("click ShowRewardPanel/Button");
 
-				QuitAndContinue();
+				SaveAndContinue();
 				hero = PlayerData.Me.GetHero();
 				Assert.Equal((10, 1, 1, 1), (hero.Gold, BackpackModule.GetPropNum(102, 21001), BackpackModule.GetPropNum(106, 21001), BackpackModule.GetPropNum(Drug, Bandage)));
 				c.Run(Map + "WidgetList/21001/Image");
@@ -250,7 +234,7 @@ namespace Game.Tests
 				Assert.Contains(21001, PlayerData.Me.GetVolumeIDList());
 				Assert.DoesNotContain("DebrisList\n      21001", c.Run("click DebrisInfoPanel"));
 
-				QuitAndContinue();
+				SaveAndContinue();
 				Assert.Contains(21001, PlayerData.Me.GetVolumeIDList());
 				string map = Panel(c.Run("screen"), "SceneMapPanel");
 				Assert.Contains("Scattered supplies", map);

@@ -1,5 +1,6 @@
 using System.Linq;
 using Xunit;
+using static Game.Tests.GameScene;
 
 namespace Game.Tests
 {
@@ -24,11 +25,6 @@ namespace Game.Tests
 			"click MainPanel/Guide_1", "wait 2", "click MainPanel/UpLeft/Hp", "wait 1", "click MainAttribInfoPanel/Ret",
 			"wait 5",
 		}).ToArray();
-
-		static string Line(string screen, string start)
-		{
-			return screen.Split('\n').First(l => l.TrimStart().StartsWith(start)).Trim();
-		}
 
 		static string FirstSlot(string screen)
 		{

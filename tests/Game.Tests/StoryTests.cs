@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.GameScene;
 
 namespace Game.Tests
 {
@@ -12,11 +13,6 @@ namespace Game.Tests
 	{
 		const string Map = "click SceneMapPanel/Image/";
 		const string Bag = "click PlayerInfoPanel/Content/BG/1/Right/3/Scroll View/Viewport/Content/PropList(Clone)/";
-
-		static string Panel(string screen, string name)
-		{
-			return WorldMapTests.Panel(screen, name);
-		}
 
 		// The picture a fragment shows in the notes: its own once found, its "_1" picture until then.
 		static string Picture(string record, int fragment)
@@ -53,7 +49,7 @@ namespace Game.Tests
 				Assert.Contains("Two men went up to the lighthouse at dusk", Panel(c.Run(Map + "DebrisList/33001"), "DebrisInfoPanel [button]"));
 				Assert.DoesNotContain("DebrisList\n      33001", c.Run("click DebrisInfoPanel"));
 
-				SceneTests.QuitAndContinue();
+				SaveAndContinue();
 				c.Run("click MainPanel/RightDown/Plot");
 				string notes = Panel(c.Run("click MainPanel/RightDown/List1/Notice"), "DebrisPanel");
 				Assert.Contains("Title: \"Notes\"\n  SecondTitle\n    Text: \"Captain's log\"", notes);
@@ -92,7 +88,7 @@ namespace Game.Tests
 				Assert.DoesNotContain("FinishUI", c.Run("screen"));
 				c.Run("click MainTargetPanel/Ret");
 
-				SceneTests.QuitAndContinue();
+				SaveAndContinue();
 				Assert.Equal(new[] { 60000 }, PlayerData.Me.GetEscapeProps());
 				c.Run("click MainPanel/RightDown/Plot");
 				c.Run("click MainPanel/RightDown/List1/Target");
@@ -149,7 +145,7 @@ namespace Game.Tests
 				Assert.Contains(notes, Panel(c.Run(Map + "Manuscripts"), "ManuscriptsPanel"));
 				c.Run("click ManuscriptsPanel/True");
 
-				SceneTests.QuitAndContinue();
+				SaveAndContinue();
 				c.Run("click MainPanel/RightDown/Bag");
 				string letter = Panel(c.Run(Bag + "0/Image"), "LettersPanel");
 				Assert.Contains("Desc: \"To\u00A0whoever\u00A0finds\u00A0this:\\nthe\u00A0keeper\u00A0is\u00A0gone", letter);

@@ -6,6 +6,7 @@ using System.Text;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameScene;
 
 namespace Game.Tests
 {
@@ -124,11 +125,6 @@ namespace Game.Tests
 				report["score"] = scores[i + 1];
 				Assert.Equal(10000, (int)Post(server, "/apphttp/match/reportScore", report)["code"]);
 			}
-		}
-
-		static string Panel(string screen, string name)
-		{
-			return WorldMapTests.Panel(screen, name);
 		}
 
 		static string Hint(string screen)

@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.GameScene;
 
 namespace Game.Tests
 {
@@ -24,15 +25,6 @@ namespace Game.Tests
 			return c;
 		}
 
-		internal static string Panel(string screen, string name)
-		{
-			int at = ("\n" + screen).IndexOf("\n" + name + "\n");
-			Assert.True(at >= 0, name + " is not open:\n" + screen);
-			string rest = screen.Substring(at + name.Length + 1);
-			int end = rest.Split('\n').TakeWhile(l => l.Length == 0 || l.StartsWith(" ")).Sum(l => l.Length + 1);
-			return rest.Substring(0, System.Math.Min(end, rest.Length));
-		}
-
 		// A first game from the start screen, its opening story, and the guide's first steps: the
 		// bars, the home's exit to the world map, the first chapter's first scene, and the walk there.
 		static readonly string[] GuidedToTheCamp =
@@ -53,11 +45,6 @@ namespace Game.Tests
 		{
 			string[] hm = time.Substring(7, 5).Split(':');
 			return int.Parse(hm[0]) * 60 + int.Parse(hm[1]);
-		}
-
-		static string Line(string screen, string start)
-		{
-			return screen.Split('\n').First(l => l.TrimStart().StartsWith(start)).Trim();
 		}
 
 		[Fact]
