@@ -12,37 +12,8 @@ namespace Game.Tests
 	/// </summary>
 	public class AccountTests
 	{
-		sealed class Session : IDisposable
+		sealed class Session : ServerSession
 		{
-			public readonly PlayerRun Server = new PlayerRun();
-			public readonly GameScene Scene;
-			public readonly Player.Commands Commands = new Player.Commands();
-
-			public Session()
-			{
-				Environment.SetEnvironmentVariable("GAME_SERVER_BASE", Server.Server);
-				Scene = GameScene.Boot();
-			}
-
-			public string Run(params string[] lines)
-			{
-				string screen = string.Empty;
-				foreach (string line in lines)
-				{
-					screen = Commands.Run(line);
-					Assert.False(screen.StartsWith("? ") || screen.Contains("\n! "), line + "\n" + screen);
-				}
-				return screen;
-			}
-
-			// The channel signs its one local account in, which passes the real-name check.
-			public void SignInThroughTheChannel()
-			{
-				Run("wait 3", "click AndroidLoginPanel/PrivacyUI/True", "wait 2",
-					"type AuthPanel/NameInputField Zhang San", "type AuthPanel/IdNoInputField 110101199001011237", "click AuthPanel/Button",
-					"click StartUIPanel/AgreementUI/True");
-			}
-
 			// Off the channels StatementPanel opens ServicesEntrancePanel where MI opens AndroidLoginPanel.
 			public void OpenServicesEntrance()
 			{
@@ -50,13 +21,6 @@ namespace Game.Tests
 				LoadPanel.ClosePanel("AndroidLoginPanel");
 				LoadPanel.AddPanel("ServicesEntrancePanel");
 				Run("screen");
-			}
-
-			public void Dispose()
-			{
-				Scene.Dispose();
-				Environment.SetEnvironmentVariable("GAME_SERVER_BASE", null);
-				Server.Dispose();
 			}
 		}
 
@@ -94,7 +58,7 @@ namespace Game.Tests
 		{
 			using (Session s = new Session())
 			{
-				s.SignInThroughTheChannel();
+				s.SignIn();
 				string info = s.Run("click StartUIPanel/StartUI/FunctionBtn/AccountInfo");
 				Assert.Contains("NameInputField [field \"" + AndroidJavaObject.LocalUid + "\"]", info);
 				Assert.Contains("PwdInputField [field \"Z********\"]", info);
@@ -119,7 +83,7 @@ namespace Game.Tests
 		{
 			using (Session s = new Session())
 			{
-				s.SignInThroughTheChannel();
+				s.SignIn();
 				s.Run("click StartUIPanel/StartUI/FunctionBtn/AccountInfo", "click UserInfoPanel/EmailBtn",
 					"type BindingsEmailPanel/EmailInputField zhang@example.com", "click BindingsEmailPanel/Button", "click ServiceActiveHintPanel/Button",
 					"click UserInfoPanel/CodeBtn", "click CodePanel/FindCodeBtn", "type FindPwdByEmailPanel/EmailInputField li@example.com");

@@ -67,6 +67,15 @@ namespace Game.Tests
 			return scene;
 		}
 
+		/// <summary>From the home screen out to the world map, through the home's exit.</summary>
+		public static Player.Commands OnTheWorldMap()
+		{
+			Player.Commands c = new Player.Commands();
+			c.Run("click HomeFunctionPanel/FunctionBtn/Export");
+			Assert.Contains("\nWorldMapPanel\n", "\n" + c.Run("click ExitPanel/True"));
+			return c;
+		}
+
 		/// <summary>What a quit saves, then a continue of that slot, as ReadSavePanel continues it.</summary>
 		public static void SaveAndContinue()
 		{

@@ -15,14 +15,6 @@ namespace Game.Tests
 	{
 		const int Material = 1;
 
-		static Player.Commands OnTheWorldMap()
-		{
-			Player.Commands c = new Player.Commands();
-			c.Run("click HomeFunctionPanel/FunctionBtn/Export");
-			Assert.Contains("\nWorldMapPanel\n", "\n" + c.Run("click ExitPanel/True"));
-			return c;
-		}
-
 		// A click on the map object (unless its panel is open), then its button that walks the hero there; the panel that
 		// opens on arrival.
 		static string WalkTo(Player.Commands c, string mapObject, string goButton, int place)

@@ -17,14 +17,6 @@ namespace Game.Tests
 		const int Material = 1;
 		const int Clue = 106;
 
-		static Player.Commands OnTheWorldMap()
-		{
-			Player.Commands c = new Player.Commands();
-			c.Run("click HomeFunctionPanel/FunctionBtn/Export");
-			Assert.Contains("\nWorldMapPanel\n", "\n" + c.Run("click ExitPanel/True"));
-			return c;
-		}
-
 		// The button that walks the hero to a place; the screen once there.
 		static string WalkTo(Player.Commands c, string goButton, int place)
 		{

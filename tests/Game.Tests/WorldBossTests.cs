@@ -21,42 +21,14 @@ namespace Game.Tests
 		const string Boss = "click BossOfWorldPanel/";
 		const string Goods = "click BossOfWorldExchangePanel/Scroll View/Viewport/Content/";
 
-		sealed class Session : IDisposable
+		sealed class Session : ServerSession
 		{
-			public readonly PlayerRun Server = new PlayerRun();
-			public readonly GameScene Scene;
-			public readonly Player.Commands Commands = new Player.Commands();
-
-			public Session()
-			{
-				Environment.SetEnvironmentVariable("GAME_SERVER_BASE", Server.Server);
-				Scene = GameScene.Boot();
-			}
-
-			public string Run(params string[] lines)
-			{
-				string screen = string.Empty;
-				foreach (string line in lines)
-				{
-					screen = Commands.Run(line);
-					Assert.False(screen.StartsWith("? ") || screen.Contains("\n! "), line + "\n" + screen);
-				}
-				return screen;
-			}
-
 			// The channel's sign-in, then a new game on a device whose tutorial was played before, so
 			// the guide is passed; the clock reads a Wednesday noon, while the world boss is open.
 			public void Home()
 			{
 				SignIn();
 				Start();
-			}
-
-			public string SignIn()
-			{
-				return Run("wait 3", "click AndroidLoginPanel/PrivacyUI/True", "wait 2",
-					"type AuthPanel/NameInputField Zhang San", "type AuthPanel/IdNoInputField 110101199001011237", "click AuthPanel/Button",
-					"click StartUIPanel/AgreementUI/True");
 			}
 
 			public void Start()
@@ -81,13 +53,6 @@ namespace Game.Tests
 					store["accounts"][1]["scores"][type + ":" + (week - 1)] = score;
 					File.WriteAllText(file, store.ToJsonString());
 				});
-			}
-
-			public void Dispose()
-			{
-				Scene.Dispose();
-				Environment.SetEnvironmentVariable("GAME_SERVER_BASE", null);
-				Server.Dispose();
 			}
 		}
 
