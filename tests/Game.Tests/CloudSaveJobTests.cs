@@ -17,13 +17,6 @@ namespace Game.Tests
 	/// </summary>
 	public class CloudSaveJobTests
 	{
-		static readonly string[] SignIn =
-		{
-			"wait 3", "click AndroidLoginPanel/PrivacyUI/True", "wait 2",
-			"type AuthPanel/NameInputField Zhang San", "type AuthPanel/IdNoInputField 110101199001011237", "click AuthPanel/Button",
-			"click StartUIPanel/AgreementUI/True",
-		};
-
 		static string Ftp(params string[] path)
 		{
 			string root = Environment.GetEnvironmentVariable("FTP_ROOT") ?? throw new InvalidOperationException("FTP_ROOT: .ci/run starts the FTP server");
@@ -38,11 +31,8 @@ namespace Game.Tests
 		// A first game as the README plays it, its clock run for ten minutes, then quit: its day and time.
 		static string PlayAGame(PlayerRun run)
 		{
-			string[] screens = PlayerRun.Screens(run.Play(SignIn.Concat(new[]
+			string[] screens = PlayerRun.Screens(run.Play(PlayerRun.SignIn.Concat(PlayerRun.NewGame).Concat(new[]
 			{
-				"click StartUIPanel/StartUI/Start", "click ReadSavePanel/Into", "click SelectPeoplePanel/True",
-				"wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 12", "click StoryPanel/Next",
-				"wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 3",
 				"click MainPanel/Guide_1", "wait 2", "click MainPanel/UpLeft/Hp", "wait 1", "click MainAttribInfoPanel/Ret",
 				"wait 10", "quit",
 			}).ToArray()));
@@ -134,13 +124,13 @@ namespace Game.Tests
 					{
 						Player.Commands c = new Player.Commands();
 						Assert.Contains("Desc: \"Sync complete\"", Run(c, "wait 3"));
-						Run(c, "click AssetSynchronizationPanel/FinishUI/True", SignIn[3], SignIn[4], SignIn[5]);
+						Run(c, "click AssetSynchronizationPanel/FinishUI/True", PlayerRun.SignIn[3], PlayerRun.SignIn[4], PlayerRun.SignIn[5]);
 						UntilUploaded(c, server);
 					}
 					using (Device(null, server))
 					{
 						Player.Commands c = new Player.Commands();
-						string hint = Run(c, SignIn[0], SignIn[1], SignIn[2]);
+						string hint = Run(c, PlayerRun.SignIn[0], PlayerRun.SignIn[1], PlayerRun.SignIn[2]);
 						Assert.Contains("Desc: \"This account has a newer save on the server. Download it to this device?\"", hint);
 						string start = Run(c, "click DataSynchronizationPanel/HintUI/True");
 						Assert.Contains("\nStartUIPanel\n", start);
@@ -205,7 +195,7 @@ namespace Game.Tests
 					using (Device(null, server))
 					{
 						Player.Commands c = new Player.Commands();
-						Run(c, SignIn);
+						Run(c, PlayerRun.SignIn);
 						UntilUploaded(c, server);
 						Run(c, "click StartUIPanel/StartUI/FunctionBtn/Bug", "click BugPanel/Button", "type BugPanel/EMailUI/Path/InputField zhang.example.com",
 							"type BugPanel/EMailUI/Desc/InputField The bed is gone");
@@ -238,7 +228,7 @@ namespace Game.Tests
 					using (Device(null, server))
 					{
 						Player.Commands c = new Player.Commands();
-						Run(c, SignIn);
+						Run(c, PlayerRun.SignIn);
 						UntilUploaded(c, server);
 						Environment.SetEnvironmentVariable("FTP_SERVER", "127.0.0.1:1");
 						Run(c, "click StartUIPanel/StartUI/FunctionBtn/GM", "click GMPanel/1/True", "click GMPanel/2/Up", "click GMPanel/ConfirmUI/True");

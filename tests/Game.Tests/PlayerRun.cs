@@ -12,6 +12,22 @@ namespace Game.Tests
 	/// </summary>
 	public sealed class PlayerRun : IDisposable
 	{
+		/// <summary>The channel's sign-in as a player types it: the privacy terms, an adult's real name and ID number, the start screen's terms.</summary>
+		public static readonly string[] SignIn =
+		{
+			"wait 3", "click AndroidLoginPanel/PrivacyUI/True", "wait 2",
+			"type AuthPanel/NameInputField Zhang San", "type AuthPanel/IdNoInputField 110101199001011237", "click AuthPanel/Button",
+			"click StartUIPanel/AgreementUI/True",
+		};
+
+		/// <summary>From the start screen, a first game in an empty slot: the first hero and its opening story, to the home screen.</summary>
+		public static readonly string[] NewGame =
+		{
+			"click StartUIPanel/StartUI/Start", "click ReadSavePanel/Into", "click SelectPeoplePanel/True",
+			"wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 12", "click StoryPanel/Next",
+			"wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 3",
+		};
+
 		readonly string dir = Path.Combine(Path.GetTempPath(), "run-" + Guid.NewGuid().ToString("N"));
 		string serverPid;
 		readonly int port;

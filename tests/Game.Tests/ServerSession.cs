@@ -34,9 +34,7 @@ namespace Game.Tests
 		/// <summary>The channel signs its one local account in, which passes the real-name check.</summary>
 		public string SignIn()
 		{
-			return Run("wait 3", "click AndroidLoginPanel/PrivacyUI/True", "wait 2",
-				"type AuthPanel/NameInputField Zhang San", "type AuthPanel/IdNoInputField 110101199001011237", "click AuthPanel/Button",
-				"click StartUIPanel/AgreementUI/True");
+			return Run(PlayerRun.SignIn);
 		}
 
 		public void Dispose()

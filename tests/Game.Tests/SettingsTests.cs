@@ -10,13 +10,6 @@ namespace Game.Tests
 	/// </summary>
 	public class SettingsTests
 	{
-		static readonly string[] SignIn =
-		{
-			"wait 3", "click AndroidLoginPanel/PrivacyUI/True", "wait 2",
-			"type AuthPanel/NameInputField Zhang San", "type AuthPanel/IdNoInputField 110101199001011237", "click AuthPanel/Button",
-			"click StartUIPanel/AgreementUI/True",
-		};
-
 		/// <summary>
 		/// A new game whose opening guide is over (a save past guide step 54), on the home screen.
 		/// </summary>
@@ -44,7 +37,7 @@ namespace Game.Tests
 		{
 			using (PlayerRun run = new PlayerRun())
 			{
-				string[] first = PlayerRun.Screens(run.Play(SignIn.Concat(new[]
+				string[] first = PlayerRun.Screens(run.Play(PlayerRun.SignIn.Concat(new[]
 				{
 					"click StartUIPanel/StartUI/FunctionBtn/System", "type SystemPanel/MusicVolume 0.3", "click SystemPanel/Sound",
 					"click SystemPanel/Ret", "quit",
@@ -192,11 +185,8 @@ namespace Game.Tests
 		{
 			using (PlayerRun run = new PlayerRun())
 			{
-				string[] commands = SignIn.Concat(new[]
+				string[] commands = PlayerRun.SignIn.Concat(PlayerRun.NewGame).Concat(new[]
 				{
-					"click StartUIPanel/StartUI/Start", "click ReadSavePanel/Into", "click SelectPeoplePanel/True",
-					"wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 12", "click StoryPanel/Next",
-					"wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 3",
 					"key Escape", "click QuitPanel/False", "key Escape", "click QuitPanel/True", "screen",
 				}).ToArray();
 				string[] screens = PlayerRun.Screens(run.Play(commands));

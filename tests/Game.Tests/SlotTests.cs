@@ -7,14 +7,7 @@ namespace Game.Tests
 	/// <summary>New game, quit, continue and delete a save slot, as a player runs them.</summary>
 	public class SlotTests
 	{
-		static readonly string[] SignIn =
-		{
-			"wait 3", "click AndroidLoginPanel/PrivacyUI/True", "wait 2",
-			"type AuthPanel/NameInputField Zhang San", "type AuthPanel/IdNoInputField 110101199001011237", "click AuthPanel/Button",
-			"click StartUIPanel/AgreementUI/True",
-		};
-
-		static readonly string[] NewGame = SignIn.Concat(new[]
+		static readonly string[] NewGame = PlayerRun.SignIn.Concat(new[]
 		{
 			"click StartUIPanel/StartUI/Start", "click ReadSavePanel/Into",
 			"click SelectPeoplePanel/UnitList/Viewport/Content/2/Icon", "click SelectPeoplePanel/ConfirmedUI/True", "wait 2",

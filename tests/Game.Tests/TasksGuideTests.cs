@@ -206,24 +206,10 @@ namespace Game.Tests
 			"WorldMapPanel/Fog/1", "ChapterSceneListPanel/SceneList/Viewport/Content/1002/Button",
 		};
 
-		static readonly string[] SignIn =
-		{
-			"wait 3", "click AndroidLoginPanel/PrivacyUI/True", "wait 2",
-			"type AuthPanel/NameInputField Zhang San", "type AuthPanel/IdNoInputField 110101199001011237", "click AuthPanel/Button",
-			"click StartUIPanel/AgreementUI/True",
-		};
-
-		static readonly string[] Story =
-		{
-			"click SelectPeoplePanel/True", "wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 12",
-			"click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 3",
-		};
-
 		static string[] Guided()
 		{
-			System.Collections.Generic.List<string> lines = new System.Collections.Generic.List<string>(SignIn);
-			lines.AddRange(new[] { "click StartUIPanel/StartUI/Start", "click ReadSavePanel/Into" });
-			lines.AddRange(Story);
+			System.Collections.Generic.List<string> lines = new System.Collections.Generic.List<string>(PlayerRun.SignIn);
+			lines.AddRange(PlayerRun.NewGame);
 			foreach (string click in GuideClicks)
 			{
 				lines.Add(click.StartsWith("wait") ? click : "wait 1");
@@ -269,7 +255,7 @@ namespace Game.Tests
 				{
 					"wait 3", "click StartUIPanel/StartUI/Start", "click ReadSavePanel/SaveFile/2", "click ReadSavePanel/Into",
 				};
-				second.AddRange(Story);
+				second.AddRange(System.Linq.Enumerable.Skip(PlayerRun.NewGame, 2));
 				second.Add("click GuidePanel/Pass");
 				string[] passed = PlayerRun.Screens(run.Play(second.ToArray()));
 				Assert.Contains("GuidePanel\n  Hand\n    Image\n  Pass [button]\n    Text: \"Skip\"", passed[second.Count - 1]);

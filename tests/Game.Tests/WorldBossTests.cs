@@ -34,10 +34,8 @@ namespace Game.Tests
 			public void Start()
 			{
 				PlayerData.Me.GetGSystem().IsCanPassGuild = true;
-				Run("click StartUIPanel/StartUI/Start", "click ReadSavePanel/Into",
-					"click SelectPeoplePanel/True", "wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 12",
-					"click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 5", "click StoryPanel/Next", "wait 3",
-					"click GuidePanel/Pass", "click HomeGuideHintPanel/True");
+				Run(PlayerRun.NewGame);
+				Run("click GuidePanel/Pass", "click HomeGuideHintPanel/True");
 				SetClock(new DateTime(2026, 1, 7, 12, 0, 0));
 			}
 
