@@ -30,6 +30,12 @@ public class EnterGameModule : MonoBehaviour
 		PlayerTipsModule.InitSummonMaterialNum();
 		HomeInvasionModule.InitInvasion();
 		ShopModule.InitShopInfo();
+		// Every task is under way (state 1) from the start, so that its completion opens the
+		// panels that TaskbarModule ties to it (the rating, energy detection).
+		foreach (int TaskID in CSV.achievement_role_function.ms_table.Keys)
+		{
+			PlayerData.Me.GetTaskbarDic()[string.Empty + TaskID] = new TaskbarNature { TaskbarID = TaskID };
+		}
 		EnterGame();
 	}
 

@@ -22,6 +22,7 @@ namespace Game.Tests
 			PlayerData.Me.GethomeInvasion().InvasionTimes = 1;
 			HomeInvasionModule.InitInvasion();
 			PlayerData.Me.GetTaskbarDic()["101"] = new TaskbarNature { FinishState = 3 };
+			PlayerData.Me.GetTaskbarDic()["4"] = new TaskbarNature { FinishState = 3 };
 			PlayerData.Me.GetTaskbarDic()["201"] = new TaskbarNature { FinishState = 3 };
 			return scene;
 		}

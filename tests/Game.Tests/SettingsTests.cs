@@ -91,9 +91,9 @@ namespace Game.Tests
 		{
 			using (GameScene.NewGame())
 			{
-				// Task 4 (build a bed) is under way in the save.
-				PlayerData.Me.GetTaskbarDic()["4"] = new TaskbarNature { TaskbarID = 4 };
-				TaskbarModule.UpdateTaskbarState_Type1(1000);
+				// Task 4 (upgrade the bed) is under way from the new game; the upgrade reports the bed's
+				// second level.
+				TaskbarModule.UpdateTaskbarState_Type1(1100);
 				Player.Commands c = new Player.Commands();
 				string shown = Shown(c.Run("screen"), "EvaluatePanel");
 				Assert.Contains("Desc: \"Do you like this game?", shown);
@@ -101,7 +101,7 @@ namespace Game.Tests
 				Assert.True(PlayerData.Me.GetGSystem().IsHaveEvaluate);
 				Assert.Equal(2, PlayerData.Me.GetTaskbarDic()["4"].FinishState);
 
-				TaskbarModule.UpdateTaskbarState_Type1(1000);
+				TaskbarModule.UpdateTaskbarState_Type1(1100);
 				Assert.DoesNotContain("\nEvaluatePanel\n", c.Run("screen"));
 				Assert.Empty(Host.Errors);
 			}

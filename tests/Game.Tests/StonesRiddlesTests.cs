@@ -128,11 +128,11 @@ namespace Game.Tests
 			{
 				Player.Commands c = OnTheWorldMap();
 				ExplorationSchedule es = PlayerData.Me.GetexplorationSchedule();
-				// The crypt's task 608 done as its fight reports it: energy detection opens.
-				PlayerData.Me.GetTaskbarDic()["608"] = new TaskbarNature { TaskbarID = 608 };
-				PlayerData.Me.GetMonsterCrypt().Lv = 5;
+				// The crypt's task 608, under way since the new game, done as its fight reports it:
+				// energy detection opens.
+				PlayerData.Me.GetMonsterCrypt().Lv = 2;
 				TaskbarModule.UpdateTaskbarState_Type116();
-				Assert.Contains("Desc: \"Clear level 5 of the monster crypt\"", Panel(c.Run("screen"), "OpenEnergyDetectionPanel"));
+				Assert.Contains("Desc: \"Clear level 2 of the monster crypt\"", Panel(c.Run("screen"), "OpenEnergyDetectionPanel"));
 				c.Run("click OpenEnergyDetectionPanel/True");
 				// The spectrum's lord beaten, the crypt's depth reached: the quiet isle shows.
 				es.KillBossID.AddRange(new[] { 1013, 1014 });

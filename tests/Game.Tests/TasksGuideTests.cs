@@ -1,6 +1,7 @@
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameScene;
 
 namespace Game.Tests
 {
@@ -32,20 +33,44 @@ namespace Game.Tests
 			}
 		}
 
+		// A recipe made n times at the home building whose list button is given.
+		static void Make(Player.Commands c, string building, string panel, int recipe, int n)
+		{
+			c.Run("click HomeFunctionPanel/Image/BuildList/" + building + "/Image");
+			c.Run("click " + panel + "/Center/Left/Scroll View/Viewport/Content/" + recipe);
+			for (int i = 0; i < n; i++)
+			{
+				c.Run("click " + panel + "/Center/Right/Button");
+			}
+			c.Run("click " + panel + "/Ret");
+		}
+
 		[Fact]
-		public void EachStagesTaskIsDoneScoredAndItsRewardTakenOnceAndKept()
+		public void EachStagesTasksAreDoneByPlayScoredAndTheirRewardsTakenOnceAndKept()
 		{
 			using (GameScene.NewGamePastGuide())
 			{
+				// The gear that the start screen's welcome (start-game row 18001) hands to each game.
+				Give(102, 18001, 1);
+				Give(102, 18002, 1);
 				Player.Commands c = new Player.Commands();
 				int gold = PlayerData.Me.GetHero().Gold;
 				string list = c.Run("click MainPanel/RightDown/Achievement");
-				Assert.Contains("Title: \"First steps\"\n  Progress: \"0/1\"", list);
+				Assert.Contains("Title: \"First steps\"\n  Progress: \"0/2\"", list);
+				// A task under way offers its walkthrough and no reward.
+				Assert.StartsWith("? nothing active", c.Run("click " + Task + "4/Get"));
 				Assert.Contains("Enter a scene from the world map", c.Run("click " + Task + "101/Tips"));
 				c.Run("click TaskMethodPanel/True");
 				// The next stage stays shut while this one is under way.
 				Assert.Contains("Title: \"First steps\"", c.Run("click AchievementPanel/Next"));
 				c.Run("click AchievementPanel/Ret");
+
+				// Planks and herbs from the workbench: the bed's upgrade (task 4) asks for a rating.
+				Make(c, "2_1002", "DrugHousePanel", 16010, 13);
+				Make(c, "2_1002", "DrugHousePanel", 16011, 6);
+				c.Run("click HomeFunctionPanel/Image/BuildList/0_1000/Image");
+				Assert.Contains("Desc: \"Do you like this game?", Panel(c.Run("click SleepPanel/Top/Button"), "EvaluatePanel"));
+				Play(c, "click EvaluatePanel/False", "click SleepPanel/Ret");
 
 				// Out to the camp, whose supplies are searched to the end: the stage is cleared and scored.
 				Play(c, "click HomeFunctionPanel/FunctionBtn/Export", "click ExitPanel/True", "click WorldMapPanel/Fog/1",
@@ -60,35 +85,66 @@ namespace Game.Tests
 				Play(c, "click MyIntegralPanel/True", "click TaskChallengePanel/True", "click OtherEventPanel/Ret");
 
 				Assert.Contains("Achievement [button]\n      Text: \"Achievements\"\n      Image\n", c.Run("screen"));
-				c.Run("click MainPanel/RightDown/Achievement");
-				Assert.Contains("Finish", c.Run("click " + Task + "101/Get"));
-				Assert.Equal(gold + 50, PlayerData.Me.GetHero().Gold);
+				Play(c, "click MainPanel/RightDown/Achievement", "click " + Task + "101/Get");
+				Assert.Contains("Finish", c.Run("click " + Task + "4/Get"));
+				Assert.Equal(gold + 100, PlayerData.Me.GetHero().Gold);
 				// Stage two's task is not done: no reward to take, and its walkthrough wants an ad.
 				string two = c.Run("click AchievementPanel/Next");
 				Assert.Contains("201\n          Desc: \"Make a bandage\"\n          Reward: \"Gold*30\"\n          Tips [button]", two);
 				Assert.Contains("\nTaskAdPanel\n", c.Run("click " + Task + "201/Tips"));
 				Play(c, "click TaskAdPanel/Ret", "click AchievementPanel/Ret");
 
-				// Home, where a bandage is made from the workbench's herbs.
-				Play(c, "click SceneMapPanel/FunctionBtn/Export", "click ExitPanel/True", "click WorldMapPanel/Home", "click SceneInfoPanel/Button",
-					"wait 14", "click SceneInfoPanel/Button");
-				for (int i = 0; i < 2; i++)
-				{
-					Play(c, "click HomeFunctionPanel/Image/BuildList/2_1002/Image", "click DrugHousePanel/Center/Left/Scroll View/Viewport/Content/16011",
-						"click DrugHousePanel/Center/Right/Button", "click DrugHousePanel/Ret");
-				}
-				c.Run("click HomeFunctionPanel/Image/BuildList/1_1001/Image");
+				// Home, where the drug house makes a bandage of two herbs; the world map has no workshop yet.
+				c.Run("click SceneMapPanel/FunctionBtn/Export");
+				Assert.DoesNotContain("ProcessBuild", Panel(c.Run("click ExitPanel/True"), "WorldMapPanel"));
+				Play(c, "click WorldMapPanel/Home", "click SceneInfoPanel/Button", "wait 14", "click SceneInfoPanel/Button",
+					"click HomeFunctionPanel/Image/BuildList/1_1001/Image");
 				Assert.Contains("1: \"Stage: Stage two\"", c.Run("click DrugHousePanel/Center/Right/Button"));
 				Play(c, "click TaskChallengePanel/True", "click DrugHousePanel/Ret", "click MainPanel/RightDown/Achievement");
 				c.Run("click " + Task + "201/Get");
-				Assert.Equal(gold + 80, PlayerData.Me.GetHero().Gold);
+				Assert.Equal(gold + 130, PlayerData.Me.GetHero().Gold);
 				Assert.Contains("Finish", c.Run("click " + Task + "201/Get"));
-				Assert.Equal(gold + 80, PlayerData.Me.GetHero().Gold);
+				Assert.Equal(gold + 130, PlayerData.Me.GetHero().Gold);
+
+				// Stage three: a stone axe from the smithy, then the workbench's upgrade (task 314).
+				string three = c.Run("click AchievementPanel/Next");
+				Assert.Contains("Title: \"Stage three\"\n  Progress: \"0/2\"", three);
+				Assert.Contains("314\n          Desc: \"Upgrade the workbench\"\n          Reward: \"Gold*40\"\n          Tips [button]", three);
+				Assert.StartsWith("? nothing active", c.Run("click " + Task + "301/Get"));
+				c.Run("click AchievementPanel/Ret");
+				Make(c, "4_1004", "SmithyPanel", 16018, 1);
+				Assert.Equal(2, PlayerData.Me.GetTaskbarDic()["301"].FinishState);
+				c.Run("click HomeFunctionPanel/Image/BuildList/2_1002/Image");
+				Assert.Contains("1: \"Stage: Stage three\"", c.Run("click DrugHousePanel/Top/Button"));
+				Play(c, "click TaskChallengePanel/True", "click DrugHousePanel/Ret");
+
+				// Stage four in the workshop, which the world map now shows: every pair of planks burnt to
+				// charcoal (one more is refused), then gear melted with it and a spear forged.
+				Assert.Contains("  ProcessBuild [button]", Panel(OnTheWorldMap().Run("screen"), "WorldMapPanel"));
+				Play(c, "click WorldMapPanel/ProcessBuild", "click IntoProcessBuildPanel/True", "click ProcessingPanel/0/Left/Scroll View/Viewport/Content/23001",
+					"click ProcessingPanel/ProcessInfoUI/SetNum/Max", "click ProcessingPanel/ProcessInfoUI/Button",
+					"click ProcessingPanel/0/Left/Scroll View/Viewport/Content/23001");
+				Refused(c.Run("click ProcessingPanel/ProcessInfoUI/Button"), "Not enough materials");
+				Play(c, "click ProcessingPanel/ProcessInfoUI/Ret", "wait 31",
+					"click ProcessingPanel/Tips/1", "click ProcessingPanel/1/MeltingFurnace", "click MeltingFurnacePanel/Button/AddFuel",
+					"click MeltingFurnacePanel/Button/AddEquip", "click MeltingFurnacePanel/AddEquipUI/Scroll View/Viewport/Content/0",
+					"click MeltingFurnacePanel/AddEquipUI/Scroll View/Viewport/Content/1", "click MeltingFurnacePanel/AddEquipUI/Button",
+					"click MeltingFurnacePanel/Button/GoTo", "click AnvilPanel/Left/Viewport/Content/18001/Image");
+				Assert.Contains("1: \"Stage: Stage four\"", c.Run("click AnvilPanel/Button/Make"));
+				Play(c, "click TaskChallengePanel/True", "click AnvilPanel/Ret", "click ProcessingPanel/Ret", "click MainPanel/RightDown/Achievement");
+				Play(c, "click " + Task + "301/Get", "click " + Task + "314/Get", "click AchievementPanel/Next", "click " + Task + "401/Get");
+				Assert.Contains("402\n          Desc: \"Forge a spear at the anvil\"\n          Reward: \"Gold*50\"\n          Finish",
+					c.Run("click " + Task + "402/Get"));
+				Assert.Equal(gold + 310, PlayerData.Me.GetHero().Gold);
 
 				QuitAndContinue();
-				Assert.Equal((3, 3), (PlayerData.Me.GetTaskbarDic()["101"].FinishState, PlayerData.Me.GetTaskbarDic()["201"].FinishState));
-				Assert.Equal(score, PlayerData.Me.GetexplorationSchedule().TaskTips1Integral);
-				Assert.True(PlayerData.Me.GetexplorationSchedule().TaskTips2Integral > 0);
+				foreach (string task in new[] { "101", "4", "201", "301", "314", "401", "402" })
+				{
+					Assert.Equal(3, PlayerData.Me.GetTaskbarDic()[task].FinishState);
+				}
+				ExplorationSchedule es = PlayerData.Me.GetexplorationSchedule();
+				Assert.Equal(score, es.TaskTips1Integral);
+				Assert.True(es.TaskTips2Integral > 0 && es.TaskTips3Integral > 0 && es.TaskTips4Integral > 0);
 				Assert.Empty(Host.Errors);
 			}
 		}
@@ -188,13 +244,14 @@ namespace Game.Tests
 			"HomeGuideHintPanel/True", "MainPanel/UpLeft/Guide_2", "MainPanel/UpRight/Guide_3", "MainPanel/RightDown/Guide_4",
 			"HomeFunctionPanel/FunctionBtn/Export", "ExitPanel/True", "WorldMapPanel/Fog/1",
 			"ChapterSceneListPanel/SceneList/Viewport/Content/1001/Button", "SceneInfoPanel/Button", "wait 14", "SceneInfoPanel/Button",
-			"SceneMapPanel/Image/MonsterList/9_50000/2/Image", "OtherEventPanel/Fight", "TaskChallengePanel/True", "OtherEventPanel/Ret",
+			"SceneMapPanel/Image/MonsterList/9_50000/2/Image", "OtherEventPanel/Fight", "OtherEventPanel/Ret",
 			"MainPanel/RightDown/Bag", "PlayerInfoPanel/Content/BG/1/Right/3/Scroll View/Viewport/Content/PropList(Clone)/12/Image",
 			"PropInfoPanel/Use", "PlayerInfoPanel/Content/Ret", "SceneMapPanel/Image/MonsterList/14_20002/2/Image", "wait 6",
 			"OtherEventPanel/Guide_15", "OtherEventPanel/Ret", "SceneMapPanel/FunctionBtn/Export", "ExitPanel/True",
 			"FunctionpenHintPanel/True", "wait 1", "FunctionpenHintPanel/True", "wait 1", "FunctionpenHintPanel/True",
 			"WorldMapPanel/Home", "SceneInfoPanel/Button", "wait 14", "SceneInfoPanel/Button",
-			"HomeFunctionPanel/Image/BuildList/0_1000/Image", "SleepPanel/Top/Button", "SleepPanel/Ret",
+			"HomeFunctionPanel/Image/BuildList/0_1000/Image", "SleepPanel/Top/Button", "EvaluatePanel/False", "TaskChallengePanel/True",
+			"SleepPanel/Ret",
 			"HomeFunctionPanel/Image/BuildList/2_1002/Image", "DrugHousePanel/Top/Matrial/ClickScope", "DrugHousePanel/Ret",
 			"MainPanel/RightDown/Achievement", "AchievementPanel/Scroll View/Viewport/Content/101/Get", "AchievementPanel/Ret",
 			"HomeFunctionPanel/FunctionBtn/Export", "ExitPanel/True", "WorldMapPanel/Fog/1",
@@ -234,8 +291,12 @@ namespace Game.Tests
 				int open = System.Array.IndexOf(lines, "click FunctionpenHintPanel/True") + 1;
 				Assert.Contains("Desc: \"Artifacts are open", screens[open - 1]);
 				Assert.Contains("Desc: \"The lost land is open", screens[System.Array.LastIndexOf(lines, "click FunctionpenHintPanel/True")]);
+				// The bed's upgrade finishes task 4, which asks for a rating, and with it the first stage.
+				int bed = System.Array.IndexOf(lines, "click SleepPanel/Top/Button") + 1;
+				Assert.Contains("\nEvaluatePanel\n", screens[bed]);
+				Assert.Contains("1: \"Stage: First steps\"", screens[bed]);
 				int claim = System.Array.IndexOf(lines, "click AchievementPanel/Scroll View/Viewport/Content/101/Get") + 1;
-				Assert.Contains("Title: \"First steps\"\n  Progress: \"1/1\"", screens[claim]);
+				Assert.Contains("Title: \"First steps\"\n  Progress: \"2/2\"", screens[claim]);
 				Assert.Contains("101\n          Desc: \"Clear an event in a scene\"\n          Reward: \"Gold*50\"\n          Finish", screens[claim]);
 				string end = screens[lines.Length - 1];
 				Assert.DoesNotContain("\nGuidePanel\n", end);
