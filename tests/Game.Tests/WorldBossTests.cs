@@ -227,8 +227,12 @@ namespace Game.Tests
 			{
 				SecondPlayer(s.Server.Server, "Li Si", 5, 900);
 				s.Home();
-				// The first stage's task: an event cleared in a scene, the camp's supplies searched.
-				s.Run("click HomeFunctionPanel/FunctionBtn/Export", "click ExitPanel/True", "click WorldMapPanel/Fog/1",
+				// The first stage's tasks: the bed upgraded (with planks and herbs as the workbench makes
+				// them; the rating declined), then an event cleared in a scene, the camp's supplies searched.
+				Give(Material, Plank, 5);
+				Give(Material, 16003, 2);
+				s.Run("click HomeFunctionPanel/Image/BuildList/0_1000/Image", "click SleepPanel/Top/Button", "click EvaluatePanel/False",
+					"click SleepPanel/Ret", "click HomeFunctionPanel/FunctionBtn/Export", "click ExitPanel/True", "click WorldMapPanel/Fog/1",
 					"click ChapterSceneListPanel/SceneList/Viewport/Content/1001/Button", "click SceneInfoPanel/Button", "wait 14", "click SceneInfoPanel/Button");
 				Assert.DoesNotContain("TaskChallengePanel", s.Run("screen"));
 				long passed = PlayerData.Me.GetWorldInfo().TheWorldTimeLong;
