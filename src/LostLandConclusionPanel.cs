@@ -39,6 +39,7 @@ public class LostLandConclusionPanel : MonoBehaviour
 		TitleText.text = DescFormat.GetWorldStockDesc (1142);
 		transform.Find ("True/Text").GetComponent<Text> ().text = DescFormat.GetWorldStockDesc (111);
 
+		LostLandModule.UpdateSearchingPoint ();
 		InitTop ();
 		InitDown ();
 	}
@@ -103,7 +104,8 @@ public class LostLandConclusionPanel : MonoBehaviour
 
 	void OnClickHelp ()
 	{
-
+		LoadPanel.AddPanel ("LostLandHelpPanel");
+		LostLandHelpPanel.Me.Init (DescFormat.GetWorldStockDesc (689), DescFormat.GetWorldStockDesc (1197).Replace ("<br>", "\n\n"));
 	}
 
 	void OnClose ()

@@ -580,6 +580,10 @@ public class LostLandExplorePanel : MonoBehaviour
 		} else {
 			SettleBtn.transform.Find ("Image").gameObject.SetActive (false);
 		}
+		// A guide passed by Skip leaves no step to take its button away.
+		if (ThisExplorationSchedule.IsFinishLostLandGuide) {
+			Guild_203_Btn.gameObject.SetActive (false);
+		}
 		SetProperty ();
 	}
 }

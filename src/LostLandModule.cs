@@ -1120,6 +1120,26 @@ public class LostLandModule : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Credits the searching points of each goal of the trip's map (lostland_searching) whose term
+    /// now holds, once for good: the map's "Explored" share in LostLandPanel.
+    /// </summary>
+    public static void UpdateSearchingPoint()
+    {
+        LostLandInfo ThisLostLandInfo = PlayerData.Me.GetThisLostLandInfo();
+        string MapKey = string.Empty + ThisLostLandInfo.MapID;
+        foreach (CSV.lostland_searching searching in CSV.lostland_searching.ms_table.Values)
+        {
+            if (searching.map == ThisLostLandInfo.MapID && !ThisLostLandInfo.FinishTaskList.Contains(searching.id)
+                && RewardEventCondition.GetConditionState(searching.term_ids, searching.term_paras1, searching.term_paras2, searching.term_paras3, 0))
+            {
+                ThisLostLandInfo.FinishTaskList.Add(searching.id);
+                ThisLostLandInfo.TaskIntegral.TryGetValue(MapKey, out int Integral);
+                ThisLostLandInfo.TaskIntegral[MapKey] = Integral + searching.searching_point;
+            }
+        }
+    }
+
     public static void DeleteEvent(int EventIndex)
     {
         LostLandInfo ThisLostLandInfo = PlayerData.Me.GetThisLostLandInfo();

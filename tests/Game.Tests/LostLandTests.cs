@@ -135,7 +135,7 @@ namespace Game.Tests
 				string finds = Panel(c.Run("click LostLandExplorePanel/FunctionBtn/Scroll View/Viewport/Content/Bag"), "LostLandBagPanel");
 				Assert.Contains("500_28001_2 [button]\n          Text: \"2\"\n        201_0_100 [button]\n          Text: \"100\"", finds);
 				c.Run("click LostLandBagPanel/Ret");
-				string stash = Panel(c.Run("click LostLandExplorePanel/Scroll View/Viewport/Content/Image/28008"), "LostLandTrellisPanel");
+				string stash = Panel(c.Run("click LostLandExplorePanel/Scroll View/Viewport/Content/Image/10008"), "LostLandTrellisPanel");
 				Assert.Contains("Title: \"Hidden stash\"", stash);
 				Assert.Contains("EventCondition: \"To unlock: Learn Trail map at the camp\"", stash);
 				c.Run("click LostLandTrellisPanel/True");
@@ -275,7 +275,7 @@ namespace Game.Tests
 				c.Run("click FightEventPanel/Ret");
 
 				// The trail map, after the light pack, opens the hidden stash: its grid shows its event, no more the lock.
-				UnityEngine.UI.Image stash = LostLandExplorePanel.Me.transform.Find("Scroll View/Viewport/Content/Image/28008/Image").GetComponent<UnityEngine.UI.Image>();
+				UnityEngine.UI.Image stash = LostLandExplorePanel.Me.transform.Find("Scroll View/Viewport/Content/Image/10008/Image").GetComponent<UnityEngine.UI.Image>();
 				Assert.Equal("Lock", stash.sprite.name);
 				c.Run("click LostLandExplorePanel/CampBtn");
 				c.Run(Camp + "28002");
@@ -285,7 +285,7 @@ namespace Game.Tests
 				c.Run("click LostLandSkillPanel/True");
 				c.Run(Camp + "28002");
 				Hint(c.Run("click LostLandSkillPanel/True"), "Learned: Trail map");
-				Assert.Equal(new[] { 28008 }, trip.UnLockBox);
+				Assert.Equal(new[] { 10008 }, trip.UnLockBox);
 				Assert.Equal("EventType_1", stash.sprite.name);
 				Assert.Empty(Host.Errors);
 			}
@@ -345,6 +345,11 @@ namespace Game.Tests
 					LostLandInfo trip = PlayerData.Me.GetThisLostLandInfo();
 					Assert.Equal((true, 1, 40), (trip.IsEndExplore, trip.ExploreTimes, trip.ExploreBoxNum));
 					Assert.Equal((600, 80, 0), (PlayerData.Me.GetHero().Gold, BackpackModule.GetPropNum(Points, Marks), BackpackModule.GetPropNum(Material, Sandglass)));
+					// The report credits the map's goal that the trip met (its grids explored), not the
+					// one still open (the light pack unlearned), and a goal once only.
+					Assert.Equal((50, new[] { 28001 }), (trip.TaskIntegral["28001"], trip.FinishTaskList.ToArray()));
+					LostLandModule.UpdateSearchingPoint();
+					Assert.Equal(50, trip.TaskIntegral["28001"]);
 				}
 			}
 		}
