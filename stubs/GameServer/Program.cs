@@ -24,6 +24,8 @@ JsonSerializerOptions json = new JsonSerializerOptions { IncludeFields = true };
 // The channel sign-in tokens that the channel SDKs would confirm: the channel stand-in's one local account.
 Dictionary<string, (string openId, string token)> channels = new Dictionary<string, (string, string)> { ["XM"] = ("mi_local_1", "mi-local-token-1"), ["WX"] = ("mi_local_1", "mi-local-token-1") };
 const int BossType = 101, DailyTries = 3, ListLength = 50, ScorePerCurrency = 100;
+// The rank lists (rank_list_def.rank_list_id) whose reports are a standing total or a best.
+int[] bestLists = { 5, 6, 7 };
 // The reward bands of the game's reward tables: rank 1, 2-5, 6-10, 11-20, 21-40, 41-70, 71-100,
 // then the top 5%, 15%, 30%, 50%, 70% and the rest; a band's level is its place, from 1, and the
 // world boss pays the medals of its band.
@@ -351,9 +353,11 @@ Dictionary<string, Func<JsonNode, Account, object>> game = new Dictionary<string
 			reward = score / ScorePerCurrency;
 			a.currency += reward;
 		}
-		// Below type 300 the scores of a week add up; from 300 the best one stands.
+		// As each list's caller reports: one more day, kill, thing made or hour in the lost land, or
+		// a boss fight's damage, adds up over the week; a standing total or a best (stage scores,
+		// artifact stars, the crypt's deepest floor) stands at its highest.
 		a.scores.TryGetValue(key, out int old);
-		a.scores[key] = type < 300 ? old + score : Math.Max(old, score);
+		a.scores[key] = bestLists.Contains(type) ? Math.Max(old, score) : old + score;
 		int rank = RankOf(a, type, Week());
 		return new { code = 10000, rank, rankDesc = "" + rank, rewardCurr = reward };
 	},

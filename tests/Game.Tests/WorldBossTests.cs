@@ -225,7 +225,8 @@ namespace Game.Tests
 		{
 			using (Session s = new Session())
 			{
-				SecondPlayer(s.Server.Server, "Li Si", 5, 900);
+				// The stage scores' list keeps a player's best report (each one is his running total).
+				SecondPlayer(s.Server.Server, "Li Si", 5, 900, 5, 600);
 				s.Home();
 				// The first stage's task: an event cleared in a scene, the camp's supplies searched.
 				s.Run("click HomeFunctionPanel/FunctionBtn/Export", "click ExitPanel/True", "click WorldMapPanel/Fog/1",
