@@ -9,7 +9,7 @@ namespace Player
 {
 	/// <summary>
 	/// The player's commands, one a line: screen, click PATH, drag PATH to PATH, type PATH TEXT (an input
-	/// field's text or a slider's value), key NAME, wait SECONDS, quit. PATH is under Canvas. After each command the frames of Settle seconds run, and the
+	/// field's text or a slider's value), key NAME, lowmemory (the device's low-memory message), wait SECONDS, quit. PATH is under Canvas. After each command the frames of Settle seconds run, and the
 	/// answer is the screen with the script exceptions of that time.
 	/// </summary>
 	public class Commands
@@ -87,6 +87,9 @@ namespace Player
 						problem = "no key named " + rest;
 					}
 					break;
+				case "lowmemory":
+					AndroidJavaObject.ReportLowMemory();
+					break;
 				case "wait":
 					float seconds;
 					if (float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) && seconds >= 0)
@@ -103,7 +106,7 @@ namespace Player
 					Host.Quit();
 					return Errors();
 				default:
-					problem = "commands: screen, click PATH, drag PATH to PATH, type PATH TEXT, key NAME, wait SECONDS, quit";
+					problem = "commands: screen, click PATH, drag PATH to PATH, type PATH TEXT, key NAME, lowmemory, wait SECONDS, quit";
 					break;
 			}
 			if (problem == null)

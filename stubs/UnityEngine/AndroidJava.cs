@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's Java bridge and, behind it, the Java side of the channel SDKs.
 // There is no Java VM: each call is logged. Where the Java side answers the game by a message to a
 // scene object's method, the answer is sent on a later frame: sign-in (and sign-in after privacy
-// consent) with the one local account below, an ad as watched to the end, a quit as a quit.
+// consent) with the one local account below, an ad as watched to the end, a quit as a quit; the
+// device's low-memory message is sent when the player asks for it (ReportLowMemory).
 // A purchase never answers: only a test's call to ReportPurchasePaid reports one as paid.
 using System;
 using System.Collections.Generic;
@@ -68,6 +69,12 @@ namespace UnityEngine
 				Answer("MIBuyCallBack", PendingPurchase + "|standin-order-" + ++s_Orders);
 				PendingPurchase = null;
 			}
+		}
+
+		// The device's low-memory message, as the Java side sends it to the game when memory runs low.
+		public static void ReportLowMemory()
+		{
+			Answer("ReceiveMemoryWarning", "low memory");
 		}
 
 		private static void Answer(string method, string message)

@@ -78,8 +78,11 @@ namespace Game.Tests
 				string fight = Panel(c.Run("click IntoEventHintPanel/True"), "FightEventPanel");
 				Assert.DoesNotContain("\n    Pet\n", fight);
 				Assert.DoesNotContain("SkillSetPanel", c.Run("screen"));
-				// The card's opening throw takes a quarter of the bear's 300.
-				Assert.Contains("Its health: 225", FightToTheEnd(c));
+				// The card's opening throw takes a quarter of the bear's 300, once a fight: the next
+				// rounds take from it no more than the hero's blows.
+				string end = FightToTheEnd(c);
+				Assert.Contains("Its health: 225", end);
+				Assert.Matches("Its health: 2\\d\\d    Your health: -", end);
 				Assert.Empty(Host.Errors);
 			}
 		}

@@ -152,10 +152,9 @@ namespace Game.Tests
 				PlayerData.Me.GetFileList()[0] = "Survivor-0,";
 				Host.Run(5f);
 				Assert.False(File.Exists(GameFilePath.GetfilePath("10/HeroFile.txt")));
-				// As the device's low-memory message reaches the scene.
-				GameObject.Find("IAPExample").SendMessage("ReceiveMemoryWarning", "low memory");
+				// The device's low-memory message, as the player sends it.
 				Player.Commands c = new Player.Commands();
-				Assert.Contains("Desc: \"The device is low on memory.", Shown(c.Run("screen"), "MemoryWarningPanel"));
+				Assert.Contains("Desc: \"The device is low on memory.", Shown(c.Run("lowmemory"), "MemoryWarningPanel"));
 				Assert.True(File.Exists(GameFilePath.GetfilePath("10/HeroFile.txt")));
 				Assert.DoesNotContain("\nMemoryWarningPanel\n", c.Run("click MemoryWarningPanel/True"));
 				Assert.Empty(Host.Errors);
