@@ -43,14 +43,14 @@ namespace Game.Tests
 			{
 				Player.Commands c = Home();
 				c.Run("click MainPanel/RightDown/Hero");
-				Assert.Contains("\"Attribute 4: 10\"", c.Run("click PlayerInfoPanel/Content/Tag/2"));
+				Assert.Contains("\"Attack: 10\"", c.Run("click PlayerInfoPanel/Content/Tag/2"));
 				c.Run("click PlayerInfoPanel/Content/Tag/3");
 				c.Run("click " + Bag + "3/Image");
 				Assert.Contains("\"Equipped.\"", c.Run("click PropInfoPanel/Use"));
 				c.Run("click " + Bag + "3/Image");
 				c.Run("click PropInfoPanel/Use");
 				string sheet = c.Run("click PlayerInfoPanel/Content/Tag/2");
-				Assert.Contains("\"Attribute 4: 25\"", sheet);
+				Assert.Contains("\"Attack: 25\"", sheet);
 				Assert.Contains("\"120/120\"", sheet);
 				c.Run("click PlayerInfoPanel/Content/BG/1/Left/1/EquipList/2");
 				Assert.Contains("\"Taken off.\"", c.Run("click PropInfoPanel/Sell"));

@@ -347,7 +347,7 @@ namespace Game.Tests
 					Assert.Equal((600, 80, 0), (PlayerData.Me.GetHero().Gold, BackpackModule.GetPropNum(Points, Marks), BackpackModule.GetPropNum(Material, Sandglass)));
 					// The report credits the map's goal that the trip met (its grids explored), not the
 					// one still open (the light pack unlearned), and a goal once only.
-					Assert.Equal((50, new[] { 28001 }), (trip.TaskIntegral["28001"], trip.FinishTaskList.ToArray()));
+					Assert.Equal((50, "28001"), (trip.TaskIntegral["28001"], string.Join(",", trip.FinishTaskList)));
 					LostLandModule.UpdateSearchingPoint();
 					Assert.Equal(50, trip.TaskIntegral["28001"]);
 				}

@@ -48,7 +48,7 @@ namespace Game.Tests
 				Give(Material, Manual, 2);
 				Give(Material, SkillBook, 1);
 				string panel = Train(c, 1, 1);
-				Assert.Contains("Text: \"Health+5\\nAttribute 4+1\\n\"", panel);
+				Assert.Contains("Text: \"Health+5\\nAttack+1\\n\"", panel);
 				Assert.Contains("Num: \"2/1\"", panel);
 				// A level for a manual, a skill card for a skill book, a second level for the last manual.
 				Hint(c.Run("click PlayerNurturesPanel/Right/Uplifted"), "Level raised.");
@@ -65,7 +65,7 @@ namespace Game.Tests
 
 				// The hero sheet: attack 10 + 2.
 				c.Run("click MainPanel/RightDown/Hero");
-				Assert.Contains("\"Attribute 4: 12\"", c.Run("click PlayerInfoPanel/Content/Tag/2"));
+				Assert.Contains("\"Attack: 12\"", c.Run("click PlayerInfoPanel/Content/Tag/2"));
 				Assert.Equal(110f, Hero.GetHeroAttrib(1));
 				Assert.Equal(0, BackpackModule.GetPropNum(Material, Manual));
 
