@@ -172,7 +172,7 @@ namespace Player
 			{
 				return false;
 			}
-			string marks = Marks(t.gameObject);
+			string marks = Marks(t.gameObject) + Picture(t);
 			StringBuilder children = new StringBuilder();
 			bool shown = false;
 			for (int i = 0; i < t.childCount; i++)
@@ -216,6 +216,34 @@ namespace Player
 				sb.Append(" [slider ").Append(slider.value.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
 			}
 			return sb.ToString();
+		}
+
+		// In a row of nothing but bare pictures that differ (a lit box among plain ones), the picture is
+		// what a seeing player reads: each such picture prints the name of its sprite.
+		private static string Picture(Transform t)
+		{
+			Sprite sprite = Bare(t) ? t.GetComponent<Image>().sprite : null;
+			bool differ = false;
+			for (int i = 0; sprite != null && i < t.parent.childCount; i++)
+			{
+				Transform other = t.parent.GetChild(i);
+				if (!other.gameObject.activeSelf)
+				{
+					continue;
+				}
+				if (!Bare(other))
+				{
+					return string.Empty;
+				}
+				Sprite its = other.GetComponent<Image>().sprite;
+				differ |= its == null || its.name != sprite.name;
+			}
+			return differ ? " [sprite " + sprite.name + "]" : string.Empty;
+		}
+
+		private static bool Bare(Transform t)
+		{
+			return t.gameObject.activeSelf && t.childCount == 0 && t.GetComponent<Image>() != null && Marks(t.gameObject).Length == 0;
 		}
 
 		private static string Quote(string s)
