@@ -45,7 +45,8 @@ namespace Game.Tests
 				screen = c.Run(screen.Contains("\nMoveEventPanel_Fall\n") ? "click MoveEventPanel_Fall/True"
 					: screen.Contains("\nMoveEventPanel_Fight\n") ? "click MoveEventPanel_Fight/Cancel" : "wait 2");
 			}
-			c.Run("click SceneInfoPanel/Button");
+			// The lamp room is reached by the stairs: it shows once the tower is climbed.
+			Assert.DoesNotContain("100202_50008", c.Run("click SceneInfoPanel/Button"));
 			Assert.Contains("Title: \"Climb the tower\"", c.Run(Map + "100201_50006/0/Image"));
 			c.Run("click OtherEventPanel/Ret");
 			Assert.Contains("Title: \"Light the lamp\"", c.Run(Map + "100202_50008/0/Image"));
