@@ -34,6 +34,18 @@ public class ScratchingMusicPanel : MonoBehaviour
         //显示树洞需要提示书
         int BookNum = BackpackModule.GetPropNum(ThisRiddleCsv.riddle_key_type,ThisRiddleCsv.riddle_key_id);
         PropNumText.text = PropModule.GetPropName(ThisRiddleCsv.riddle_key_type,ThisRiddleCsv.riddle_key_id)+BookNum;
+        // Scratched, the card weighs the key items held against the number the search needs (drawn
+        // once between the riddle's min and max); at 100% the butterflies show.
+        if (!ThisExplorationSchedule.IsShowButterfly)
+        {
+            if (float.Parse(ThisExplorationSchedule.MaxButterflyShowPara) <= 0)
+            {
+                ThisExplorationSchedule.MaxButterflyShowPara = string.Empty + Random.Range(ThisRiddleCsv.riddle_key_value_min, ThisRiddleCsv.riddle_key_value_max);
+            }
+            float Para = BookNum * 100f / float.Parse(ThisExplorationSchedule.MaxButterflyShowPara);
+            ThisExplorationSchedule.IsShowButterfly = Para >= 100f;
+            ThisExplorationSchedule.ButterflyShowPara = string.Empty + (ThisExplorationSchedule.IsShowButterfly ? 100f : Para);
+        }
         //显示按钮文字
         TrueBtn.transform.Find("Text").GetComponent<Text>().text=DescFormat.GetWorldStockDesc(111);
         //刷新任务栏状态

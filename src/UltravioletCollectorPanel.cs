@@ -160,6 +160,14 @@ public class UltravioletCollectorPanel : MonoBehaviour {
             {
                 IsCollecting = false;
                 ThisExplorationSchedule.CollectSunshine_Hour = CollectHour;
+                // The sunlight of the hour that the digital console shows drives the fog off the
+                // bridge for the riddle's dispel_mist_time hours.
+                if (CollectHour == ThisExplorationSchedule.Sunshine_Hour)
+                {
+                    ThisExplorationSchedule.IsDisperse = true;
+                    ThisExplorationSchedule.DisperseStartTime = string.Empty + WorldInfor.TheWorldTimeLong;
+                    ThisExplorationSchedule.DisperseContinueTime = CSV.riddle_def.Get(4).dispel_mist_time;
+                }
                 TaskbarModule.UpdateTaskbarState_Type104_109(104);
                 Init();
                 GameHintPanel.Me.InitSuspension(DescFormat.GetWorldStockDesc(567));
