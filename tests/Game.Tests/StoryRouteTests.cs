@@ -11,7 +11,7 @@ namespace Game.Tests
 	/// </summary>
 	public class StoryRouteTests
 	{
-		const int Material = 1, Food = 100, Clue = 106;
+		const int Material = 1, Food = 100, Clue = 106, Swarm = 10001, Supplies = 50000, Berries = 21001;
 
 		[Fact]
 		public void TheStoryPlaysOnByClicksFromAGamePastTheGuide()
@@ -26,8 +26,8 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// The butterfly search, from the home screen at any hour with nothing of it done: the clues
-		/// and bio samples found in the Wrecked camp, the scratch card whole, the tracker fed, the red
+		/// The butterfly search, from the home screen at any hour with none of it done: the clues and
+		/// bio samples found in the Wrecked camp, the scratch card whole, the tracker fed, the red
 		/// points locked and the giant lizard beaten. Ends on the world map.
 		/// </summary>
 		static void Butterflies(Player.Commands c)
@@ -35,57 +35,52 @@ namespace Game.Tests
 			c.Run("click HomeFunctionPanel/FunctionBtn/Export");
 			c.Run("click ExitPanel/True");
 			IntoTheCamp(c);
-			Assert.Contains("Inside the case:", OpenFind(c, 24006));
+			Assert.Contains("106_4_1 [button]", OpenFind(c, 24006));
 			c.Run("click SolvingPuzzlesInfoPanel/Button");
-			UntilNight(c);
+			Until(c, () => PlayerData.Me.GetWorldInfo().TimeInterval == (int)TimeInterval.Night);
 
 			// Two butterflies caught: the card shows part of the search; the watch; the collector refused by night.
-			Catch(c, "24004_10001/0", 2);
-			string card = Panel(UseInBag(c, Clue, 1), "ScratchingMusicPanel");
+			Gather(c, Swarm, 2);
+			string card = Panel(InTheBag(c, Clue, 1), "ScratchingMusicPanel");
 			Assert.Contains("PropNum: \"Bio sample: 2\"", card);
 			Assert.DoesNotContain("Found: 100.00%", card);
 			c.Run("click ScratchingMusicPanel/Button");
 			c.Run("click PlayerInfoPanel/Content/Ret");
-			Assert.Contains("Title: \"Pocket watch\"", Panel(UseInBag(c, Clue, 3), "PocketWatchPanel"));
+			Assert.Contains("Title: \"Pocket watch\"", Panel(InTheBag(c, Clue, 3), "PocketWatchPanel"));
 			c.Run("click PocketWatchPanel/Button");
 			c.Run("click PlayerInfoPanel/Content/Ret");
-			UseInBag(c, Clue, 4);
+			InTheBag(c, Clue, 4);
 			Refused(c.Run("click UltravioletCollectorPanel/CollectBtn"), "Sunlight can only be gathered between 8:00 and 16:00.");
 			c.Run("click UltravioletCollectorPanel/Ret");
 			c.Run("click PlayerInfoPanel/Content/Ret");
 
-			// The third: the search is whole and the butterflies show on the map by night.
-			Catch(c, "24004_10001/0", 1);
-			Assert.Contains("Progress: \"Found: 100.00%\"", Panel(UseInBag(c, Clue, 1), "ScratchingMusicPanel"));
+			// The third: the search is whole, and the butterflies show on the world map by night.
+			Gather(c, Swarm, 1);
+			Assert.Contains("Progress: \"Found: 100.00%\"", Panel(InTheBag(c, Clue, 1), "ScratchingMusicPanel"));
 			c.Run("click ScratchingMusicPanel/Button");
 			c.Run("click PlayerInfoPanel/Content/Ret");
-			Catch(c, "21001_21001/0", 2);
+			Forage(c);
 			OutOfTheScene(c);
 
 			// The tracker fed with a sample; an hour later its result.
 			c.Run("click WorldMapPanel/MapElement/PlayTips_1/Butterflies");
 			Assert.Contains("Text: \"Put in a sample\"", Panel(WalkThere(c, "TrackerPanel/Button", -1), "TrackerPanel"));
 			Assert.Contains("Time: \"Tracking (0d", Panel(c.Run("click TrackerPanel/Button"), "TrackerPanel"));
-			c.Run("wait 61");
+			Wait(c, 61);
 			c.Run("click WorldMapPanel/MapElement/PlayTips_1/Butterflies");
 			Assert.Contains("Two red points light up by the pattern.", Panel(c.Run("click TrackerPanel/Button"), "TrackerPanel"));
 			c.Run("click TrackerPanel/Ret");
 
-			// The red points light up by night once the swarm has grown back; without a stone the lock is refused.
+			// The red points light up by night once the swarm has settled again; the lock refused without a stone.
 			Assert.DoesNotContain("RetPoint_1", Panel(c.Run("screen"), "WorldMapPanel"));
-			string map = c.Run("screen");
-			for (int i = 0; i < 100 && !map.Contains("RetPoint_1 [button]"); i++)
-			{
-				map = c.Run("wait 30");
-			}
+			Until(c, () => c.Run("screen").Contains("RetPoint_1 [button]"));
 			c.Run("click WorldMapPanel/MapElement/PlayTips_1/RetPoint_1");
 			Assert.Contains("Num: \"<color=#ab0e0e>Red anchor stone: 0/1</color>\"", Panel(WalkThere(c, "EnergyLockPanel/Button", -2), "EnergyLockPanel"));
 			Refused(c.Run("click EnergyLockPanel/Button"), "Not enough materials");
 			c.Run("click EnergyLockPanel/Ret");
 			IntoTheCamp(c);
-			Assert.Contains("1_24005_2 [button]\n", OpenFind(c, 24005));
-			Catch(c, "21001_21001/1", 2);
-			Eat(c, 4);
+			Assert.Contains("1_24005_2 [button]", OpenFind(c, 24005));
+			Forage(c);
 			OutOfTheScene(c);
 			foreach (int point in new[] { 1, 2 })
 			{
@@ -109,8 +104,8 @@ namespace Game.Tests
 
 		/// <summary>
 		/// The fog over the bridge, from the world map once the giant lizard is beaten: the digital
-		/// console woken, the sunlight of its hour gathered, the bridge mended stage by stage while the
-		/// fog is off, then the shell beasts and the altar beyond it.
+		/// console woken, the sunlight of its hour gathered, the bridge mended stage by stage while
+		/// the fog is off, then the shell beasts and the altar beyond it. Ends on the world map.
 		/// </summary>
 		static void Bridge(Player.Commands c)
 		{
@@ -121,28 +116,146 @@ namespace Game.Tests
 			Assert.Contains("Text: \"Gear wheel 0/1\"", Panel(WalkThere(c, "DigitalConsolePanel/True", -4), "DigitalConsolePanel"));
 			Refused(c.Run("click DigitalConsolePanel/Desk/1"), "Not enough materials");
 			c.Run("click DigitalConsolePanel/Ret");
+
+			// The broken radio's parts and the supplies' planks; then each desk woken shows a digit of the sun's hour.
+			IntoTheCamp(c);
+			Assert.Contains("1_24003_1 [button]", OpenFind(c, 24001));
+			Gather(c, Supplies, 6);
+			Forage(c);
+			OutOfTheScene(c);
+			c.Run("click WorldMapPanel/MapElement/PlayTips_2/DataConsole");
+			WalkThere(c, "DigitalConsolePanel/True", -4);
+			c.Run("click DigitalConsolePanel/Desk/1");
+			c.Run("click DigitalConsolePanel/Desk/2");
+			Assert.DoesNotContain(" 0/1", Panel(c.Run("click DigitalConsolePanel/Desk/3"), "DigitalConsolePanel"));
+			int hour = PlayerData.Me.GetexplorationSchedule().Sunshine_Hour;
+			Assert.InRange(hour, 8, 15);
+			Assert.Contains("UltravioletRayHint: \"Sunshine in ", c.Run("click DigitalConsolePanel/Ret"));
+
+			// Home to sleep until the hour, then its sunlight gathered: the fog lifts off the bridge.
+			SleepAtHome(c, hour);
+			Sunlight(c, hour);
+			c.Run("click HomeFunctionPanel/FunctionBtn/Export");
+			map = Panel(c.Run("click ExitPanel/True"), "WorldMapPanel");
+			Assert.DoesNotContain("IsLandFog", map);
+			Assert.Contains("Bridge [button]", map);
+
+			// The first stage mended with planks brings the fog back; lifted again, the second asks for a rope.
+			c.Run("click WorldMapPanel/MapElement/PlayTips_2/Bridge");
+			Assert.Contains("Text: \"Repair\"", Panel(WalkThere(c, "BridgePanel/Button", -5), "BridgePanel"));
+			c.Run("click BridgePanel/Button");
+			Assert.Contains("This stage is repaired.", Panel(c.Run("wait 6"), "BridgePanel"));
+			Assert.Contains("IsLandFog", Panel(c.Run("click BridgePanel/Button"), "WorldMapPanel"));
+			Sunlight(c, hour);
+			c.Run("click WorldMapPanel/MapElement/PlayTips_2/Bridge");
+			Assert.Contains("Name: \"Binding rope\"\n      Num: \"You have: <color=#ab0e0e>0/1</color>\"", Panel(c.Run("screen"), "BridgePanel"));
+			Refused(c.Run("click BridgePanel/Button"), "Not enough materials for this stage.");
+			c.Run("click BridgePanel/Ret");
+
+			// Two ropes from the walking trader; a night at home, and at the sun's hour the last two stages.
+			IntoTheCamp(c);
+			c.Run("click SceneMapPanel/Image/WidgetList/21002/Image");
+			c.Run("click MapWidgetPanel_2/2/Button");
+			c.Run("click WalkerBusinessmanPanel/Left/Viewport/Content/21003/Image");
+			c.Run("click WalkerBusinessmanPanel/Num/Add");
+			Refused(c.Run("click WalkerBusinessmanPanel/Button"), "You got Binding rope*2");
+			c.Run("click WalkerBusinessmanPanel/Ret");
+			Gather(c, Supplies, 6);
+			Forage(c);
+			OutOfTheScene(c);
+			SleepAtHome(c, hour);
+			Sunlight(c, hour);
+			c.Run("click HomeFunctionPanel/FunctionBtn/Export");
+			c.Run("click ExitPanel/True");
+			c.Run("click WorldMapPanel/MapElement/PlayTips_2/Bridge");
+			WalkThere(c, "BridgePanel/Button", -5);
+			for (int stage = 2; stage <= 3; stage++)
+			{
+				if (stage == 3)
+				{
+					Sunlight(c, hour);
+					c.Run("click WorldMapPanel/MapElement/PlayTips_2/Bridge");
+				}
+				c.Run("click BridgePanel/Button");
+				Assert.Contains("Lv: \"Repaired stages: " + stage + "/3\"", Panel(c.Run("wait 6"), "BridgePanel"));
+				c.Run("click BridgePanel/Button");
+			}
+
+			// Whole: the fog gone for good, the shell beasts and the altar beyond it; the altar refused without its relics.
+			map = Panel(c.Run("screen"), "WorldMapPanel");
+			Assert.DoesNotContain("IsLandFog", map);
+			Assert.Contains("Turtles\n        1 [button]", map);
+			c.Run("click WorldMapPanel/MapElement/PlayTips_2/Altars");
+			Assert.Contains("Text: \"Summon\"", Panel(WalkThere(c, "AltarsPanel/True", -10), "AltarsPanel"));
+			Refused(c.Run("click AltarsPanel/True"), "Not enough materials");
+			c.Run("click AltarsPanel/Ret");
+			IntoTheCamp(c);
+			Assert.Contains("1_10059_2 [button]", OpenFind(c, 24020));
+			Forage(c);
+			OutOfTheScene(c);
+
+			// A beast that lies guards nothing; the truthful keepers of relics still lacking drop them. Night by night until the altar has all.
+			bool foughtALiar = false;
+			for (int day = 0; day < 4 && (!foughtALiar || Lacking(c).Length > 0); day++)
+			{
+				if (day > 0)
+				{
+					SleepAtHome(c, 2);
+					c.Run("click HomeFunctionPanel/FunctionBtn/Export");
+					c.Run("click ExitPanel/True");
+				}
+				string[] lacking = Lacking(c);
+				map = Panel(c.Run("screen"), "WorldMapPanel");
+				for (int i = 1; i <= 4; i++)
+				{
+					if (!map.Contains("\n        " + i + " [button]"))
+					{
+						continue;
+					}
+					string beast = Panel(c.Run("click WorldMapPanel/MapElement/PlayTips_2/Turtles/" + i), "TurtlesPanel");
+					c.Run("click TurtlesPanel/Ret");
+					if (!foughtALiar && beast.Contains(" liar\""))
+					{
+						int[] had = Relics();
+						FightTheBeast(c, i);
+						Assert.Equal(had, Relics());
+						foughtALiar = true;
+					}
+					else if (beast.Contains(" beast\"") && lacking.Any(r => beast.Contains("DropDesc: \"Drops: " + r + "\"")))
+					{
+						FightTheBeast(c, i);
+						lacking = Lacking(c);
+					}
+				}
+			}
+			Assert.True(foughtALiar);
+			Assert.Empty(Lacking(c));
+
+			// The five relics offered: the lizard king comes back with his three, and the altar is gone.
+			c.Run("click WorldMapPanel/MapElement/PlayTips_2/Altars");
+			WalkThere(c, "AltarsPanel/True", -10);
+			Assert.Contains("Text: \"OK\"", Panel(c.Run("click AltarsPanel/True"), "AltarsPanel"));
+			c.Run("click AltarsPanel/True");
+			map = Panel(c.Run("screen"), "WorldMapPanel");
+			Assert.Contains("1011 [button]", map);
+			Assert.DoesNotContain("Altars", map);
 		}
 
 		// From the world map into the Wrecked camp: the walk there, then Enter.
-		static string IntoTheCamp(Player.Commands c)
+		static void IntoTheCamp(Player.Commands c)
 		{
 			c.Run("click WorldMapPanel/Fog/1");
 			c.Run("click ChapterSceneListPanel/SceneList/Viewport/Content/1001/Button");
 			WalkThere(c, "SceneInfoPanel/Button", 1001);
-			return Panel(c.Run("click SceneInfoPanel/Button"), "SceneMapPanel");
+			Panel(c.Run("click SceneInfoPanel/Button"), "SceneMapPanel");
 		}
 
-		// Out of a scene to the world map; the notices that a cleared scene or a finished stage opens are closed.
+		// Out of a scene to the world map.
 		static void OutOfTheScene(Player.Commands c)
 		{
 			c.Run("click SceneMapPanel/FunctionBtn/Export");
-			string screen = c.Run("click ExitPanel/True");
-			for (int i = 0; i < 5 && (screen.Contains("\nTaskChallengePanel\n") || screen.Contains("\nFunctionpenHintPanel\n")); i++)
-			{
-				screen = c.Run(screen.Contains("\nTaskChallengePanel\n") ? "click TaskChallengePanel/True" : "click FunctionpenHintPanel/True");
-				screen = c.Run("wait 1");
-			}
-			Panel(screen, "WorldMapPanel");
+			c.Run("click ExitPanel/True");
+			Panel(Wait(c, 1), "WorldMapPanel");
 		}
 
 		// A map widget of the scene opened: its drop once the bar is full; the panel closed after.
@@ -155,18 +268,38 @@ namespace Game.Tests
 			return found;
 		}
 
-		// Gathered n times from a team on the scene's map.
-		static void Catch(Player.Commands c, string team, int n)
+		// Gathered n times from a race of the scene, from whichever of its teams still has some.
+		static void Gather(Player.Commands c, int race, int n)
 		{
+			int @event = CSV.instance_event_def.ms_table.Values.First(e => e.event_target == race).id;
 			for (int i = 0; i < n; i++)
 			{
-				Panel(c.Run("click SceneMapPanel/Image/MonsterList/" + team + "/Image"), "OtherEventPanel");
-				c.Run("click OtherEventPanel/Ret");
+				int team = PlayerData.Me.GetRaceDic()["" + race].RaceModelList.FindIndex(t => t.Num > 0);
+				if (team >= 0)
+				{
+					Panel(c.Run("click SceneMapPanel/Image/MonsterList/" + @event + "_" + race + "/" + team + "/Image"), "OtherEventPanel");
+					c.Run("click OtherEventPanel/Ret");
+				}
+			}
+		}
+
+		// The camp's berries picked, and eaten while the hero is hungry.
+		static void Forage(Player.Commands c)
+		{
+			Gather(c, Berries, 6);
+			while (PlayerData.Me.GetHero().Food <= 90 && BackpackModule.GetPropNum(Food, 1) > 0)
+			{
+				InTheBag(c, Food, 1);
+				if (c.Run("click PropInfoPanel/Use").Contains("\nPropInfoPanel\n"))
+				{
+					c.Run("click PropInfoPanel/Ret");
+				}
+				c.Run("click PlayerInfoPanel/Content/Ret");
 			}
 		}
 
 		// An item of the bag clicked (the bag opened first).
-		static string UseInBag(Player.Commands c, int type, int id)
+		static string InTheBag(Player.Commands c, int type, int id)
 		{
 			c.Run("click MainPanel/RightDown/Bag");
 			int at = PlayerData.Me.GetbackpackInfo().PropList.FindIndex(p => p.Type == type && p.ID == id);
@@ -174,15 +307,65 @@ namespace Game.Tests
 			return c.Run("click PlayerInfoPanel/Content/BG/1/Right/3/Scroll View/Viewport/Content/PropList(Clone)/" + at + "/Image");
 		}
 
-		static void Eat(Player.Commands c, int berries)
+		// The sunlight of the hour gathered with the collector from the bag.
+		static void Sunlight(Player.Commands c, int hour)
 		{
-			for (int i = 0; i < berries; i++)
+			InTheBag(c, Clue, 4);
+			Assert.Contains(" of " + hour + ":00", Panel(c.Run("click UltravioletCollectorPanel/CollectBtn"), "UltravioletCollectorPanel"));
+			c.Run("click UltravioletCollectorPanel/SecondaryUI/True");
+			Refused(c.Run("wait 6"), "Sunlight gathered.");
+			c.Run("click UltravioletCollectorPanel/Ret");
+			c.Run("click PlayerInfoPanel/Content/Ret");
+		}
+
+		// The relics the altar still lacks, by the names its panel shows in red.
+		static string[] Lacking(Player.Commands c)
+		{
+			string[] altar = Panel(c.Run("click WorldMapPanel/MapElement/PlayTips_2/Altars"), "AltarsPanel").Split('\n');
+			c.Run("click AltarsPanel/Ret");
+			return Enumerable.Range(0, altar.Length - 1).Where(i => altar[i + 1].Contains("<color=#ab0e0e>"))
+				.Select(i => altar[i].Split('"')[1]).ToArray();
+		}
+
+		static int[] Relics()
+		{
+			return Enumerable.Range(10055, 5).Select(id => BackpackModule.GetPropNum(Material, id)).ToArray();
+		}
+
+		// The walk to a shell beast and the fight with it, won.
+		static void FightTheBeast(Player.Commands c, int i)
+		{
+			c.Run("click WorldMapPanel/MapElement/PlayTips_2/Turtles/" + i);
+			Assert.Contains("Text: \"Challenge\"", Panel(WalkThere(c, "TurtlesPanel/Button", -5 - i), "TurtlesPanel"));
+			c.Run("click TurtlesPanel/Button");
+			c.Run("click SkillSetPanel/Fight");
+			Assert.Contains("You win!", FightToTheEnd(c));
+			c.Run("click FightEventPanel/Ret");
+		}
+
+		// From the world map home, where the hero sleeps (once the bed's rest after the last sleep is
+		// over) the longest sleep that ends before the hour, then waits for it.
+		static void SleepAtHome(Player.Commands c, int hour)
+		{
+			c.Run("click WorldMapPanel/Home");
+			WalkThere(c, "SceneInfoPanel/Button", 1000);
+			// While beasts raid the yard, indoors.
+			if (c.Run("click SceneInfoPanel/Button").Contains("\nJumpHomeInvasionHintPanel\n"))
 			{
-				UseInBag(c, Food, 1);
-				c.Run("click PropInfoPanel/Use");
-				c.Run("click PropInfoPanel/Ret");
-				c.Run("click PlayerInfoPanel/Content/Ret");
+				c.Run("click JumpHomeInvasionHintPanel/False");
 			}
+			HeroInfo hero = PlayerData.Me.GetHero();
+			Until(c, () => hero.heroState.SleepCDTime * 3600 <= PlayerData.Me.GetWorldInfo().TheWorldTimeLong - long.Parse(hero.heroState.SleepEndTime));
+			int sleep = new[] { 12, 8, 4, 2 }.FirstOrDefault(h => h < (hour - Hour() + 24) % 24);
+			if (sleep > 0)
+			{
+				Assert.Contains("\n    1\n", Panel(c.Run("click HomeFunctionPanel/Image/BuildList/0_1000/Image"), "SleepPanel"));
+				c.Run("click SleepPanel/Content/1/" + sleep);
+				Until(c, () => !hero.heroState.IsSleep);
+				c.Run("click SleepPanel/Content/3/Button");
+				c.Run("click SleepPanel/Ret");
+			}
+			Until(c, () => Hour() == hour);
 		}
 
 		// The button that walks the hero to a place; the screen once there.
@@ -192,18 +375,44 @@ namespace Game.Tests
 			HeroInfo hero = PlayerData.Me.GetHero();
 			for (int i = 0; i < 90 && hero.MoveState.StartPlaceID != place; i++)
 			{
-				c.Run("wait 1");
+				Wait(c, 1);
 			}
 			Assert.Equal(place, hero.MoveState.StartPlaceID);
 			return c.Run("screen");
 		}
 
-		static void UntilNight(Player.Commands c)
+		// Time passed, as a player waits, until the game shows what is waited for (two days at most).
+		static void Until(Player.Commands c, System.Func<bool> shown)
 		{
-			for (int i = 0; i < 60 && PlayerData.Me.GetWorldInfo().TimeInterval != (int)TimeInterval.Night; i++)
+			for (int i = 0; i < 300 && !shown(); i++)
 			{
-				c.Run("wait 30");
+				Wait(c, 10);
 			}
+			Assert.True(shown());
+		}
+
+		// A wait; the offers and notices that pop up meanwhile are closed as a player closes them.
+		static string Wait(Player.Commands c, int seconds)
+		{
+			string screen = c.Run("wait " + seconds);
+			foreach (string notice in new[] { "ShopPanel/Content/Ret", "HomeInvasionHintPanel/True", "FunctionpenHintPanel/True", "TaskChallengePanel/True" })
+			{
+				if (screen.Contains("\n" + notice.Split('/')[0] + "\n"))
+				{
+					screen = c.Run("click " + notice);
+				}
+			}
+			return screen;
+		}
+
+		static int Hour()
+		{
+			return (int)(PlayerData.Me.GetWorldInfo().TheWorldTimeLong % 86400 / 3600);
+		}
+
+		static int Day()
+		{
+			return (int)(PlayerData.Me.GetWorldInfo().TheWorldTimeLong / 86400);
 		}
 
 		// Frames until the fight screen shows its Ret (won) or its Fail button (beaten).
