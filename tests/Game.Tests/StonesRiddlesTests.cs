@@ -207,7 +207,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheBagsRiddleItemsShowTheirCluesAndTheCollectorGathersSunlightOnlyByDay()
+		public void TheBagsRiddleItemsShowTheirCluesTheCardWeighsTheSamplesAndTheConsolesHourOfSunlightLiftsTheFog()
 		{
 			using (GameScene.NewGamePastGuide())
 			{
@@ -221,15 +221,23 @@ namespace Game.Tests
 				c.Run("click SolvingPuzzlesInfoPanel/Button");
 				Find(c, Clue, 3, 1);
 				Find(c, Clue, 4, 1);
-				Find(c, Material, 24004, 2);
+				Find(c, Material, 24004, 1);
 				c.Run("click MainPanel/RightDown/Bag");
 				Assert.Contains("Text: \"Clues\"", Panel(c.Run("screen"), "PlayerInfoPanel"));
 
-				// The scratch card and the watch show what the search has reached.
-				es.ButterflyShowPara = "37.5";
+				// The scratch card weighs the bio samples against the number the search needs, drawn
+				// once between riddle 1's 2 and 3; with enough the butterflies show. The watch.
 				string card = Panel(ClickInBag(c, Clue, 1), "ScratchingMusicPanel");
-				Assert.Contains("PropNum: \"Bio sample: 2\"", card);
-				Assert.Contains("Progress: \"Found: 37.50%\"", card);
+				float need = float.Parse(es.MaxButterflyShowPara);
+				Assert.InRange(need, 2f, 3f);
+				Assert.Contains("PropNum: \"Bio sample: 1\"", card);
+				Assert.Contains("Progress: \"Found: " + (100f / need).ToString("F2") + "%\"", card);
+				Assert.False(es.IsShowButterfly);
+				c.Run("click ScratchingMusicPanel/Button");
+				Find(c, Material, 24004, 2);
+				Assert.Contains("Progress: \"Found: 100.00%\"", Panel(ClickInBag(c, Clue, 1), "ScratchingMusicPanel"));
+				Assert.True(es.IsShowButterfly);
+				Assert.Equal(need, float.Parse(es.MaxButterflyShowPara));
 				c.Run("click ScratchingMusicPanel/Button");
 				es.PocketWatch_Hour = 14;
 				es.PocketWatch_Minutes = 5;
@@ -249,17 +257,29 @@ namespace Game.Tests
 				Assert.Equal(-1, es.CollectSunshine_Hour);
 				Refused(c.Run("wait 6"), "Sunlight gathered.");
 				Assert.Equal(10, es.CollectSunshine_Hour);
+				// Only the sunlight of the hour the digital console shows lifts the fog, for riddle 4's three hours.
+				Assert.False(es.IsDisperse);
+				es.Sunshine_Hour = 12;
+				world.TheWorldTimeLong = 12 * 3600;
+				c.Run("click UltravioletCollectorPanel/CollectBtn");
+				c.Run("click UltravioletCollectorPanel/SecondaryUI/True");
+				c.Run("wait 6");
+				Assert.True(es.IsDisperse);
+				Assert.Equal(3, es.DisperseContinueTime);
+				Assert.InRange(long.Parse(es.DisperseStartTime), 12 * 3600, world.TheWorldTimeLong);
 				c.Run("click UltravioletCollectorPanel/Ret");
 				c.Run("click PlayerInfoPanel/Content/Ret");
 
-				// Kept: the hour in the collector, after a save and a continue.
+				// Kept: the hour in the collector and the search, after a save and a continue.
 				SaveAndContinue(c);
-				Assert.Equal(10, PlayerData.Me.GetexplorationSchedule().CollectSunshine_Hour);
+				es = PlayerData.Me.GetexplorationSchedule();
+				Assert.Equal(12, es.CollectSunshine_Hour);
+				Assert.True(es.IsShowButterfly && es.IsDisperse);
 				world = PlayerData.Me.GetWorldInfo();
-				world.TheWorldTimeLong = 12 * 3600;
+				world.TheWorldTimeLong = 13 * 3600;
 				c.Run("click MainPanel/RightDown/Bag");
-				Assert.Contains("3: \"Sunlight of 10:00 (gathered)\"", Panel(ClickInBag(c, Clue, 4), "UltravioletCollectorPanel"));
-				Assert.Contains("Desc: \"The collector holds the sunlight of 10:00. Gather that of 12:00 instead?\"",
+				Assert.Contains("3: \"Sunlight of 12:00 (gathered)\"", Panel(ClickInBag(c, Clue, 4), "UltravioletCollectorPanel"));
+				Assert.Contains("Desc: \"The collector holds the sunlight of 12:00. Gather that of 13:00 instead?\"",
 					Panel(c.Run("click UltravioletCollectorPanel/CollectBtn"), "UltravioletCollectorPanel"));
 				Assert.Empty(Host.Errors);
 			}

@@ -203,7 +203,7 @@ namespace Game.Tests
 				string boss = Panel(c.Run("click WorldMapPanel/MapElement/PlayTips_1/1000"), "BossInfoPanel");
 				Assert.Contains("Title: \"Giant lizard\"", boss);
 				Assert.Contains("Button [button]\n    Text: \"Go\"", boss);
-				Assert.Contains("1: \"Health: 600\"", Panel(c.Run("click BossInfoPanel/LookAttrib"), "MonsterInfoPanel"));
+				Assert.Contains("1: \"Health: 80\"", Panel(c.Run("click BossInfoPanel/LookAttrib"), "MonsterInfoPanel"));
 				c.Run("click MonsterInfoPanel/True");
 				c.Run("click BossInfoPanel/Button");
 				Assert.Contains("Text: \"Challenge\"", Panel(c.Run("wait 17"), "BossInfoPanel"));
