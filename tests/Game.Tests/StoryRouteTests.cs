@@ -26,9 +26,11 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// The butterfly search, from the home screen at any hour with none of it done: the clues and
-		/// bio samples found in the Wrecked camp, the scratch card whole, the tracker fed, the red
-		/// points locked and the giant lizard beaten. Ends on the world map.
+		/// The butterfly search: the clues and bio samples found in the Wrecked camp, the scratch card
+		/// whole, the tracker fed, the red points locked and the giant lizard beaten. Expects the home
+		/// screen at any hour, with none of this stretch done (the camp's naturalist's case, red rock,
+		/// broken radio and offering box unopened, its butterfly swarm whole); it needs nothing from
+		/// chapter 1's end. Ends on the world map.
 		/// </summary>
 		static void Butterflies(Player.Commands c)
 		{
@@ -196,11 +198,12 @@ namespace Game.Tests
 
 			// A beast that lies guards nothing; the truthful keepers of relics still lacking drop them. Night by night until the altar has all.
 			bool foughtALiar = false;
-			for (int day = 0; day < 4 && (!foughtALiar || Lacking(c).Length > 0); day++)
+			for (int day = 0, today = Day(); day < 4 && (!foughtALiar || Lacking(c).Length > 0); day++, today = Day())
 			{
 				if (day > 0)
 				{
 					SleepAtHome(c, 2);
+					Until(c, () => Day() != today);
 					c.Run("click HomeFunctionPanel/FunctionBtn/Export");
 					c.Run("click ExitPanel/True");
 				}
@@ -350,16 +353,18 @@ namespace Game.Tests
 			c.Run("click WorldMapPanel/Home");
 			WalkThere(c, "SceneInfoPanel/Button", 1000);
 			// While beasts raid the yard, indoors.
-			if (c.Run("click SceneInfoPanel/Button").Contains("\nJumpHomeInvasionHintPanel\n"))
+			string home = c.Run("click SceneInfoPanel/Button");
+			if (home.Contains("\nJumpHomeInvasionHintPanel\n"))
 			{
-				c.Run("click JumpHomeInvasionHintPanel/False");
+				home = c.Run("click JumpHomeInvasionHintPanel/False");
 			}
+			string bed = "click HomeFunctionPanel/Image/BuildList/" + Panel(home, "HomeFunctionPanel").Split('\n').Select(l => l.Trim()).First(l => l.StartsWith("0_")) + "/Image";
 			HeroInfo hero = PlayerData.Me.GetHero();
 			Until(c, () => hero.heroState.SleepCDTime * 3600 <= PlayerData.Me.GetWorldInfo().TheWorldTimeLong - long.Parse(hero.heroState.SleepEndTime));
 			int sleep = new[] { 12, 8, 4, 2 }.FirstOrDefault(h => h < (hour - Hour() + 24) % 24);
 			if (sleep > 0)
 			{
-				Assert.Contains("\n    1\n", Panel(c.Run("click HomeFunctionPanel/Image/BuildList/0_1000/Image"), "SleepPanel"));
+				Assert.Contains("\n    1\n", Panel(c.Run(bed), "SleepPanel"));
 				c.Run("click SleepPanel/Content/1/" + sleep);
 				Until(c, () => !hero.heroState.IsSleep);
 				c.Run("click SleepPanel/Content/3/Button");
