@@ -14,23 +14,27 @@ namespace Game.Tests
 	{
 		const string Map = "click SceneMapPanel/Image/MonsterList/";
 		const string Door = "click CodeDoorPanel/2/";
+		const int Material = 1, Food = 100, Clue = 106, Swarm = 10001, Supplies = 50000, Berries = 21001;
 
 		[Fact]
 		public void TheStoryPlaysOnByClicksFromAGamePastTheGuide()
 		{
 			using (GameScene.NewGamePastGuide())
 			{
-				Player.Commands c = new Player.Commands();
+				Player.Commands c = GameScene.OnTheWorldMap();
 				ChapterOneEnd(c);
+				Butterflies(c);
+				Bridge(c);
+				Assert.Empty(Host.Errors);
 			}
 		}
 
-		// From the home screen: the camp cleared, the Old lighthouse cleared through its two events
+		// From the world map: the camp cleared, the Old lighthouse cleared through its two events
 		// (code scraps, then the key card), the code door read, refused once and opened, and the gate
 		// warden met behind it. Ends on the world map.
 		static void ChapterOneEnd(Player.Commands c)
 		{
-			foreach (string line in new[] { "click HomeFunctionPanel/FunctionBtn/Export", "click ExitPanel/True", "click WorldMapPanel/Fog/1",
+			foreach (string line in new[] { "click WorldMapPanel/Fog/1",
 				"click ChapterSceneListPanel/SceneList/Viewport/Content/1001/Button", "click SceneInfoPanel/Button", "wait 14",
 				"click SceneInfoPanel/Button", Map + "9_50000/0/Image", "click OtherEventPanel/Ret", "click SceneMapPanel/FunctionBtn/Export",
 				"click ExitPanel/True", "wait 1", "click FunctionpenHintPanel/True", "wait 1", "click FunctionpenHintPanel/True", "wait 1",
@@ -91,6 +95,410 @@ namespace Game.Tests
 		static int[] Entered(string door)
 		{
 			return Regex.Matches(door, "Text: \"(?:<color=#ab0e0e>)?(\\d)(?:</color>)?\"").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
+		}
+
+		/// <summary>
+		/// The butterfly search: the clues and bio samples found in the Wrecked camp, the scratch card
+		/// whole, the tracker fed, the red points locked and the giant lizard beaten. Expects the world
+		/// map at any hour, with none of this stretch done (the camp's naturalist's case, red rock,
+		/// broken radio and offering box unopened, its butterfly swarm whole); it needs nothing from
+		/// chapter 1's end. Ends on the world map.
+		/// </summary>
+		static void Butterflies(Player.Commands c)
+		{
+			IntoTheCamp(c);
+			Assert.Contains("106_4_1 [button]", OpenFind(c, 24006));
+			c.Run("click SolvingPuzzlesInfoPanel/Button");
+			Until(c, () => PlayerData.Me.GetWorldInfo().TimeInterval == (int)TimeInterval.Night);
+
+			// Two butterflies caught: the card shows part of the search; the watch; the collector refused by night.
+			Gather(c, Swarm, 2);
+			string card = Panel(InTheBag(c, Clue, 1), "ScratchingMusicPanel");
+			Assert.Contains("PropNum: \"Bio sample: 2\"", card);
+			Assert.DoesNotContain("Found: 100.00%", card);
+			c.Run("click ScratchingMusicPanel/Button");
+			c.Run("click PlayerInfoPanel/Content/Ret");
+			Assert.Contains("Title: \"Pocket watch\"", Panel(InTheBag(c, Clue, 3), "PocketWatchPanel"));
+			c.Run("click PocketWatchPanel/Button");
+			c.Run("click PlayerInfoPanel/Content/Ret");
+			InTheBag(c, Clue, 4);
+			Refused(c.Run("click UltravioletCollectorPanel/CollectBtn"), "Sunlight can only be gathered between 8:00 and 16:00.");
+			c.Run("click UltravioletCollectorPanel/Ret");
+			c.Run("click PlayerInfoPanel/Content/Ret");
+
+			// The third: the search is whole, and the butterflies show on the world map by night.
+			Gather(c, Swarm, 1);
+			Assert.Contains("Progress: \"Found: 100.00%\"", Panel(InTheBag(c, Clue, 1), "ScratchingMusicPanel"));
+			c.Run("click ScratchingMusicPanel/Button");
+			c.Run("click PlayerInfoPanel/Content/Ret");
+			Forage(c);
+			OutOfTheScene(c);
+
+			// The tracker fed with a sample; an hour later its result.
+			c.Run("click WorldMapPanel/MapElement/PlayTips_1/Butterflies");
+			Assert.Contains("Text: \"Put in a sample\"", Panel(WalkThere(c, "TrackerPanel/Button", -1), "TrackerPanel"));
+			Assert.Contains("Time: \"Tracking (0d", Panel(c.Run("click TrackerPanel/Button"), "TrackerPanel"));
+			Wait(c, 61);
+			c.Run("click WorldMapPanel/MapElement/PlayTips_1/Butterflies");
+			Assert.Contains("Two red points light up by the pattern.", Panel(c.Run("click TrackerPanel/Button"), "TrackerPanel"));
+			c.Run("click TrackerPanel/Ret");
+
+			// The red points light up by night once the swarm has settled again; the lock refused without a stone.
+			Assert.DoesNotContain("RetPoint_1", Panel(c.Run("screen"), "WorldMapPanel"));
+			Until(c, () => c.Run("screen").Contains("RetPoint_1 [button]"));
+			c.Run("click WorldMapPanel/MapElement/PlayTips_1/RetPoint_1");
+			Assert.Contains("Num: \"<color=#ab0e0e>Red anchor stone: 0/1</color>\"", Panel(WalkThere(c, "EnergyLockPanel/Button", -2), "EnergyLockPanel"));
+			Refused(c.Run("click EnergyLockPanel/Button"), "Not enough materials");
+			c.Run("click EnergyLockPanel/Ret");
+			IntoTheCamp(c);
+			Assert.Contains("1_24005_2 [button]", OpenFind(c, 24005));
+			Forage(c);
+			OutOfTheScene(c);
+			foreach (int point in new[] { 1, 2 })
+			{
+				c.Run("click WorldMapPanel/MapElement/PlayTips_1/RetPoint_" + point);
+				WalkThere(c, "EnergyLockPanel/Button", -1 - point);
+				Refused(c.Run("click EnergyLockPanel/Button"), "Energy locked.");
+				c.Run("click EnergyLockPanel/Ret");
+			}
+
+			// Both locked, the butterflies gather and the giant lizard comes: fought and beaten.
+			Assert.Contains("1000 [button]", Panel(c.Run("wait 2"), "WorldMapPanel"));
+			c.Run("click WorldMapPanel/MapElement/PlayTips_1/1000");
+			Assert.Contains("Text: \"Challenge\"", Panel(WalkThere(c, "BossInfoPanel/Button", -1000), "BossInfoPanel"));
+			c.Run("click BossInfoPanel/Button");
+			c.Run("click SkillSetPanel/Fight");
+			Assert.Contains("You win!", FightToTheEnd(c));
+			Assert.Contains("Title: \"The way is open\"", Panel(c.Run("click FightEventPanel/Ret"), "PlayTipsPanel"));
+			c.Run("click PlayTipsPanel/Button");
+			Assert.Contains(1000, PlayerData.Me.GetexplorationSchedule().KillBossID);
+		}
+
+		/// <summary>
+		/// The fog over the bridge, from the world map once the giant lizard is beaten: the digital
+		/// console woken, the sunlight of its hour gathered, the bridge mended stage by stage while
+		/// the fog is off, then the shell beasts and the altar beyond it. Ends on the world map.
+		/// </summary>
+		static void Bridge(Player.Commands c)
+		{
+			string map = Panel(c.Run("screen"), "WorldMapPanel");
+			Assert.Contains("IsLandFog", map);
+			Assert.DoesNotContain("Bridge", map);
+			c.Run("click WorldMapPanel/MapElement/PlayTips_2/DataConsole");
+			Assert.Contains("Text: \"Gear wheel 0/1\"", Panel(WalkThere(c, "DigitalConsolePanel/True", -4), "DigitalConsolePanel"));
+			Refused(c.Run("click DigitalConsolePanel/Desk/1"), "Not enough materials");
+			c.Run("click DigitalConsolePanel/Ret");
+
+			// The broken radio's parts and the supplies' planks; then each desk woken shows a digit of the sun's hour.
+			IntoTheCamp(c);
+			Assert.Contains("1_24003_1 [button]", OpenFind(c, 24001));
+			Gather(c, Supplies, 6);
+			Forage(c);
+			OutOfTheScene(c);
+			c.Run("click WorldMapPanel/MapElement/PlayTips_2/DataConsole");
+			WalkThere(c, "DigitalConsolePanel/True", -4);
+			c.Run("click DigitalConsolePanel/Desk/1");
+			c.Run("click DigitalConsolePanel/Desk/2");
+			Assert.DoesNotContain(" 0/1", Panel(c.Run("click DigitalConsolePanel/Desk/3"), "DigitalConsolePanel"));
+			int hour = PlayerData.Me.GetexplorationSchedule().Sunshine_Hour;
+			Assert.InRange(hour, 8, 15);
+			Assert.Contains("UltravioletRayHint: \"Sunshine in ", c.Run("click DigitalConsolePanel/Ret"));
+
+			// Home to sleep until the hour, then its sunlight gathered: the fog lifts off the bridge.
+			SleepAtHome(c, hour);
+			Sunlight(c, hour);
+			c.Run("click HomeFunctionPanel/FunctionBtn/Export");
+			map = Panel(c.Run("click ExitPanel/True"), "WorldMapPanel");
+			Assert.DoesNotContain("IsLandFog", map);
+			Assert.Contains("Bridge [button]", map);
+
+			// The first stage mended with planks brings the fog back; lifted again, the second asks for a rope.
+			c.Run("click WorldMapPanel/MapElement/PlayTips_2/Bridge");
+			Assert.Contains("Text: \"Repair\"", Panel(WalkThere(c, "BridgePanel/Button", -5), "BridgePanel"));
+			c.Run("click BridgePanel/Button");
+			Assert.Contains("This stage is repaired.", Panel(c.Run("wait 6"), "BridgePanel"));
+			Assert.Contains("IsLandFog", Panel(c.Run("click BridgePanel/Button"), "WorldMapPanel"));
+			Sunlight(c, hour);
+			c.Run("click WorldMapPanel/MapElement/PlayTips_2/Bridge");
+			Assert.Contains("Name: \"Binding rope\"\n      Num: \"You have: <color=#ab0e0e>0/1</color>\"", Panel(c.Run("screen"), "BridgePanel"));
+			Refused(c.Run("click BridgePanel/Button"), "Not enough materials for this stage.");
+			c.Run("click BridgePanel/Ret");
+
+			// Two ropes from the walking trader; a night at home, and at the sun's hour the last two stages.
+			IntoTheCamp(c);
+			c.Run("click SceneMapPanel/Image/WidgetList/21002/Image");
+			c.Run("click MapWidgetPanel_2/2/Button");
+			c.Run("click WalkerBusinessmanPanel/Left/Viewport/Content/21003/Image");
+			c.Run("click WalkerBusinessmanPanel/Num/Add");
+			Refused(c.Run("click WalkerBusinessmanPanel/Button"), "You got Binding rope*2");
+			c.Run("click WalkerBusinessmanPanel/Ret");
+			Gather(c, Supplies, 6);
+			Forage(c);
+			OutOfTheScene(c);
+			SleepAtHome(c, hour);
+			Sunlight(c, hour);
+			c.Run("click HomeFunctionPanel/FunctionBtn/Export");
+			c.Run("click ExitPanel/True");
+			c.Run("click WorldMapPanel/MapElement/PlayTips_2/Bridge");
+			WalkThere(c, "BridgePanel/Button", -5);
+			for (int stage = 2; stage <= 3; stage++)
+			{
+				if (stage == 3)
+				{
+					Sunlight(c, hour);
+					c.Run("click WorldMapPanel/MapElement/PlayTips_2/Bridge");
+				}
+				c.Run("click BridgePanel/Button");
+				Assert.Contains("Lv: \"Repaired stages: " + stage + "/3\"", Panel(c.Run("wait 6"), "BridgePanel"));
+				c.Run("click BridgePanel/Button");
+			}
+
+			// Whole: the fog gone for good, the shell beasts and the altar beyond it; the altar refused without its relics.
+			map = Panel(c.Run("screen"), "WorldMapPanel");
+			Assert.DoesNotContain("IsLandFog", map);
+			Assert.Contains("Turtles\n        1 [button]", map);
+			c.Run("click WorldMapPanel/MapElement/PlayTips_2/Altars");
+			Assert.Contains("Text: \"Summon\"", Panel(WalkThere(c, "AltarsPanel/True", -10), "AltarsPanel"));
+			Refused(c.Run("click AltarsPanel/True"), "Not enough materials");
+			c.Run("click AltarsPanel/Ret");
+			IntoTheCamp(c);
+			Assert.Contains("1_10059_2 [button]", OpenFind(c, 24020));
+			Forage(c);
+			OutOfTheScene(c);
+
+			// A beast that lies guards nothing; the truthful keepers of relics still lacking drop them. Night by night until the altar has all.
+			bool foughtALiar = false;
+			for (int day = 0, today = Day(); day < 4 && (!foughtALiar || Lacking(c).Length > 0); day++, today = Day())
+			{
+				if (day > 0)
+				{
+					SleepAtHome(c, 2);
+					Until(c, () => Day() != today);
+					c.Run("click HomeFunctionPanel/FunctionBtn/Export");
+					c.Run("click ExitPanel/True");
+				}
+				string[] lacking = Lacking(c);
+				map = Panel(c.Run("screen"), "WorldMapPanel");
+				for (int i = 1; i <= 4; i++)
+				{
+					if (!map.Contains("\n        " + i + " [button]"))
+					{
+						continue;
+					}
+					string beast = Panel(c.Run("click WorldMapPanel/MapElement/PlayTips_2/Turtles/" + i), "TurtlesPanel");
+					c.Run("click TurtlesPanel/Ret");
+					if (!foughtALiar && beast.Contains(" liar\""))
+					{
+						int[] had = Relics();
+						FightTheBeast(c, i);
+						Assert.Equal(had, Relics());
+						foughtALiar = true;
+					}
+					else if (beast.Contains(" beast\"") && lacking.Any(r => beast.Contains("DropDesc: \"Drops: " + r + "\"")))
+					{
+						FightTheBeast(c, i);
+						lacking = Lacking(c);
+					}
+				}
+			}
+			Assert.True(foughtALiar);
+			Assert.Empty(Lacking(c));
+
+			// The five relics offered: the lizard king comes back with his three, and the altar is gone.
+			c.Run("click WorldMapPanel/MapElement/PlayTips_2/Altars");
+			WalkThere(c, "AltarsPanel/True", -10);
+			Assert.Contains("Text: \"OK\"", Panel(c.Run("click AltarsPanel/True"), "AltarsPanel"));
+			c.Run("click AltarsPanel/True");
+			map = Panel(c.Run("screen"), "WorldMapPanel");
+			Assert.Contains("1011 [button]", map);
+			Assert.DoesNotContain("Altars", map);
+		}
+
+		// From the world map into the Wrecked camp: the walk there, then Enter.
+		static void IntoTheCamp(Player.Commands c)
+		{
+			c.Run("click WorldMapPanel/Fog/1");
+			c.Run("click ChapterSceneListPanel/SceneList/Viewport/Content/1001/Button");
+			WalkThere(c, "SceneInfoPanel/Button", 1001);
+			Panel(c.Run("click SceneInfoPanel/Button"), "SceneMapPanel");
+		}
+
+		// Out of a scene to the world map.
+		static void OutOfTheScene(Player.Commands c)
+		{
+			c.Run("click SceneMapPanel/FunctionBtn/Export");
+			c.Run("click ExitPanel/True");
+			Panel(Wait(c, 1), "WorldMapPanel");
+		}
+
+		// A map widget of the scene opened: its drop once the bar is full; the panel closed after.
+		static string OpenFind(Player.Commands c, int widget)
+		{
+			c.Run("click SceneMapPanel/Image/WidgetList/" + widget + "/Image");
+			c.Run("click MapWidgetPanel_1/Button");
+			string found = Panel(c.Run("wait 3"), "MapWidgetPanel_1");
+			c.Run("click MapWidgetPanel_1/Button");
+			return found;
+		}
+
+		// Gathered n times from a race of the scene, from whichever of its teams still has some.
+		static void Gather(Player.Commands c, int race, int n)
+		{
+			int @event = CSV.instance_event_def.ms_table.Values.First(e => e.event_target == race).id;
+			for (int i = 0; i < n; i++)
+			{
+				int team = PlayerData.Me.GetRaceDic()["" + race].RaceModelList.FindIndex(t => t.Num > 0);
+				if (team >= 0)
+				{
+					Panel(c.Run("click SceneMapPanel/Image/MonsterList/" + @event + "_" + race + "/" + team + "/Image"), "OtherEventPanel");
+					c.Run("click OtherEventPanel/Ret");
+				}
+			}
+		}
+
+		// The camp's berries picked, and eaten while the hero is hungry.
+		static void Forage(Player.Commands c)
+		{
+			Gather(c, Berries, 6);
+			while (PlayerData.Me.GetHero().Food <= 90 && BackpackModule.GetPropNum(Food, 1) > 0)
+			{
+				InTheBag(c, Food, 1);
+				if (c.Run("click PropInfoPanel/Use").Contains("\nPropInfoPanel\n"))
+				{
+					c.Run("click PropInfoPanel/Ret");
+				}
+				c.Run("click PlayerInfoPanel/Content/Ret");
+			}
+		}
+
+		// An item of the bag clicked (the bag opened first).
+		static string InTheBag(Player.Commands c, int type, int id)
+		{
+			c.Run("click MainPanel/RightDown/Bag");
+			int at = PlayerData.Me.GetbackpackInfo().PropList.FindIndex(p => p.Type == type && p.ID == id);
+			Assert.True(at >= 0);
+			return c.Run("click PlayerInfoPanel/Content/BG/1/Right/3/Scroll View/Viewport/Content/PropList(Clone)/" + at + "/Image");
+		}
+
+		// The sunlight of the hour gathered with the collector from the bag.
+		static void Sunlight(Player.Commands c, int hour)
+		{
+			InTheBag(c, Clue, 4);
+			Assert.Contains(" of " + hour + ":00", Panel(c.Run("click UltravioletCollectorPanel/CollectBtn"), "UltravioletCollectorPanel"));
+			c.Run("click UltravioletCollectorPanel/SecondaryUI/True");
+			Refused(c.Run("wait 6"), "Sunlight gathered.");
+			c.Run("click UltravioletCollectorPanel/Ret");
+			c.Run("click PlayerInfoPanel/Content/Ret");
+		}
+
+		// The relics the altar still lacks, by the names its panel shows in red.
+		static string[] Lacking(Player.Commands c)
+		{
+			string[] altar = Panel(c.Run("click WorldMapPanel/MapElement/PlayTips_2/Altars"), "AltarsPanel").Split('\n');
+			c.Run("click AltarsPanel/Ret");
+			return Enumerable.Range(0, altar.Length - 1).Where(i => altar[i + 1].Contains("<color=#ab0e0e>"))
+				.Select(i => altar[i].Split('"')[1]).ToArray();
+		}
+
+		static int[] Relics()
+		{
+			return Enumerable.Range(10055, 5).Select(id => BackpackModule.GetPropNum(Material, id)).ToArray();
+		}
+
+		// The walk to a shell beast and the fight with it, won.
+		static void FightTheBeast(Player.Commands c, int i)
+		{
+			c.Run("click WorldMapPanel/MapElement/PlayTips_2/Turtles/" + i);
+			Assert.Contains("Text: \"Challenge\"", Panel(WalkThere(c, "TurtlesPanel/Button", -5 - i), "TurtlesPanel"));
+			c.Run("click TurtlesPanel/Button");
+			c.Run("click SkillSetPanel/Fight");
+			Assert.Contains("You win!", FightToTheEnd(c));
+			c.Run("click FightEventPanel/Ret");
+		}
+
+		// From the world map home, where the hero sleeps (once the bed's rest after the last sleep is
+		// over) the longest sleep that ends before the hour, then waits for it.
+		static void SleepAtHome(Player.Commands c, int hour)
+		{
+			c.Run("click WorldMapPanel/Home");
+			WalkThere(c, "SceneInfoPanel/Button", 1000);
+			// While beasts raid the yard, indoors.
+			string home = c.Run("click SceneInfoPanel/Button");
+			if (home.Contains("\nJumpHomeInvasionHintPanel\n"))
+			{
+				home = c.Run("click JumpHomeInvasionHintPanel/False");
+			}
+			string bed = "click HomeFunctionPanel/Image/BuildList/" + Panel(home, "HomeFunctionPanel").Split('\n').Select(l => l.Trim()).First(l => l.StartsWith("0_")) + "/Image";
+			HeroInfo hero = PlayerData.Me.GetHero();
+			Until(c, () => hero.heroState.SleepCDTime * 3600 <= PlayerData.Me.GetWorldInfo().TheWorldTimeLong - long.Parse(hero.heroState.SleepEndTime));
+			int sleep = new[] { 12, 8, 4, 2 }.FirstOrDefault(h => h < (hour - Hour() + 24) % 24);
+			if (sleep > 0)
+			{
+				Assert.Contains("\n    1\n", Panel(c.Run(bed), "SleepPanel"));
+				c.Run("click SleepPanel/Content/1/" + sleep);
+				Until(c, () => !hero.heroState.IsSleep);
+				c.Run("click SleepPanel/Content/3/Button");
+				c.Run("click SleepPanel/Ret");
+			}
+			Until(c, () => Hour() == hour);
+		}
+
+		// The button that walks the hero to a place; the screen once there.
+		static string WalkThere(Player.Commands c, string button, int place)
+		{
+			c.Run("click " + button);
+			HeroInfo hero = PlayerData.Me.GetHero();
+			for (int i = 0; i < 90 && hero.MoveState.StartPlaceID != place; i++)
+			{
+				Wait(c, 1);
+			}
+			Assert.Equal(place, hero.MoveState.StartPlaceID);
+			return c.Run("screen");
+		}
+
+		// Time passed, as a player waits, until the game shows what is waited for (two days at most).
+		static void Until(Player.Commands c, System.Func<bool> shown)
+		{
+			for (int i = 0; i < 300 && !shown(); i++)
+			{
+				Wait(c, 10);
+			}
+			Assert.True(shown());
+		}
+
+		// A wait; the offers and notices that pop up meanwhile are closed as a player closes them.
+		static string Wait(Player.Commands c, int seconds)
+		{
+			string screen = c.Run("wait " + seconds);
+			foreach (string notice in new[] { "ShopPanel/Content/Ret", "HomeInvasionHintPanel/True", "FunctionpenHintPanel/True", "TaskChallengePanel/True" })
+			{
+				if (screen.Contains("\n" + notice.Split('/')[0] + "\n"))
+				{
+					screen = c.Run("click " + notice);
+				}
+			}
+			return screen;
+		}
+
+		static int Hour()
+		{
+			return (int)(PlayerData.Me.GetWorldInfo().TheWorldTimeLong % 86400 / 3600);
+		}
+
+		static int Day()
+		{
+			return (int)(PlayerData.Me.GetWorldInfo().TheWorldTimeLong / 86400);
+		}
+
+		// Frames until the fight screen shows its Ret (won) or its Fail button (beaten).
+		static string FightToTheEnd(Player.Commands c)
+		{
+			string fight = Panel(c.Run("wait 1"), "FightEventPanel");
+			for (int i = 0; i < 60 && !fight.Contains("\n  Ret [button]") && !fight.Contains("\n  Fail [button]"); i++)
+			{
+				fight = Panel(c.Run("wait 1"), "FightEventPanel");
+			}
+			return fight;
 		}
 	}
 }
