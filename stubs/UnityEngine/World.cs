@@ -243,6 +243,9 @@ namespace UnityEngine
 
 		internal static void Frame()
 		{
+			// What the host's clicks, drags and edits destroyed since the last frame goes first: in
+			// Unity their handlers run inside a frame, at whose end it is destroyed.
+			DestroyDoomed();
 			Time.Advance();
 			AndroidJavaObject.Deliver();
 			foreach (MonoBehaviour mb in Behaviours.ToArray())
@@ -268,15 +271,20 @@ namespace UnityEngine
 			}
 			RunCoroutines();
 			Each("LateUpdate");
+			DestroyDoomed();
+			if (QuitRequested)
+			{
+				Host.Quit();
+			}
+		}
+
+		private static void DestroyDoomed()
+		{
 			Object[] doomed = s_Doomed.ToArray();
 			s_Doomed.Clear();
 			foreach (Object d in doomed)
 			{
 				DestroyNow(d);
-			}
-			if (QuitRequested)
-			{
-				Host.Quit();
 			}
 		}
 
