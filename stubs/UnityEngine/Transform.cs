@@ -271,8 +271,22 @@ namespace UnityEngine
 			Bottom = 3
 		}
 
-		public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
+		private Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
+		private Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
+
+		// As in Unity, new anchors keep anchoredPosition: the rect moves with them.
+		public Vector2 anchorMin
+		{
+			get { return m_AnchorMin; }
+			set { Vector2 pos = anchoredPosition; m_AnchorMin = value; anchoredPosition = pos; }
+		}
+
+		public Vector2 anchorMax
+		{
+			get { return m_AnchorMax; }
+			set { Vector2 pos = anchoredPosition; m_AnchorMax = value; anchoredPosition = pos; }
+		}
+
 		internal Vector2 pivot = new Vector2(0.5f, 0.5f);
 		public Vector2 sizeDelta = new Vector2(100f, 100f);
 
@@ -334,8 +348,8 @@ namespace UnityEngine
 			base.CopyFrom(o);
 			if (o is RectTransform r)
 			{
-				anchorMin = r.anchorMin;
-				anchorMax = r.anchorMax;
+				m_AnchorMin = r.m_AnchorMin;
+				m_AnchorMax = r.m_AnchorMax;
 				pivot = r.pivot;
 				sizeDelta = r.sizeDelta;
 			}

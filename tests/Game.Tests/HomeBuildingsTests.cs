@@ -138,6 +138,7 @@ namespace Game.Tests
 				c.Run("click HomeBuildPlacePanel/1/Image");
 				c.Run("click HomeBuildPlacePanel/1/BuildList/Tips/5");
 				c.Run("click HomeBuildPlacePanel/1/BuildList/Scroll View/Viewport/Content/0/Image");
+				c.Run("drag HomePanel/Image/OperationModel/VirtualList/Model/Image to HomeBuildPlacePanel/1/True");
 				c.Run("click HomePanel/Image/OperationModel/VirtualList/ModelTrue/True");
 				c.Run("click HomeBuildPlacePanel/1/BuildList/Tips/3");
 				c.Run("click HomeBuildPlacePanel/1/BuildList/Scroll View/Viewport/Content/2200/Image");

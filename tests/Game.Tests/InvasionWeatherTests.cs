@@ -10,7 +10,7 @@ namespace Game.Tests
 	/// </summary>
 	public class InvasionWeatherTests
 	{
-		const int Material = 1, Plank = 16001;
+		const int Material = 1, Plank = 16001, Special = 3, Cage = 18003, Escape = 4, Flare = 33010;
 
 		// A new game past the opening guide and the home guide, whose first invasion is over (the
 		// home guide fights it): the second is scheduled as the first one's end schedules it, and
@@ -43,15 +43,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AnInvasionIsFoughtInTheYardWonByTheTrapThenLostToTheBear()
+		public void AnInvasionIsFoughtInTheYardTheWolvesWearTheHouseAndTheBearTakesTheCrystal()
 		{
 			Player.Commands c = new Player.Commands();
 			using (AfterFirstInvasion())
 			{
 				HomeInvasionInfo invasion = PlayerData.Me.GethomeInvasion();
 				BackpackModule.PutInBackpack(PropModule.CreatProp(Material, Plank, 10));
-				PlayerData.Me.GetDefenseBuildList().Add(new DefenseBuild { ID = 2200, Type = 302, Hp = 100, MaxHp = 100, IsPlace = true, x = 31, y = 9 });
-				PlayerData.Me.GetHomePet().Add(new Pet { ID = 16050, Hp = 80, MaxHp = 80, x = 33, y = 9 });
+				// What the opening guide leaves in the bag: a special item and an escape item, which
+				// no raid takes.
+				DropModule.AddDropProp(Special, Cage, 1);
+				DropModule.AddDropProp(Escape, Flare, 1);
+				PlayerData.Me.GetDefenseBuildList().Add(new DefenseBuild { ID = 2200, Type = 302, Hp = 100, MaxHp = 100, IsPlace = true, x = 20, y = 19 });
+				PlayerData.Me.GetHomePet().Add(new Pet { ID = 16050, Hp = 80, MaxHp = 80, x = 22, y = 19 });
 				Assert.Contains("Text: \"Next invasion in 2 days 23:5", c.Run("screen"));
 				Assert.Contains("Desc: \"Invaders will reach your home in 71h5", c.Run("click MainPanel/UpRight/HomeInvasion"));
 				Assert.Contains("HomePanel\n", c.Run("click HomeInvasionHintPanel/True"));
@@ -63,10 +67,14 @@ namespace Game.Tests
 				Assert.Contains("      0_DefendBuild\n", fight);
 				Assert.Contains("      0_Pet\n", fight);
 				Assert.True(invasion.InvasionIsHappen);
-				string won = UntilResult(c, 60);
-				Assert.Contains("Title: \"Home defended\"", won);
-				Assert.DoesNotContain("\n! ", won);
-				Assert.True(BuildGenerate.GetFunctionBuildByType(7).Durable > 0);
+				// The wolves go for the house, past the trap and the pet, and hit the bed until the
+				// raid's two hours run out.
+				string worn = UntilResult(c, 130);
+				Assert.Contains("Title: \"Home lost\"", worn);
+				Assert.Contains("Desc: \"The invaders took:", worn);
+				Assert.DoesNotContain("\n! ", worn);
+				Assert.InRange(BuildGenerate.GetFunctionBuildByType(1).Durable, 1, 99);
+				Assert.Equal((1, 1), (BackpackModule.GetPropNum(Special, Cage), BackpackModule.GetPropNum(Escape, Flare)));
 				c.Run("click HomeInvasionHintPanel/True");
 
 				// The third invasion: a bear leads a bigger pack, and the crystal falls.
@@ -140,7 +148,7 @@ namespace Game.Tests
 				// The second after 72 hours, warned 2 hours ahead; its countdown waits for task group 1.
 				HomeInvasionModule.InitInvasion();
 				long now = PlayerData.Me.GetWorldInfo().TheWorldTimeLong;
-				Assert.Equal((2, now + 72 * 3600, 2, 1), (invasion.InvasionTimes, long.Parse(invasion.NextHappenTime), invasion.WarnTime, invasion.ContentTabID));
+				Assert.Equal((2, now + 72 * 3600, 2, 2), (invasion.InvasionTimes, long.Parse(invasion.NextHappenTime), invasion.WarnTime, invasion.ContentTabID));
 				Assert.Contains("Text: \"Beasts will come soon\"", c.Run("wait 1"));
 				Assert.True(long.Parse(invasion.NextHappenTime) > now + 72 * 3600);
 				HomeInvasionModule.InitInvasion();
@@ -148,12 +156,12 @@ namespace Game.Tests
 				Assert.Equal(34001, monsters[monsters.Count - 1].ID);
 
 				// From the fifth on: 48 to 96 hours apart, the wave drawn by the day it comes on (days 2
-				// to 5 wolves, 5 to 11 the bear's pack).
+				// to 5 the wolves that go for the house, 5 to 11 the bear's pack).
 				invasion.InvasionTimes = 4;
 				HomeInvasionModule.InitInvasion();
 				long hours = (long.Parse(invasion.NextHappenTime) - PlayerData.Me.GetWorldInfo().TheWorldTimeLong) / 3600;
 				Assert.InRange(hours, 48, 96);
-				Assert.Equal(1, invasion.ContentTabID);
+				Assert.Equal(2, invasion.ContentTabID);
 
 				// A lost invasion takes from stacks that may be lost, at most its limit of them.
 				BackpackModule.PutInBackpack(PropModule.CreatProp(102, 16040, 1));

@@ -269,6 +269,11 @@ namespace Game.Tests
 			using (GameScene.NewGamePastGuide())
 			{
 				Player.Commands c = new Player.Commands();
+				// Placed before the raid: a trap and a pet away from it, and a watchtower within reach
+				// of the crystal.
+				PlayerData.Me.GetDefenseBuildList().Add(new DefenseBuild { ID = 2200, Type = 302, Hp = 100, MaxHp = 100, IsPlace = true, x = 7, y = 22 });
+				PlayerData.Me.GetDefenseBuildList().Add(new DefenseBuild { ID = 16030, Type = 300, Hp = 200, MaxHp = 200, IsPlace = true, x = 33, y = 13 });
+				PlayerData.Me.GetHomePet().Add(new Pet { ID = 16050, Hp = 80, MaxHp = 80, x = 23, y = 19 });
 				c.Run("click HomeFunctionPanel/Image/Function/Defend");
 				c.Run("click IntoHomeInvasionHintPanel/True");
 				PlayerData.Me.GethomeInvasion().NextHappenTime = "" + PlayerData.Me.GetWorldInfo().TheWorldTimeLong;
@@ -281,16 +286,23 @@ namespace Game.Tests
 					"click HomeBuildPlacePanel/1/Image", "click HomeBuildPlacePanel/1/BuildList/Tips/3",
 					"click HomeBuildPlacePanel/1/BuildList/Scroll View/Viewport/Content/2200/Image", "click HomePanel/Image/Guide_107");
 				Assert.Equal(110, PlayerData.Me.GetexplorationSchedule().GuideID);
-				Assert.Contains("Here they come!", Steps(c, "click HomeBuildPlacePanel/1/True"));
-				Assert.Equal(2200, Assert.Single(PlayerData.Me.GetDefenseBuildList()).ID);
+				string placed = Steps(c, "click HomeBuildPlacePanel/1/True");
+				Assert.Contains("Here they come!", placed);
+				Assert.DoesNotContain("\n! ", placed);
+				// The guide's trap stands where its box points, by the crystal.
+				DefenseBuild trap = PlayerData.Me.GetDefenseBuildList()[2];
+				Assert.Equal((3, 2200, 30, 9), (PlayerData.Me.GetDefenseBuildList().Count, trap.ID, trap.x, trap.y));
 				Steps(c, "click HomePanel/Image/InvasionList/0/Image");
 
-				// The wolves meet one trap and the crystal; the guide points at the raid's outcome.
+				// The wolves meet the guide's trap, the watchtower and the crystal; the guide points at
+				// the raid's outcome.
 				for (int i = 0; i < 120 && !LoadPanel.PanelIsActive("HomeInvasionHintPanel"); i++)
 				{
 					Host.Run(1f);
 				}
-				Assert.Contains("Title: \"Home ", c.Run("screen"));
+				string outcome = c.Run("screen");
+				Assert.Contains("Title: \"Home defended\"", outcome);
+				Assert.DoesNotContain("\n! ", outcome);
 				Steps(c, "click HomeInvasionHintPanel/True", "click MainPanel/UpRight/HomeInvasion");
 				Assert.Equal(114, PlayerData.Me.GetexplorationSchedule().GuideID);
 				Assert.DoesNotContain("\nGuidePanel\n", c.Run("wait 1"));
