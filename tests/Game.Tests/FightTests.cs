@@ -155,12 +155,21 @@ namespace Game.Tests
 				Assert.Equal((10, 90, 90), (hero.DeadInfo.DeleteHp, (int)Hero.GetHeroAttrib(1), hero.Hp));
 				Assert.Equal(0, hero.outer_injury);
 
-				// A charm brings the next death back whole, the lost limit too.
+				// A charm, bought for gold at the market that the dead screen's shop button opens, brings the
+				// next death back whole, the lost limit too.
 				hero.Hp = 0;
-				DropModule.AddDropProp(Material, Charm, 1);
+				hero.Gold = 150;
+				c.Run("wait 1");
+				c.Run("click DeadPanel/PropResurgence");
+				string market = Panel(c.Run("click DeadPanel/DeadHintUI/ShopBtn"), "ShopPanel");
+				Assert.Contains("Title: \"Revival charm\"\n                    1: \"150\"", market);
+				c.Run("click ShopPanel/Content/4/Left/Scroll View/Viewport/Content/26007");
+				c.Run("click ShopPanel/Content/4/Right/Button");
+				Assert.Contains("Text: \"Revival charm*1\"", Panel(c.Run("click ShopPanel/Content/ConfirmedUI/True"), "GameHintPanel"));
+				c.Run("click ShopPanel/Content/Ret");
 				Assert.Contains("Hint: \"Revival charm: 1\"", Panel(c.Run("wait 1"), "DeadPanel"));
 				c.Run("click DeadPanel/PropResurgence");
-				Assert.Equal((0, 100, 0), (hero.DeadInfo.DeleteHp, hero.Hp, BackpackModule.GetPropNum(Material, Charm)));
+				Assert.Equal((0, 100, 0, 0), (hero.DeadInfo.DeleteHp, hero.Hp, BackpackModule.GetPropNum(Material, Charm), hero.Gold));
 				Assert.Empty(Host.Errors);
 			}
 		}
