@@ -13,8 +13,8 @@ namespace Game.Tests
 	/// </summary>
 	public class LostLandTests
 	{
-		const int Material = 1, Food = 100, Gold = 201, Points = 500;
-		const int Sandglass = 28001, Marks = 28001, Plank = 16001, Herb = 16003, Rope = 18002, Berries = 1;
+		const int Material = 1, Food = 100, Gold = 201, Points = 500, Shard = 502;
+		const int Sandglass = 28001, Marks = 28001, Plank = 16001, Herb = 16003, Rope = 18002, Berries = 1, Stardust = 19004, SunStone = 19001;
 		const string Events = "click LostLandExplorePanel/FunctionBtn/Scroll View/Viewport/Content/";
 		const string Camp = "click LostLandChildPanel/Scroll View/Viewport/Content/";
 
@@ -190,10 +190,10 @@ namespace Game.Tests
 				Assert.Contains("Text: \"Supplies: 1750/2000\"", Panel(c.Run("click LostLandPassPanel/True"), "LostLandExplorePanel"));
 				Assert.Equal((6, 1), (trip.ExploreBoxNum, trip.PassRoundTimes));
 				Assert.Contains("Explore 4 grids (done)", c.Run(Events + "0"));
-				Hint(c.Run("click LostLandRewaedEventPanel/True"), "Plank * 3");
+				Hint(c.Run("click LostLandRewaedEventPanel/True"), "Stardust * 2");
 				Assert.Contains("Plank: 3/3 (done)", c.Run(Events + "0"));
 				Hint(c.Run("click LostLandTaskPanel/True"), "Sandglass * 1");
-				Assert.Equal((0, 1), (BackpackModule.GetPropNum(Material, Plank), BackpackModule.GetPropNum(Material, Sandglass)));
+				Assert.Equal((0, 1, 2), (BackpackModule.GetPropNum(Material, Plank), BackpackModule.GetPropNum(Material, Sandglass), BackpackModule.GetPropNum(Material, Stardust)));
 
 				// The wheel: a free spin, then one for diamonds, which the empty purse turns to the shop.
 				Assert.Contains("LuckyDrawTimes: \"Free spins: 1\"", c.Run(Events + "0"));
@@ -268,8 +268,8 @@ namespace Game.Tests
 					fight = Panel(c.Run("wait 1"), "FightEventPanel");
 				}
 				Assert.Contains("You win!", fight);
-				// Its drop, its second drop (a sandglass, every time), and the event is done.
-				Assert.Equal((300, 17, 1), (hero.Gold, BackpackModule.GetPropNum(Points, Marks), BackpackModule.GetPropNum(Material, Sandglass)));
+				// Its drop (gold, marks and sun stone shards), its second drop (a sandglass, every time), and the event is done.
+				Assert.Equal((300, 17, 1, 2), (hero.Gold, BackpackModule.GetPropNum(Points, Marks), BackpackModule.GetPropNum(Material, Sandglass), BackpackModule.GetPropNum(Shard, SunStone)));
 				Assert.Equal((1, 1), (trip.ChallengeBossTimes, trip.ChallengeBossWinTimes));
 				Assert.DoesNotContain(trip.EventList, e => e.Type == 3);
 				c.Run("click FightEventPanel/Ret");
