@@ -163,7 +163,8 @@ namespace Game.Tests
 				Assert.Contains("Title: \"Chapter 2: The island\"", Panel(c.Run("click WorldMapPanel/Fog/2"), "ChapterSceneListPanel"));
 				c.Run("click ChapterSceneListPanel/Ret");
 
-				// Chapter 1: the camp, and the lighthouse held back until the camp is cleared.
+				// Chapter 1: the camp, the lighthouse held back until the camp is cleared, and the surveyor's
+				// hut until the lighthouse is.
 				es.PassSceneID.Remove(1002);
 				string list = Panel(c.Run("click WorldMapPanel/Fog/1"), "ChapterSceneListPanel");
 				Assert.Contains("Name: \"Wrecked camp\"", list);
@@ -179,7 +180,8 @@ namespace Game.Tests
 				es.PassSceneID.Add(1001);
 				list = Panel(c.Run("click WorldMapPanel/Fog/1"), "ChapterSceneListPanel");
 				Assert.Contains("Name: \"Old lighthouse\"", list);
-				Assert.DoesNotContain("open the next place", list);
+				Assert.Contains("Desc: \"Clear Old lighthouse to open the next place.\"", list);
+				Assert.DoesNotContain("Surveyor's hut", list);
 				Assert.Empty(Host.Errors);
 			}
 		}
