@@ -308,8 +308,7 @@ namespace Game.Tests
 			c.Run("click BridgePanel/Button");
 			Assert.Contains("This stage is repaired.", Panel(c.Run("wait 6"), "BridgePanel"));
 			Assert.Contains("IsLandFog", Panel(c.Run("click BridgePanel/Button"), "WorldMapPanel"));
-			Sunlight(c, hour);
-			c.Run("click WorldMapPanel/MapElement/PlayTips_2/Bridge");
+			FogLifted(c, hour);
 			Assert.Contains("Name: \"Binding rope\"\n      Num: \"You have: <color=#ab0e0e>0/1</color>\"", Panel(c.Run("screen"), "BridgePanel"));
 			Refused(c.Run("click BridgePanel/Button"), "Not enough materials for this stage.");
 			c.Run("click BridgePanel/Ret");
@@ -325,19 +324,9 @@ namespace Game.Tests
 			Gather(c, Supplies, 6);
 			Forage(c);
 			OutOfTheScene(c);
-			SleepAtHome(c, hour);
-			Sunlight(c, hour);
-			c.Run("click HomeFunctionPanel/FunctionBtn/Export");
-			c.Run("click ExitPanel/True");
-			c.Run("click WorldMapPanel/MapElement/PlayTips_2/Bridge");
-			WalkThere(c, "BridgePanel/Button", -5);
 			for (int stage = 2; stage <= 3; stage++)
 			{
-				if (stage == 3)
-				{
-					Sunlight(c, hour);
-					c.Run("click WorldMapPanel/MapElement/PlayTips_2/Bridge");
-				}
+				FogLifted(c, hour);
 				c.Run("click BridgePanel/Button");
 				Assert.Contains("Lv: \"Repaired stages: " + stage + "/3\"", Panel(c.Run("wait 6"), "BridgePanel"));
 				c.Run("click BridgePanel/Button");
@@ -479,6 +468,27 @@ namespace Game.Tests
 			Refused(c.Run("wait 6"), "Sunlight gathered.");
 			c.Run("click UltravioletCollectorPanel/Ret");
 			c.Run("click PlayerInfoPanel/Content/Ret");
+		}
+
+		// The fog lifted for the next stage: the sun's hour's light gathered (after a sleep at home till
+		// the next one, this one past), then the bridge's panel opened there.
+		static void FogLifted(Player.Commands c, int hour)
+		{
+			if (Hour() != hour)
+			{
+				SleepAtHome(c, hour);
+			}
+			Sunlight(c, hour);
+			if (PlayerData.Me.GetHero().MoveState.StartPlaceID == 1000)
+			{
+				c.Run("click HomeFunctionPanel/FunctionBtn/Export");
+				c.Run("click ExitPanel/True");
+			}
+			c.Run("click WorldMapPanel/MapElement/PlayTips_2/Bridge");
+			if (PlayerData.Me.GetHero().MoveState.StartPlaceID != -5)
+			{
+				WalkThere(c, "BridgePanel/Button", -5);
+			}
 		}
 
 		// The relics the altar still lacks, by the names its panel shows in red.
