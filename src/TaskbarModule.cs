@@ -519,6 +519,7 @@ public class TaskbarModule : MonoBehaviour
                 }
                 else if (TaskID == 608)
                 {
+                    PlayerData.Me.GetexplorationSchedule().IsStartEnergyDetectoin = true;
                     LoadPanel.AddPanel("OpenEnergyDetectionPanel");
                 }
                 // The event name is built from the formatted task description, so editing that
