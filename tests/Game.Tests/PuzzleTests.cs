@@ -449,7 +449,7 @@ namespace Game.Tests
 		}
 
 		// A grid of the cycle's values whose rows add up to hints 0..2 and columns to 3..5.
-		static int[] Solve(int[] hints, int[] values)
+		internal static int[] Solve(int[] hints, int[] values)
 		{
 			List<int[]>[] rows = new List<int[]>[3];
 			for (int r = 0; r < 3; r++)

@@ -14,6 +14,8 @@ namespace Game.Tests
 	{
 		const string Map = "click SceneMapPanel/Image/MonsterList/";
 		const string Door = "click CodeDoorPanel/2/";
+		const string Bench = "click DrugHousePanel/Center/";
+		const string Bag = "click PlayerInfoPanel/Content/BG/1/Right/3/Scroll View/Viewport/Content/PropList(Clone)/";
 
 		[Fact]
 		public void TheStoryPlaysOnByClicksFromAGamePastTheGuide()
@@ -22,6 +24,11 @@ namespace Game.Tests
 			{
 				Player.Commands c = new Player.Commands();
 				ChapterOneEnd(c);
+				RaftAndChapterTwo(c);
+				WardenPurifierAndBeast(c);
+				SpectrumAndProphet(c);
+				CryptAndEnergyDetection(c);
+				FarIsleToTheEscape(c);
 			}
 		}
 
@@ -85,6 +92,279 @@ namespace Game.Tests
 			Assert.Contains("Title: \"Gate warden\"", Panel(c.Run("click WorldMapPanel/Boss/1012"), "Chapter2BossInfoPanel"));
 			Assert.Contains("\nWorldMapPanel\n", "\n" + c.Run("click Chapter2BossInfoPanel/Ret"));
 			Assert.Empty(Host.Errors);
+		}
+
+		// From the world map: chapter 2 refused; at home the planks, herbs, raft and tarred planks at the workbench,
+		// a stone axe at the smithy, and a night's sleep; the sailor's bag in the camp (the signal flare); then
+		// chapter 2 opens on the world map with its scene, the Wreck cove.
+		static void RaftAndChapterTwo(Player.Commands c)
+		{
+			string chapter = c.Run("click WorldMapPanel/Fog/2");
+			Assert.Contains("Num: \"<color=#ab0e0e>0/1</color>\"", Panel(chapter, "ChapterOpenPanel"));
+			Refused(c.Run("click ChapterOpenPanel/Open"), "Not enough materials");
+			c.Run("click ChapterOpenPanel/Cancel");
+			c.Run("click WorldMapPanel/Home");
+			c.Run("click SceneInfoPanel/Button");
+			Until(c, "Text: \"Enter\"");
+			c.Run("click SceneInfoPanel/Button");
+			c.Run("click HomeFunctionPanel/Image/BuildList/2_1002/Image");
+			c.Run(Bench + "Left/Scroll View/Viewport/Content/10067");
+			Refused(c.Run(Bench + "Right/Button"), "Not enough materials");
+			foreach (string recipe in new[] { "16010", "16010", "16010", "16010", "16010", "16010", "16011", "16011", "10067", "33011" })
+			{
+				c.Run(Bench + "Left/Scroll View/Viewport/Content/" + recipe);
+				c.Run(Bench + "Right/Button");
+			}
+			Assert.Equal((1, 1), (BackpackModule.GetPropNum(1, 10067), BackpackModule.GetPropNum(4, 33011)));
+			c.Run("click DrugHousePanel/Ret");
+			c.Run("click HomeFunctionPanel/Image/BuildList/4_1004/Image");
+			c.Run("click SmithyPanel/Center/Left/Scroll View/Viewport/Content/16018");
+			c.Run("click SmithyPanel/Center/Right/Button");
+			c.Run("click SmithyPanel/Ret");
+			c.Run("click MainPanel/RightDown/Bag");
+			c.Run(Bag + InBag(102, 16041) + "/Image");
+			Assert.Contains("\"Equipped.\"", c.Run("click PropInfoPanel/Use"));
+			foreach (string line in new[] { "click PlayerInfoPanel/Content/Ret", "click HomeFunctionPanel/Image/BuildList/0_1000/Image",
+				"click SleepPanel/Content/1/12", "wait 75", "click SleepPanel/Ret", "click HomeFunctionPanel/FunctionBtn/Export",
+				"click ExitPanel/True", "click WorldMapPanel/Fog/1", "click ChapterSceneListPanel/SceneList/Viewport/Content/1001/Button",
+				"click SceneInfoPanel/Button" })
+			{
+				c.Run(line);
+			}
+			Until(c, "Text: \"Enter\"");
+			foreach (string line in new[] { "click SceneInfoPanel/Button", Map.Replace("MonsterList", "WidgetList") + "33001/Image",
+				"click MapWidgetPanel_1/Button", "wait 2", "click EscapeInfoPanel/Go", "click MapWidgetPanel_1/Button",
+				"click SceneMapPanel/FunctionBtn/Export", "click ExitPanel/True", "click WorldMapPanel/Fog/2", "click ChapterOpenPanel/Open",
+				"click ChapterOpenPanel/ConfirmedPanel/True" })
+			{
+				c.Run(line);
+			}
+			Assert.Contains("Title: \"Chapter 1: The shore: the end\"", Panel(c.Run("screen"), "ChapterScenarioPanel"));
+			c.Run("click ChapterScenarioPanel/Button");
+			c.Run("click ChapterScenarioPanel/Button");
+			Assert.Equal(2, PlayerData.Me.GetHero().NowOpenChapterID);
+		}
+
+		// The gate warden fought and lost to, the Wreck cove searched (the purifier's filter core, sail cloth,
+		// rudder, lamp oil), the purifier started, and the mutant beast beaten (the spectrum lens and shards; the
+		// tape plays). Ends on the world map.
+		static void WardenPurifierAndBeast(Player.Commands c)
+		{
+			c.Run("click WorldMapPanel/Boss/1012");
+			c.Run("click Chapter2BossInfoPanel/Fight");
+			c.Run("click SkillSetPanel/Fight");
+			Assert.Contains("The warden throws you back", Until(c, "\nMutantsFailPanel\n").Replace('\u00A0', ' '));
+			c.Run("click MutantsFailPanel/True");
+			c.Run("click WorldMapPanel/MapElement/Purifier");
+			c.Run("click PurifierPanel/1/True");
+			Until(c, "\nPurifierPanel\n");
+			Refused(c.Run("click PurifierPanel/2/True"), "Not enough materials");
+			foreach (string line in new[] { "click PurifierPanel/2/Ret", "click WorldMapPanel/Fog/2",
+				"click ChapterSceneListPanel/SceneList/Viewport/Content/2001/Button", "click SceneInfoPanel/Button" })
+			{
+				c.Run(line);
+			}
+			Until(c, "Text: \"Enter\"");
+			c.Run("click SceneInfoPanel/Button");
+			Assert.Contains("Title: \"Search the wreck\"", c.Run(Map + "200101_52001/0/Image"));
+			foreach (string line in new[] { "click OtherEventPanel/Ret", "click EscapeInfoPanel/Go", "click SceneMapPanel/FunctionBtn/Export",
+				"click ExitPanel/True", "click WorldMapPanel/MapElement/Purifier", "click PurifierPanel/1/True" })
+			{
+				c.Run(line);
+			}
+			Until(c, "\nPurifierPanel\n");
+			Assert.Contains("Desc: \"The purifier hums; the fog thins.\"", c.Run("click PurifierPanel/2/True"));
+			c.Run("click PurifierPanel/1/True");
+			c.Run("click WorldMapPanel/Boss/1013");
+			c.Run("click Chapter2BossInfoPanel/Fight");
+			c.Run("click SkillSetPanel/Fight");
+			Assert.Contains("Something glints in the mud", Panel(Until(c, "\nMutantsWinPanel\n"), "MutantsWinPanel").Replace('\u00A0', ' '));
+			Assert.Contains("The tape crackles", Panel(c.Run("click MutantsWinPanel/True"), "MagneticTapePanel").Replace('\u00A0', ' '));
+			c.Run("click MagneticTapePanel/True");
+			c.Run("click FightEventPanel/Ret");
+			Assert.Equal(1, BackpackModule.GetPropNum(1, 10068));
+		}
+
+		// Across to the misty isle by raft; its card decoded with the lens, the three stones lit with the decoded
+		// numbers of shards (the first refused with one too few), and the prophet beaten where the beams meet.
+		static void SpectrumAndProphet(Player.Commands c)
+		{
+			c.Run("click WorldMapPanel/Island1");
+			c.Run("click Chapter2IslandPanel/1/True");
+			Assert.Contains("You stand on the isle.", Until(c, "\nChapter2IslandPanel\n"));
+			c.Run("click Chapter2IslandPanel/1/True");
+			int[] shards = { 0, 2, 3, 1 };
+			for (int n = 0; n <= 3; n++)
+			{
+				c.Run("click WorldMapPanel/MapElement/Spectrum/" + n);
+				c.Run("click SpectrumStoneInfoPanel/True");
+				Until(c, "Text: \"Look\"");
+				c.Run("click SpectrumStoneInfoPanel/True");
+				if (n == 0)
+				{
+					Assert.Contains("MapDecode", Panel(c.Run("click SpectrumPanel/DecodeBtn"), "SpectrumPanel"));
+					c.Run("click SpectrumPanel/Ret");
+					continue;
+				}
+				for (int k = 1; k <= shards[n]; k++)
+				{
+					c.Run("click SpectrumStonePanel/Material/Add");
+					if (n == 1 && k == 1)
+					{
+						Refused(c.Run("click SpectrumStonePanel/True"), "The stone stays dark: that is not the right number.");
+					}
+				}
+				c.Run("click SpectrumStonePanel/True");
+				c.Run("click SpectrumStoneInfoPanel/True");
+			}
+			c.Run("click SpectrumFinishPanel/True");
+			c.Run("wait 1");
+			c.Run("click WorldMapPanel/Boss/1014");
+			c.Run("click Chapter2BossInfoPanel/Fight");
+			c.Run("click SkillSetPanel/Fight");
+			Assert.Contains("The way to the storm lord is open.", Panel(Until(c, "\nKillBossHintInfoPanel\n"), "KillBossHintInfoPanel"));
+			c.Run("click KillBossHintInfoPanel/Button");
+			c.Run("click EscapeInfoPanel/Go");
+		}
+
+		// The crypt (open once the prophet is beaten): its two floors fought, the second's first clear giving the
+		// energy detector and finishing task 608; the detector's readings at the outpost (refused until sixteen
+		// are in) and on both isles. The idle farming's clock starts at the crypt's first look.
+		static void CryptAndEnergyDetection(Player.Commands c)
+		{
+			// In-process the game has not signed in: the server's time, as the sign-in fetches it (idle farming counts it).
+			PlayerData.Me.GetTimeSystem().RealTime = 1767225600 + 28800;
+			PlayerData.Me.GetTimeSystem().IntoGameTime = Time.time;
+			c.Run("click WorldMapPanel/StrengthenBuild/3");
+			Assert.Contains("Null: \"Nothing yet\"", Panel(c.Run("click MonsterCryptPanel/HangUp"), "HangUpPanel"));
+			c.Run("click HangUpPanel/True");
+			for (int floor = 1; floor <= 2; floor++)
+			{
+				c.Run("click MonsterCryptPanel/Fight");
+				c.Run("click SkillSetPanel/Fight");
+				Until(c, "\nShowRewardPanel\n");
+				c.Run("click ShowRewardPanel/Button");
+			}
+			string crypt = c.Run("screen");
+			Assert.Contains("Text: \"You have reached the deepest floor of the crypt.\"", Panel(crypt, "MonsterCryptPanel"));
+			Assert.Contains("Title: \"Energy detector\"", Panel(crypt, "SolvingPuzzlesInfoPanel"));
+			Assert.Contains("Desc: \"Clear level 2 of the monster crypt\"", Panel(crypt, "OpenEnergyDetectionPanel"));
+			foreach (string line in new[] { "click SolvingPuzzlesInfoPanel/Button", "click OpenEnergyDetectionPanel/True",
+				"click MonsterCryptPanel/MaxHint/True", "click MainPanel/RightDown/Bag", Bag + InBag(106, 9) + "/Image" })
+			{
+				c.Run(line);
+			}
+			Refused(c.Run("click EnergyDetectionPanel/True"), "Detection not finished: wait for more readings.");
+			c.Run("wait 50");
+			Refused(c.Run("click EnergyDetectionPanel/True"), "Energy data recorded.");
+			c.Run("click EnergyDetectionPanel/Ret");
+			c.Run("click PlayerInfoPanel/Content/Ret");
+			for (int n = 1; n <= 2; n++)
+			{
+				c.Run("click WorldMapPanel/Island" + n);
+				c.Run("click Chapter2IslandPanel/1/True");
+				Until(c, "\nIslandArriveHintPanel\n");
+				c.Run("click IslandArriveHintPanel/Button");
+				c.Run("wait 50");
+				c.Run("click EnergyDetectionPanel/True");
+				c.Run(n == 1 ? "click EnergyDetectionPanel/Ret" : "screen");
+			}
+			Assert.Contains("All three readings are in.", Panel(c.Run("screen"), "EnergyDetectionPanel"));
+			c.Run("click EnergyDetectionPanel/FinishUI/True");
+			c.Run("click EnergyDetectionPanel/FinishUI/True");
+		}
+
+		// The far isle: its first platform refused with no keystone, the keystones that the crypt's second floor
+		// yielded idle taken, the three platforms lit; the hermit beaten (the sea chart), the number box refused and
+		// opened, the storm lord beaten (the compass); the nine escape items placed and the escape taken.
+		static void FarIsleToTheEscape(Player.Commands c)
+		{
+			c.Run("click WorldMapPanel/Island3");
+			c.Run("click Chapter2IslandPanel/1/True");
+			Until(c, "\nChapter2IslandPanel\n");
+			c.Run("click Chapter2IslandPanel/2/True");
+			c.Run("click WorldMapPanel/MapElement/Stone/1");
+			c.Run("click EnergyStonePanel/True");
+			Until(c, "Text: \"Activate\"");
+			Refused(c.Run("click EnergyStonePanel/True"), "Not enough keystones");
+			c.Run("click EnergyStonePanel/Ret");
+			c.Run("click WorldMapPanel/StrengthenBuild/3");
+			Assert.Contains("Name: \"Keystone\"", Panel(c.Run("click MonsterCryptPanel/HangUp"), "HangUpPanel"));
+			c.Run("click HangUpPanel/True");
+			c.Run("click MonsterCryptPanel/Ret");
+			Assert.True(BackpackModule.GetPropNum(1, 10069) >= 3);
+			for (int n = 1; n <= 3; n++)
+			{
+				c.Run("click WorldMapPanel/MapElement/Stone/" + n);
+				if (n > 1)
+				{
+					c.Run("click EnergyStonePanel/True");
+					Until(c, "Text: \"Activate\"");
+				}
+				Assert.Contains("Text: \"Lit\"", Panel(c.Run("click EnergyStonePanel/True"), "EnergyStonePanel"));
+				c.Run("click EnergyStonePanel/True");
+			}
+
+			c.Run("click WorldMapPanel/Boss/1015");
+			c.Run("click Chapter2OldManPanel/True");
+			c.Run("click Chapter2OldManPanel/True");
+			Until(c, "\nSkillSetPanel\n");
+			c.Run("click SkillSetPanel/Fight");
+			Assert.Contains("He hands you his old sea chart", Panel(Until(c, "\nShowImageHintPanel\n"), "ShowImageHintPanel"));
+			c.Run("click ShowImageHintPanel/True");
+			c.Run("click EscapeInfoPanel/Go");
+			c.Run("click WorldMapPanel/MapElement/Sudoku");
+			c.Run("click SudokuPanel/1/True");
+			Until(c, "Text: \"Open the box\"");
+			string box = Panel(c.Run("click SudokuPanel/1/True"), "SudokuPanel");
+			Refused(c.Run("click SudokuPanel/2/True"), "The sums do not match. The box stays shut.");
+			int[] cycle = { 0, 1, 2, 3, 6, 9, 18, 27 };
+			int[] grid = PuzzleTests.Solve(Enumerable.Range(1, 6).Select(i => int.Parse(Line(box, i + ": \"").Split('"')[1])).ToArray(), cycle);
+			for (int cell = 0; cell < 9; cell++)
+			{
+				for (int n = System.Array.IndexOf(cycle, grid[cell]); n > 0; n--)
+				{
+					c.Run("click SudokuPanel/2/Sudoku/" + (cell + 1));
+				}
+			}
+			Assert.Contains("The number box clicks open.", c.Run("click SudokuPanel/2/True"));
+			c.Run("click SudokuPanel/3/True");
+			c.Run("click WorldMapPanel/Boss/1016");
+			c.Run("click Chapter2BossInfoPanel/Fight");
+			c.Run("click SkillSetPanel/Fight");
+			Assert.Contains("time to sail away", Panel(Until(c, "\nBigMutantsWinPanel\n"), "BigMutantsWinPanel"));
+			c.Run("click BigMutantsWinPanel/True");
+			c.Run("click EscapeInfoPanel/Go");
+
+			c.Run("click MainPanel/RightDown/Plot");
+			c.Run("click MainPanel/RightDown/List1/Target");
+			for (int goal = 60000; goal <= 60008; goal++)
+			{
+				c.Run("click MainTargetPanel/Target/" + goal);
+				Assert.Contains("Text: \"Put in place.\"", c.Run("click MainTargetPanel/TargetInfoUI/PutIn"));
+				c.Run("click EscapeInfoPanel/Back");
+			}
+			Assert.Equal(9, PlayerData.Me.GetEscapeProps().Count);
+			Assert.Contains("FinishUI", Panel(c.Run("click MainTargetPanel/Button"), "MainTargetPanel"));
+			Assert.Empty(Host.Errors);
+		}
+
+		// Frames run until the screen shows what is awaited (a walk's arrival, a fight's end).
+		static string Until(Player.Commands c, string awaited)
+		{
+			string screen = c.Run("wait 1");
+			for (int i = 0; i < 120 && !screen.Contains(awaited); i++)
+			{
+				screen = c.Run("wait 1");
+			}
+			Assert.Contains(awaited, screen);
+			return screen;
+		}
+
+		// The place of an item in the bag's list, as its clone is named.
+		static int InBag(int type, int id)
+		{
+			return PlayerData.Me.GetbackpackInfo().PropList.FindIndex(p => p.Type == type && p.ID == id);
 		}
 
 		// The digits of the code as entered, as the door shows them (a bought one in red).
