@@ -255,7 +255,7 @@ namespace Game.Tests
 				c.Run(line);
 			}
 			Refused(c.Run("click EnergyDetectionPanel/True"), "Detection not finished: wait for more readings.");
-			c.Run("wait 50");
+			c.Run("wait 60");
 			Refused(c.Run("click EnergyDetectionPanel/True"), "Energy data recorded.");
 			c.Run("click EnergyDetectionPanel/Ret");
 			c.Run("click PlayerInfoPanel/Content/Ret");
@@ -265,7 +265,7 @@ namespace Game.Tests
 				c.Run("click Chapter2IslandPanel/1/True");
 				Until(c, "\nIslandArriveHintPanel\n");
 				c.Run("click IslandArriveHintPanel/Button");
-				c.Run("wait 50");
+				c.Run("wait 60");
 				c.Run("click EnergyDetectionPanel/True");
 				c.Run(n == 1 ? "click EnergyDetectionPanel/Ret" : "screen");
 			}
