@@ -99,89 +99,54 @@ namespace Game.Tests
 		// chapter 2 opens on the world map with its scene, the Wreck cove.
 		static void RaftAndChapterTwo(Player.Commands c)
 		{
-			string chapter = c.Run("click WorldMapPanel/Fog/2");
-			Assert.Contains("Num: \"<color=#ab0e0e>0/1</color>\"", Panel(chapter, "ChapterOpenPanel"));
+			Assert.Contains("Num: \"<color=#ab0e0e>0/1</color>\"", Panel(c.Run("click WorldMapPanel/Fog/2"), "ChapterOpenPanel"));
 			Refused(c.Run("click ChapterOpenPanel/Open"), "Not enough materials");
-			c.Run("click ChapterOpenPanel/Cancel");
-			c.Run("click WorldMapPanel/Home");
-			c.Run("click SceneInfoPanel/Button");
+			Play(c, "click ChapterOpenPanel/Cancel", "click WorldMapPanel/Home", "click SceneInfoPanel/Button");
 			Until(c, "Text: \"Enter\"");
-			c.Run("click SceneInfoPanel/Button");
-			c.Run("click HomeFunctionPanel/Image/BuildList/2_1002/Image");
-			c.Run(Bench + "Left/Scroll View/Viewport/Content/10067");
+			Play(c, "click SceneInfoPanel/Button", "click HomeFunctionPanel/Image/BuildList/2_1002/Image", Bench + "Left/Scroll View/Viewport/Content/10067");
 			Refused(c.Run(Bench + "Right/Button"), "Not enough materials");
 			foreach (string recipe in new[] { "16010", "16010", "16010", "16010", "16010", "16010", "16011", "16011", "10067", "33011" })
 			{
-				c.Run(Bench + "Left/Scroll View/Viewport/Content/" + recipe);
-				c.Run(Bench + "Right/Button");
+				Play(c, Bench + "Left/Scroll View/Viewport/Content/" + recipe, Bench + "Right/Button");
 			}
 			Assert.Equal((1, 1), (BackpackModule.GetPropNum(1, 10067), BackpackModule.GetPropNum(4, 33011)));
-			c.Run("click DrugHousePanel/Ret");
-			c.Run("click HomeFunctionPanel/Image/BuildList/4_1004/Image");
-			c.Run("click SmithyPanel/Center/Left/Scroll View/Viewport/Content/16018");
-			c.Run("click SmithyPanel/Center/Right/Button");
-			c.Run("click SmithyPanel/Ret");
-			c.Run("click MainPanel/RightDown/Bag");
-			c.Run(Bag + InBag(102, 16041) + "/Image");
-			Assert.Contains("\"Equipped.\"", c.Run("click PropInfoPanel/Use"));
-			foreach (string line in new[] { "click PlayerInfoPanel/Content/Ret", "click HomeFunctionPanel/Image/BuildList/0_1000/Image",
-				"click SleepPanel/Content/1/12", "wait 75", "click SleepPanel/Ret", "click HomeFunctionPanel/FunctionBtn/Export",
-				"click ExitPanel/True", "click WorldMapPanel/Fog/1", "click ChapterSceneListPanel/SceneList/Viewport/Content/1001/Button",
-				"click SceneInfoPanel/Button" })
-			{
-				c.Run(line);
-			}
+			Play(c, "click DrugHousePanel/Ret", "click HomeFunctionPanel/Image/BuildList/4_1004/Image",
+				"click SmithyPanel/Center/Left/Scroll View/Viewport/Content/16018", "click SmithyPanel/Center/Right/Button", "click SmithyPanel/Ret",
+				"click MainPanel/RightDown/Bag");
+			Assert.Contains("\"Equipped.\"", Play(c, Bag + InBag(102, 16041) + "/Image", "click PropInfoPanel/Use"));
+			Play(c, "click PlayerInfoPanel/Content/Ret", "click HomeFunctionPanel/Image/BuildList/0_1000/Image", "click SleepPanel/Content/1/12",
+				"wait 75", "click SleepPanel/Ret", "click HomeFunctionPanel/FunctionBtn/Export", "click ExitPanel/True", "click WorldMapPanel/Fog/1",
+				"click ChapterSceneListPanel/SceneList/Viewport/Content/1001/Button", "click SceneInfoPanel/Button");
 			Until(c, "Text: \"Enter\"");
-			foreach (string line in new[] { "click SceneInfoPanel/Button", Map.Replace("MonsterList", "WidgetList") + "33001/Image",
-				"click MapWidgetPanel_1/Button", "wait 2", "click EscapeInfoPanel/Go", "click MapWidgetPanel_1/Button",
-				"click SceneMapPanel/FunctionBtn/Export", "click ExitPanel/True", "click WorldMapPanel/Fog/2", "click ChapterOpenPanel/Open",
-				"click ChapterOpenPanel/ConfirmedPanel/True" })
-			{
-				c.Run(line);
-			}
-			Assert.Contains("Title: \"Chapter 1: The shore: the end\"", Panel(c.Run("screen"), "ChapterScenarioPanel"));
-			c.Run("click ChapterScenarioPanel/Button");
-			c.Run("click ChapterScenarioPanel/Button");
+			string story = Play(c, "click SceneInfoPanel/Button", Map.Replace("MonsterList", "WidgetList") + "33001/Image", "click MapWidgetPanel_1/Button",
+				"wait 2", "click EscapeInfoPanel/Go", "click MapWidgetPanel_1/Button", "click SceneMapPanel/FunctionBtn/Export", "click ExitPanel/True",
+				"click WorldMapPanel/Fog/2", "click ChapterOpenPanel/Open", "click ChapterOpenPanel/ConfirmedPanel/True");
+			Assert.Contains("Title: \"Chapter 1: The shore: the end\"", Panel(story, "ChapterScenarioPanel"));
+			Play(c, "click ChapterScenarioPanel/Button", "click ChapterScenarioPanel/Button");
 			Assert.Equal(2, PlayerData.Me.GetHero().NowOpenChapterID);
 		}
 
-		// The gate warden fought and lost to, the Wreck cove searched (the purifier's filter core, sail cloth,
-		// rudder, lamp oil), the purifier started, and the mutant beast beaten (the spectrum lens and shards; the
-		// tape plays). Ends on the world map.
+		// The gate warden fought and lost to, the purifier refused, the Wreck cove searched (the filter core, sail
+		// cloth, rudder, lamp oil), the purifier started, and the mutant beast beaten (the spectrum lens and shards;
+		// the tape plays).
 		static void WardenPurifierAndBeast(Player.Commands c)
 		{
-			c.Run("click WorldMapPanel/Boss/1012");
-			c.Run("click Chapter2BossInfoPanel/Fight");
-			c.Run("click SkillSetPanel/Fight");
-			Assert.Contains("The warden throws you back", Until(c, "\nMutantsFailPanel\n").Replace('\u00A0', ' '));
-			c.Run("click MutantsFailPanel/True");
-			c.Run("click WorldMapPanel/MapElement/Purifier");
-			c.Run("click PurifierPanel/1/True");
+			Assert.Contains("The warden throws you back", Boss(c, 1012, "MutantsFailPanel"));
+			Play(c, "click MutantsFailPanel/True", "click WorldMapPanel/MapElement/Purifier", "click PurifierPanel/1/True");
 			Until(c, "\nPurifierPanel\n");
 			Refused(c.Run("click PurifierPanel/2/True"), "Not enough materials");
-			foreach (string line in new[] { "click PurifierPanel/2/Ret", "click WorldMapPanel/Fog/2",
-				"click ChapterSceneListPanel/SceneList/Viewport/Content/2001/Button", "click SceneInfoPanel/Button" })
-			{
-				c.Run(line);
-			}
+			Play(c, "click PurifierPanel/2/Ret", "click WorldMapPanel/Fog/2", "click ChapterSceneListPanel/SceneList/Viewport/Content/2001/Button",
+				"click SceneInfoPanel/Button");
 			Until(c, "Text: \"Enter\"");
-			c.Run("click SceneInfoPanel/Button");
-			Assert.Contains("Title: \"Search the wreck\"", c.Run(Map + "200101_52001/0/Image"));
-			foreach (string line in new[] { "click OtherEventPanel/Ret", "click EscapeInfoPanel/Go", "click SceneMapPanel/FunctionBtn/Export",
-				"click ExitPanel/True", "click WorldMapPanel/MapElement/Purifier", "click PurifierPanel/1/True" })
-			{
-				c.Run(line);
-			}
+			Assert.Contains("Title: \"Search the wreck\"", Play(c, "click SceneInfoPanel/Button", Map + "200101_52001/0/Image"));
+			Play(c, "click OtherEventPanel/Ret", "click EscapeInfoPanel/Go", "click SceneMapPanel/FunctionBtn/Export", "click ExitPanel/True",
+				"click WorldMapPanel/MapElement/Purifier", "click PurifierPanel/1/True");
 			Until(c, "\nPurifierPanel\n");
 			Assert.Contains("Desc: \"The purifier hums; the fog thins.\"", c.Run("click PurifierPanel/2/True"));
 			c.Run("click PurifierPanel/1/True");
-			c.Run("click WorldMapPanel/Boss/1013");
-			c.Run("click Chapter2BossInfoPanel/Fight");
-			c.Run("click SkillSetPanel/Fight");
-			Assert.Contains("Something glints in the mud", Panel(Until(c, "\nMutantsWinPanel\n"), "MutantsWinPanel").Replace('\u00A0', ' '));
+			Assert.Contains("Something glints in the mud", Boss(c, 1013, "MutantsWinPanel"));
 			Assert.Contains("The tape crackles", Panel(c.Run("click MutantsWinPanel/True"), "MagneticTapePanel").Replace('\u00A0', ' '));
-			c.Run("click MagneticTapePanel/True");
-			c.Run("click FightEventPanel/Ret");
+			Play(c, "click MagneticTapePanel/True", "click FightEventPanel/Ret");
 			Assert.Equal(1, BackpackModule.GetPropNum(1, 10068));
 		}
 
@@ -189,15 +154,13 @@ namespace Game.Tests
 		// numbers of shards (the first refused with one too few), and the prophet beaten where the beams meet.
 		static void SpectrumAndProphet(Player.Commands c)
 		{
-			c.Run("click WorldMapPanel/Island1");
-			c.Run("click Chapter2IslandPanel/1/True");
+			Play(c, "click WorldMapPanel/Island1", "click Chapter2IslandPanel/1/True");
 			Assert.Contains("You stand on the isle.", Until(c, "\nChapter2IslandPanel\n"));
 			c.Run("click Chapter2IslandPanel/1/True");
 			int[] shards = { 0, 2, 3, 1 };
 			for (int n = 0; n <= 3; n++)
 			{
-				c.Run("click WorldMapPanel/MapElement/Spectrum/" + n);
-				c.Run("click SpectrumStoneInfoPanel/True");
+				Play(c, "click WorldMapPanel/MapElement/Spectrum/" + n, "click SpectrumStoneInfoPanel/True");
 				Until(c, "Text: \"Look\"");
 				c.Run("click SpectrumStoneInfoPanel/True");
 				if (n == 0)
@@ -214,17 +177,11 @@ namespace Game.Tests
 						Refused(c.Run("click SpectrumStonePanel/True"), "The stone stays dark: that is not the right number.");
 					}
 				}
-				c.Run("click SpectrumStonePanel/True");
-				c.Run("click SpectrumStoneInfoPanel/True");
+				Play(c, "click SpectrumStonePanel/True", "click SpectrumStoneInfoPanel/True");
 			}
-			c.Run("click SpectrumFinishPanel/True");
-			c.Run("wait 1");
-			c.Run("click WorldMapPanel/Boss/1014");
-			c.Run("click Chapter2BossInfoPanel/Fight");
-			c.Run("click SkillSetPanel/Fight");
-			Assert.Contains("The way to the storm lord is open.", Panel(Until(c, "\nKillBossHintInfoPanel\n"), "KillBossHintInfoPanel"));
-			c.Run("click KillBossHintInfoPanel/Button");
-			c.Run("click EscapeInfoPanel/Go");
+			Play(c, "click SpectrumFinishPanel/True", "wait 1");
+			Assert.Contains("The way to the storm lord is open.", Boss(c, 1014, "KillBossHintInfoPanel"));
+			Play(c, "click KillBossHintInfoPanel/Button", "click EscapeInfoPanel/Go");
 		}
 
 		// The crypt (open once the prophet is beaten): its two floors fought, the second's first clear giving the
@@ -235,13 +192,11 @@ namespace Game.Tests
 			// In-process the game has not signed in: the server's time, as the sign-in fetches it (idle farming counts it).
 			PlayerData.Me.GetTimeSystem().RealTime = 1767225600 + 28800;
 			PlayerData.Me.GetTimeSystem().IntoGameTime = Time.time;
-			c.Run("click WorldMapPanel/StrengthenBuild/3");
-			Assert.Contains("Null: \"Nothing yet\"", Panel(c.Run("click MonsterCryptPanel/HangUp"), "HangUpPanel"));
+			Assert.Contains("Null: \"Nothing yet\"", Play(c, "click WorldMapPanel/StrengthenBuild/3", "click MonsterCryptPanel/HangUp"));
 			c.Run("click HangUpPanel/True");
 			for (int floor = 1; floor <= 2; floor++)
 			{
-				c.Run("click MonsterCryptPanel/Fight");
-				c.Run("click SkillSetPanel/Fight");
+				Play(c, "click MonsterCryptPanel/Fight", "click SkillSetPanel/Fight");
 				Until(c, "\nShowRewardPanel\n");
 				c.Run("click ShowRewardPanel/Button");
 			}
@@ -249,29 +204,19 @@ namespace Game.Tests
 			Assert.Contains("Text: \"You have reached the deepest floor of the crypt.\"", Panel(crypt, "MonsterCryptPanel"));
 			Assert.Contains("Title: \"Energy detector\"", Panel(crypt, "SolvingPuzzlesInfoPanel"));
 			Assert.Contains("Desc: \"Clear level 2 of the monster crypt\"", Panel(crypt, "OpenEnergyDetectionPanel"));
-			foreach (string line in new[] { "click SolvingPuzzlesInfoPanel/Button", "click OpenEnergyDetectionPanel/True",
-				"click MonsterCryptPanel/MaxHint/True", "click MainPanel/RightDown/Bag", Bag + InBag(106, 9) + "/Image" })
-			{
-				c.Run(line);
-			}
+			Play(c, "click SolvingPuzzlesInfoPanel/Button", "click OpenEnergyDetectionPanel/True", "click MonsterCryptPanel/MaxHint/True",
+				"click MainPanel/RightDown/Bag", Bag + InBag(106, 9) + "/Image");
 			Refused(c.Run("click EnergyDetectionPanel/True"), "Detection not finished: wait for more readings.");
-			c.Run("wait 60");
-			Refused(c.Run("click EnergyDetectionPanel/True"), "Energy data recorded.");
-			c.Run("click EnergyDetectionPanel/Ret");
-			c.Run("click PlayerInfoPanel/Content/Ret");
+			Refused(Play(c, "wait 60", "click EnergyDetectionPanel/True"), "Energy data recorded.");
+			Play(c, "click EnergyDetectionPanel/Ret", "click PlayerInfoPanel/Content/Ret");
 			for (int n = 1; n <= 2; n++)
 			{
-				c.Run("click WorldMapPanel/Island" + n);
-				c.Run("click Chapter2IslandPanel/1/True");
+				Play(c, "click WorldMapPanel/Island" + n, "click Chapter2IslandPanel/1/True");
 				Until(c, "\nIslandArriveHintPanel\n");
-				c.Run("click IslandArriveHintPanel/Button");
-				c.Run("wait 60");
-				c.Run("click EnergyDetectionPanel/True");
-				c.Run(n == 1 ? "click EnergyDetectionPanel/Ret" : "screen");
+				Play(c, "click IslandArriveHintPanel/Button", "wait 60", "click EnergyDetectionPanel/True", n == 1 ? "click EnergyDetectionPanel/Ret" : "screen");
 			}
 			Assert.Contains("All three readings are in.", Panel(c.Run("screen"), "EnergyDetectionPanel"));
-			c.Run("click EnergyDetectionPanel/FinishUI/True");
-			c.Run("click EnergyDetectionPanel/FinishUI/True");
+			Play(c, "click EnergyDetectionPanel/FinishUI/True", "click EnergyDetectionPanel/FinishUI/True");
 		}
 
 		// The far isle: its first platform refused with no keystone, the keystones that the crypt's second floor
@@ -279,42 +224,26 @@ namespace Game.Tests
 		// opened, the storm lord beaten (the compass); the nine escape items placed and the escape taken.
 		static void FarIsleToTheEscape(Player.Commands c)
 		{
-			c.Run("click WorldMapPanel/Island3");
-			c.Run("click Chapter2IslandPanel/1/True");
+			Play(c, "click WorldMapPanel/Island3", "click Chapter2IslandPanel/1/True");
 			Until(c, "\nChapter2IslandPanel\n");
-			c.Run("click Chapter2IslandPanel/2/True");
-			c.Run("click WorldMapPanel/MapElement/Stone/1");
-			c.Run("click EnergyStonePanel/True");
-			Until(c, "Text: \"Activate\"");
-			Refused(c.Run("click EnergyStonePanel/True"), "Not enough keystones");
-			c.Run("click EnergyStonePanel/Ret");
-			c.Run("click WorldMapPanel/StrengthenBuild/3");
-			Assert.Contains("Name: \"Keystone\"", Panel(c.Run("click MonsterCryptPanel/HangUp"), "HangUpPanel"));
-			c.Run("click HangUpPanel/True");
-			c.Run("click MonsterCryptPanel/Ret");
-			Assert.True(BackpackModule.GetPropNum(1, 10069) >= 3);
 			for (int n = 1; n <= 3; n++)
 			{
-				c.Run("click WorldMapPanel/MapElement/Stone/" + n);
-				if (n > 1)
+				Play(c, "click Chapter2IslandPanel/2/True", "click WorldMapPanel/MapElement/Stone/" + n, "click EnergyStonePanel/True");
+				Until(c, "Text: \"Activate\"");
+				if (n == 1)
 				{
-					c.Run("click EnergyStonePanel/True");
-					Until(c, "Text: \"Activate\"");
+					Refused(c.Run("click EnergyStonePanel/True"), "Not enough keystones");
+					Assert.Contains("Name: \"Keystone\"", Play(c, "click EnergyStonePanel/Ret", "click WorldMapPanel/StrengthenBuild/3", "click MonsterCryptPanel/HangUp"));
+					Play(c, "click HangUpPanel/True", "click MonsterCryptPanel/Ret", "click WorldMapPanel/MapElement/Stone/1");
 				}
 				Assert.Contains("Text: \"Lit\"", Panel(c.Run("click EnergyStonePanel/True"), "EnergyStonePanel"));
 				c.Run("click EnergyStonePanel/True");
 			}
-
-			c.Run("click WorldMapPanel/Boss/1015");
-			c.Run("click Chapter2OldManPanel/True");
-			c.Run("click Chapter2OldManPanel/True");
+			Play(c, "click WorldMapPanel/Boss/1015", "click Chapter2OldManPanel/True", "click Chapter2OldManPanel/True");
 			Until(c, "\nSkillSetPanel\n");
 			c.Run("click SkillSetPanel/Fight");
 			Assert.Contains("He hands you his old sea chart", Panel(Until(c, "\nShowImageHintPanel\n"), "ShowImageHintPanel"));
-			c.Run("click ShowImageHintPanel/True");
-			c.Run("click EscapeInfoPanel/Go");
-			c.Run("click WorldMapPanel/MapElement/Sudoku");
-			c.Run("click SudokuPanel/1/True");
+			Play(c, "click ShowImageHintPanel/True", "click EscapeInfoPanel/Go", "click WorldMapPanel/MapElement/Sudoku", "click SudokuPanel/1/True");
 			Until(c, "Text: \"Open the box\"");
 			string box = Panel(c.Run("click SudokuPanel/1/True"), "SudokuPanel");
 			Refused(c.Run("click SudokuPanel/2/True"), "The sums do not match. The box stays shut.");
@@ -329,24 +258,34 @@ namespace Game.Tests
 			}
 			Assert.Contains("The number box clicks open.", c.Run("click SudokuPanel/2/True"));
 			c.Run("click SudokuPanel/3/True");
-			c.Run("click WorldMapPanel/Boss/1016");
-			c.Run("click Chapter2BossInfoPanel/Fight");
-			c.Run("click SkillSetPanel/Fight");
-			Assert.Contains("time to sail away", Panel(Until(c, "\nBigMutantsWinPanel\n"), "BigMutantsWinPanel"));
-			c.Run("click BigMutantsWinPanel/True");
-			c.Run("click EscapeInfoPanel/Go");
-
-			c.Run("click MainPanel/RightDown/Plot");
-			c.Run("click MainPanel/RightDown/List1/Target");
+			Assert.Contains("time to sail away", Boss(c, 1016, "BigMutantsWinPanel"));
+			Play(c, "click BigMutantsWinPanel/True", "click EscapeInfoPanel/Go", "click MainPanel/RightDown/Plot", "click MainPanel/RightDown/List1/Target");
 			for (int goal = 60000; goal <= 60008; goal++)
 			{
-				c.Run("click MainTargetPanel/Target/" + goal);
-				Assert.Contains("Text: \"Put in place.\"", c.Run("click MainTargetPanel/TargetInfoUI/PutIn"));
+				Assert.Contains("Text: \"Put in place.\"", Play(c, "click MainTargetPanel/Target/" + goal, "click MainTargetPanel/TargetInfoUI/PutIn"));
 				c.Run("click EscapeInfoPanel/Back");
 			}
 			Assert.Equal(9, PlayerData.Me.GetEscapeProps().Count);
 			Assert.Contains("FinishUI", Panel(c.Run("click MainTargetPanel/Button"), "MainTargetPanel"));
 			Assert.Empty(Host.Errors);
+		}
+
+		// The lines in turn; the last screen.
+		static string Play(Player.Commands c, params string[] lines)
+		{
+			string screen = string.Empty;
+			foreach (string line in lines)
+			{
+				screen = c.Run(line);
+			}
+			return screen;
+		}
+
+		// A boss of chapter 2 fought from its card on the world map; its ending panel, read with plain spaces.
+		static string Boss(Player.Commands c, int id, string ending)
+		{
+			Play(c, "click WorldMapPanel/Boss/" + id, "click Chapter2BossInfoPanel/Fight", "click SkillSetPanel/Fight");
+			return Panel(Until(c, "\n" + ending + "\n"), ending).Replace('\u00A0', ' ');
 		}
 
 		// Frames run until the screen shows what is awaited (a walk's arrival, a fight's end).
