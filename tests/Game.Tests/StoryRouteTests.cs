@@ -26,13 +26,14 @@ namespace Game.Tests
 			{
 				Player.Commands c = GameScene.OnTheWorldMap();
 				ChapterOneEnd(c);
+				RaftAndChapterTwo(c);
 				TornMapAndLift(c);
 				BehindTheLift(c);
 				CodeDoor(c);
 				Butterflies(c);
 				Bridge(c);
-				RaftAndChapterTwo(c);
 				WardenPurifierAndBeast(c);
+				TimeWorkshop(c);
 				SpectrumAndProphet(c);
 				CryptAndEnergyDetection(c);
 				FarIsleToTheEscape(c);
@@ -83,7 +84,7 @@ namespace Game.Tests
 			c.Run("click ExitPanel/True");
 		}
 
-		// From the world map, the Old lighthouse cleared (the stretch before): the surveyor's hut, the
+		// From the world map, the Old lighthouse cleared: the surveyor's hut, the
 		// third scene of chapter 1, searched; its torn map put together (a wrong piece refused once, no
 		// glue refused once) and glued with the glue pot's glue; the lift's door opened. Ends on the
 		// world map by the lift.
@@ -242,6 +243,29 @@ namespace Game.Tests
 			Assert.Contains("The tape crackles", Panel(c.Run("click MutantsWinPanel/True"), "MagneticTapePanel").Replace('\u00A0', ' '));
 			Play(c, "click MagneticTapePanel/True", "click FightEventPanel/Ret");
 			Assert.Equal(1, BackpackModule.GetPropNum(1, 10068));
+		}
+
+		// The time workshop, open once the mutant is beaten (the code door unlocked it): the hero raised a level
+		// for each of the giant crab's training manuals and the base a level for each plank, each until refused.
+		static void TimeWorkshop(Player.Commands c)
+		{
+			foreach (string option in new[] { "1", "2" })
+			{
+				Assert.Contains("Text: \"Base level\"", Panel(c.Run("click WorldMapPanel/StrengthenBuild/1"), "IntoStrengthenPanel"));
+				Play(c, "click IntoStrengthenPanel/Group/" + option, "click IntoStrengthenPanel/Into", option == "2" ? "click BuildLvUpPanel/BaseBuild" : "screen");
+				string nurture = option == "1" ? "PlayerNurturesPanel" : "HomeNurturesPanel";
+				Assert.Contains("Text: \"Level raised.\"", Panel(c.Run("click " + nurture + "/Right/Uplifted"), "GameHintPanel"));
+				string screen = c.Run("click " + nurture + "/Right/Uplifted");
+				for (int i = 0; i < 20 && !screen.Contains("Text: \"Not enough materials\""); i++)
+				{
+					screen = c.Run("click " + nurture + "/Right/Uplifted");
+				}
+				Refused(screen, "Not enough materials");
+				Play(c, "click " + nurture + "/Ret", option == "2" ? "click BuildLvUpPanel/Ret" : "screen");
+			}
+			Assert.Equal(2, PlayerData.Me.GetHero().StrengthenLv);
+			Assert.True(StrengthenMoudle.GetStrengthenAttrib(3, 1).StrengthenLv >= 1);
+			Assert.Contains("\nWorldMapPanel\n", "\n" + c.Run("screen"));
 		}
 
 		// Across to the misty isle by raft; its card decoded with the lens, the three stones lit with the decoded
