@@ -254,7 +254,7 @@ namespace Game.Tests
 				Assert.Contains("Text: \"Base level\"", Panel(c.Run("click WorldMapPanel/StrengthenBuild/1"), "IntoStrengthenPanel"));
 				Play(c, "click IntoStrengthenPanel/Group/" + option, "click IntoStrengthenPanel/Into", option == "2" ? "click BuildLvUpPanel/BaseBuild" : "screen");
 				string nurture = option == "1" ? "PlayerNurturesPanel" : "HomeNurturesPanel";
-				Assert.Contains("Text: \"Level raised.\"", Panel(c.Run("click " + nurture + "/Right/Uplifted"), "GameHintPanel"));
+				Refused(c.Run("click " + nurture + "/Right/Uplifted"), "Level raised.");
 				string screen = c.Run("click " + nurture + "/Right/Uplifted");
 				for (int i = 0; i < 20 && !screen.Contains("Text: \"Not enough materials\""); i++)
 				{
