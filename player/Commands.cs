@@ -254,13 +254,17 @@ namespace Player
 			return "\"" + (s ?? string.Empty).Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n") + "\"";
 		}
 
-		/// <summary>The script exceptions since the last call (the same one once, with its count), then cleared.</summary>
+		// How many of Host.Errors are printed; the list keeps all that the scene threw since it was built.
+		internal static int Printed;
+
+		/// <summary>The script exceptions since the last call (the same one once, with its count).</summary>
 		public static string Errors()
 		{
 			List<string> seen = new List<string>();
 			Dictionary<string, int> counts = new Dictionary<string, int>();
-			foreach (Exception e in Host.Errors)
+			for (int i = Printed; i < Host.Errors.Count; i++)
 			{
+				Exception e = Host.Errors[i];
 				string at = e.StackTrace == null ? string.Empty : e.StackTrace.Split('\n')[0].Trim();
 				int file = at.IndexOf(" in ");
 				at = file < 0 ? at : at.Substring(0, file);
@@ -272,7 +276,7 @@ namespace Player
 				}
 				counts[key]++;
 			}
-			Host.Errors.Clear();
+			Printed = Host.Errors.Count;
 			StringBuilder sb = new StringBuilder();
 			foreach (string key in seen)
 			{

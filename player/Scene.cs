@@ -32,6 +32,7 @@ namespace Player
 		public static GameObject Build()
 		{
 			Host.Reset();
+			Commands.Printed = 0;
 			foreach (Type script in Singletons)
 			{
 				new GameObject(script.Name).AddComponent(script);

@@ -104,6 +104,7 @@ namespace Game.Tests
 				c.Run("click SceneInfoPanel/Button");
 				c.Run("wait 6");
 				c.Run("click MoveEventPanel_Fight/True");
+				double hp = hero.Hp;
 				Assert.Contains("Round 1", Panel(c.Run("click SkillSetPanel/Fight"), "FightEventPanel"));
 
 				// The hero is quicker: the first blow is his, then the wolf's, round after round.
@@ -115,7 +116,9 @@ namespace Game.Tests
 				Assert.Contains("Round: \"Round 4/20\"", fight);
 				Assert.Contains("5: \"Left: 0/1\"", fight);
 				Assert.Contains("1 [button]\n      Text: \"1\"\n    2 [button]\n      Text: \"10\"", fight);
-				Assert.InRange(hero.Hp, 79, 85);
+				// The wolf strikes in rounds 1-3 and falls in round 4: each blow its harm 5 less the
+				// hero's defence 0, plus 0..2, and never a miss against the hero's shield 0.
+				Assert.InRange(hp - hero.Hp, 3 * 5, 3 * 7);
 				Assert.Equal((1, 10), (BackpackModule.GetPropNum(Material, Pelt), BackpackModule.GetPropNum(Experience, 22001)));
 				Assert.Equal(1, PlayerData.Me.GetGAchievement().KillAnimal);
 				Assert.Contains("Title: \"Experience\"", c.Run("click FightEventPanel/Reward/2"));

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using Xunit;
 
 namespace Game.Tests
 {
@@ -71,10 +72,12 @@ namespace Game.Tests
 			serverPid = Start("bash", "stubs/GameServer/start.sh " + port + " " + ServerData, null).Trim();
 		}
 
-		/// <summary>One start of the player: the lines typed, then the end of input; returns all it printed.</summary>
+		/// <summary>One start of the player: the lines typed, then the end of input; returns all it printed. A script exception (a "!" line) fails the test.</summary>
 		public string Play(params string[] lines)
 		{
-			return Start("dotnet", Path.Combine(AppContext.BaseDirectory, "Player.dll"), string.Join("\n", lines) + "\n");
+			string output = Start("dotnet", Path.Combine(AppContext.BaseDirectory, "Player.dll"), string.Join("\n", lines) + "\n");
+			Assert.DoesNotMatch("(?m)^! ", output);
+			return output;
 		}
 
 		/// <summary>The screens printed: the first at start, then one after each command.</summary>
