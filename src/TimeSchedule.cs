@@ -307,6 +307,19 @@ public class TimeSchedule : MonoBehaviour
 	    {
 		    Data.TimeInterval = (int) TimeInterval.Night;
 	    }
+	    // The pocket watch holds what is left of the night's search for the butterflies (from the
+	    // scratch card's 100% until the lizard man comes); the night ends as the hour after
+	    // day_time_begin starts.
+	    ExplorationSchedule Schedule = PlayerData.Me.GetexplorationSchedule();
+	    long Left = 0;
+	    if (Data.TimeInterval == (int) TimeInterval.Night && Schedule.IsShowButterfly && !Schedule.LizardManIsShow)
+	    {
+		    Left = ((long) season.day_time_begin + 1) * 3600 - Data.TheWorldTimeLong % 86400;
+		    Left = Left > 0 ? Left : Left + 86400;
+	    }
+	    Schedule.PocketWatch_Hour = (int) (Left / 3600);
+	    Schedule.PocketWatch_Minutes = (int) (Left % 3600 / 60);
+	    Schedule.PocketWatch_Seconds = (int) (Left % 60);
     }
 
     /// <summary>

@@ -238,16 +238,21 @@ namespace Game.Tests
 				Assert.Contains("Progress: \"Found: 100.00%\"", Panel(ClickInBag(c, Clue, 1), "ScratchingMusicPanel"));
 				Assert.True(es.IsShowButterfly);
 				Assert.Equal(need, float.Parse(es.MaxButterflyShowPara));
+				// The watch holds what is left of the night's search (spring's night ends at 7:00); by day, nothing.
+				WorldBaseInfo world = PlayerData.Me.GetWorldInfo();
+				world.TheWorldTimeLong = 5 * 3600 + 1800;
+				TimeSchedule.Me.SetTimeInterval();
 				c.Run("click ScratchingMusicPanel/Button");
-				es.PocketWatch_Hour = 14;
-				es.PocketWatch_Minutes = 5;
 				string watch = Panel(ClickInBag(c, Clue, 3), "PocketWatchPanel");
-				Assert.Contains("Text: \"14:05:00\"", watch);
-				Assert.Contains("Text: \"PM\"", watch);
+				Assert.Contains("Text: \"01:", watch);
+				Assert.Contains("Text: \"AM\"", watch);
+				world.TheWorldTimeLong = 10 * 3600;
+				TimeSchedule.Me.SetTimeInterval();
+				c.Run("click PocketWatchPanel/Ret");
+				Assert.Contains("Text: \"00:00:00\"", Panel(ClickInBag(c, Clue, 3), "PocketWatchPanel"));
 				c.Run("click PocketWatchPanel/Ret");
 
 				// The collector: refused at night, then an hour of day gathered.
-				WorldBaseInfo world = PlayerData.Me.GetWorldInfo();
 				world.TheWorldTimeLong = 3 * 3600;
 				Assert.Contains("3: \"Sunlight of 3:00 (not gathered)\"", Panel(ClickInBag(c, Clue, 4), "UltravioletCollectorPanel"));
 				Refused(c.Run("click UltravioletCollectorPanel/CollectBtn"), "Sunlight can only be gathered between 8:00 and 16:00.");
