@@ -7,11 +7,11 @@ namespace Game.Tests
 {
 	/// <summary>
 	/// The home's buildings as a player uses them from the home screen: the bed, the workbench and
-	/// drug house, the smithy, repairs, the crystal and the yard's defence buildings and pets.
+	/// drug house, the smithy, the furnace, repairs, the crystal and the yard's defence buildings and pets.
 	/// </summary>
 	public class HomeBuildingsTests
 	{
-		const int Material = 1, Plank = 16001, Herb = 16003, Trap = 2200, TrapType = 302;
+		const int Material = 1, Plank = 16001, Herb = 16003, Charcoal = 10002, Trap = 2200, TrapType = 302;
 		const string Recipes = "DrugHousePanel/Center/Left/Scroll View/Viewport/Content/";
 
 		// A new game on the home screen whose start guide is over (GuideID past it), so the home's
@@ -87,6 +87,25 @@ namespace Game.Tests
 				Assert.Equal(0, BackpackModule.GetPropNum(Material, Plank));
 				Assert.Contains("Not enough materials", c.Run("click SmithyPanel/Center/Right/Button"));
 				Assert.Equal(1, BackpackModule.GetPropNum(102, 16040));
+				Assert.Empty(Host.Errors);
+			}
+		}
+
+		[Fact]
+		public void TheFurnaceBurnsPlanksOrAPeltIntoCharcoalAndRefusesTooFew()
+		{
+			Player.Commands c = new Player.Commands();
+			using (NewHome(c))
+			{
+				Give(Material, Plank, 2);
+				string furnace = Panel(c.Run("click HomeFunctionPanel/Image/BuildList/5_1005/Image"), "DrugHousePanel");
+				Assert.Contains("16019 [button]", furnace);
+				Assert.Contains("16023 [button]", furnace);
+				c.Run("click " + Recipes + "16023");
+				Refused(c.Run("click DrugHousePanel/Center/Right/Button"), "Not enough materials");
+				c.Run("click " + Recipes + "16019");
+				Assert.Contains("Charcoal*1", c.Run("click DrugHousePanel/Center/Right/Button"));
+				Assert.Equal((1, 0), (BackpackModule.GetPropNum(Material, Charcoal), BackpackModule.GetPropNum(Material, Plank)));
 				Assert.Empty(Host.Errors);
 			}
 		}

@@ -236,7 +236,7 @@ namespace Game.Tests
 				Assert.Contains("GoldNum: \"100 gold\"", market);
 				Assert.Contains("Text: \"100 gold: buy Sandglass x1?\"", c.Run("click LostLandShopPanel/3/Right/Button"));
 				string bought = Panel(c.Run("click LostLandShopPanel/ConfirmedUI/True"), "LostLandShopPanel");
-				Assert.Contains("Title: \"Purchase limit: 2 left\"", bought);
+				Assert.Contains("Title: \"Quantity: 2 left\"", bought);
 				Assert.Contains("Gold\n          Num: \"50\"", bought);
 				Assert.Equal((50, 1), (hero.Gold, BackpackModule.GetPropNum(Material, Sandglass)));
 				Hint(c.Run("click LostLandShopPanel/3/Right/Button"), "Not enough gold.");

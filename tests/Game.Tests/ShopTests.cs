@@ -77,7 +77,7 @@ namespace Game.Tests
 				Assert.Contains("Text: \"Not enough diamonds.\"", Panel(first[first.Length - 6], "GameHintPanel"));
 				Assert.Contains("ConfirmedUI\n      Text: \"12 yuan: buy Starter pack x1?\"", first[first.Length - 4]);
 				string unpaid = Panel(first[first.Length - 2], "ShopPanel");
-				Assert.Contains("Num: \"Purchase limit: 2 left\"", unpaid);
+				Assert.Contains("Num: \"Quantity: 2 left\"", unpaid);
 				Assert.DoesNotContain("ConfirmedUI", unpaid);
 				Assert.DoesNotContain("Berries*5", first[first.Length - 2]);
 
@@ -110,7 +110,7 @@ namespace Game.Tests
 				string shop = third[third.Length - 2];
 				Assert.Equal("Num: \"500\" Num: \"220\"", Property(shop));
 				Assert.Contains("Name: \"Gold pouch\"", shop);
-				Assert.Contains("Title: \"Purchase limit: 2 left\"", shop);
+				Assert.Contains("Title: \"Quantity: 2 left\"", shop);
 			}
 		}
 
