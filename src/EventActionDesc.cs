@@ -24,7 +24,8 @@ public class EventActionDesc : MonoBehaviour {
         {
             if (temp.Value.target_type == 1 && temp.Value.event_desc_id == EventType)
             {
-                if (hero.EquipArray[0] != null)
+                // An empty slot holds an item of ID 0 (Hero.CreateHero), as the other checks of a slot read it.
+                if (hero.EquipArray[0] != null && hero.EquipArray[0].ID != 0)
                 {
                     return temp.Value.id;
                 }
