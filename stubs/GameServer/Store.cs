@@ -42,7 +42,8 @@ public class Store
 		Directory.CreateDirectory(dir);
 		string file = Path.Combine(dir, "accounts.json");
 		Store store = File.Exists(file) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(file), s_Options) : new Store();
-		store.m_Dir = dir;
+		// Kept whole: the file results of the save downloads read a relative path against the web host's root.
+		store.m_Dir = Path.GetFullPath(dir);
 		return store;
 	}
 

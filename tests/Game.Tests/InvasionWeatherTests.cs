@@ -292,6 +292,30 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void BelowNoFoodOrVigourTheHeroStarvesAndIsExhaustedByTheHour()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				WorldBaseInfo world = PlayerData.Me.GetWorldInfo();
+				HeroInfo hero = PlayerData.Me.GetHero();
+				hero.BuffDic.Clear();
+				// Food and vigour fall below 0 with no floor; under a fifth of the limit is the last band.
+				Hero.ChangeHeroFood(-hero.Food - 12);
+				Hero.ChangeHeroVigor(-hero.Vigor - 30);
+				Assert.Equal((10, 5), (hero.lifeAttribState.FoodState, hero.lifeAttribState.VigorState));
+				Assert.Equal((true, true, 2), (hero.BuffDic.ContainsKey("10"), hero.BuffDic.ContainsKey("5"), hero.BuffDic.Count));
+				double hp = hero.Hp, vigor = hero.Vigor;
+				foreach (BuffInfo buff in hero.BuffDic.Values)
+				{
+					buff.LastEffectTime = "" + (world.TheWorldTimeLong - 3601);
+				}
+				BuffModule.BuffSetUp();
+				// Starving: health -2, vigour -1; exhausted: health -2.
+				Assert.Equal((hp - 4, vigor - 1), (hero.Hp, hero.Vigor));
+			}
+		}
+
+		[Fact]
 		public void PauseStopsTheClockUntilPlay()
 		{
 			Player.Commands c = new Player.Commands();

@@ -39,7 +39,13 @@ namespace Game.Tests
 			probe.Start();
 			port = ((IPEndPoint)probe.LocalEndpoint).Port;
 			probe.Stop();
-			serverPid = Start("bash", "stubs/GameServer/start.sh " + port + " " + ServerData, null).Trim();
+			serverPid = StartServer();
+		}
+
+		/// <summary>Starts the server stand-in as the README does, its data folder given from the project root.</summary>
+		string StartServer()
+		{
+			return Start("bash", "stubs/GameServer/start.sh " + port + " " + Path.GetRelativePath(GameScene.Root, ServerData), null).Trim();
 		}
 
 		/// <summary>The server stand-in's base address, for a test that plays in-process.</summary>
@@ -69,7 +75,7 @@ namespace Game.Tests
 				server.WaitForExit();
 			}
 			change(ServerData);
-			serverPid = Start("bash", "stubs/GameServer/start.sh " + port + " " + ServerData, null).Trim();
+			serverPid = StartServer();
 		}
 
 		/// <summary>One start of the player: the lines typed, then the end of input; returns all it printed. A script exception (a "!" line) fails the test.</summary>
