@@ -93,7 +93,7 @@ namespace Game.Tests
 				c.Run("click WorldMapPanel/Fog/1");
 				string info = Panel(c.Run("click ChapterSceneListPanel/SceneList/Viewport/Content/1001/Button"), "SceneInfoPanel");
 				Assert.Contains("Title: \"Wrecked camp\"", info);
-				Assert.Contains("Distation\n    Desc: \"25.0km\"", info);
+				Assert.Contains("Distation\n    Desc: \"5.0km\"", info);
 				Assert.Contains("Button [button]\n    Text: \"Go\"", info);
 				Assert.Contains("\nScreenPanel\n", c.Run("click SceneInfoPanel/Button"));
 				c.Run("wait 5");
@@ -106,9 +106,9 @@ namespace Game.Tests
 				Assert.Contains("Button [button]\n    Text: \"Enter\"", info);
 				Assert.Equal(1001, hero.MoveState.StartPlaceID);
 				Assert.Equal(new Vector3(-200, 150), Marker());
-				// reduce * distance * distance_para / 1000 = 5 * 250 * 10 / 1000, cut to 12.
-				Assert.Equal(food - 12, hero.Food);
-				Assert.Equal(vigor - 12, hero.Vigor);
+				// reduce * distance * distance_para / 1000 = 5 * 250 * 2 / 1000, cut to 2.
+				Assert.Equal(food - 2, hero.Food);
+				Assert.Equal(vigor - 2, hero.Vigor);
 				Assert.InRange(world.TheWorldTimeLong - start, 13 * 60, 18 * 60);
 
 				c.Run("click SceneInfoPanel/Ret");
