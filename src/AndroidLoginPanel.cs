@@ -97,7 +97,7 @@ public class AndroidLoginPanel : MonoBehaviour
             string tempTime = "";
             // A missing lastRecTime means the account has no saved record. LastRecTime then stays
             // null, and Update uses that to choose the upload route.
-            if (loginData["lastRecTime"] == null)  // 没有文件记录
+            if (!loginData.ContainsKey("lastRecTime") || loginData["lastRecTime"] == null)  // 没有文件记录
             {
                 GSystem.userInformation.LastRaceTime = "";  // 从网上下载文件的时间    设置为空   以防下载下来是红点
                 tempTime = null;
@@ -189,7 +189,7 @@ public class AndroidLoginPanel : MonoBehaviour
             {
                 Debug.Log($"登录反馈：{(data != null && data.ContainsKey("code") ? data["code"] : null)}");
 
-                if (data.ContainsKey("code") && data["code"].ToString() == "200")
+                if (data != null && data.ContainsKey("code") && data["code"].ToString() == "200")
                 {
                     if (data.ContainsKey("loginData"))
                     {
@@ -208,7 +208,7 @@ public class AndroidLoginPanel : MonoBehaviour
                 else
                 {
                     Debug.Log($"登录失败");
-                    FailMsg = data["code"].ToString();
+                    FailMsg = (data != null && data.ContainsKey("code")) ? data["code"].ToString() : "";
                     IsSuc = 1;
                 }
             }));
