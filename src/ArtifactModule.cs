@@ -145,8 +145,11 @@ public class ArtifactModule : MonoBehaviour
     static bool Condition_12(int Para1, int Para2, int Para3)
     {
         ArtifactBag AB = PlayerData.Me.GetArtifactBag();
-        // Indexes without a ContainsKey check, so this throws if the player does not own artifact
-        // Para1.
+        // The gate fails if the player does not own artifact Para1.
+        if (!AB.ArtifactDic.ContainsKey("" + Para1))
+        {
+            return false;
+        }
         int AdvanceLv = AB.ArtifactDic["" + Para1].AdvanceLv;
         if (AdvanceLv >= Para3)
         {
