@@ -46,9 +46,9 @@ public class ArtifactPanel : MonoBehaviour {
     private bool IsCanLvUp;  //是否可以升级进阶
     private InputField inputField;	//进阶材料数量
     /// <summary>
-    /// Shared shards chosen for the current promotion: shard/artifact ID to count. Cleared only by
-    /// quick selection or after a successful promotion, so picks survive closing and reopening the
-    /// popups.
+    /// Shared shards chosen for the current promotion: shard/artifact ID to count. Cleared by quick
+    /// selection, after a successful promotion or when the selection may change, so picks survive
+    /// closing and reopening the popups.
     /// </summary>
     private Dictionary<int, int> ChooseLvvUpPropDic = new Dictionary<int, int>();  //选择的进阶材料
     private int ClickPropID;  //当前点击的进阶材料ID
@@ -657,9 +657,9 @@ public class ArtifactPanel : MonoBehaviour {
     /// </summary>
     void SetPropMaxNum()
     {
-        // Caps the input at min(shared shards needed, spare shards of the clicked ID). For
+        // Caps the input at min(shared shards still needed, spare shards of the clicked ID). For
         // example, need 10 and spare 7 gives 7.
-        PropMaxNum = GetNeedCommonChipsNum();
+        PropMaxNum = GetNeedCommonChipsNum() - GetChooseLvvUpPropNum();
         int num = GetChipNum(ClickPropID);
         if (num < PropMaxNum)
         {
@@ -912,6 +912,10 @@ public class ArtifactPanel : MonoBehaviour {
             if (CSV.artifact_def.Get(int.Parse(id)).color == CSV.artifact_def.Get(ClickArtifactID).color)
             {
                 int num = GetChipNum(int.Parse(id));  //本身碎片数量
+                if (num <= 0)
+                {
+                    continue;
+                }
                 if (num < NeedChips)
                 {
                     ChooseLvvUpPropDic[int.Parse(id)] = num;
@@ -1071,6 +1075,7 @@ public class ArtifactPanel : MonoBehaviour {
         // Resetting the selection lets the first item of the newly filtered list become selected
         // in CloneItem.
         ClickArtifactID = 0;
+        ChooseLvvUpPropDic.Clear();
         Init();
     }
 
@@ -1106,6 +1111,10 @@ public class ArtifactPanel : MonoBehaviour {
         Transform contentTrans=LeftTrans.Find("Scroll View/Viewport/Content"); ;
         //取消原来的颜色更换
         contentTrans.Find(ClickArtifactID + "").GetComponent<Image>().sprite = LoadSprite.GetCommen("ArtifactClick_1");
+        if (ClickArtifactID != int.Parse(btn.name))
+        {
+            ChooseLvvUpPropDic.Clear();
+        }
         ClickArtifactID = int.Parse(btn.name);
         contentTrans.Find(ClickArtifactID + "").GetComponent<Image>().sprite = LoadSprite.GetCommen("ArtifactClick_2");
         
