@@ -33,6 +33,10 @@ namespace Game.Tests
 				s.Run("click ServicesEntrancePanel/Register", "type RegisterPanel/NameInputField zhang",
 					"type RegisterPanel/PwdInputField secret1");
 				Assert.Contains("请检查输入", s.Run("click RegisterPanel/Button"));
+				// With the server out of reach the form answers with a failure, not a hang.
+				Environment.SetEnvironmentVariable("GAME_SERVER_BASE", "http://localhost:1");
+				Assert.Contains("Registration failed", s.Run("type RegisterPanel/PwdRepeatInputField secret1", "click RegisterPanel/Button"));
+				Environment.SetEnvironmentVariable("GAME_SERVER_BASE", s.Server.Server);
 				Assert.Contains("Registration succeeded", s.Run("type RegisterPanel/PwdRepeatInputField secret1", "click RegisterPanel/Button"));
 				s.Run("click ServicesEntrancePanel/Register", "type RegisterPanel/NameInputField zhang",
 					"type RegisterPanel/PwdInputField other", "type RegisterPanel/PwdRepeatInputField other");

@@ -77,7 +77,7 @@ namespace Assets.Scripts.NetServices
             unityWeb.SetRequestHeader("Content-Type", "application/json;charset=utf-8");
             unityWeb.downloadHandler = new DownloadHandlerBuffer();
             // Waits for the request to finish. Once the yield returns, isDone is true even for
-            // network errors, so the else branch is not reached in that case.
+            // network errors, so their empty body reaches the parse below.
             yield return unityWeb.Send();
 
 
@@ -88,9 +88,7 @@ namespace Assets.Scripts.NetServices
                 string msg = unityWeb.downloadHandler.text;
                 Debug.Log(msg);
 
-                // The body is assumed to be a JSON object. A non-JSON error page or an empty body
-                // throws here, and the callback is never called.
-                JsonObject res = (JsonObject)SimpleJson.SimpleJson.DeserializeObject(msg);
+                JsonObject res = ParseReply(unityWeb, msg);
 
                 if (callback != null)
                 {
@@ -116,6 +114,32 @@ namespace Assets.Scripts.NetServices
             }
 
 
+        }
+
+
+
+        /// <summary>
+        /// The reply's body as a JSON object. For a non-JSON error page or an empty body, as a
+        /// network error leaves, "code" holds the HTTP status instead and "msg" the error.
+        /// </summary>
+        static JsonObject ParseReply(UnityWebRequest unityWeb, string msg)
+        {
+            JsonObject res = null;
+            try
+            {
+                res = SimpleJson.SimpleJson.DeserializeObject(msg) as JsonObject;
+            }
+            catch (Exception e)
+            {
+                Debug.Log(e.Message);
+            }
+            if (res == null)
+            {
+                res = new JsonObject();
+                res["code"] = unityWeb.responseCode;
+                res["msg"] = unityWeb.error;
+            }
+            return res;
         }
 
 
@@ -156,7 +180,7 @@ namespace Assets.Scripts.NetServices
 
                 string msgLogin = unityWeb.downloadHandler.text;
 
-                JsonObject rs = (JsonObject)SimpleJson.SimpleJson.DeserializeObject(msgLogin);
+                JsonObject rs = ParseReply(unityWeb, msgLogin);
                 int code = Convert.ToInt32(rs["code"]);
 
                 if (code != 200)
@@ -244,7 +268,7 @@ namespace Assets.Scripts.NetServices
                 string result = unityWeb.downloadHandler.text;
 
 
-                JsonObject rs = (JsonObject)SimpleJson.SimpleJson.DeserializeObject(result);
+                JsonObject rs = ParseReply(unityWeb, result);
                 int code = Convert.ToInt32(rs["code"]);
 
                 if (code != 200)
@@ -388,7 +412,7 @@ namespace Assets.Scripts.NetServices
                 string msg = unityWeb.downloadHandler.text;
                 Debug.Log(msg);
 
-                JsonObject res = (JsonObject)SimpleJson.SimpleJson.DeserializeObject(msg);
+                JsonObject res = ParseReply(unityWeb, msg);
 
                 if (callback != null)
                 {
@@ -445,7 +469,7 @@ namespace Assets.Scripts.NetServices
                 string msg = unityWeb.downloadHandler.text;
                 Debug.Log(msg);
 
-                JsonObject res = (JsonObject)SimpleJson.SimpleJson.DeserializeObject(msg);
+                JsonObject res = ParseReply(unityWeb, msg);
 
                 if (callback != null)
                 {
@@ -515,7 +539,7 @@ namespace Assets.Scripts.NetServices
                 Debug.Log(msg);
 
 
-                JsonObject res = (JsonObject)SimpleJson.SimpleJson.DeserializeObject(msg);
+                JsonObject res = ParseReply(unityWeb, msg);
 
                 if (callback != null)
                 {
