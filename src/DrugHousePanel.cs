@@ -416,8 +416,12 @@ public class DrugHousePanel : MonoBehaviour
         if (ListenMouseClick.Me.GetButtonIsCanClick())
         {
             // Turns off the highlight on the icon named after the old selection before switching.
-            // This expects that icon to still be under the same parent.
-            btn.transform.parent.Find(string.Empty + ClickPropID).Find("Click").gameObject.SetActive(false);
+            // That icon may be missing when the old selection is no longer listed.
+            Transform OldIcon = btn.transform.parent.Find(string.Empty + ClickPropID);
+            if (OldIcon != null)
+            {
+                OldIcon.Find("Click").gameObject.SetActive(false);
+            }
             ClickPropID = int.Parse(btn.name);
             btn.transform.Find("Click").gameObject.SetActive(true);
             InitCenter_Right();
