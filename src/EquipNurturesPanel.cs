@@ -769,7 +769,7 @@ public class EquipNurturesPanel : MonoBehaviour
         var contant = ChooseMaterialUITrans.Find("Scroll View/Viewport/Content");
         // Children are taken from the top of the list, which InitChooseMaterialUITrans sorted by
         // ascending Durable.
-        for (int i = 0; i < NeedPutInNum; i++)
+        for (int i = 0; i < NeedPutInNum - ThisStrengthenAttrib.PutMaterialNum; i++)
         {
             if (i < contant.childCount)
             {
