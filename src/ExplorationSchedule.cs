@@ -761,6 +761,7 @@ public class EventInfo
         json["ID"] = this.ID;
         json["Type"] = this.Type;
         json["UseTimes"] = this.UseTimes;
+        json["DiamondsTimes"] = this.DiamondsTimes;
         json["RewardDesc"] = this.RewardDesc;
     }
 }
