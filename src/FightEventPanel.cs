@@ -352,9 +352,14 @@ public class FightEventPanel : MonoBehaviour
 		//精神力活动额外的精神力
 		if(ThisFightType != FightType.其他)
 		{
-			// Artifact armor exists only in activity fights. Otherwise the previous value is kept.
+			// Artifact armor exists only in activity fights. Other fights start with none.
 			HeroArmor = ArtifactModule.GetFightAttrib(ARTIFACT_ATTRIB_ARMOR,(int)GameType.HP,0);
 			PetArmor = ArtifactModule.GetFightAttrib(ARTIFACT_ATTRIB_ARMOR,(int)GameType.PET,0);
+		}
+		else
+		{
+			HeroArmor = 0;
+			PetArmor = 0;
 		}
 
 		//设置宠物的最大血量
@@ -1194,7 +1199,7 @@ public class FightEventPanel : MonoBehaviour
 				if(SKillID > 0)
 				{
 					ImmunityImageHint = string.Format(DescFormat.GetWorldStockDesc(739),DescFormat.GetDesc(skill_passivity_def.Get(SKillID).name));
-					ImmunityImageDesc = string.Format(DescFormat.GetWorldStockDesc(738),DescFormat.GetDesc(monster_def.Get(Minfo.ID).monster_name)
+					ImmunityImageDesc = string.Format(DescFormat.GetWorldStockDesc(738),GetFightName((int)GameType.MONSTER)
 						,DescFormat.GetDesc(skill_passivity_def.Get(SKillID).name));//怪物技能抵挡了玩家致死伤害
 					return true;
 				}
@@ -1206,7 +1211,7 @@ public class FightEventPanel : MonoBehaviour
 				if(SKillID > 0)
 				{
 					ImmunityImageHint = string.Format(DescFormat.GetWorldStockDesc(739),DescFormat.GetDesc(skill_passivity_def.Get(SKillID).name));
-					ImmunityImageDesc = string.Format(DescFormat.GetWorldStockDesc(738),DescFormat.GetDesc(monster_def.Get(Minfo.ID).monster_name)
+					ImmunityImageDesc = string.Format(DescFormat.GetWorldStockDesc(738),GetFightName((int)GameType.MONSTER)
 						,DescFormat.GetDesc(skill_passivity_def.Get(SKillID).name));//怪物技能抵挡了玩家致死伤害
 					return true;
 				}
@@ -1405,6 +1410,7 @@ public class FightEventPanel : MonoBehaviour
 		FightResult = info.Split(new char[] { '|' });
 		IsReLive = false;
 		isImmunityImage = false;
+		ArtifactDamage = 0;
 		FightUnit = int.Parse(FightResult[0].Split(new char[] { '=' })[1]);
 		DefendUnit = int.Parse(FightResult[1].Split(new char[] { '=' })[1]);
 		isAccuracy = bool.Parse(FightResult[2].Split(new char[] { '=' })[1]);
@@ -1665,8 +1671,8 @@ public class FightEventPanel : MonoBehaviour
 			}
 		}
 
-		// Skill and artifact damage are applied on both hit and miss. Each is a separate
-		// ChangeUnitHp call, so armor absorbs them one after the other.
+		// Skill damage is applied on both hit and miss, artifact damage only after a hit (it is 0
+		// on a miss). Each is a separate ChangeUnitHp call, so armor absorbs them one after the other.
 		ChangeUnitHp(DefendUnit,AllSkillDamage);
 		//精神力额外增加的伤害
 		ChangeUnitHp(DefendUnit,ArtifactDamage);
