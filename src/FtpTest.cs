@@ -150,7 +150,7 @@ public class FtpTest
 					}
 				}
 				//判断ftp文件路径是否存在本地文件名
-				if(directoryList[i].Contains(dirName))
+				if(directoryList[i].Trim() == dirName || directoryList[i].Trim().EndsWith(" " + dirName))
 				{
 					//返回ftp文件路径状态
 					isExist = true;
