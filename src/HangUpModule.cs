@@ -66,8 +66,12 @@ public class HangUpModule : MonoBehaviour
                 //解析掉落
                 List<string> dropModelInfoList = DropModule.AnalysisDrop(cave_content_def.handup_rand_drop_id);
 
-                // This throws if the idle drop ID is 0 or unknown, because AnalysisDrop returns
-                // null.
+                // AnalysisDrop returns null if the idle drop ID is 0 or unknown, so there is
+                // nothing to add.
+                if (dropModelInfoList == null)
+                {
+                    continue;
+                }
                 for (int j = 0; j < dropModelInfoList.Count; j++)
                 {
                     string[] Info = dropModelInfoList[j].Split('|');
