@@ -52,6 +52,7 @@ public class HomeAdornmentPanel : MonoBehaviour
 		GProperty = PlayerData.Me.GetGProperty();
 		ThisSkinInfo = PlayerData.Me.GetTHisSkinInfo();
 
+		useBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(462);
 		SetTipsName();
 		Init();
 
@@ -60,7 +61,6 @@ public class HomeAdornmentPanel : MonoBehaviour
 		DefaultBtn.onClick.AddListener(OnClickDefault);
 		RetBtn.onClick.AddListener(OnClose);
 
-		useBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(462);
 		GotoShopBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(464);
 		DefaultBtn.transform.Find("Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(463);
 	}
@@ -470,6 +470,10 @@ public class HomeAdornmentPanel : MonoBehaviour
 			{
 
 			}
+			if (HomeFunctionPanel.Me != null)
+			{
+				HomeFunctionPanel.Me.SetHomeMap();
+			}
 		}
 		else
 		{
@@ -483,7 +487,13 @@ public class HomeAdornmentPanel : MonoBehaviour
 			{
 				ThisSkinInfo.CrystalSkin = 0;
 			}
+			if (HomeFunctionPanel.Me != null)
+			{
+				HomeFunctionPanel.Me.InitBuildList();
+			}
 		}
+
+		Init();
 	}
 
 	public void OnClickDecorateLeft()
