@@ -323,7 +323,7 @@ public class HomeInvasionModule : MonoBehaviour
                 //入侵失败
                 LoadPanel.AddPanel("HomeInvasionHintPanel");
                 HomeInvasionHintPanel.Me.InitFail();
-                HomePanel.Me.CloseInvasion();
+                if (HomePanel.Me != null) HomePanel.Me.CloseInvasion();
                 InitInvasion();
             }
             else
@@ -334,7 +334,7 @@ public class HomeInvasionModule : MonoBehaviour
                     //入侵失败
                     LoadPanel.AddPanel("HomeInvasionHintPanel");
                     HomeInvasionHintPanel.Me.InitFail();
-                    HomePanel.Me.CloseInvasion();
+                    if (HomePanel.Me != null) HomePanel.Me.CloseInvasion();
                     InitInvasion();
                 }
                 else
@@ -355,7 +355,7 @@ public class HomeInvasionModule : MonoBehaviour
                         //入侵胜利
                         LoadPanel.AddPanel("HomeInvasionHintPanel");
                         HomeInvasionHintPanel.Me.InitWin();
-                        HomePanel.Me.CloseInvasion();
+                        if (HomePanel.Me != null) HomePanel.Me.CloseInvasion();
                         InitInvasion();
                     }
                 }
