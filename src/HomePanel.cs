@@ -401,11 +401,11 @@ public class HomePanel : MonoBehaviour
         // These ids and the type check below rely on device id 1000+k being of device type k+1.
         List<int> UnbuiltBuildIDList = new List<int> { 1000, 1001, 1002, 1003, 1004, 1005, 1006 };
         // Starts at 1, so 1000, the first id, is never removed and always stays as an obstacle.
-        // When id i+1000 is removed, the next id moves down into slot i, so i is stepped back to
-        // keep type i+1 matched to the id checked next.
+        // When an id is removed, the next id moves down into slot i, so i is stepped back and
+        // the type checked is taken from the id itself.
         for (int i = 1; i < UnbuiltBuildIDList.Count; i++)
         {
-            if (BuildGenerate.GetFunctionBuildByType(i + 1) != null)  // 如果已经建造则删除虚空建筑
+            if (BuildGenerate.GetFunctionBuildByType(UnbuiltBuildIDList[i] - 1000 + 1) != null)  // 如果已经建造则删除虚空建筑
             {
                 UnbuiltBuildIDList.RemoveAt(i);
                 i -= 1;
