@@ -23,14 +23,16 @@ public class InvasionActionAnimation : MonoBehaviour {
 
     //攻击动作
     Vector2 OldPosition = Vector2.zero;
+    bool HasOldPosition = false;
     bool IsAtt = false;
     void AttAnimation()
     {
         if (IsAtt == false)
         {
-            if (OldPosition == Vector2.zero)
+            if (!HasOldPosition)
             {
                 OldPosition = new Vector2(transform.localPosition.x, transform.localPosition.y);
+                HasOldPosition = true;
             }
 
             // This variant always lunges +x and +y, with no mirroring for a monster.
@@ -76,9 +78,9 @@ public class InvasionActionAnimation : MonoBehaviour {
             {
                 transform.localPosition = OldPosition1;
                 transform.localPosition = OldPosition;
-                // Zero is the "no rest position recorded" marker, so the next attack records a new
-                // one.
+                // Clearing the recorded flag makes the next attack record a new rest position.
                 OldPosition = Vector2.zero;
+                HasOldPosition = false;
                 IsAtt = false;
                 ActionState = FightState.None;
 
