@@ -170,8 +170,8 @@ public class LeaderboardPanel : MonoBehaviour
         }
         else
         {
-            // On failure, authentication is requested again with the same callback.
-            Social.localUser.Authenticate(AuthenticateCallBack);
+            // On failure, the overlay is hidden and the list stays empty.
+            LoadTrans.gameObject.SetActive(false);
         }
     }
     void InitRankTitle()
