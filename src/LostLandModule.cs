@@ -710,7 +710,7 @@ public class LostLandModule : MonoBehaviour
         double BeginTime = ThisLostLandInfo.StartTime;
 
         // Returns true once the projected time at which supplies run out has passed.
-        double ThisEndTime = ThisLostLandInfo.lostLandExploreState.ThisRoundStartTime + GetResidualsTime();
+        double ThisEndTime = NowTime + GetResidualsTime();
         if (ThisEndTime > NowTime)
         {
             return false;
