@@ -106,6 +106,7 @@ public class LostLandSpeedUpPanel : MonoBehaviour {
 
         // The list is cleared first so reopening does not stack duplicate entries.
         DeleteNoUsePanel.DeleteChild(Content, "");
+        ClickIndex = -1;
 
         for (int i = 0; i < lostland_Map_Def.speedup_items_types.Length; i++)
         {
@@ -125,7 +126,14 @@ public class LostLandSpeedUpPanel : MonoBehaviour {
                 InitClickMaxNum();
             }
         }
-        InitSetNum();
+        if (InputNum > ClickMaxNum)
+        {
+            SellAll();
+        }
+        else
+        {
+            InitSetNum();
+        }
         PropUITrans.Find("True/Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(111);
         PropUITrans.Find("False/Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(112);
     }
@@ -136,6 +144,14 @@ public class LostLandSpeedUpPanel : MonoBehaviour {
         ClickMaxNum = BackpackModule.GetPropNum(lostland_Map_Def.speedup_items_types[ClickIndex], lostland_Map_Def.speedup_items_ids[ClickIndex]);
         ClickPropNum = ClickMaxNum;
         InitClickMaxNum();
+        if (InputNum > ClickMaxNum)
+        {
+            SellAll();
+        }
+        else
+        {
+            InitSetNum();
+        }
     }
 
     private void InitSetNum()
