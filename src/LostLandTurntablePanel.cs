@@ -95,13 +95,14 @@ public class LostLandTurntablePanel : MonoBehaviour
     private void InitRewardIndex()
     {
         raffle_def raffle = CSV.raffle_def.Get((int)lostland_Event_Def.event_paras2[0]);
+        int roll = UnityEngine.Random.Range(1, 10000);
         for (int i = 0; i < raffle.drop_rand_pos.Length; i++)
         {
             // The roll is 1 to 9999, and drop_rand_pos is read as ascending cumulative thresholds:
             // the first slot whose threshold exceeds the roll wins. For example, thresholds 3000,
             // 7000, 10000 and a roll of 4500 give index 1. If no threshold exceeds the roll,
             // rewardIndex keeps its previous value.
-            if (UnityEngine.Random.Range(1, 10000) < raffle.drop_rand_pos[i])
+            if (roll < raffle.drop_rand_pos[i])
             {
                 rewardIndex = i;
                 break;
