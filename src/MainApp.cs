@@ -227,44 +227,50 @@ public class MainApp : MonoBehaviour
         if (IsSaveEnd)
         {
             IsSaveEnd = false;
-            if (IsCanStart)
+            try
             {
-                int saveID = PlayerData.Me.GetReadSaveID();
-                List<string> list = PlayerData.Me.GetFileList();
-                // Skips slots that are out of range, null or marked "0", and does nothing before
-                // IsStart has been called.
-                if (list.Count > saveID && list[saveID] != null && list[saveID] != "0")
+                if (IsCanStart)
                 {
-                    PlayerData.Me.IsSaveEnd = false;
-                    PlayerData.Me.SaveFileSaveResult();
-                    // Each slot toggles between two folders, n and n+10: slot folder 2 writes to
-                    // 12, and the next save writes back to 2. The folder in use is only switched
-                    // after the write finishes.
-                    int fileNum = int.Parse(PlayerData.Me.UseFileList.Split('|')[PlayerData.Me.GetReadSaveID()]);
-                    if (fileNum >= 10)
+                    int saveID = PlayerData.Me.GetReadSaveID();
+                    List<string> list = PlayerData.Me.GetFileList();
+                    // Skips slots that are out of range, null or marked "0", and does nothing before
+                    // IsStart has been called.
+                    if (list.Count > saveID && list[saveID] != null && list[saveID] != "0")
                     {
-                        fileNum -= 10;
+                        PlayerData.Me.IsSaveEnd = false;
+                        PlayerData.Me.SaveFileSaveResult();
+                        // Each slot toggles between two folders, n and n+10: slot folder 2 writes to
+                        // 12, and the next save writes back to 2. The folder in use is only switched
+                        // after the write finishes.
+                        int fileNum = int.Parse(PlayerData.Me.UseFileList.Split('|')[PlayerData.Me.GetReadSaveID()]);
+                        if (fileNum >= 10)
+                        {
+                            fileNum -= 10;
+                        }
+                        else
+                        {
+                            fileNum += 10;
+                        }
+                        // Slot label holds the in-game day (world seconds / 86400, e.g. 259200 gives
+                        // 3) and the local save time.
+                        list[saveID] = "Survivor-" + PlayerData.Me.GetWorldInfo().TheWorldTimeLong/86400 + "," + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") ;
+                        PlayerData.Me.Save(fileNum);
+                        string[] strList = PlayerData.Me.UseFileList.Split('|');
+                        strList[saveID] = "" + fileNum;
+                        PlayerData.Me.UseFileList = string.Join("|", strList);
+                        PlayerData.Me.IsSaveEnd = true;
+                        PlayerData.Me.SaveFileSaveResult();
                     }
-                    else
-                    {
-                        fileNum += 10;
-                    }
-                    // Slot label holds the in-game day (world seconds / 86400, e.g. 259200 gives
-                    // 3) and the local save time.
-                    list[saveID] = "Survivor-" + PlayerData.Me.GetWorldInfo().TheWorldTimeLong/86400 + "," + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") ;
-                    PlayerData.Me.Save(fileNum);
-                    string[] strList = PlayerData.Me.UseFileList.Split('|');
-                    strList[saveID] = "" + fileNum;
-                    PlayerData.Me.UseFileList = string.Join("|", strList);
-                    PlayerData.Me.IsSaveEnd = true;
-                    PlayerData.Me.SaveFileSaveResult();
-                }
                     
 
 
-            }
+                }
 
-            IsSaveEnd = true;
+            }
+            finally
+            {
+                IsSaveEnd = true;
+            }
         }
     }
 
