@@ -28,6 +28,7 @@ public class NowScrollItemTips : MonoBehaviour, IBeginDragHandler, IEndDragHandl
 	public void OnEndDrag(PointerEventData eventData)
 	{
 		isDrag = false;
+		if (page == null) return;
 		// Picks the page whose normalized position is closest to where the drag ended; ties keep
 		// the lower index.
 		float posX = rect.horizontalNormalizedPosition;
@@ -76,15 +77,15 @@ public class NowScrollItemTips : MonoBehaviour, IBeginDragHandler, IEndDragHandl
 	/// </summary>
 	public void ClickLift()
 	{
+		if (page == null) return;
 		
 		// A step is taken only once the scroll has nearly reached its target (within 0.01), so
 		// repeated clicks don't pile up.
 		if(Mathf.Abs(rect.horizontalNormalizedPosition-targethorizontal)<0.01f)
 		{
 			
-			if (rect.horizontalNormalizedPosition > 0.1f) {
+			if (GetIndex (targethorizontal) > 0) {
 				// One page is 1/(childNum-1) in normalized position; with 5 children that is 0.25.
-				// childNum of 1 divides by zero.
 				targethorizontal -= 1f/(childNum-1);
 
 			}	
@@ -101,10 +102,11 @@ public class NowScrollItemTips : MonoBehaviour, IBeginDragHandler, IEndDragHandl
 	/// </summary>
 	public void ClickRight()
 	{
+		if (page == null) return;
 		if(Mathf.Abs(rect.horizontalNormalizedPosition-targethorizontal)<0.01f)
 		{
 			
-			if (rect.horizontalNormalizedPosition < 0.9f) {
+			if (GetIndex (targethorizontal) < page.Length - 1) {
 				targethorizontal += 1f/(childNum-1);
 			}
 		}
@@ -174,8 +176,8 @@ public class NowScrollItemTips : MonoBehaviour, IBeginDragHandler, IEndDragHandl
 			rect.horizontalNormalizedPosition =Mathf.Lerp(rect.horizontalNormalizedPosition,this.targethorizontal,Time.deltaTime*smooting);
 			// Children are counted on the first frame that finds none counted, since Content may
 			// be populated after Start. Until then page is null and the drag and click handlers
-			// that read it would fail.
-			if(childNum==0)
+			// that read it do nothing.
+			if(page==null)
 			{
 				childNum =ItemParent.childCount;
 				InitPage();
