@@ -65,6 +65,8 @@ public class OutputBuildPanel : MonoBehaviour
         {
             OutputBuildInfo OutBF = new OutputBuildInfo();
             OutBF.Lv = 1;
+            OutBF.ID = OutputBuildID;
+            OutBF.LastGetTime = "" + WInfo.TheWorldTimeLong;
             GData.OutputBuildInfoDic["" + OutputBuildID] = OutBF;
         }
         ThisOutBuildInfo = GData.OutputBuildInfoDic["" + OutputBuildID];
