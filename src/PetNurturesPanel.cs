@@ -677,8 +677,8 @@ public class PetNurturesPanel : MonoBehaviour {
     public void OnClickAutomaticityChoose() {
 
         Transform content = ChooseMaterialUITrans.Find("Scroll View/Viewport/Content");
-        for (int i = 0; i < NeedPutInNum; i++) {
-            if (i < content.childCount) {
+        for (int i = 0; i < content.childCount; i++) {
+            if (PutInMaterialIndex.Count < NeedPutInNum - ThisStrengthenAttrib.PutMaterialNum && !content.GetChild(i).Find("Image").gameObject.activeSelf) {
                 Transform t = content.GetChild(i);
                 t.Find("Image").gameObject.SetActive(true);
                 PutInMaterialIndex.Add(int.Parse(t.name));
