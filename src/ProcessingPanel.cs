@@ -712,8 +712,8 @@ public class ProcessingPanel : MonoBehaviour
             ThisProgressInfo.FinishNum += Ret;
             DropModule.AddDropProp(wInfo.process_item_type, wInfo.process_item_id, wInfo.process_item_quantity * Ret);//加上获取到的物品
             GameHintPanel.Me.InitSuspension(DescFormat.GetWorldStockDesc(1056) + PropModule.GetPropName(wInfo.process_item_type, wInfo.process_item_id) + "*" + wInfo.process_item_quantity * Ret);
-            // passTime is reset before line 672 reads it, so the carried-over time there is based
-            // on zero, not on the old passTime.
+            // The old passTime is kept before the reset so the carried-over time below includes it.
+            long OldPassTime = long.Parse(ThisProgressInfo.passTime);
             ThisProgressInfo.passTime = "0";
             if (ThisProgressInfo.ResidualsNum <= 0)
             {
@@ -723,9 +723,9 @@ public class ProcessingPanel : MonoBehaviour
             }
             else
             {
-                // The % binds tighter than +, so only the bought seconds are taken modulo
-                // need_time. Example: 350 % 120 = 110 is added to the reset passTime.
-                ThisProgressInfo.passTime = string.Empty + (long.Parse(ThisProgressInfo.passTime) + SetMoneyNum * QInfo.quicken_time % wInfo.need_time);
+                // The bought seconds plus the old passTime are taken modulo need_time. Example:
+                // 350 % 120 = 110 becomes the new passTime.
+                ThisProgressInfo.passTime = string.Empty + ((OldPassTime + SetMoneyNum * QInfo.quicken_time) % wInfo.need_time);
             }
 
             ServicesDataMethod.Me.reportScore(CSV.rank_list_def.Get(3).rank_list_id, Ret);
@@ -762,6 +762,12 @@ public class ProcessingPanel : MonoBehaviour
             CSV.work_quicken_def QInfo = CSV.work_quicken_def.Get(1);
             CSV.work_desk_def wInfo = CSV.work_desk_def.Get(ThisProgressInfo.ID);
 
+            if (BackpackModule.GetPropNum(QInfo.cost_item[0], QInfo.cost_item[1]) < QInfo.cost_item[2])
+            {
+                GameHintPanel.Me.InitSuspension(DescFormat.GetWorldStockDesc(191));
+                return;
+            }
+
             // The count is saved before ResidualsNum is cleared so the score report gets the
             // number of pieces finished.
             int FinishCount = ThisProgressInfo.ResidualsNum;
@@ -773,8 +779,8 @@ public class ProcessingPanel : MonoBehaviour
             ThisProgressInfo.ResidualsNum = 0;
             ThisProgressInfo.FinishNum = 0;
             ServicesDataMethod.Me.reportScore(CSV.rank_list_def.Get(3).rank_list_id, FinishCount);
-            // The speed-up item is taken after the job is cleared. The shown code does not check
-            // the count here; only InitPropSpeedUp colours the count red.
+            // The speed-up item is taken after the job is cleared. The count is checked above;
+            // InitPropSpeedUp also colours the count red.
             BackpackModule.DeleteProp(QInfo.cost_item[0], QInfo.cost_item[1], QInfo.cost_item[2]);
         }
         SpeedUpUI.gameObject.SetActive(false);

@@ -240,9 +240,15 @@ namespace Game.Tests
 				Assert.Contains("Num: \"Total/made: 0/0\"", c.Run("click ProcessingPanel/SpeedUpUI/True"));
 				Assert.Equal((2, 0), (Bag(Material, Charcoal), Bag(Material, Spring)));
 
-				// A rope for two herbs and a plank in an hour; then none left for a second.
+				// A rope for two herbs and a plank in an hour, which no spring is left to speed up; then
+				// none left for a second.
 				c.Run("click ProcessingPanel/0/Left/Scroll View/Viewport/Content/23002");
 				c.Run("click ProcessingPanel/ProcessInfoUI/Button");
+				c.Run("click ProcessingPanel/0/Right/Down/Fast");
+				c.Run("click ProcessingPanel/SpeedUpUI/Tips/2");
+				Refused(c.Run("click ProcessingPanel/SpeedUpUI/True"), "Not enough materials");
+				Assert.Equal(0, Bag(Material, Rope));
+				c.Run("click ProcessingPanel/SpeedUpUI/False");
 				c.Run("wait 61");
 				Assert.Equal(1, Bag(Material, Rope));
 				c.Run("click ProcessingPanel/0/Left/Scroll View/Viewport/Content/23002");
