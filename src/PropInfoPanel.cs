@@ -153,6 +153,7 @@ public class PropInfoPanel : MonoBehaviour
 		ThisPet = p;
 		IsShowAttribProp = false;
 		IsShowHomePet = true;
+		PropEquipped = false;
 		IsInBag = false;
 		// Home pets reuse the generic prop path under the HOME_PET type. ThisPet must be set
 		// before InitTop, because that method reads its food values.
