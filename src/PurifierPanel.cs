@@ -29,9 +29,9 @@ public class PurifierPanel : MonoBehaviour
         }
         State_1_Trans = this.transform.Find("1");
         State_2_Trans = this.transform.Find("2");
-        // -14 is the purifier's place ID; a hero already there sees the material screen, any other
-        // hero sees the travel screen.
-        if (hero.MoveState.StartPlaceID == -14)
+        // -14 is the purifier's place ID; a hero already there sees the material screen while the
+        // purifier is still closed, otherwise the travel screen is shown.
+        if (hero.MoveState.StartPlaceID == -14 && !ThisExplorationSchedule.IsOpenPurifier)
         {
             InitState_2_Trans();
         }
