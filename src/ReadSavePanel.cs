@@ -174,9 +174,7 @@ public class ReadSavePanel : MonoBehaviour {
 
             temp[PlayerData.Me.GetReadSaveID()] = "" + PlayerData.Me.GetReadSaveID();  //刪除的是第幾個存檔 將相應的ID改回與排序一致
 
-            // The joined string is not assigned, so UseFileList itself is not changed by this
-            // line.
-            string.Join("|", temp);
+            PlayerData.Me.UseFileList = string.Join("|", temp);
 
             InitFileList();
 
