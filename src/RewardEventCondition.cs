@@ -175,8 +175,9 @@ public class RewardEventCondition : MonoBehaviour {
 	static bool Condition_12(int Para1,int Para2 , int Para3)
 	{
 		ArtifactBag arti = PlayerData.Me.GetArtifactBag();
-		// This indexes the dictionary directly. With no artifact under the key, it throws
-		// KeyNotFoundException instead of returning false.
+		// With no artifact under the key, the condition returns false.
+		if (!arti.ArtifactDic.ContainsKey (Para1 + ""))
+			return false;
 		int lv = arti.ArtifactDic [Para1 + ""].AdvanceLv;
 		if (lv >= Para3)
 			return true;
@@ -389,6 +390,8 @@ public class RewardEventCondition : MonoBehaviour {
 	static int Progress_12(int Para1,int Para2 , int Para3)
 	{
 		ArtifactBag arti = PlayerData.Me.GetArtifactBag();
+		if (!arti.ArtifactDic.ContainsKey (Para1 + ""))
+			return 0;
 		int lv = arti.ArtifactDic [Para1 + ""].AdvanceLv;
 		return lv;
 	}
