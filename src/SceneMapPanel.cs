@@ -569,7 +569,7 @@ public class SceneMapPanel : MonoBehaviour
             if (SpecialPropUseUI.gameObject.activeSelf)
             {
                 int MonsterId = (int)CSV.item_auxiliary_def.Get(hero.heroState.ElfballID).type_para1;
-                if (NowE.event_target == MonsterId)
+                if (NowE.event_target == MonsterId && PlayerData.Me.GetRaceDic()[MonsterID + ""].RaceModelList[int.Parse(btn.transform.parent.name)].Num > 0)
                 {
                     //创建宠物
                     Pet TempPet = PetData.CreatPet((int)CSV.item_auxiliary_def.Get(hero.heroState.ElfballID).type_para2);
