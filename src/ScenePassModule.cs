@@ -76,12 +76,11 @@ public class ScenePassModule : MonoBehaviour {
                             TaskbarModule.UpdateTaskbarState_Type9();
                             CSV.instance_disorder_def def2 = CSV.instance_disorder_def.Get(1);
                             // If the refresh time has already gone by, the map reopens at once. It
-                            // takes map 2's time as its new update time, so the next map-1 refresh
-                            // follows map 2's clock.
+                            // takes the current world time as its new update time.
                             if (worldInfo.TheWorldTimeLong - long.Parse(resourceMapInfo.Map_1_UpdateTime) > def2.renew_time * 3600)
                             {
                                 resourceMapInfo.Map_1_Num = 1;
-                                resourceMapInfo.Map_1_UpdateTime = resourceMapInfo.Map_2_UpdateTime;
+                                resourceMapInfo.Map_1_UpdateTime = worldInfo.TheWorldTimeLong.ToString();
                                 ClearSceneState(def2.instance_id);
                             }
                         }
@@ -97,8 +96,8 @@ public class ScenePassModule : MonoBehaviour {
                             if (worldInfo.TheWorldTimeLong - long.Parse(resourceMapInfo.Map_2_UpdateTime) > def2.renew_time * 3600)
                             {
                                 resourceMapInfo.Map_2_Num = 1;
-                                // The mirror case: map 2 takes map 1's time.
-                                resourceMapInfo.Map_2_UpdateTime = resourceMapInfo.Map_1_UpdateTime;
+                                // The mirror case: map 2 takes the current world time.
+                                resourceMapInfo.Map_2_UpdateTime = worldInfo.TheWorldTimeLong.ToString();
                                 ClearSceneState(def2.instance_id);
                             }
                         }  
