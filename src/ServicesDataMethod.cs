@@ -583,6 +583,7 @@ public class ServicesDataMethod : MonoBehaviour
             }
             else
             {
+                IsloadEnd = true;
                 LoadRankListID = 0;
             }
 
