@@ -178,23 +178,25 @@ public class StoryPanel : MonoBehaviour
 						if (temp == '|') {
 								StoryDesc += "<size=10>";
 								// A run of '|' or spaces is added in one step; if the text ends on
-								// such a run, reading the next character goes past the array end.
+								// such a run, the run ends at the array end.
 								while (temp == '|') {
 										StoryDesc += "\n";
 										arrayindex += 1;
-										temp = StoryDescArray [arrayindex];
+										temp = arrayindex < StoryDescArray.Length ? StoryDescArray [arrayindex] : '\0';
 								}
 								StoryDesc += "</size>";
 						} else if (temp == ' ') {
 								while (temp == ' ') {
 										StoryDesc += " ";
 										arrayindex += 1;
-										temp = StoryDescArray [arrayindex];
+										temp = arrayindex < StoryDescArray.Length ? StoryDescArray [arrayindex] : '\0';
 								}
 						}
 			
 						//拼接
-						StoryDesc += temp;
+						if (arrayindex < StoryDescArray.Length) {
+								StoryDesc += temp;
+						}
 						arrayindex++; 
 		
 						// Spaces become non-breaking so the Text layout does not wrap or drop them
