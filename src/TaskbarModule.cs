@@ -75,7 +75,7 @@ public class TaskbarModule : MonoBehaviour
                 {
                     TaskbarNature tnature = new TaskbarNature();
                     tnature.TaskbarID = taskKey;
-                    tnature.FinishNum = 1;
+                    tnature.FinishNum = propNum;
                     TaskList[string.Empty + taskKey] = tnature;
                 }
                 if (TaskList[string.Empty + taskKey].FinishState == 1 && TaskList[string.Empty + taskKey].FinishNum >= var.Value.type_para4)
