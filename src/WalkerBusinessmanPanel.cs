@@ -335,7 +335,7 @@ public class WalkerBusinessmanPanel : MonoBehaviour
                 int hasNum = BackpackModule.GetPropNum(def.need_auxiliary_type[i], def.need_auxiliary_id[i]);
                 // Required amount scales with the count. Example: 4 per exchange, ExNum 3, needs
                 // 12; owning 10 shows 10/12 in red and blocks the exchange.
-                int needNum = def.need_auxiliary_num[i] * ExNum;
+                long needNum = (long)def.need_auxiliary_num[i] * ExNum;
 
                 if (needNum > hasNum)
                 {
