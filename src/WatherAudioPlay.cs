@@ -74,7 +74,7 @@ public class WatherAudioPlay : MonoBehaviour {
             }
             //开始播放时间与当前绝对时间比较
             if(Vdef.type_para1.Length==1 && Vdef.type_para1[0] == -1){
-                NextPlayTime = hour + CurHour;
+                NextPlayTime = (hour + CurHour) % 86400;
             }else{
                 int st=Vdef.type_para1[0];
                 int et = Vdef.type_para1[1];
