@@ -195,7 +195,7 @@ public class LoginPanel : MonoBehaviour {
         GSystem.LoginCallBack.PassWorld = PwdInputField.text;
         GSystem.LoginCallBack.IsNowGame = false;
         string LastRecTime = string.Empty;
-        if (loginData["lastRecTime"] == null)
+        if (!loginData.ContainsKey("lastRecTime") || loginData["lastRecTime"] == null)
         {
             //新玩家
             GSystem.userInformation.LastRaceTime = string.Empty;

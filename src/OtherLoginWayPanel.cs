@@ -215,7 +215,7 @@ public class OtherLoginWayPanel : MonoBehaviour {
         GSystem.LoginCallBack.PassWorld = string.Empty;
         GSystem.LoginCallBack.IsNowGame = false;
         string LastRecTime = string.Empty;
-        if (loginData["lastRecTime"] == null)
+        if (!loginData.ContainsKey("lastRecTime") || loginData["lastRecTime"] == null)
         {
             //新玩家
             GSystem.userInformation.LastRaceTime = string.Empty;
