@@ -209,14 +209,16 @@ public class HeroActionAnimation : MonoBehaviour
 
     //攻击动作
     Vector2 OldPosition = Vector2.zero;
+    bool HasOldPosition = false;
     bool IsAtt = false;
     void AttAnimation()
     {
         if (IsAtt == false)
         {
-            if (OldPosition == Vector2.zero)
+            if (!HasOldPosition)
             {
                 OldPosition = new Vector2(transform.localPosition.x, transform.localPosition.y);
+                HasOldPosition = true;
 
                 // These codes differ from GetUnitID: here "Monster" is 3 and any unknown name is
                 // 2.
@@ -294,6 +296,7 @@ public class HeroActionAnimation : MonoBehaviour
                 transform.localPosition = OldPosition;
                 // Clearing the rest position lets the next attack record its own.
                 OldPosition = Vector2.zero;
+                HasOldPosition = false;
                 IsAtt = false;
                 ActionState = FightState.None;
 
@@ -306,15 +309,17 @@ public class HeroActionAnimation : MonoBehaviour
     }
 
     Vector2 OldMissPosition = Vector2.zero;
+    bool HasOldMissPosition = false;
     bool IsMiss = false;
     //闪避时动画
     void MissAnimation()
     {
         if (IsMiss == false)
         {
-            if (OldMissPosition == Vector2.zero)
+            if (!HasOldMissPosition)
             {
                 OldMissPosition = new Vector2(transform.localPosition.x, transform.localPosition.y);
+                HasOldMissPosition = true;
             }
 
             // The dodge moves 30 units backward, -x for hero and pet and +x for "Monster". At 120
@@ -369,6 +374,7 @@ public class HeroActionAnimation : MonoBehaviour
                 transform.localPosition = OldPosition1;
                 transform.localPosition = OldMissPosition;
                 OldMissPosition = Vector2.zero;
+                HasOldMissPosition = false;
                 IsMiss = false;
                 ActionState = FightState.None;
 

@@ -118,6 +118,7 @@ public class UnitMove : MonoBehaviour
     }
 
     Vector2 OldPosition;
+    bool HasOldPosition = false;
     bool IsAtt = false;
 
     void AttAnimation()
@@ -127,9 +128,10 @@ public class UnitMove : MonoBehaviour
             {
                 // First frame of a lunge: remember the rest position and play the attack sound
                 // once.
-                if (OldPosition == Vector2.zero)
+                if (!HasOldPosition)
                 {
                     OldPosition = new Vector2(transform.localPosition.x, transform.localPosition.y);
+                    HasOldPosition = true;
 
                     //VideoAudio
                     int AttAudioType;
@@ -216,6 +218,7 @@ public class UnitMove : MonoBehaviour
                 // Snap exactly back so float drift cannot accumulate between strikes.
                 transform.localPosition = OldPosition;
                 OldPosition = Vector2.zero;
+                HasOldPosition = false;
                 IsAtt = false;
 
                 // After the strike the unit walks back to StartPostion, where MoveToFightPosition
