@@ -1,7 +1,7 @@
 // Item type codes; Skin to HomeBuildDecorate is the range PurchaseDropModule.DispensedPurchaseShop takes.
 public enum Drop
 {
-	Volume = 103,
+	Pet = 103,
 	TLTitle = 104,
 	Diamond = 200,
 	Gold = 201,

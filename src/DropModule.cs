@@ -200,7 +200,7 @@ public class DropModule : MonoBehaviour
 
         TaskbarModule.UpdateTaskbarState_Type5(pType, pID, pNum);//做任务
 
-        if (pType == (int)Drop.Volume)
+        if (pType == (int)Drop.Pet)
         {
             // One pet is created per unit of count; an ID that fails to create a pet is skipped
             // without an error.

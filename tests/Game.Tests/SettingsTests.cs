@@ -118,7 +118,7 @@ namespace Game.Tests
 				Player.Commands c = new Player.Commands();
 				int gold = PlayerData.Me.GetHero().Gold;
 				// A pet found, as a fight's drop hands it on.
-				DropModule.AddDropProp((int)Drop.Volume, 35001, 1);
+				DropModule.AddDropProp((int)Drop.Pet, 35001, 1);
 				Assert.Contains("Title: \"New pet\"", Shown(c.Run("screen"), "SharePetPanel"));
 				string shown = Shown(c.Run("click SharePetPanel/Button"), "SharePanel");
 				Assert.Contains("Hint: \"This week's reward: waiting for you\"", shown);
@@ -136,7 +136,7 @@ namespace Game.Tests
 				Assert.DoesNotContain("\nSharePanel\n", c.Run("click SharePanel/Ret"));
 
 				// The share is offered for the first pet only.
-				DropModule.AddDropProp((int)Drop.Volume, 35001, 1);
+				DropModule.AddDropProp((int)Drop.Pet, 35001, 1);
 				Assert.DoesNotContain("\nSharePetPanel\n", c.Run("screen"));
 				Assert.Equal(2, PlayerData.Me.GetPetHouse().Count);
 				Assert.Empty(Host.Errors);
