@@ -53,15 +53,15 @@ public class BackpackModule : MonoBehaviour
     {
         Backpack backpackInfo = PlayerData.Me.GetbackpackInfo();
         int AllNum = 0;
-        if (Type == 201)
+        if (Type == (int)Drop.Gold)
         {
             AllNum = PlayerData.Me.GetHero().Gold;
         }
-        else if (Type == 103)
+        else if (Type == (int)Drop.Pet)
         {
             AllNum = PetData.GetPetIDNum(ID);
         }
-        else if (Type == 500)
+        else if (Type == (int)Drop.Spar)
         {
             LostLandInfo thisLostLandInfo = PlayerData.Me.GetThisLostLandInfo();
             if (thisLostLandInfo.ExpendsDic.ContainsKey("" + ID))
@@ -73,7 +73,7 @@ public class BackpackModule : MonoBehaviour
                 AllNum = 0;
             }
         }
-        else if (Type == 501)
+        else if (Type == (int)Drop.ArtifactID)
         {
             LostLandInfo thisLostLandInfo = PlayerData.Me.GetThisLostLandInfo();
             if (PlayerData.Me.GetArtifactBag().ArtifactDic.ContainsKey("" + ID))
@@ -85,7 +85,7 @@ public class BackpackModule : MonoBehaviour
                 AllNum = 0;
             }
         }
-        else if (Type == 502)
+        else if (Type == (int)Drop.ArtifactFragments)
         {
             LostLandInfo thisLostLandInfo = PlayerData.Me.GetThisLostLandInfo();
             if (PlayerData.Me.GetArtifactBag().ArtifactShardsDic.ContainsKey("" + ID))
@@ -210,7 +210,7 @@ public class BackpackModule : MonoBehaviour
     {
        GameProperty GP = PlayerData.Me.GetGProperty();
        Backpack backpackInfo = PlayerData.Me.GetbackpackInfo();
-       if (Type == 201)
+       if (Type == (int)Drop.Gold)
        {
            //删除金币
            Hero.ChangeGold(-Usenum);
@@ -219,7 +219,7 @@ public class BackpackModule : MonoBehaviour
        {
            DeleteEquip(ID, Usenum);
        }
-       else if (Type == 103)
+       else if (Type == (int)Drop.Pet)
        {
            //删除召宠券
            PetData.DeletePetIDNum(ID, Usenum);
@@ -237,7 +237,7 @@ public class BackpackModule : MonoBehaviour
                GP.HeadframeList.Remove(ID);
            }
        }
-       else if (Type == 500)//废铜烂铁
+       else if (Type == (int)Drop.Spar)//废铜烂铁
        {
            LostLandInfo thisLostLandInfo = PlayerData.Me.GetThisLostLandInfo();
            if (thisLostLandInfo.ExpendsDic.ContainsKey("" + ID))
@@ -251,7 +251,7 @@ public class BackpackModule : MonoBehaviour
                }
            }
        }
-       else if (Type == 501)//道具-神器
+       else if (Type == (int)Drop.ArtifactID)//道具-神器
        {
            LostLandInfo thisLostLandInfo = PlayerData.Me.GetThisLostLandInfo();
            ArtifactBag AB = PlayerData.Me.GetArtifactBag();
@@ -264,7 +264,7 @@ public class BackpackModule : MonoBehaviour
                }
            }
        }
-       else if (Type == 502)//神器碎片数目
+       else if (Type == (int)Drop.ArtifactFragments)//神器碎片数目
        {
            LostLandInfo thisLostLandInfo = PlayerData.Me.GetThisLostLandInfo();
            ArtifactBag AB = PlayerData.Me.GetArtifactBag();

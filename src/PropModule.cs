@@ -332,7 +332,7 @@ public class PropModule : MonoBehaviour
             }
             return null;
         }
-        else if(type==400)
+        else if(type==(int)Drop.Skin)
         {
             CSV.system_mall_authority_function_def csvProp = CSV.system_mall_authority_function_def.Get(ID);
             if (csvProp != null)
@@ -386,7 +386,7 @@ public class PropModule : MonoBehaviour
             }
             return null;
         }
-        else if (type == 406)
+        else if (type == (int)Drop.HomeBuildDecorate)
         {
             CSV.system_mall_home_decorate_def csvProp = CSV.system_mall_home_decorate_def.Get(ID);
             if (csvProp != null)
@@ -396,7 +396,7 @@ public class PropModule : MonoBehaviour
             return null;
         }
             //经验
-        else if (type == 500)
+        else if (type == (int)Drop.Spar)
         {
             CSV.exp_def csvProp = CSV.exp_def.Get(ID);
             if (csvProp != null)
@@ -406,7 +406,7 @@ public class PropModule : MonoBehaviour
             return null;
         }
 
-        else if (type == 501)
+        else if (type == (int)Drop.ArtifactID)
         {
             CSV.artifact_def csvProp = CSV.artifact_def.Get(ID);
             if (csvProp != null)
@@ -415,7 +415,7 @@ public class PropModule : MonoBehaviour
             }
             return null;
         }
-        else if (type == 502)
+        else if (type == (int)Drop.ArtifactFragments)
         {
             CSV.artifact_def csvProp = CSV.artifact_def.Get(ID);
             if (csvProp != null)
@@ -530,7 +530,7 @@ public class PropModule : MonoBehaviour
             }
             return null;
         }
-        else if (type == 400)
+        else if (type == (int)Drop.Skin)
         {
             CSV.system_mall_authority_function_def csvProp = CSV.system_mall_authority_function_def.Get(ID);
             if (csvProp != null)
@@ -584,7 +584,7 @@ public class PropModule : MonoBehaviour
             }
             return null;
         }
-        else if (type == 406)
+        else if (type == (int)Drop.HomeBuildDecorate)
         {
             CSV.system_mall_home_decorate_def csvProp = CSV.system_mall_home_decorate_def.Get(ID);
             if (csvProp != null)
@@ -595,7 +595,7 @@ public class PropModule : MonoBehaviour
         }
 
         //经验
-        else if (type == 500)
+        else if (type == (int)Drop.Spar)
         {
             CSV.exp_def csvProp = CSV.exp_def.Get(ID);
             if (csvProp != null)
@@ -604,7 +604,7 @@ public class PropModule : MonoBehaviour
             }
             return null;
         }
-        else if (type == 501)
+        else if (type == (int)Drop.ArtifactID)
         {
             CSV.artifact_def csvProp = CSV.artifact_def.Get(ID);
             if (csvProp != null)
@@ -613,7 +613,7 @@ public class PropModule : MonoBehaviour
             }
             return null;
         }
-        else if (type == 502)
+        else if (type == (int)Drop.ArtifactFragments)
         {
             CSV.artifact_def csvProp = CSV.artifact_def.Get(ID);
             if (csvProp != null)

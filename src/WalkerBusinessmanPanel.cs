@@ -133,7 +133,7 @@ public class WalkerBusinessmanPanel : MonoBehaviour
         item.Find("Type").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(221) + PropModule.GetPropTypeDesc(def.reward_auxiliary_type);
 
         // Type 103 rewards also show a subtype in brackets after the type text.
-        if (def.reward_auxiliary_type == 103)
+        if (def.reward_auxiliary_type == (int)Drop.Pet)
         {
             Text memo = item.Find("Type").GetComponent<Text>();
 
@@ -237,7 +237,7 @@ public class WalkerBusinessmanPanel : MonoBehaviour
 
         // Type 103 reads pet base attributes; every other type reaching here reads defend building
         // attributes.
-        if(propType == 103)
+        if(propType == (int)Drop.Pet)
             val = PetData.GetBaseAttrib(propID, AttribID);
         else
             val = DefendBuildModule.GetDefendBuildAttrib(propID, AttribID);
@@ -253,7 +253,7 @@ public class WalkerBusinessmanPanel : MonoBehaviour
     {
         int hatk = 0;
 
-        if (propType == 103)
+        if (propType == (int)Drop.Pet)
             hatk = CSV.pet_def.Get(propID).home_attack_type;
         else
             hatk = CSV.building_def.Get(propID).home_attack_type;
