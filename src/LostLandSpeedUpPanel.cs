@@ -126,14 +126,7 @@ public class LostLandSpeedUpPanel : MonoBehaviour {
                 InitClickMaxNum();
             }
         }
-        if (InputNum > ClickMaxNum)
-        {
-            SellAll();
-        }
-        else
-        {
-            InitSetNum();
-        }
+        ClampSetNum();
         PropUITrans.Find("True/Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(111);
         PropUITrans.Find("False/Text").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(112);
     }
@@ -144,6 +137,14 @@ public class LostLandSpeedUpPanel : MonoBehaviour {
         ClickMaxNum = BackpackModule.GetPropNum(lostland_Map_Def.speedup_items_types[ClickIndex], lostland_Map_Def.speedup_items_ids[ClickIndex]);
         ClickPropNum = ClickMaxNum;
         InitClickMaxNum();
+        ClampSetNum();
+    }
+
+    /// <summary>
+    /// Shows the count, lowered to the maximum when a new item or speed-up type has a smaller one.
+    /// </summary>
+    private void ClampSetNum()
+    {
         if (InputNum > ClickMaxNum)
         {
             SellAll();
