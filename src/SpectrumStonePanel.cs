@@ -102,9 +102,10 @@ public class SpectrumStonePanel : MonoBehaviour
         CSV.moire_def _MoireDef = CSV.moire_def.Get(ThisExplorationSchedule.spectrumInfo.TabID);
 
         // Needs the exact required quantity; placing more or fewer shows a hint and changes
-        // nothing. The count is checked but no items are taken from the backpack here.
+        // nothing. The placed items are taken from the backpack.
         if (putInNum == _MoireDef.cost_item_quantity[StoneIndex - 1])
         {
+            BackpackModule.DeleteProp(_MoireDef.cost_item_type[StoneIndex - 1], _MoireDef.cost_item_id[StoneIndex - 1], putInNum);
             ThisExplorationSchedule.spectrumInfo.StoneOpneList[StoneIndex - 1] = true;
             // The drop is granted only when this activation leaves no stone inactive, so it is
             // given once per full set.

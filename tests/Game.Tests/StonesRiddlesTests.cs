@@ -80,7 +80,7 @@ namespace Game.Tests
 				Assert.Contains("MapDecode", Panel(c.Run("click SpectrumPanel/DecodeBtn"), "SpectrumPanel"));
 				c.Run("click SpectrumPanel/Ret");
 
-				// Each outer stone takes the decoded number of its shards, no more and no fewer.
+				// Each outer stone takes the decoded number of its shards, no more and no fewer, from the bag.
 				CSV.moire_def spectrum = CSV.moire_def.Get(es.spectrumInfo.TabID);
 				int gold = PlayerData.Me.GetHero().Gold;
 				for (int n = 1; n <= 3; n++)
@@ -102,6 +102,7 @@ namespace Game.Tests
 					c.Run("click SpectrumStonePanel/Material/Delete");
 					Assert.Contains("Desc: \"The stone glows; its beam points at the centre.\"", Panel(c.Run("click SpectrumStonePanel/True"), "SpectrumStoneInfoPanel"));
 					Assert.True(es.spectrumInfo.StoneOpneList[n - 1]);
+					Assert.Equal(1, BackpackModule.GetPropNum(spectrum.cost_item_type[n - 1], spectrum.cost_item_id[n - 1]));
 					string after = c.Run("click SpectrumStoneInfoPanel/True");
 					Assert.Equal(n == 3, after.Contains("\nSpectrumFinishPanel\n"));
 				}
