@@ -1080,9 +1080,9 @@ public class FightEventPanel : MonoBehaviour
 				}
 			}
 			PetData.ChangePetHp(PlayerData.Me.GetHero().pet,-Damage);
-			// A pet dropping to zero or below costs food once per damaging call, not once per
-			// fight.
-			if(hero.pet.Hp <= 0)
+			// A pet dropping to zero or below costs food once, on the blow that takes it from above
+			// zero (its Hp before this call is Hp + Damage).
+			if(hero.pet.Hp <= 0 && hero.pet.Hp + Damage > 0)
 			{
 				PetData.ReduceFoodForDie();
 			}

@@ -87,22 +87,30 @@ namespace Game.Tests
 			}
 		}
 
+		// Out with the camp cleared and a day gone by, on the walk to the lighthouse: a wolf (which
+		// goes for a pet before the hero) bars the way.
+		static Player.Commands ToTheWolfOnTheWay()
+		{
+			Player.Commands c = new Player.Commands();
+			c.Run("click HomeFunctionPanel/FunctionBtn/Export");
+			c.Run("click ExitPanel/True");
+			PlayerData.Me.GetexplorationSchedule().PassSceneID.Add(1001);
+			PlayerData.Me.GetWorldInfo().TheWorldTimeLong += 24 * 3600;
+			TimeSchedule.Me.SetTimeInterval();
+			c.Run("click WorldMapPanel/Fog/1");
+			c.Run("click ChapterSceneListPanel/SceneList/Viewport/Content/1002/Button");
+			c.Run("click SceneInfoPanel/Button");
+			c.Run("wait 6");
+			return c;
+		}
+
 		[Fact]
 		public void TheWolfOnTheWayIsFoughtTurnByTurnAndItsPeltAndExperienceGoToTheBag()
 		{
 			using (GameScene.NewGamePastGuide())
 			{
-				Player.Commands c = new Player.Commands();
-				c.Run("click HomeFunctionPanel/FunctionBtn/Export");
-				c.Run("click ExitPanel/True");
-				PlayerData.Me.GetexplorationSchedule().PassSceneID.Add(1001);
-				PlayerData.Me.GetWorldInfo().TheWorldTimeLong += 24 * 3600;
-				TimeSchedule.Me.SetTimeInterval();
+				Player.Commands c = ToTheWolfOnTheWay();
 				HeroInfo hero = PlayerData.Me.GetHero();
-				c.Run("click WorldMapPanel/Fog/1");
-				c.Run("click ChapterSceneListPanel/SceneList/Viewport/Content/1002/Button");
-				c.Run("click SceneInfoPanel/Button");
-				c.Run("wait 6");
 				c.Run("click MoveEventPanel_Fight/True");
 				double hp = hero.Hp;
 				Assert.Contains("Round 1", Panel(c.Run("click SkillSetPanel/Fight"), "FightEventPanel"));
@@ -127,6 +135,28 @@ namespace Game.Tests
 				// Back from the fight the walk to the lighthouse goes on.
 				Assert.DoesNotContain("FightEventPanel", c.Run("click FightEventPanel/Ret"));
 				Assert.True(hero.MoveState.IsMoving);
+				Assert.Empty(Host.Errors);
+			}
+		}
+
+		[Fact]
+		public void APetKilledByTheWolfsBlowCostsItsFoodForDyingOnce()
+		{
+			using (GameScene.NewGamePastGuide())
+			{
+				Player.Commands c = ToTheWolfOnTheWay();
+				HeroInfo hero = PlayerData.Me.GetHero();
+				DropModule.AddDropProp(103, 18001, 1);
+				hero.pet = PlayerData.Me.GetPetHouse()[0];
+				int food = hero.pet.FoodValue;
+				c.Run("click MoveEventPanel_Fight/True");
+				c.Run("click SkillSetPanel/Fight");
+				// Worn down to 1 health before the first blow: the wolf's blow of 5 to 7 kills it.
+				hero.pet.Hp = 1;
+				Assert.Contains("You win!", FightToTheEnd(c));
+				// Its one blow before the wolf's costs 1, and the death 2, not again for each later damage.
+				Assert.True(hero.pet.Hp <= 0);
+				Assert.Equal(food - 1 - 2, hero.pet.FoodValue);
 				Assert.Empty(Host.Errors);
 			}
 		}
