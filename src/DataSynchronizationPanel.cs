@@ -161,12 +161,17 @@ public class DataSynchronizationPanel : MonoBehaviour
                         string url = "http://files.example/" + recj["path"];
 
                         // The record path is joined to the file host, and the file is saved as
-                        // PlayerFile.rec in the zip folder.
-                        HttpTest.Instance.HttpDownload(url, GameFilePath.GetZipFloderPath() + "/PlayerFile.rec");
-
-                        // The state is marked complete as soon as the download is started.
-                        // Completion does not wait for the file to arrive.
-                        downState = DownState.下载完成;
+                        // PlayerFile.rec in the zip folder. The download runs to its end here, and
+                        // a file that does not arrive fails as the request would.
+                        if (HttpTest.Instance.HttpDownload(url, GameFilePath.GetZipFloderPath() + "/PlayerFile.rec"))
+                        {
+                            downState = DownState.下载完成;
+                        }
+                        else
+                        {
+                            FailMsg = "下载失败";
+                            downState = DownState.下载失败;
+                        }
                     }
                     else
                     {

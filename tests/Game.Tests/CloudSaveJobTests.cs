@@ -132,7 +132,13 @@ namespace Game.Tests
 						Player.Commands c = new Player.Commands();
 						string hint = Run(c, PlayerRun.SignIn[0], PlayerRun.SignIn[1], PlayerRun.SignIn[2]);
 						Assert.Contains("Desc: \"This account has a newer save on the server. Download it to this device?\"", hint);
-						string start = Run(c, "click DataSynchronizationPanel/HintUI/True");
+						// The file host misses the save once: the failure is shown, and a retry brings it down.
+						string rec = Directory.GetFiles(Path.Combine(server.ServerData, "saves"), "*.rec", SearchOption.AllDirectories).Single();
+						File.Move(rec, rec + ".away");
+						string failed = Panel(Run(c, "click DataSynchronizationPanel/HintUI/True", "wait 1"), "DataSynchronizationPanel");
+						Assert.Contains("FinishUI\n    Desc: \"Download failed. Please try again later.\"", failed);
+						File.Move(rec + ".away", rec);
+						string start = Run(c, "click DataSynchronizationPanel/FinishUI/True", "wait 1");
 						Assert.Contains("\nStartUIPanel\n", start);
 						// The iCloud copy is offered on iOS only.
 						Assert.DoesNotContain("iCloud", start);
