@@ -25,6 +25,11 @@ public class GMPanel : MonoBehaviour {
     /// </summary>
     private int UpResult;
     private int ProgressSpeed;
+    /// <summary>
+    /// The number of the latest transfer; a thread whose transfer is no longer the latest does not
+    /// set UpResult.
+    /// </summary>
+    private int TransferNum;
     
     /// <summary>
     /// This runs on a thread-pool thread through Task.Run. It zips the save folder and then
@@ -293,15 +298,22 @@ public class GMPanel : MonoBehaviour {
     /// </summary>
     private void OnClickConfirmTrue()
     {
+        // The id is read again, as the player may have logged in since the panel opened.
+        LogIn();
         ///隐藏ConfirmUI;
         ///显示进度条;
         InitProgressUI();
+        int ThisTransferNum = ++TransferNum;
         if (UpType == 1)
         {
             System.Threading.Tasks.Task.Run(() => {
 
                 // This runs off the main thread, so it touches no UI and only sets UpResult.
                 bool Result = UpFileEvent(LoginID);
+                if (ThisTransferNum != TransferNum)
+                {
+                    return;
+                }
                 if (Result)
                 {
                     UpResult = 1;
@@ -318,6 +330,10 @@ public class GMPanel : MonoBehaviour {
             System.Threading.Tasks.Task.Run(() => {
 
                 bool Result = DownFileEvent(LoginID);
+                if (ThisTransferNum != TransferNum)
+                {
+                    return;
+                }
                 if (Result)
                 {
                     UpResult = 1;
@@ -377,7 +393,8 @@ public class GMPanel : MonoBehaviour {
                 ProgressSpeed = UnityEngine.Random.Range(1, 4);
             }
             // When connectivity is lost, the progress screen is marked as failed even though the
-            // background transfer may still be running.
+            // background transfer may still be running; its result is dropped once another
+            // transfer has started.
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
                 UpResult =2;
