@@ -208,6 +208,7 @@ public class BackpackModule : MonoBehaviour
     //删除道具
     public static void DeleteProp(int Type,int ID,int Usenum = 1)
     {
+       int AllUsenum = Usenum;
        GameProperty GP = PlayerData.Me.GetGProperty();
        Backpack backpackInfo = PlayerData.Me.GetbackpackInfo();
        if (Type == (int)Drop.Gold)
@@ -310,9 +311,9 @@ public class BackpackModule : MonoBehaviour
        //VIP卡用完 
        if (Type == 505 && ID == 16002)
        {
-           // Reports the consumption to the ranking list of world boss 1. Usenum may already have
-           // been reduced by the PropList loop above.
-           ServicesDataMethod.Me.MatchConsume(CSV.Boss_of_World_def.Get(1).rank_list_id, Usenum);
+           // Reports the whole consumption to the ranking list of world boss 1, as the PropList
+           // loop above reduces Usenum by each slot it removes.
+           ServicesDataMethod.Me.MatchConsume(CSV.Boss_of_World_def.Get(1).rank_list_id, AllUsenum);
        }
 
     }

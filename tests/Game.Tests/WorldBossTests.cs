@@ -173,6 +173,14 @@ namespace Game.Tests
 				Assert.Contains("You got Gold pouch*200", Hint(s.Run(Goods + "29002/Buy")));
 				Assert.Equal(medals - 30 - 30 - 50, BackpackModule.GetPropNum(Medal, MedalId));
 				Assert.Equal(berries + 10, BackpackModule.GetPropNum(100, 1));
+
+				// Medals spent to the last one are reported whole: the server's count, which the next
+				// rank list puts back in the bag, is 0 too.
+				BackpackModule.DeleteProp(Medal, MedalId, BackpackModule.GetPropNum(Medal, MedalId) - 50);
+				s.Run(Goods + "29002/Buy", "wait 1");
+				Assert.Equal(0, BackpackModule.GetPropNum(Medal, MedalId));
+				JsonNode store = JsonNode.Parse(File.ReadAllText(Path.Combine(s.Server.ServerData, "accounts.json")));
+				Assert.Equal(0, (int)store["accounts"][1]["currency"]);
 				Assert.Empty(Host.Errors);
 			}
 		}
