@@ -273,7 +273,7 @@ public class LeaderboardPanel : MonoBehaviour
         HelpUI.gameObject.SetActive(true);
         HelpUI.Find("Title").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(402);
 
-        HelpUI.Find("Desc").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(402);
+        HelpUI.Find("Desc").GetComponent<Text>().text = DescFormat.GetWorldStockDesc(403);
     }
     void OnClickHelpRet()
     {

@@ -256,6 +256,9 @@ namespace Game.Tests
 				// Game Center is never signed in here: the board stays empty with no rank of one's own.
 				string center = Panel(s.Run("click MyIntegralPanel/LookLeaderboad", "wait 1"), "LeaderboardPanel");
 				Assert.Contains("3: \"Challenge score\"\n  MyRank\n    Title: \"My rank\"\n    NoMyRank: \"Not ranked\"\n  Help", center);
+				string help = Panel(s.Run("click LeaderboardPanel/Help"), "LeaderboardPanel");
+				Assert.Contains("HelpUI\n    Title: \"Help\"\n    Desc: \"Your best in each list is ranked against other players on Game Center. The tabs switch between the lists.\"", help);
+				s.Run("click LeaderboardPanel/HelpUI/Ret");
 				s.Run("click LeaderboardPanel/Ret", "click MyIntegralPanel/True", "click TaskChallengePanel/True", "click OtherEventPanel/Ret");
 
 				string scores = Panel(s.Run("click MainPanel/RightDown/RankList", "wait 1", "click RankListPanel/Content/Tips/2", "wait 1"), "RankListPanel");
